@@ -1,0 +1,19 @@
+using Arbor;
+using UnityEngine;
+
+namespace Arbor.StateMachine.StateBehaviours
+{
+	public class DeerDistanceTransition : DistanceTransition
+	{
+        /// <summary>
+        /// If the manager exists at Start, it overrides the inspector target.
+        /// </summary>
+        public void Start()
+        {
+            if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+            {
+                _Target = (FlexibleTransform)SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+            }
+        }
+	}
+}

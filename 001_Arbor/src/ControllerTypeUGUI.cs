@@ -1,0 +1,52 @@
+using UnityEngine;
+using InControl;
+
+/// <summary>
+/// Holds one UI object per controller type, in enum order; only the entry for the current type is
+/// shown.
+/// </summary>
+public class ControllerTypeUGUI : MonoBehaviour {
+    [SerializeField] GameObject[] UGUIs;
+    private void OnEnable()
+    {
+        // Registers so the manager can push changes, and sets the right hints immediately on
+        // enable.
+        if (SingletonMonoBehavior<ControllerManager>.Instance)
+        {
+            SingletonMonoBehavior<ControllerManager>.Instance.ControllerTypeUGUIs.Add(this);
+            ChangeCTRL(SingletonMonoBehavior<ControllerManager>.Instance.CurrentCTRL);
+        }
+    }
+
+    private void OnDisable()
+    {
+        if (SingletonMonoBehavior<ControllerManager>.Instance)
+        {
+            SingletonMonoBehavior<ControllerManager>.Instance.ControllerTypeUGUIs.Remove(this);
+        }
+    }
+
+    // Use this for initialization
+	void Start () {
+        if (UGUIs.Length != System.Enum.GetNames(typeof(CTRLType)).Length)
+        {
+            Debug.LogError("エラー　ControllerTypeUGUI");
+        }
+	}
+	
+
+    public void ChangeCTRL(CTRLType ctrl)
+    {
+        foreach (GameObject UGUI in UGUIs)
+        {
+            if (UGUI)
+                UGUI.SetActive(false);
+        }
+        int num = (int)ctrl;
+        
+        
+        // A missing or null entry leaves every hint hidden instead of throwing.
+        if (UGUIs.Length > num && UGUIs[num])
+            UGUIs[num].SetActive(true);
+    }
+}

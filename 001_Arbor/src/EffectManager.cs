@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class EffectManager : SingletonMonoBehaviour<EffectManager>
+{
+    private int maxEfxCount = 20;
+
+    public static void EffectPlay(EffectType effectType, Vector3 point, bool isPrefabRotation)
+    {
+        Quaternion quaternion = ScriptableObjectManager.EffectData.EffectList[(int)effectType].ParticleObject.transform.rotation;
+        EffectPlay(effectType, point, quaternion);
+    }
+
+    public static void EffectPlay(EffectType effectType, Vector3 point)
+    {
+        EffectPlay(effectType, point, Quaternion.identity);
+    }
+
+    public static void EffectPlay(EffectType effectType, Vector3 point, Quaternion quaternion)
+    {
+        // Keeps the child count near 20 by destroying the oldest child before spawning; only one
+        // is removed per call.
+        if(SingletonMonoBehaviour<EffectManager>.Instance.transform.childCount > SingletonMonoBehaviour<EffectManager>.Instance.maxEfxCount)
+        {
+            Destroy(SingletonMonoBehaviour<EffectManager>.Instance.transform.GetChild(0).gameObject);
+        }
+
+        var effect = ScriptableObjectManager.EffectData.EffectList[(int)effectType];
+
+        if (effect!=null && effect.ParticleObject != null)
+        {
+            var prefab = effect.ParticleObject;
+            var obj = Instantiate(prefab, point, quaternion);
+
+            // Emit is called on the prefab's ParticleSystem, not on the spawned instance.
+            var particle = prefab.GetComponent<ParticleSystem>();
+            if(particle)
+            {
+                particle.Emit(1);
+            }
+
+            Destroy(obj, 10f);
+        }
+
+        // The sound plays even when the particle object is missing.
+        var clip = effect.SoundEffect;
+        if (clip)
+        {
+            SoundManager.PlaySound_PitchRandom(clip, 10, point);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+/// <summary>
+/// Marker attribute with no members, usable on classes, properties and fields.
+/// </summary>
+[AttributeUsage(
+AttributeTargets.Class
+| AttributeTargets.Property
+| AttributeTargets.Field)]
+public class ES3NonSerializable : System.Attribute { }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameQuit : MonoBehaviour
+{
+    public void Quit()
+    {
+        Application.Quit();
+    }
+}

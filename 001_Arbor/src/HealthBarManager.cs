@@ -1,0 +1,108 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using EnergyBarToolkit;
+
+/// <summary>
+/// Pool of five health bars; a repeat hit on the same target refreshes its timer instead of taking
+/// a second bar.
+/// </summary>
+public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
+{
+    public GameObject healthBarPrefab;
+
+    List<EnergyBar> pool = new List<EnergyBar>();
+    int objectPoolLength = 5;
+
+    GameObject[] currentDisplayTarget;
+    float[] displayTimeCounter;
+    public float displayTime = 0.2f;
+
+    void Start()
+    {
+        for (int i = 0; i < objectPoolLength; i++)
+        {
+            var obj = Instantiate(healthBarPrefab,this.transform);
+            obj.name = "HealthBar";
+            var energBar = obj.GetComponent<EnergyBar>();
+            energBar.gameObject.SetActive(false);
+            pool.Add(energBar);
+        }
+
+        currentDisplayTarget = new GameObject[objectPoolLength];
+        displayTimeCounter = new float[objectPoolLength];
+    }
+
+    public static void DisplayHealthBar(GameObject target, int hp, float damage = -1 ,bool isEnemy = false)
+    {
+        if(damage >= 0 && SingletonMonoBehaviour<Guirao.UltimateTextDamage.UltimateTextDamageManager>.Instance)
+        {
+            SingletonMonoBehaviour<Guirao.UltimateTextDamage.UltimateTextDamageManager>.Instance.Add(Guirao.UltimateTextDamage.NumberHelper.ToStringScientific(damage), target.transform);
+        }
+
+        float  _displayTime = SingletonMonoBehaviour<HealthBarManager>.Instance.displayTime;
+
+        // A dead target's bar lingers only 0.1 seconds.
+        if (hp <= 0)
+        {
+            _displayTime = 0.1f;
+        }
+
+        for (int i = 0; i < SingletonMonoBehaviour<HealthBarManager>.Instance.pool.Count; i++)
+        {
+            if(SingletonMonoBehaviour<HealthBarManager>.Instance.currentDisplayTarget[i] == target && SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject.activeInHierarchy)
+            {
+                // Resetting the counter extends the running ReturnToPool coroutine; no new
+                // coroutine starts.
+                SingletonMonoBehaviour<HealthBarManager>.Instance.displayTimeCounter[i] = _displayTime;
+                SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].SetValueCurrent(hp);
+                return;
+            }
+        }
+
+        for (int i = 0; i < SingletonMonoBehaviour<HealthBarManager>.Instance.pool.Count; i++)
+        {
+            if (!SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject.activeInHierarchy)
+            {
+                var fo = SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].transform.GetComponent<EnergyBarFollowObject>();
+
+                SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject.SetActive(true);
+
+                fo.followObject = target;
+                SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].SetValueCurrent(hp);
+
+                SingletonMonoBehaviour<HealthBarManager>.Instance.StartCoroutine(SingletonMonoBehaviour<HealthBarManager>.Instance.ReturnToPool(SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject, _displayTime,i,isEnemy));
+                SingletonMonoBehaviour<HealthBarManager>.Instance.currentDisplayTarget[i] = target;
+                return;
+            }
+        }
+
+        // With all bars busy, bar 0 is taken over and gets a second coroutine; both count down the
+        // same timer slot.
+        Debug.Log("HealthBarのプールサイズが足りていません");
+        var followobj = SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].transform.GetComponent<EnergyBarFollowObject>();
+        SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].gameObject.SetActive(true);
+        followobj.followObject = target;
+        SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].SetValueCurrent(hp);
+        SingletonMonoBehaviour<HealthBarManager>.Instance.StartCoroutine(SingletonMonoBehaviour<HealthBarManager>.Instance.ReturnToPool(SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].gameObject, _displayTime,  0, isEnemy));
+        SingletonMonoBehaviour<HealthBarManager>.Instance.currentDisplayTarget[0] = target;
+    }
+
+    IEnumerator ReturnToPool(GameObject obj, float delay, int index, bool isEnemy)
+    {
+        displayTimeCounter[index] = delay;
+
+        while (displayTimeCounter[index] > 0)
+        {
+            // Scaled delta time, so bars stay visible while the game is paused.
+            displayTimeCounter[index] -= Time.deltaTime;
+            yield return null;
+        }
+
+        // The bar is reset to 100 before going back, so the next target does not flash the old
+        // value.
+        pool[index].SetValueCurrent(100);
+        obj.SetActive(false); 
+        currentDisplayTarget[index] = null;
+    } 
+}

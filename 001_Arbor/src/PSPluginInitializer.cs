@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A class with no members.
+/// </summary>
+public class PSPluginInitializer
+{
+}

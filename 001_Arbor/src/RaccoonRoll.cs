@@ -1,0 +1,48 @@
+using UnityEngine;
+using DG.Tweening;
+using System.Collections;
+
+public class RaccoonRoll : MonoBehaviour {
+    [SerializeField]
+    Transform humanTransform;
+
+    [SerializeField]
+    Animator humanAnimator;
+
+    void Update()
+    {
+        float h = Input.GetAxis("Horizontal");
+        float v = Input.GetAxis("Vertical");
+
+        // Opposite axis inputs cancel, e.g. 1 and -1 give a Walk of 0.
+        this.humanAnimator.GetComponent<Animator>().SetFloat("Walk", Mathf.Abs(h+v));
+    }
+
+
+    public void Mounted()
+    {
+        StartCoroutine(waitAndBodyChange());
+    }
+
+    IEnumerator waitAndBodyChange()
+    {
+        // The one-second delay postpones the body swap. The DMeshScript meshes are hidden before
+        // the human children are shown.
+        yield return new WaitForSeconds(1f);
+
+        SingletonMonoBehaviour<DeeeerManager>.Instance.DMeshScript.AllMeshObjectHide();
+        foreach (Transform t in humanTransform)
+        {
+            t.gameObject.SetActive(true);
+        }
+    }
+
+    public void DisMounted()
+    {       
+        // Only direct children of humanTransform are toggled, not deeper descendants.
+        foreach (Transform t in humanTransform)
+        {
+            t.gameObject.SetActive(false);
+        }
+    }
+}

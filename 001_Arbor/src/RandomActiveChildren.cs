@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// 子オブジェクトランダムでSetActiveする。
+/// </summary>
+public class RandomActiveChildren : UpdateFromEx
+{
+    /// <summary>
+    /// rect表示確率 / 100
+    /// </summary>
+    [SerializeField]
+    private int percent = 50;
+
+    /// <summary>
+    /// Uses a fixed 50 rather than the percent field.
+    /// </summary>
+    private void Start()
+    {
+        InactiveChildren(50);
+    }
+
+    /// <summary>
+    /// 親オブジェクトの子オブジェクトランダムでSetActiveする。
+    /// </summary>
+    /// <param name="i">非有効になる確率。50なら50%</param>
+    private void InactiveChildren(int i)
+    {
+        foreach (Transform item in transform)
+        {
+            // Random.Range with ints excludes 100, so i of 50 hides each child with 50% chance.
+            if (UnityEngine.Random.Range(0, 100) < i) item.gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Wraps a List so JsonUtility, which cannot serialize a list at the top level, can handle it.
+/// </summary>
+[Serializable]
+public class Serialization<T>
+{
+	[SerializeField]
+	List<T> target;
+	public List<T> ToList() { return target; }
+
+	public Serialization(List<T> target)
+	{
+		this.target = target;
+	}
+}
+
+[Serializable]
+public class Serialization<TKey, TValue> : ISerializationCallbackReceiver
+{
+	[SerializeField]
+	List<TKey> keys;
+	[SerializeField]
+	List<TValue> values;
+
+	Dictionary<TKey, TValue> target;
+	public Dictionary<TKey, TValue> ToDictionary() { return target; }
+
+	public Serialization(Dictionary<TKey, TValue> target)
+	{
+		this.target = target;
+	}
+
+	public void OnBeforeSerialize()
+	{
+		// Flattens the dictionary into parallel lists, because Unity cannot serialize
+		// dictionaries.
+		keys = new List<TKey>(target.Keys);
+		values = new List<TValue>(target.Values);
+	}
+
+	public void OnAfterDeserialize()
+	{
+		// If the lists have different lengths, the extra entries are dropped; a duplicate key
+		// makes Add throw.
+		var count = Math.Min(keys.Count, values.Count);
+		target = new Dictionary<TKey, TValue>(count);
+		for (var i = 0; i < count; ++i)
+		{
+			target.Add(keys[i], values[i]);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SushiMeshRandomizer : MonoBehaviour
+{
+	[SerializeField] MeshFilter meshFilter;
+
+	// Start is called before the first frame update
+	void Start() {
+		
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TransformUpdater : UpdateFromEx
+{
+    [SerializeField] Transform target;
+
+    public override void UpdateMe()
+    {
+        transform.position = target.position;
+    }
+}
