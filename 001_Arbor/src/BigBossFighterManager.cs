@@ -4,6 +4,17 @@ using UnityEngine.Playables;
 using UnityEngine.Rendering.PostProcessing;
 
 /// <summary>
+/// Duel commands. The values are the command button indices and the random picks: the boss
+/// picks from 0..2, or 0..1 (no Defend) once its HP is 50 or less.
+/// </summary>
+public enum BossCommandType
+{
+    AttackWeek = 0,
+    AttackStrong = 1,
+    Defend = 2,
+}
+
+/// <summary>
 /// Runs the boss fight: slot 0 is the player's fighter, slot 1 the boss, and every index below
 /// relies on that order.
 /// </summary>

@@ -2,6 +2,18 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+
+/// <summary>
+/// Which part of the boss dog a hit box stands for.
+/// </summary>
+public enum BossDogHitType
+{
+	Sheep,
+	PoliceCarR,
+	PoliceCarL,
+	Dog,
+}
+
 public class BossDogHitBox : ObjectHasHealthBar {
 	[SerializeField] BossDog bossDog = default;
 	[SerializeField] BossDogHitType hitType = default;

@@ -16,19 +16,19 @@ public class ControllerDropDown : SerializedMonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        if (SingletonMonoBehavior<ControllerManager>.Instance)
+        if (SingletonMonoBehaviour<ControllerManager>.Instance)
         {
-            SingletonMonoBehavior<ControllerManager>.Instance.ControllerDropDowns.Add(this);
+            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerDropDowns.Add(this);
         }
 
-        ChangeCTRL(SingletonMonoBehavior<ControllerManager>.Instance.CurrentCTRL);
+        ChangeCTRL(SingletonMonoBehaviour<ControllerManager>.Instance.CurrentCTRL);
     }
 
     private void OnDisable()
     {
-        if (SingletonMonoBehavior<ControllerManager>.Instance)
+        if (SingletonMonoBehaviour<ControllerManager>.Instance)
         {
-            SingletonMonoBehavior<ControllerManager>.Instance.ControllerDropDowns.Remove(this);
+            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerDropDowns.Remove(this);
         }
     }
 
@@ -37,7 +37,7 @@ public class ControllerDropDown : SerializedMonoBehaviour
     /// </summary>
     public void Change(int index)
     {
-        SingletonMonoBehavior<ControllerManager>.Instance.ChangeCTRL((CTRLType)index);
+        SingletonMonoBehaviour<ControllerManager>.Instance.ChangeCTRL((CTRLType)index);
     }
 
     public void ChangeCTRL(CTRLType ctrl)

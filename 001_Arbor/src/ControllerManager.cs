@@ -3,10 +3,22 @@ using UnityEngine;
 using InControl;
 
 /// <summary>
+/// Input style shown in the prompts. Values are the dropdown option indices and the indices of
+/// ControllerTypeUGUI.UGUIs. KEYBOARD is first, so the keyboard prompts show until a pad is found.
+/// </summary>
+public enum CTRLType
+{
+    KEYBOARD,
+    XBOX,
+    PS4,
+    Switch,
+}
+
+/// <summary>
 /// Tracks the active input style and pushes every change to the registered UI lists, so icons and
 /// dropdowns match the device in use.
 /// </summary>
-public class ControllerManager : SingletonMonoBehavior<ControllerManager>
+public class ControllerManager : SingletonMonoBehaviour<ControllerManager>
 {
     public CTRLType CurrentCTRL;
 

@@ -11,18 +11,18 @@ public class ControllerTypeUGUI : MonoBehaviour {
     {
         // Registers so the manager can push changes, and sets the right hints immediately on
         // enable.
-        if (SingletonMonoBehavior<ControllerManager>.Instance)
+        if (SingletonMonoBehaviour<ControllerManager>.Instance)
         {
-            SingletonMonoBehavior<ControllerManager>.Instance.ControllerTypeUGUIs.Add(this);
-            ChangeCTRL(SingletonMonoBehavior<ControllerManager>.Instance.CurrentCTRL);
+            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerTypeUGUIs.Add(this);
+            ChangeCTRL(SingletonMonoBehaviour<ControllerManager>.Instance.CurrentCTRL);
         }
     }
 
     private void OnDisable()
     {
-        if (SingletonMonoBehavior<ControllerManager>.Instance)
+        if (SingletonMonoBehaviour<ControllerManager>.Instance)
         {
-            SingletonMonoBehavior<ControllerManager>.Instance.ControllerTypeUGUIs.Remove(this);
+            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerTypeUGUIs.Remove(this);
         }
     }
 

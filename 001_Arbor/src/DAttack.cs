@@ -2,6 +2,23 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
+/// <summary>
+/// The deer's attacks. Index into DeerAttackDataScriptable.AttackList, so the order must match
+/// that list.
+/// </summary>
+public enum DAttackType
+{
+    PunchRuch,
+    PunchFinish,
+    Foot,
+    Human_Tackle,
+    Shot1,
+    Shot2,
+    Dragon,
+    DLC_GoldenGun,
+    DLC_Sushi,
+}
+
 public class DAttack : UpdateFromEx
 {
     [System.Serializable]

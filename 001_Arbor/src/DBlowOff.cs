@@ -23,7 +23,7 @@ public class DBlowOff : UpdateFromEx
         {
             Vector3 hitPos = other.ClosestPoint(transform.position);
             BlowOff(hitPos);
-            EffectManager.EffectPlay(EffectType.BlowOff_Car);
+            EffectManager.EffectPlay(EffectType.BlowOff_Car, hitPos);
         }
     }
 

@@ -2,6 +2,23 @@ using MalbersAnimations.Utilities;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Equipment kinds. None (0) is the default of unset fields and means "no equipment"; Other is an
+/// equipment with no entry of its own.
+/// </summary>
+public enum DEquipType
+{
+    None,
+    Other,
+    LA,
+    DesertEagle,
+    DLC_KoalaBeam,
+    DLC_KoalaBeam_Holo,
+    DLC_GatlingGun,
+    DLC_Chainsaw,
+    DLC_Sushi,
+}
+
 public class DEquipChecker : UpdateFromExSerialized
 {
     [SerializeField]
@@ -313,7 +330,7 @@ public class DEquipChecker : UpdateFromExSerialized
     {
         // The first-gun timeline plays only in the Present era, and only once per save because of
         // the flag.
-        if (EraManager.CurrentEra != EraType.Present)
+        if (EraManager.CurrentEra != EraType.Normal)
         {
             return;
         }

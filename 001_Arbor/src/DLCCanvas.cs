@@ -71,7 +71,7 @@ public class DLCCanvas : UpdateFromExSerialized
         {
             ResetCurrentTextObjs_Equip();
             lastEquipType = dEquipChecker.CurrentEquipType();
-            if (lastEquipType != DEquipType.NONE)
+            if (lastEquipType != DEquipType.None)
             {
                 // While in a state other than Normal or Human the change is recorded but no text
                 // is shown, and it is not shown later either.
@@ -86,7 +86,7 @@ public class DLCCanvas : UpdateFromExSerialized
         {
             ResetCurrentTextObjs_Zone();
             lastZoneType = ZoneManager.CurrentZoneType;
-            if (lastZoneType != ZoneType.NONE)
+            if (lastZoneType != ZoneType.None)
             {
                 if (CanPopupText())
                 {

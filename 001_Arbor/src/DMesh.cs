@@ -3,6 +3,20 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
+/// <summary>
+/// Skins. Deer (default) and Bread are 0 and 1; the DLC skins from 2 on index DLC_NormalSet and
+/// DLC_HumanSet by value minus 2.
+/// </summary>
+public enum SkinType
+{
+    Deer = 0,
+    Bread = 1,
+    Tiger = 2,
+    Bear = 3,
+    You = 4,
+    Giraffe = 5,
+}
+
 // メッシュの担当
 public class DMesh : UpdateFromEx
 {

@@ -4,6 +4,20 @@ using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 
 /// <summary>
+/// The deer's state. Animal is the deer (four-legged) form, the same state as Normal.
+/// </summary>
+public enum DSTATE
+{
+    Normal,
+    Human,
+    Photo,
+    Ragdoll,
+    Ride,
+    Dead,
+    Animal = Normal,
+}
+
+/// <summary>
 /// 　 　∧＿∧
 /// 　　（｡･ω･｡)つ━✫・*。
 /// 　＼　⊃　　 　　　/＼

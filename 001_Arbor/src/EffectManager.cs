@@ -1,5 +1,21 @@
 using UnityEngine;
 
+/// <summary>
+/// Index into EffectDataScriptable.EffectList, so the order must match that list. None is the
+/// first entry, which has no particle or sound.
+/// </summary>
+public enum EffectType
+{
+    None,
+    BlowOff_Car,
+    AntlersStuck,
+    Explosion_M,
+    Explosion_L,
+    CowSummon_Blue,
+    CowSummon_Red,
+    SheepSummon,
+}
+
 public class EffectManager : SingletonMonoBehaviour<EffectManager>
 {
     private int maxEfxCount = 20;

@@ -4,6 +4,29 @@ using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
 
+/// <summary>
+/// Index into EnemyDataScriptable.EnemyList, so the order must match that list.
+/// </summary>
+public enum EnemyType
+{
+    CivilMale,
+    CivilFemale,
+    Sheep,
+    Rabbit,
+    Car_Panda,
+    Cow_Big,
+    Cow_Big_Future,
+    BigSaru,
+    Koala_Big,
+    Koala_Big_Future,
+    Koala_Big_Future_Mini,
+    Deer_Future,
+    You_Sheep,
+    DLC_Dolphin,
+    DLC_Shark,
+    DLC_Penguin,
+}
+
 
 
 /// <summary>

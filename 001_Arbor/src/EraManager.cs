@@ -5,7 +5,9 @@ using UnityEngine;
 public enum EraType
 {
     Normal,
-    Future
+    Future,
+    Space,
+    BossDeer
 }
 
 public class EraManager : SingletonMonoBehaviour<EraManager>

@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum GrabType
+{
+    Other,
+    Katana,
+    Lightsaber,
+}
+
 /// <summary>
 /// Grab target that forwards grab start and finish to an optional enemy controller.
 /// </summary>

@@ -1,4 +1,12 @@
 using UnityEngine;
+
+/// <summary>
+/// Kind of a hit collider; no kind is told apart yet.
+/// </summary>
+public enum HitType
+{
+}
+
 /// <summary>
 ///     攻撃の当たり判定遅延を実装するために必要なComponent
 /// </summary>

@@ -60,7 +60,7 @@ public static class InputUtility
         }
     }
 
-    public static bool GetButtonDown_OK(bool isPointerIn)
+    public static bool GetButtonDown_OK(bool isPointerIn = false)
     {
         // The mouse click counts only when the pointer is inside.
         return GetButtonDown("Jump") || (Input.GetMouseButtonDown(0) & isPointerIn);

@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum Stone
+{
+	Empty,
+	Black,
+	White,
+}
+
 /// <summary>
 /// One board square. It owns the stone object shown on it; Othello's board array holds the logical
 /// state.

@@ -1,6 +1,31 @@
 using UniRx;
 using UnityEngine;
 
+/// <summary>
+/// Gun kinds. Index into EffectDataScriptable.EffectGunList, so the order must match that list;
+/// some names are also the names of their projectile pools.
+/// </summary>
+public enum GunType
+{
+    Revolver,
+    P01,
+    SMG02,
+    DMR01,
+    GAT01,
+    EG01,
+    LMG01,
+    FT01,
+    GLA01,
+    Grenade,
+    Rocketpods,
+    LA,
+    RabbitGun,
+    Shot1,
+    Shot2,
+    DLC_GoldenGun,
+    DLC_Sushi,
+}
+
 public static class ProjectileManager
 {
     // 人が敵を撃つ時のみ、ヒットレイヤーに雪原床を含める＝屈折処理を入れる

@@ -43,9 +43,9 @@ public class SelectableButtonGroup : MonoBehaviour
     /// <summary>
     /// 非/有効にする。
     /// </summary>
-    public void SetActive(bool active)
+    public void SetActive(bool flag)
     {
-        if (active)
+        if (flag)
             Open();
         else
             Close();

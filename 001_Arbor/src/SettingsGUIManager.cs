@@ -4,6 +4,27 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// Setting rows in menu order. The numbers follow the order the settings were added (as in
+/// Settings), not the declared order.
+/// </summary>
+public enum SettingType
+{
+    Language = 3,
+    Volume = 4,
+    Volume_BGM = 5,
+    Volume_SE = 6,
+    CameraSpeed = 0,
+    CameraInverse_X = 1,
+    CameraInverse_Y = 2,
+    CameraDistance = 10,
+    Vibration = 7,
+    ResolutionIndex = 8,
+    FullScreen = 9,
+    WaterReflection = 11,
+    LowLoadMode = 12,
+}
+
 public class SettingsGUIManager : SingletonSerializedMonoBehaviour<SettingsGUIManager>
 {
     [SerializeField]

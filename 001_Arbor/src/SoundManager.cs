@@ -178,19 +178,19 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     /// <summary>
     /// randomPercent 10 gives a pitch between 0.9 and 1.1.
     /// </summary>
-    public static void PlaySound_PitchRandom(int index, float randomPercent, Vector3 pos = new Vector3())
+    public static void PlaySound_PitchRandom(int index, float randomPercent = 10, Vector3 pos = new Vector3())
     {
         float pitch = 1 + Random.Range(-randomPercent / 100, randomPercent / 100);
         PlaySound(index, pitch, pos);
     }
 
-    public static void PlaySound_PitchRandom(AudioClip clip, float randomPercent, Vector3 pos = new Vector3())
+    public static void PlaySound_PitchRandom(AudioClip clip, float randomPercent = 10, Vector3 pos = new Vector3())
     {
         float pitch = 1 + Random.Range(-randomPercent / 100, randomPercent / 100);
         PlaySound(clip, pitch, pos);
     }
 
-    public static void PlaySound_PitchRandom_Soft(int index, float randomPercent, Vector3 pos = new Vector3())
+    public static void PlaySound_PitchRandom_Soft(int index, float randomPercent = 10, Vector3 pos = new Vector3())
     {
         float pitch = 1 + Random.Range(-randomPercent / 100, randomPercent / 100);
         PlaySound_Soft(index, pitch, pos);

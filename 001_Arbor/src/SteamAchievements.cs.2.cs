@@ -3,6 +3,30 @@ using Steamworks;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
+/// <summary>
+/// Achievement ids. The value is the index into AchievementFlag and the number in the Steam name
+/// "SteamACHV_" + value, so it must not change. All (0) is granted once 1 to 17 are set; 3 and 4
+/// (the boss duel and the hospital ending, read by number) and 17 have no name in code.
+/// </summary>
+public enum ACHVType
+{
+	All = 0,
+	Victim = 1,
+	Town_Musicians_of_Bremen = 2,
+	Like_a_Truck = 5,
+	Big_Time_Monkey = 6,
+	Rhinosaber = 7,
+	Stop = 8,
+	Counting_Sheep = 9,
+	_100_BEEF = 10,
+	Dead_or_Deer = 11,
+	Deer_hunting = 12,
+	Kept_You_Waiting = 13,
+	Dunkleosteus = 14,
+	God_Disguised_as_a_Cow = 15,
+	The_Divine_Move = 16,
+}
+
 public class SteamAchievements : SingletonMonoBehaviour<SteamAchievements>
 {
 	/// <summary>

@@ -4,7 +4,7 @@ using InControl;
 /// <summary>
 /// Static properties for one-frame directional presses, merging arrow keys and the left stick.
 /// </summary>
-public class StickInputManager : SingletonMonoBehavior<StickInputManager>
+public class StickInputManager : SingletonMonoBehaviour<StickInputManager>
 {
 	public static StickInputManager Initiate()
 	{

@@ -4,6 +4,19 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.ProceduralImage;
 
+/// <summary>
+/// Disaster levels from E (lowest) to A (highest). The value is the index into the spawn lists,
+/// NecessaryThrill and AlphabetSprites.
+/// </summary>
+public enum DisasterLevel
+{
+	E,
+	D,
+	C,
+	B,
+	A,
+}
+
 public class ThrillManager : SingletonMonoBehaviour<ThrillManager>
 {
 	public DisasterLevel CurrentDisasterLV;
@@ -28,7 +41,7 @@ public class ThrillManager : SingletonMonoBehaviour<ThrillManager>
 	{
 		EnemySpawn[] spawnList;
 
-		if (EraManager.CurrentEra == EraType.Present)
+		if (EraManager.CurrentEra == EraType.Normal)
 			spawnList = ScriptableObjectManager.EnemyData.EnemySpawnList;
 		else
 			spawnList = ScriptableObjectManager.EnemyData.EnemySpawnList_Future;
@@ -121,7 +134,7 @@ public class ThrillManager : SingletonMonoBehaviour<ThrillManager>
 		CurrentDisasterLV = disasterLV;
 		SetLVSprite(disasterLV);
 
-		if (EraManager.CurrentEra == EraType.Present)
+		if (EraManager.CurrentEra == EraType.Normal)
 			SetTime(disasterLV);
 
 		if (disasterLV == DisasterLevel.B)
@@ -129,7 +142,7 @@ public class ThrillManager : SingletonMonoBehaviour<ThrillManager>
 
 		if (disasterLV == maxLevel)
 		{
-			if (EraManager.CurrentEra == EraType.Present)
+			if (EraManager.CurrentEra == EraType.Normal)
 				SaveDataManager.Instance.Save(SaveKeyUtility.ReachedLV_A, true);
 			else if (EraManager.CurrentEra == EraType.Future)
 				SaveDataManager.Instance.Save(SaveKeyUtility.ReachedLV_A_Future, true);
@@ -143,7 +156,7 @@ public class ThrillManager : SingletonMonoBehaviour<ThrillManager>
 	{
 		int hour;
 
-		if (EraManager.CurrentEra == EraType.Present)
+		if (EraManager.CurrentEra == EraType.Normal)
 			hour = ScriptableObjectManager.EnemyData.EnemySpawnList[(int)disasterLV].Hour;
 		else
 			hour = ScriptableObjectManager.EnemyData.EnemySpawnList_Future[(int)disasterLV].Hour;

@@ -1,6 +1,25 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum VehicleType
+{
+    Other,
+    Dragon,
+    Zebra,
+    Cow,
+    Robo,
+    Ship,
+}
+
+/// <summary>
+/// Index into VehicleManager.CityVehicleList, so the order must match that list.
+/// </summary>
+public enum CityVehicleType
+{
+    Car_CargoTruck,
+    AKIRA,
+}
+
 public class VehicleManager : SingletonSerializedMonoBehaviour<VehicleManager>
 {
     [SerializeField] Dictionary<VehicleType, float> VehicleCamZs = new Dictionary<VehicleType, float>();

@@ -1,5 +1,26 @@
 using UnityEngine;
 
+/// <summary>
+/// Zones the deer can stand in. None (0) is the default of unset fields and means "no zone";
+/// Other is the open city.
+/// </summary>
+public enum ZoneType
+{
+    None,
+    Other,
+    Othello,
+    AnimalPuzzle,
+    EnemyEditor,
+    Bread,
+    TimeTravel,
+    BossDeer,
+    DLC_Induction,
+    DLC_Skin_Tiger,
+    DLC_Skin_Bear,
+    DLC_Skin_You,
+    DLC_Skin_Giraffe,
+}
+
 [RequireComponent(typeof(Zones))]
 public class ZoneManager : SingletonMonoBehaviour<ZoneManager>
 {

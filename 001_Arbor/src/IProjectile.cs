@@ -1,0 +1,7 @@
+/// <summary>
+/// 弾。ProjectileManager.AddProjectile がコンポーネントとして付けて Initialize を呼ぶ。
+/// </summary>
+public interface IProjectile
+{
+    void Initialize(ProjectileData projectileData);
+}

@@ -1,0 +1,92 @@
+// Stand-in for Steamworks.NET: achievements kept in memory, DLC not owned unless a test says so, store overlay calls recorded.
+using System;
+using System.Collections.Generic;
+
+namespace Steamworks
+{
+    public struct AppId_t : IEquatable<AppId_t>
+    {
+        public uint m_AppId;
+
+        public AppId_t(uint value) { m_AppId = value; }
+
+        public bool Equals(AppId_t other) { return m_AppId == other.m_AppId; }
+        public override bool Equals(object other) { return other is AppId_t && Equals((AppId_t)other); }
+        public override int GetHashCode() { return m_AppId.GetHashCode(); }
+        public override string ToString() { return m_AppId.ToString(); }
+        public static bool operator ==(AppId_t a, AppId_t b) { return a.m_AppId == b.m_AppId; }
+        public static bool operator !=(AppId_t a, AppId_t b) { return a.m_AppId != b.m_AppId; }
+        public static explicit operator AppId_t(uint value) { return new AppId_t(value); }
+        public static explicit operator uint(AppId_t id) { return id.m_AppId; }
+    }
+
+    public enum EOverlayToStoreFlag
+    {
+        k_EOverlayToStoreFlag_None = 0,
+        k_EOverlayToStoreFlag_AddToCart = 1,
+        k_EOverlayToStoreFlag_AddToCartAndShow = 2,
+    }
+
+    public static class SteamUserStats
+    {
+        // Every achievement set so far; StoreStats counts the uploads.
+        public static readonly HashSet<string> Achievements = new HashSet<string>();
+        public static int StoreCount;
+
+        public static bool SetAchievement(string pchName)
+        {
+            Achievements.Add(pchName);
+            return true;
+        }
+
+        public static bool GetAchievement(string pchName, out bool pbAchieved)
+        {
+            pbAchieved = Achievements.Contains(pchName);
+            return true;
+        }
+
+        public static bool StoreStats()
+        {
+            StoreCount++;
+            return true;
+        }
+    }
+
+    public static class SteamApps
+    {
+        static readonly HashSet<AppId_t> owned = new HashSet<AppId_t>();
+
+        public static bool BIsDlcInstalled(AppId_t appID) { return owned.Contains(appID); }
+        public static bool BIsSubscribedApp(AppId_t appID) { return owned.Contains(appID); }
+
+        // Only a test grants ownership.
+        public static void SetDlcOwnedForTest(AppId_t appID, bool isOwned)
+        {
+            if (isOwned) owned.Add(appID); else owned.Remove(appID);
+        }
+
+        internal static void Reset() { owned.Clear(); }
+    }
+
+    public static class SteamFriends
+    {
+        // The last store page opened through the overlay, and how many times it was opened.
+        public static AppId_t LastStoreAppId;
+        public static EOverlayToStoreFlag LastStoreFlag;
+        public static int StoreOpenCount;
+
+        public static void ActivateGameOverlayToStore(AppId_t nAppID, EOverlayToStoreFlag eFlag)
+        {
+            LastStoreAppId = nAppID;
+            LastStoreFlag = eFlag;
+            StoreOpenCount++;
+        }
+
+        public static string GetPersonaName() { return "Player"; }
+    }
+
+    public static class SteamUtils
+    {
+        public static AppId_t GetAppID() { return default(AppId_t); }
+    }
+}

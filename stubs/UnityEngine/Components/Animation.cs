@@ -1,0 +1,100 @@
+// Stand-in for Unity's Animator and its types: parameters are kept and read back, Play/CrossFade
+// keep the state name. No playback: state machine behaviours and animation events are called by
+// the host or a test, as the engine would.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
+        public AnimatorControllerParameterType type { get; set; }
+    }
+
+    public struct AnimatorStateInfo { }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip { get; set; }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        // Parameters in the order they were first set (or declared by the host), with their values.
+        readonly List<AnimatorControllerParameter> m_Params = new List<AnimatorControllerParameter>();
+        readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
+        readonly Dictionary<int, string> m_States = new Dictionary<int, string>();
+        readonly Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
+
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+        /// <summary>The state last started by Play/CrossFade on any layer (null before any).</summary>
+        public string CurrentStateName { get; private set; }
+
+        public AnimatorControllerParameter[] parameters { get { return m_Params.ToArray(); } }
+
+        /// <summary>Declares a parameter as the controller asset would (host use).</summary>
+        public void AddParameter(string name, AnimatorControllerParameterType type)
+        {
+            if (m_Params.Any(p => p.name == name)) return;
+            m_Params.Add(new AnimatorControllerParameter { name = name, type = type });
+        }
+
+        void Set(string name, AnimatorControllerParameterType type, float value)
+        {
+            AddParameter(name, type);
+            m_Values[name] = value;
+        }
+
+        float Get(string name) { float v; return m_Values.TryGetValue(name, out v) ? v : 0f; }
+
+        public void SetFloat(string name, float value) { Set(name, AnimatorControllerParameterType.Float, value); }
+        public float GetFloat(string name) { return Get(name); }
+        public void SetInteger(string name, int value) { Set(name, AnimatorControllerParameterType.Int, value); }
+        public int GetInteger(string name) { return (int)Get(name); }
+        public void SetBool(string name, bool value) { Set(name, AnimatorControllerParameterType.Bool, value ? 1f : 0f); }
+        public bool GetBool(string name) { return Get(name) != 0f; }
+        /// <summary>A set trigger reads true through GetBool until ResetTrigger.</summary>
+        public void SetTrigger(string name) { Set(name, AnimatorControllerParameterType.Trigger, 1f); }
+        public void ResetTrigger(string name) { Set(name, AnimatorControllerParameterType.Trigger, 0f); }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { StartState(stateName, layer); }
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f) { StartState(stateName, layer); }
+        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f) { StartState(stateName, layer); }
+
+        void StartState(string stateName, int layer)
+        {
+            m_States[layer < 0 ? 0 : layer] = stateName;
+            CurrentStateName = stateName;
+        }
+
+        /// <summary>The state last started on a layer (null before any).</summary>
+        public string GetCurrentStateName(int layerIndex) { string s; return m_States.TryGetValue(layerIndex, out s) ? s : null; }
+
+        /// <summary>One clip named after the layer's current state; empty before any state is started.</summary>
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
+        {
+            string s = GetCurrentStateName(layerIndex);
+            if (s == null) return new AnimatorClipInfo[0];
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = s } } };
+        }
+
+        public void SetLayerWeight(int layerIndex, float weight) { m_LayerWeights[layerIndex] = weight; }
+        public float GetLayerWeight(int layerIndex) { float w; return m_LayerWeights.TryGetValue(layerIndex, out w) ? w : (layerIndex == 0 ? 1f : 0f); }
+    }
+}

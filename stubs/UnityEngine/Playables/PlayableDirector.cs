@@ -1,0 +1,44 @@
+// Stand-in for Unity's PlayableDirector (Timeline): no tracks are played, but time runs. While
+// playing, time advances each frame; at the end (time >= duration) it stops and raises `stopped`,
+// as the engine does at a timeline's end.
+using System;
+
+namespace UnityEngine.Playables
+{
+    public enum PlayState { Paused = 0, Playing = 1 }
+
+    public enum DirectorUpdateMode { DSPClock = 0, GameTime = 1, UnscaledGameTime = 2, Manual = 3 }
+
+    public class PlayableDirector : Behaviour
+    {
+        public event Action<PlayableDirector> stopped;
+
+        public double time { get; set; }
+        /// <summary>The timeline's length in seconds; the host sets it as the asset would.</summary>
+        public double duration { get; set; }
+        public PlayState state { get; private set; }
+        /// <summary>UnscaledGameTime by default: this game runs its timelines with timeScale at 0.</summary>
+        public DirectorUpdateMode timeUpdateMode { get; set; } = DirectorUpdateMode.UnscaledGameTime;
+
+        public void Play() { state = PlayState.Playing; }
+        public void Pause() { state = PlayState.Paused; }
+        public void Resume() { state = PlayState.Playing; }
+
+        /// <summary>Stops, rewinds and raises `stopped`.</summary>
+        public void Stop()
+        {
+            state = PlayState.Paused;
+            time = 0;
+            stopped?.Invoke(this);
+        }
+
+        // Called each frame by the engine while enabled and active.
+        void Update()
+        {
+            if (state != PlayState.Playing) return;
+            if (timeUpdateMode == DirectorUpdateMode.GameTime) time += Time.deltaTime;
+            else if (timeUpdateMode != DirectorUpdateMode.Manual) time += Time.unscaledDeltaTime;
+            if (time >= duration) Stop();
+        }
+    }
+}

@@ -1,0 +1,126 @@
+// Stand-in for UnityEngine.UI's controls. Setting a value raises the control's event when the value
+// changes, as Unity's controls do when the user changes them; a click (ExecuteEvents or a test)
+// presses a Button or flips a Toggle.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public struct Navigation
+    {
+        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3, Explicit = 4 }
+
+        public Mode mode { get; set; }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+        public Navigation navigation { get; set; } = new Navigation { mode = Navigation.Mode.Automatic };
+
+        /// <summary>Makes this the current event system's selection.</summary>
+        public virtual void Select()
+        {
+            if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+
+        protected bool CanUse() { return isActiveAndEnabled && interactable; }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        public virtual void OnPointerClick(PointerEventData eventData) { if (CanUse()) onClick.Invoke(); }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        bool m_IsOn;
+
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData) { if (CanUse()) isOn = !isOn; }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+
+        float m_Value, m_Min, m_Max = 1f;
+        bool m_WholeNumbers;
+
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
+        public float minValue { get { return m_Min; } set { m_Min = value; this.value = m_Value; } }
+        public float maxValue { get { return m_Max; } set { m_Max = value; this.value = m_Value; } }
+        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; this.value = m_Value; } }
+
+        /// <summary>Clamped to min..max (rounded with wholeNumbers); a change raises onValueChanged.</summary>
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float v = Clamp(value);
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+
+        float Clamp(float v)
+        {
+            v = Mathf.Clamp(v, Mathf.Min(m_Min, m_Max), Mathf.Max(m_Min, m_Max));
+            return m_WholeNumbers ? Mathf.Round(v) : v;
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        public class OptionData
+        {
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+            public string text { get; set; }
+        }
+
+        public class DropdownEvent : UnityEvent<int> { }
+
+        int m_Value;
+
+        public List<OptionData> options { get; set; } = new List<OptionData>();
+        public Text captionText { get; set; }
+        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+
+        /// <summary>Clamped to the options; a change shows the option's text in the caption and
+        /// raises onValueChanged.</summary>
+        public int value
+        {
+            get { return m_Value; }
+            set
+            {
+                if (value == m_Value || options.Count == 0) return;
+                m_Value = Mathf.Clamp(value, 0, options.Count - 1);
+                RefreshShownValue();
+                onValueChanged.Invoke(m_Value);
+            }
+        }
+
+        public void RefreshShownValue()
+        {
+            if (captionText != null && m_Value >= 0 && m_Value < options.Count) captionText.text = options[m_Value].text;
+        }
+    }
+}
