@@ -19,6 +19,14 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
         Engine.Reset();
         ResetStatics(typeof(SaveDataManager).Assembly);
+        ResetStatics(typeof(SceneTable).Assembly);
+        SceneTable.Register();
+    }
+
+    /// <summary>Starts the game in the given scene, as the start does with "Load Scene".</summary>
+    protected static void StartGame(string firstScene)
+    {
+        Engine.Start(firstScene, typeof(SaveDataManager).Assembly);
     }
 
     public void Dispose()
