@@ -61,6 +61,28 @@ public static class Build
         return a;
     }
 
+    /// <summary>
+    /// Gives each serialised object field of the component that is still empty a child object of
+    /// its type (a GameObject, or one holding that component), named after the field: the
+    /// plainest form of the UI elements a scene holds for it.
+    /// </summary>
+    public static T Fill<T>(T component, params string[] except) where T : Component
+    {
+        for (var t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || Array.IndexOf(except, f.Name) >= 0) continue;
+                if (f.GetValue(component) is UnityEngine.Object existing && existing) continue;
+                if (f.FieldType == typeof(GameObject)) f.SetValue(component, Object(f.Name, component.transform));
+                else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                {
+                    var go = Object(f.Name, component.transform);
+                    f.SetValue(component, f.FieldType == typeof(Transform) ? go.transform : go.AddComponent(f.FieldType));
+                }
+            }
+        return component;
+    }
+
     /// <summary>A blank placeholder for missing art or sound.</summary>
     public static T Blank<T>(string name) where T : UnityEngine.Object, new()
     {

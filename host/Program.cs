@@ -1,16 +1,44 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The start: plays the engine's part. It fills the engine's scene and resource registry with
-/// what Unity would load, runs the game's start-up methods, loads the first scene and runs frames.
+/// The start: plays the engine's part. It fills the engine's registry with what Unity would load,
+/// runs the game's [RuntimeInitializeOnLoadMethod] methods, loads "Load Scene" first and runs
+/// frames, printing the log. From the title it goes on as a player would, through the UI handlers.
 /// </summary>
 public static class Program
 {
     public static int Main(string[] args)
     {
-        Engine.Reset();
-        Console.WriteLine("Engine ready.");
-        return 0;
+        SceneTable.Register();
+        Engine.Start(SceneName.LoadScene, typeof(SaveDataManager).Assembly);
+        if (!RunUntil(SceneName.Title)) return 1;
+
+        // The player presses start on the title, then picks the game from the title menu.
+        Engine.Frames(10);
+        TitleManager.Instance.StartTitle();
+        Engine.Frames(10);
+        TitleManager.Instance.StartScene();
+        var next = SaveDataManager.Instance.Load(SaveKeyUtility.DoneCharaEdit, false) ? SceneName.City : SceneName.CharacterEdit;
+        if (!RunUntil(next)) return 1;
+        Engine.Seconds(2);
+        return Engine.Exceptions.Count == 0 ? 0 : 1;
+    }
+
+    /// <summary>Runs frames until the scene is the active one (at most a minute of game time).</summary>
+    static bool RunUntil(string scene)
+    {
+        for (int i = 0; i < 3000 && !Application.isQuitting; i++)
+        {
+            if (SceneManager.GetActiveScene().name == scene)
+            {
+                Console.WriteLine("Scene reached: " + scene);
+                return true;
+            }
+            Engine.Frame();
+        }
+        Console.Error.WriteLine("Did not reach scene: " + scene);
+        return false;
     }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -35,15 +38,38 @@ public abstract class GameTest : IDisposable
         if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
     }
 
-    /// <summary>Sets every static field of the game back to its start value.</summary>
+    static readonly Dictionary<FieldInfo, object> s_Start = new Dictionary<FieldInfo, object>();
+
+    /// <summary>
+    /// Sets every static field of the assembly back to its value at the program's start (taken
+    /// the first time); collections get their start contents back.
+    /// </summary>
     static void ResetStatics(Assembly assembly)
     {
         foreach (var type in assembly.GetTypes())
         {
             if (type.ContainsGenericParameters) continue;
             foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
+            {
+                if (f.IsLiteral) continue;
+                object start;
+                if (!s_Start.TryGetValue(f, out start))
+                {
+                    RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                    s_Start[f] = start = Copy(f.GetValue(null));
+                }
+                if (!f.IsInitOnly) f.SetValue(null, Copy(start));
+                else if (f.GetValue(null) is IList list && !(list is Array)) { list.Clear(); foreach (var x in (IList)start) list.Add(x); }
+                else if (f.GetValue(null) is IDictionary dict) { dict.Clear(); foreach (DictionaryEntry e in (IDictionary)start) dict[e.Key] = e.Value; }
+                else f.GetValue(null)?.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(f.GetValue(null), null);
+            }
         }
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array a) return a.Clone();
+        if (value is ICollection && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+        return value;
     }
 }

@@ -85,6 +85,19 @@ namespace UnityEngine
         public Vector3 ClosestPoint(Vector3 position) { return ClosestPointOnBounds(position); }
     }
 
+    // Box and sphere colliders: the scene table's trigger volumes.
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+    }
+
     public class CapsuleCollider : Collider
     {
         public Vector3 center { get; set; }
@@ -139,16 +152,24 @@ namespace UnityEngine
         public const int AllLayers = -1;
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
+        /// <summary>
+        /// The physics world's answer to a ray, when a host or test gives one (as it sends trigger
+        /// messages): the collider that the ray meets, or null. Unset, every cast reports no hit.
+        /// </summary>
+        public static System.Func<Ray, Collider> RayHit { get; set; }
+
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
-            hitInfo = default(RaycastHit);
-            return false;
+            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             hitInfo = default(RaycastHit);
-            return false;
+            var c = RayHit != null ? RayHit(new Ray(origin, direction)) : null;
+            if (c == null) return false;
+            hitInfo = new RaycastHit { collider = c, point = c.transform.position, normal = -direction.normalized, distance = Vector3.Distance(origin, c.transform.position) };
+            return hitInfo.distance <= maxDistance;
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
@@ -156,7 +177,7 @@ namespace UnityEngine
             return new Collider[0];
         }
 
-        internal static void ResetState() { gravity = new Vector3(0f, -9.81f, 0f); }
+        internal static void ResetState() { gravity = new Vector3(0f, -9.81f, 0f); RayHit = null; }
     }
 
     public struct LayerMask

@@ -49,7 +49,7 @@ namespace UnityEngine
         static readonly List<Object> s_DestroyQueue = new List<Object>();
         static readonly List<KeyValuePair<Object, float>> s_TimedDestroys = new List<KeyValuePair<Object, float>>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-        static readonly List<Tuple<string, LoadSceneMode, AsyncOperation>> s_SceneLoads = new List<Tuple<string, LoadSceneMode, AsyncOperation>>();
+        static readonly List<Tuple<string, LoadSceneMode, AsyncOperation, int>> s_SceneLoads = new List<Tuple<string, LoadSceneMode, AsyncOperation, int>>();
         static readonly List<KeyValuePair<AsyncOperation, Action>> s_Async = new List<KeyValuePair<AsyncOperation, Action>>();
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
@@ -436,7 +436,8 @@ namespace UnityEngine
             foreach (var load in s_SceneLoads.ToList())
             {
                 var op = load.Item3;
-                if (op != null && !op.allowSceneActivation) { op.progress = 0.9f; continue; }
+                // An asynchronous load takes at least the frame after the one that asked for it.
+                if (op != null && (!op.allowSceneActivation || Time.frameCount <= load.Item4)) { op.progress = 0.9f; continue; }
                 s_SceneLoads.Remove(load);
                 LoadNow(load.Item1, load.Item2, null);
                 if (op != null) op.Finish();
@@ -449,7 +450,7 @@ namespace UnityEngine
 
         internal static void QueueSceneLoad(string name, LoadSceneMode mode, AsyncOperation op)
         {
-            s_SceneLoads.Add(Tuple.Create(name, mode, op));
+            s_SceneLoads.Add(Tuple.Create(name, mode, op, Time.frameCount));
         }
 
         internal static void UnloadScene(SceneData scene)
@@ -497,7 +498,7 @@ namespace UnityEngine
             if (depth > 7) return;
             foreach (var f in Fields(target.GetType()))
             {
-                if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || Attribute.IsDefined(f, typeof(SerializeField)))) continue;
+                if (f.IsInitOnly || f.Attributes.HasFlag(FieldAttributes.NotSerialized) || !(f.IsPublic || Attribute.IsDefined(f, typeof(SerializeField)))) continue;
                 var type = f.FieldType;
                 if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type)) continue;
                 object value = null;
