@@ -1,0 +1,163 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class OthelloTests : GameTest
+{
+    OthelloManager manager;
+    Othello othello;
+
+    void Press(string button)
+    {
+        Input.SetButton(button, true);
+        Engine.Frame();
+        Input.SetButton(button, false);
+        Engine.Frame();
+    }
+
+    /// <summary>Starts the Othello scene and goes through the rules pages to the mode choice.</summary>
+    void Open()
+    {
+        StartGame(SceneTable.OthelloScene);
+        Engine.Frame();
+        manager = OthelloManager.Instance;
+        othello = manager.othello;
+        var pages = Build.Get<System.Collections.Generic.List<GameObject>>(manager, "DiscriptionObjList");
+        Assert.True(pages[0].activeSelf);
+        Press("Jump");
+        Assert.True(pages[1].activeSelf);
+        Press("Jump");
+        Assert.True(Build.Get<SelectableButtonParent>(manager, "BattleChoiceObject").gameObject.activeSelf);
+    }
+
+    Stone[,] Board()
+    {
+        var cells = Build.Get<OthelloCell[,]>(othello, "board");
+        var stones = new Stone[6, 6];
+        for (int x = 0; x < 6; x++) for (int y = 0; y < 6; y++) stones[x, y] = cells[x, y].stone;
+        return stones;
+    }
+
+    int Count(Stone s)
+    {
+        int n = 0;
+        foreach (var stone in Board()) if (stone == s) n++;
+        return n;
+    }
+
+    /// <summary>Lays out the board, as a game could have left it.</summary>
+    void Lay(params string[] rows)
+    {
+        var cells = Build.Get<OthelloCell[,]>(othello, "board");
+        for (int y = 0; y < 6; y++)
+            for (int x = 0; x < 6; x++)
+                cells[x, y].Set(rows[y][x] == 'B' ? Stone.Black : rows[y][x] == 'W' ? Stone.White : Stone.Empty);
+    }
+
+    [Fact]
+    public void J49_PlayerMovesThenTheCowAnswers()
+    {
+        Open();
+        manager.ChooseMode(true);
+        Engine.Frame();
+        Assert.Equal(2, Count(Stone.Black));
+
+        // The cursor starts on (4,2) of the board; OK there flips nothing and places nothing.
+        Press("Jump");
+        Assert.Equal(2, Count(Stone.Black));
+        // Left, then down twice: board cell (4,3), which closes the line over (3,3).
+        Input.SetKey(KeyCode.LeftArrow, true); Engine.Frame(); Input.SetKey(KeyCode.LeftArrow, false); Engine.Frame();
+        for (int i = 0; i < 2; i++) { Input.SetKey(KeyCode.DownArrow, true); Engine.Frame(); Input.SetKey(KeyCode.DownArrow, false); Engine.Frame(); }
+        Press("Jump");
+        Assert.Equal(Stone.Black, Board()[3, 3]);
+        Assert.Equal(4, Count(Stone.Black));
+        Assert.True(manager.TextObj_CowTurn.activeSelf);
+
+        // The cow thinks for 1 to 3 seconds, then plays a legal move.
+        Engine.Seconds(3.1f);
+        Assert.Equal(6, Count(Stone.Black) + Count(Stone.White));
+        Assert.True(Count(Stone.White) >= 2);
+        Assert.True(manager.TextObj_YouTurn.activeSelf);
+        Assert.Equal(Count(Stone.Black).ToString(), Build.Get<Text>(manager, "CowCountText_Black").text);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AMoveFlipsEveryLineItClosesThenTheTurnPassesOrIsSkipped()
+    {
+        Open();
+        manager.ChooseMode(false);
+        Engine.Frame();
+        Lay("B.B...",
+            "WW....",
+            ".W....",
+            "......",
+            "......",
+            "......");
+        // A cell that closes no line is refused.
+        othello.ClickCell(5, 5);
+        Assert.Equal(Stone.Empty, Board()[5, 5]);
+        // (0,2) closes the column and the diagonal, not the row over (1,2).
+        othello.ClickCell(0, 2);
+        Assert.Equal(Stone.Black, Board()[0, 1]);
+        Assert.Equal(Stone.Black, Board()[1, 1]);
+        Assert.Equal(Stone.White, Board()[1, 2]);
+        Assert.True(manager.TextObj_Player2Turn.activeSelf);
+
+        // White has no move after this one: it is told so, and Black plays again.
+        Lay("BW....",
+            "......",
+            "......",
+            "......",
+            "......",
+            "....WB");
+        Build.Set(othello, "player", Stone.Black);
+        Build.Set(othello, "rival", Stone.White);
+        othello.ClickCell(2, 0);
+        Assert.True(manager.TextObj_CantPutWhite.activeSelf);
+        Assert.True(manager.TextObj_Player1Turn.activeSelf);
+        othello.ClickCell(3, 5);
+        Assert.Equal(Stone.Black, Board()[4, 5]);
+    }
+
+    [Fact]
+    public void TheGameEndsWhenNeitherSideCanMove()
+    {
+        Open();
+        manager.ChooseMode(true);
+        Engine.Frame();
+        // Black's last move leaves White nothing and Black nothing: Black wins against the cow.
+        Lay("BBBBBB",
+            "BBBBBB",
+            "BBBBBB",
+            "BBBBBB",
+            "BBBBBW",
+            "BBBBW.");
+        othello.ClickCell(5, 5);
+        Assert.True(manager.TextObj_YouWin.activeSelf);
+        Assert.True(Build.Get<SelectableButtonParent>(manager, "ResultObject").gameObject.activeSelf);
+        Assert.Equal("36", Build.Get<Text>(manager, "CowCountText_Black").text);
+
+        manager.QuitButton();
+        for (int i = 0; i < 300 && SceneManager.GetActiveScene().name != SceneName.City; i++) Engine.Frame();
+        Assert.Equal(SceneName.City, SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void RetryReloadsTheSceneAndTheCursorWraps()
+    {
+        Open();
+        manager.ChooseMode(false);
+        Engine.Frame();
+        var select = othello.OthelloSelectScript;
+        select.Move(-1, 6);
+        Assert.Equal(new Vector2Int(5, 0), Build.Get<Vector2Int>(select, "currentPosition"));
+
+        manager.RetryButton();
+        var old = manager;
+        for (int i = 0; i < 300 && (old != null || OthelloManager.Instance == null); i++) Engine.Frame();
+        Assert.Equal(SceneTable.OthelloScene, SceneManager.GetActiveScene().name);
+        Assert.NotSame(old, OthelloManager.Instance);
+    }
+}
