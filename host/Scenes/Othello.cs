@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -22,9 +23,16 @@ public static partial class SceneTable
         return Engine.CreateAsset(() => Build.Object(name, null, typeof(MeshRenderer)));
     }
 
-    static SelectableButtonParent ButtonPanel(string name, Transform parent)
+    /// <summary>A panel of navigable buttons, each choosing its action.</summary>
+    static SelectableButtonParent ButtonPanel(string name, Transform parent, params (string, UnityAction)[] buttons)
     {
         var panel = Build.Object(name, parent, typeof(CanvasGroup)).AddComponent<SelectableButtonParent>();
+        foreach (var (label, action) in buttons)
+        {
+            var go = Build.Object(label, panel.transform, typeof(RectTransform));
+            var button = Build.Add<SelectableButton>(go, "selectedMark", Build.Object("Selected", go.transform));
+            Build.Get<UnityEvent>(button, "ChoosedEvent").AddPersistentListener(action);
+        }
         panel.gameObject.SetActive(false);
         return panel;
     }
@@ -46,17 +54,20 @@ public static partial class SceneTable
 
         var rules = Build.Object("Rules", canvas);
         var pages = new List<GameObject> { Build.Object("Rules 1", rules.transform), Build.Object("Rules 2", rules.transform) };
-        var manager = Build.Add<OthelloManager>(Build.Object("OthelloManager", canvas),
+        var managerGo = Build.Object("OthelloManager", canvas);
+        var manager = managerGo.AddComponent<OthelloManager>();
+        Build.Add<OthelloManager>(managerGo,
             "BGM", Build.Blank<AudioClip>("Othello BGM"),
             "DiscrptionObject", rules,
             "DiscriptionObjList", pages,
-            "BattleChoiceObject", ButtonPanel("Battle Choice", canvas),
-            "ResultObject", ButtonPanel("Result", canvas),
+            "BattleChoiceObject", ButtonPanel("Battle Choice", canvas, ("Cow", () => manager.ChooseMode(true)), ("Two Players", () => manager.ChooseMode(false))),
+            "ResultObject", ButtonPanel("Result", canvas, ("Retry", manager.RetryButton), ("Quit", manager.QuitButton)),
             "othello", othello,
             "CowCountText_Black", Build.Object("Black Count", canvas, typeof(Text)).GetComponent<Text>(),
             "CowCountText_White", Build.Object("White Count", canvas, typeof(Text)).GetComponent<Text>());
         Build.Fill(manager);
 
-        Build.Add<MenuManagerWithoutUIManager>(Build.Object("Menu", canvas), "MenuParent", ButtonPanel("Menu Panel", canvas));
+        var menu = Build.Object("Menu", canvas).AddComponent<MenuManagerWithoutUIManager>();
+        menu.MenuParent = ButtonPanel("Menu Panel", canvas, ("Back", () => menu.DoMenu(false)), ("Quit", manager.QuitButton));
     }
 }
