@@ -59,7 +59,8 @@ public abstract class GameTest : IDisposable
                     s_Start[f] = start = Copy(f.GetValue(null));
                 }
                 if (!f.IsInitOnly) f.SetValue(null, Copy(start));
-                else if (f.GetValue(null) is IList list && !(list is Array)) { list.Clear(); foreach (var x in (IList)start) list.Add(x); }
+                else if (f.GetValue(null) is Array array) Array.Copy((Array)start, array, array.Length);
+                else if (f.GetValue(null) is IList list) { list.Clear(); foreach (var x in (IList)start) list.Add(x); }
                 else if (f.GetValue(null) is IDictionary dict) { dict.Clear(); foreach (DictionaryEntry e in (IDictionary)start) dict[e.Key] = e.Value; }
                 else f.GetValue(null)?.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(f.GetValue(null), null);
             }

@@ -45,10 +45,9 @@ public class CowFly : MonoBehaviour
 
         float anim_dragon_vertical = animator_dragon.GetFloat("Vertical");
         float anim_dragon_h = animator_dragon.GetFloat("Horizontal");
-        // The axes are summed before taking the absolute value, so opposite inputs cancel. For
-        // example, Vertical 0.5 with Horizontal -0.5 gives 0 and the cow stands.
-        if (Mathf.Abs(anim_dragon_vertical
-            + anim_dragon_h)
+        // Either axis moving makes the cow walk, whatever their signs.
+        if (Mathf.Abs(anim_dragon_vertical)
+            + Mathf.Abs(anim_dragon_h)
             > 0.1f)
         {
             animator_cow.SetBool("isWalking", true);

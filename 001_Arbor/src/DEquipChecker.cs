@@ -17,6 +17,15 @@ public enum DEquipType
     DLC_GatlingGun,
     DLC_Chainsaw,
     DLC_Sushi,
+    Boots,
+    FlightUnit,
+    MaxPower,
+    NoDamage,
+    Juke,
+    SG01,
+    RocketPods,
+    FT01,
+    Rpg,
 }
 
 public class DEquipChecker : UpdateFromExSerialized

@@ -25,13 +25,13 @@ public class DEquip_SG01 : DEquip_Gun
         for (int i = 0; i < bulletCount; i++)
         {
 
-            // Offsets accumulate across pellets, so later pellets drift further; 5 pellets at 5
-            // can stray up to 25 per axis.
-            endPosition.x += Random.Range(-random, random);
-            endPosition.y += Random.Range(-random, random);
-            endPosition.z += Random.Range(-random, random);
+            // Each pellet strays up to random per axis from the aim point.
+            Vector3 pelletEnd = endPosition;
+            pelletEnd.x += Random.Range(-random, random);
+            pelletEnd.y += Random.Range(-random, random);
+            pelletEnd.z += Random.Range(-random, random);
 
-            ProjectileManager.AddProjectile(DAttackType, gunType, firePosition, endPosition);
+            ProjectileManager.AddProjectile(DAttackType, gunType, firePosition, pelletEnd);
         }
     }
 }

@@ -37,9 +37,9 @@ public class DStatus : UpdateFromEx
     //オーバーキル
     public void KillDeer()
     {
-        // The -100 is multiplied here and divided again in ChangeHP, so 100 HP is always removed
-        // whatever the Durability.
-        ChangeHP(-100f * Durability);
+        // Multiplied here and divided again in ChangeHP, so the whole MaxHP is removed whatever
+        // the Durability or the number of hearts.
+        ChangeHP(-MaxHP * Durability);
     }
 
     //ダメージ受けたor回復時

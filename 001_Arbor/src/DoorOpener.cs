@@ -33,8 +33,8 @@ public class DoorOpener : UpdateFromEx
     {
         // Uses a realtime wait, so Time.timeScale does not stretch the delay.
         yield return new WaitForSecondsRealtime(closeDelay);
-        // The door swings shut only if something left the trigger before the delay ended.
-        if (isClosed)
+        // The door swings shut after the delay, once whatever opened it has left the trigger.
+        while (!isClosed) yield return null;
         {
             doorBoneTra.transform.DOLocalRotate(new Vector3(0, 0, -90), openSpeed);
         }

@@ -7,9 +7,9 @@ public class EnemyAttackParticle : MonoBehaviour
 	EnemyAttack eAttack;
 
 	void Start() {
-		// Attack data comes from the first attack of this enemy type's entry.
+		// Attack data comes from this enemy type's entry, at attackIndex.
 		var dataSource = ScriptableObjectManager.EnemyData;
-		eAttack = dataSource.EnemyList[(int)enemyType].EnemyAttackList[0];
+		eAttack = dataSource.EnemyList[(int)enemyType].EnemyAttackList[attackIndex];
 	}
 
 	void OnParticleCollision(GameObject other) {

@@ -172,12 +172,12 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
     {
         var span = Time.realtimeSinceStartup - extinctStartTime;
         
-        // Adding the span to the epoch turns seconds into h:mm:ss; 3725 s gives "1:02:5", since
-        // seconds are not zero-padded. Spans of a day or more wrap the hour.
+        // Adding the span to the epoch turns seconds into h:mm:ss; 3725 s gives "1:02:05". Spans
+        // of a day or more wrap the hour.
         DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         dt = dt.AddSeconds(span);
 
-        return dt.Hour.ToString() + ":" + dt.Minute.ToString("00") + ":" + dt.Second.ToString();
+        return dt.Hour.ToString() + ":" + dt.Minute.ToString("00") + ":" + dt.Second.ToString("00");
     }
 
     public void EnemyDied(Transform target)

@@ -44,7 +44,7 @@ public class Lightsaber : Grabbable
     {
         if (useKinematic)
         {
-            rigidbody.isKinematic = false;
+            rigidbody.isKinematic = true;
         }
         light.SetActive(true);
         base.GrabbedStart();

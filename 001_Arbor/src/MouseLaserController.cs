@@ -84,8 +84,7 @@ public class MouseLaserController : UpdateFromEx
 
     public void MouthClose()
     {
-        // The returned coroutine is never started here, so this call does not close the mouth.
-        MouthClose(currentIndex_Mouth);
+        StartCoroutine(MouthClose(currentIndex_Mouth));
     }
 
     public void LaserStart()

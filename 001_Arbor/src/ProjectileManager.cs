@@ -130,6 +130,7 @@ public static class ProjectileManager
                 break;
             case GunType.P01:
                 projectileData.prefab = "P01";
+                type = typeof(P01);
                 // P01 always fires at speed 10, overriding any speed passed in by the caller.
                 projectileData.speed = 10;
                 break;

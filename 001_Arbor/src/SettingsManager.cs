@@ -87,7 +87,7 @@ public class SettingsManager : SingletonSerializedMonoBehaviour<SettingsManager>
     public static void Reset()
     {
         int last = DSettings.Language;
-        DSettings = new Settings();
+        DSettings = new Settings { Inithialized = true };
         DSettings.Language = last;
 
         ApplySettings();

@@ -42,7 +42,8 @@ public class ZoneManager : SingletonMonoBehaviour<ZoneManager>
             UIManager.Instance.ZoneButtonActive(true, Instance.currentZoneType);
         }
     }
-    ZoneType currentZoneType;
+    // The deer starts in the open city: DZoneChecker enters a zone only from Other.
+    ZoneType currentZoneType = ZoneType.Other;
     Zones zones;
 
     /// <summary>

@@ -22,7 +22,13 @@ namespace AdvancedCustomizableSystem
         public void SetCharacterSetup(CharacterCustomizationSetup youSetup) => setup = youSetup;
         public void SetMouthOpen(float value) => MouthOpen = value;
         public void SetFaceShape(FaceShapeType type, float weight) => FaceShapes[type] = weight;
-        public void SaveToFile(string path) => SavedPath = path;
+        // The game's copy of the asset keeps the look in the game's save file, under the key that
+        // YouManager reads back ("" = that default file).
+        public void SaveToFile(string path)
+        {
+            SavedPath = path;
+            ES3.Save("CharacterCustom", setup, string.IsNullOrEmpty(path) ? ES3.DefaultFilePath : path);
+        }
 
         // Meshes, materials and blend shapes are rendering: these do nothing.
         public void Setup() { }

@@ -35,8 +35,40 @@ public static class ES3
         }
     }
 
+    // A dictionary whose key is not a plain value (e.g. a struct) is kept as a list of key/value
+    // pairs, since JSON object names are strings only.
+    class StructKeyDictionaries : JsonConverter
+    {
+        static Type[] KeyValue(Type t)
+        {
+            var d = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>) ? t.GetGenericArguments() : null;
+            return d != null && !d[0].IsPrimitive && !d[0].IsEnum && d[0] != typeof(string) ? d : null;
+        }
+
+        public override bool CanConvert(Type objectType) { return KeyValue(objectType) != null; }
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+        {
+            var pairs = new JArray();
+            foreach (System.Collections.DictionaryEntry e in (System.Collections.IDictionary)value)
+                pairs.Add(new JObject { ["Key"] = JToken.FromObject(e.Key, serializer), ["Value"] = e.Value == null ? JValue.CreateNull() : JToken.FromObject(e.Value, serializer) });
+            pairs.WriteTo(writer);
+        }
+
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null) return null;
+            var kv = KeyValue(objectType);
+            var dict = (System.Collections.IDictionary)Activator.CreateInstance(objectType);
+            foreach (var pair in JArray.Load(reader))
+                dict[pair["Key"].ToObject(kv[0], serializer)] = pair["Value"].ToObject(kv[1], serializer);
+            return dict;
+        }
+    }
+
     static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings
     {
+        Converters = { new StructKeyDictionaries() },
         ContractResolver = new FieldsOnlyForEngineTypes(),
         TypeNameHandling = TypeNameHandling.None,
         ObjectCreationHandling = ObjectCreationHandling.Replace,

@@ -84,6 +84,9 @@ namespace MalbersAnimations.HAP
     public class Mountable : MonoBehaviour
     {
         public UnityEvent<bool> OnCanBeMounted = new UnityEvent<bool>();
+        // Raised when a rider gets on and off; the scene wires the mount's own scripts to them.
+        public UnityEvent OnMounted = new UnityEvent();
+        public UnityEvent OnDismounted = new UnityEvent();
         public bool Mounted { get; set; }
 
         Animal animal;
@@ -111,11 +114,15 @@ namespace MalbersAnimations.HAP
         public bool IsRidingDragon { get; set; }
         public int MountPresses { get; private set; }
 
-        // Mounting is not modelled: the press is counted and nothing is mounted.
+        // The mounting animation is not modelled: a press gets on the mount in reach at once, or
+        // off the one ridden.
         public bool GetButtonDown_Mount()
         {
             MountPresses++;
-            return false;
+            if (!Montura) return false;
+            IsRiding = CanDismount = Montura.Mounted = !IsRiding;
+            (IsRiding ? Montura.OnMounted : Montura.OnDismounted).Invoke();
+            return true;
         }
     }
 }

@@ -101,10 +101,27 @@ namespace UnityEngine
             set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; }
         }
 
-        /// <summary>A copy of the array, as Unity hands out; assign it back to change slots.</summary>
+        readonly HashSet<Material> m_Instances = new HashSet<Material>();
+
+        /// <summary>
+        /// A copy of the array, as Unity hands out, each slot this renderer's own instance of its
+        /// material (the asset itself is never handed out); assign it back to change slots.
+        /// </summary>
         public Material[] materials
         {
-            get { return (Material[])m_Materials.Clone(); }
+            get
+            {
+                for (int i = 0; i < m_Materials.Length; i++)
+                {
+                    var m = m_Materials[i];
+                    if (m != null && !m_Instances.Contains(m))
+                    {
+                        m_Materials[i] = new Material(m) { name = m.name + " (Instance)" };
+                        m_Instances.Add(m_Materials[i]);
+                    }
+                }
+                return (Material[])m_Materials.Clone();
+            }
             set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
     }

@@ -29,6 +29,7 @@ namespace I2.Loc
 				mLanguageIndex = 0;
 			else
 				mLanguageIndex = (mLanguageIndex+1)%Languages.Count;
+			LocalizationManager.CurrentLanguage = Languages[mLanguageIndex];
 
 			Invoke ("test", 3);
 		}

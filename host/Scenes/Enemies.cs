@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Arbor;
+using Arbor.StateMachine.StateBehaviours;
+using Cinemachine;
+using MalbersAnimations;
+using TMPro;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.Playables;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Enemies and their state machines: the enemy table and its prefabs in the manager container; in
+/// the city the enemy manager and its extinction screens, the enemy editor, the health bars and item
+/// drops, the destructibles, the power plant with its hamster wheels and mill, and the rhino.
+/// </summary>
+public static partial class SceneTable
+{
+    const string RhinoPath = "Prefabs/City Residents/Rhino Total";
+
+    /// <summary>The world police: everything the spawn tables send, but not civilians, DLC animals or the bosses of other eras.</summary>
+    static bool IsPoliceType(EnemyType t)
+    {
+        return t != EnemyType.CivilMale && t != EnemyType.CivilFemale && t != EnemyType.You_Sheep && t != EnemyType.Deer_Future && t < EnemyType.DLC_Dolphin;
+    }
+
+    static float DurabilityOf(EnemyType t)
+    {
+        switch (t)
+        {
+            case EnemyType.Car_Panda: case EnemyType.Koala_Big_Future_Mini: return 3f;
+            case EnemyType.Cow_Big: case EnemyType.Cow_Big_Future: return 5f;
+            case EnemyType.BigSaru: case EnemyType.Koala_Big: case EnemyType.Koala_Big_Future: return 10f;
+            default: return 1f;
+        }
+    }
+
+    static partial void EnemiesContainer(GameObject container)
+    {
+        var data = Build.Get<EnemyDataScriptable>(container.GetComponentInChildren<ScriptableObjectManager>(true), "enemyData");
+        data.EnemyList = ((EnemyType[])Enum.GetValues(typeof(EnemyType))).Select(type => new Enemy
+        {
+            enemyType = type,
+            Durability = DurabilityOf(type),
+            IsPolice = IsPoliceType(type),
+            // A light hit, and a heavy one that knocks the deer over.
+            EnemyAttackList = new List<EnemyAttack>
+            {
+                new EnemyAttack { Damage = 10, DamageInterval = 0.5f },
+                new EnemyAttack { Damage = 30, activateRagdoll = true, effectType = EffectType.Explosion_M },
+            },
+            EnemyPrefab = Engine.CreateAsset(() => MakeEnemy(type)),
+            Voices_Damaged = new List<AudioClip> { Build.Blank<AudioClip>(type + " Damaged") },
+            Voices_Dead = new List<AudioClip> { Build.Blank<AudioClip>(type + " Dead") },
+            DeadRagdoll = Engine.CreateAsset(() => Build.Object(type + " Ragdoll", null, typeof(Rigidbody))),
+        }).ToArray();
+        data.EnemySpawnList = SpawnTable(EnemyType.Cow_Big, EnemyType.Koala_Big);
+        data.EnemySpawnList_Future = SpawnTable(EnemyType.Cow_Big_Future, EnemyType.Koala_Big_Future);
+    }
+
+    /// <summary>One entry a disaster level, E to A: who comes, the thrill to reach it, the hour it sets.</summary>
+    static EnemySpawn[] SpawnTable(EnemyType cow, EnemyType koala)
+    {
+        var counts = new[]
+        {
+            new[] { (EnemyType.Sheep, 3), (EnemyType.Rabbit, 2) },
+            new[] { (EnemyType.Sheep, 5), (EnemyType.Rabbit, 3), (EnemyType.Car_Panda, 1) },
+            new[] { (EnemyType.Sheep, 5), (EnemyType.Rabbit, 5), (EnemyType.Car_Panda, 2), (cow, 1) },
+            new[] { (EnemyType.Sheep, 10), (EnemyType.Rabbit, 5), (EnemyType.Car_Panda, 3), (cow, 2) },
+            new[] { (EnemyType.Sheep, 10), (koala, 1) },
+        };
+        float[] thrill = { 10, 30, 60, 100, 150 };
+        int[] hours = { 8, 11, 14, 17, 20 };
+        return counts.Select((list, i) => new EnemySpawn
+        {
+            disasterLevel = (DisasterLevel)i,
+            EnemySpawnCountList = list.Select(c => new EnemySpawnCount { enemyType = c.Item1, Count = c.Item2 }).ToList(),
+            NecessaryThrill = thrill[i],
+            Hour = hours[i],
+        }).ToArray();
+    }
+
+    /// <summary>
+    /// An enemy as its prefab holds it: the agent and its FSM, the controller, a body that the
+    /// distance checker hides, its hit box and melee attack, and each kind's own weapon.
+    /// </summary>
+    public static GameObject MakeEnemy(EnemyType type)
+    {
+        var go = Build.Object(type.ToString(), null, typeof(Animator), typeof(NavMeshAgent), typeof(EnemyAgentController), typeof(ArborFSM));
+        bool police = IsPoliceType(type);
+        Build.Set(go.GetComponent<EnemyAgentController>(), "agentMode", police ? AgentMode.Attack : AgentMode.Idle);
+        var fsm = go.GetComponent<ArborFSM>();
+        fsm.graphName = type.ToString();
+        var enemy = Build.Add<EnemyController>(go, "enemyType", type, "arborFSM", fsm, "animator", go.GetComponent<Animator>(), "waitToRevive", 3f);
+        Build.Add<CharacterDistanceChecker>(go, "obj", Build.Object("Body", go.transform, typeof(MeshRenderer)));
+        Build.Object("HitBox", go.transform, typeof(CapsuleCollider), typeof(EnemyHitBox)).layer = LayerMask.NameToLayer("EnemyHitCollider");
+        Build.Add<EnemyHitCollider>(Build.Object("Attack", go.transform), "enemyType", type);
+        AddStates(fsm, enemy, police ? 1 : 3);
+
+        if (type == EnemyType.Rabbit)
+        {
+            // Shoots when its laser sight is on the deer.
+            var laser = Build.Object("LaserSight", go.transform, typeof(LineRenderer));
+            var sight = Build.Add<LaserSight>(laser, "startTransform", Build.Object("Start", laser.transform).transform,
+                "hitPointSphere", Build.Object("HitPoint", laser.transform).transform, "maxDistance", 30f, "lineRenderer", laser.GetComponent<LineRenderer>());
+            Build.Add<EnemyGun>(go, "gunType", GunType.RabbitGun, "laserSight", sight, "FireFXParent", new List<Transform> { laser.transform });
+        }
+        else if (type == EnemyType.Car_Panda)
+        {
+            // Its animation fires bursts at the deer; its bumper hits what it drives into.
+            Build.Add<EnemyGunWithoutHit>(go, "gunType", GunType.SMG02, "enemyController", enemy, "isRapid", true,
+                "bullet_s", Build.Object("Muzzle", go.transform).transform);
+            var bumper = Build.Object("Bumper", go.transform, typeof(BoxCollider));
+            bumper.GetComponent<BoxCollider>().isTrigger = true;
+            Build.Add<EnemyHitColliderSpecial>(bumper, "enemyType", type);
+        }
+        else if (type == EnemyType.Sheep)
+        {
+            // Its spit is a particle stream with the heavy attack.
+            Build.Add<EnemyAttackParticle>(Build.Object("Spit", go.transform, typeof(ParticleSystem)), "enemyType", type, "attackIndex", 1);
+        }
+        return go;
+    }
+
+    /// <summary>
+    /// The enemy FSM: "AgentTransition" goes to the state of the agent's mode (friends and deerified
+    /// ones by friendship); "Attack" closes in on the deer and "AttackNear" strikes; "Attacked"
+    /// counts hits and turns angry after attackedMoveCount, or goes back after 10 s of peace.
+    /// </summary>
+    static void AddStates(ArborFSM fsm, EnemyController enemy, int attackedMoveCount)
+    {
+        var s = new[] { "AgentTransition", "Idle", "Escape", "Attack", "AttackNear", "Follow", "Greet", "Dance", "Friend", "Deefy", "Attacked", "Angry", "Die" }
+            .ToDictionary(n => n, n => fsm.CreateState(n));
+        Func<string, StateLink> link = n => new StateLink { stateID = s[n].stateID };
+        foreach (var state in new[] { s["AgentTransition"], s["Angry"] })
+        {
+            if (state == s["Angry"]) Build.Set(fsm.AddBehaviour<AgentModeChange>(state), "newMode", AgentMode.Attack);
+            var t = fsm.AddBehaviour<AgentModeTransition>(state);
+            foreach (var mode in new[] { "Idle", "Escape", "Attack", "Follow", "Greet", "Dance" }) Build.Set(t, "_State_" + mode, link(mode));
+        }
+        var friend = fsm.AddBehaviour<AgentFriendTransition>(s["AgentTransition"]);
+        Build.Set(friend, "_State_Friend", link("Friend"));
+        Build.Set(friend, "_State_Enemy", link("Deefy"));
+
+        fsm.AddBehaviour<AgentAnimation>(s["Idle"]);
+        fsm.AddBehaviour<AgentAnimation>(s["Follow"]);
+        Build.Set(fsm.AddBehaviour<AgentApproach>(s["Escape"]), "speed", 3f);
+        fsm.AddBehaviour<AgentLookAtDeer>(s["Attack"]);
+        Build.Set(fsm.AddBehaviour<AgentApproach>(s["Attack"]), "speed", 4f);
+        var near = fsm.AddBehaviour<DeerDistanceTransition>(s["Attack"]);
+        Build.Set(near, "_NearDistance", 3f);
+        Build.Set(near, "_NearState", link("AttackNear"));
+        fsm.AddBehaviour<AgentAttack>(s["AttackNear"]);
+        var far = fsm.AddBehaviour<DeerDistanceTransition>(s["AttackNear"]);
+        Build.Set(far, "_FarDistance", 5f);
+        Build.Set(far, "_FarState", link("Attack"));
+        fsm.AddBehaviour<AgentLookAtDeer>(s["Friend"]);
+        Build.Set(fsm.AddBehaviour<AgentAction>(s["Greet"]), "triggerName", "Greet");
+        var dance = fsm.AddBehaviour<AgentAnimatorSetBool>(s["Dance"]);
+        Build.Set(dance, "paramaterName", "Dance");
+        Build.Set(dance, "enable", true);
+        Build.Set(fsm.AddBehaviour<AgentAnimatorSetTrigger>(s["Deefy"]), "paramaterName", "Deefy");
+        Build.Set(fsm.AddBehaviour<AgentAnimatorSetTrigger>(s["Die"]), "paramaterName", "Die");
+        var damage = fsm.AddBehaviour<AgentGetDamage>(s["Attacked"]);
+        Build.Set(damage, "enemyController", enemy);
+        Build.Set(damage, "attackedMoveCount", attackedMoveCount);
+        Build.Set(damage, "_AttackedState", link("Angry"));
+        Build.Set(damage, "_NotAttackedState", link("AgentTransition"));
+    }
+
+    static partial void EnemiesCity()
+    {
+        var canvas = CityCanvas.transform;
+        // (The spawned enemies' and bodies' parents, SpawnParentManager, come with the ride part.)
+        Build.Object("Exploder", null, typeof(Exploder.Utils.ExploderSingleton));
+
+        // The enemy manager: spawn points round the city, and the extinction screens.
+        var spawnPoints = new List<Transform>();
+        for (int i = 0; i < 3; i++)
+        {
+            spawnPoints.Add(Build.Object("EnemySpawn " + i).transform);
+            spawnPoints[i].position = new Vector3(i * 40 - 40, 0, 80);
+        }
+        var extinction = Build.Object("Extinction", canvas, typeof(RectTransform), typeof(Animator));
+        var manager = Build.Add<EnemyManager>(Build.Object("EnemyManager"), "EnemySpawnPositionList", spawnPoints,
+            "ExtinctionAnimator", extinction.GetComponent<Animator>(),
+            "ExtinctionAnimator_Dolphin", Build.Object("Extinction Dolphin", canvas, typeof(RectTransform), typeof(Animator)).GetComponent<Animator>(),
+            "ExtinctionAnimator_Tornade", Build.Object("Extinction Tornade", canvas, typeof(RectTransform), typeof(Animator)).GetComponent<Animator>(),
+            "ExtinctTime", Build.Object("ExtinctTime", extinction.transform, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>());
+        // Each disaster level's timeline sends its police at its end.
+        var timelines = Object.FindObjectOfType<CityTimelineManager>();
+        if (timelines)
+            foreach (var pair in Build.Get<Dictionary<DisasterLevel, PlayableDirector>>(timelines, "DisasterTimelines"))
+            {
+                var level = pair.Key;
+                pair.Value.stopped += d => manager.EnemySpawn(level);
+            }
+
+        // The enemy editor: a menu (edit, reset, close) and, for each level, a count field for each
+        // type it offers.
+        var editor = Build.Object("EnemyEditorManager", canvas, typeof(RectTransform));
+        var editorManager = editor.AddComponent<EnemyEditorManager>();
+        var panel = Build.Object("EnemyEditor", editor.transform, typeof(RectTransform), typeof(CanvasGroup));
+        var menu = Build.Object("Menu", panel.transform, typeof(RectTransform), typeof(SelectableButtonGroup));
+        Choice(menu.transform, "Edit", () => editorManager.ChangeSettings(true));
+        Choice(menu.transform, "Reset", editorManager.Reset);
+        Choice(menu.transform, "Close", editorManager.PanelClose);
+        var contents = Build.Object("Contents", panel.transform, typeof(RectTransform), typeof(SelectableButtonGroup));
+        foreach (DisasterLevel level in Enum.GetValues(typeof(DisasterLevel)))
+            foreach (var type in new[] { EnemyType.Sheep, EnemyType.Rabbit, EnemyType.Car_Panda, EnemyType.Cow_Big })
+            {
+                var field = Build.Object(level + " " + type, contents.transform, typeof(RectTransform));
+                var changer = Build.Add<EnemyCountChanger>(field, "disasterLevel", level, "enemyType", type);
+                field.GetComponent<TMP_InputField>().onEndEdit.AddPersistentListener(changer.ValueChanged);
+                var button = Build.Add<SelectableButton>(field, "selectedMark", Build.Object("Selected", field.transform));
+                Build.Get<UnityEngine.Events.UnityEvent>(button, "ChoosedEvent").AddPersistentListener(changer.SelectInputField);
+            }
+        Build.Add<EnemyEditorManager>(editor, "CanvasGroup", panel.GetComponent<CanvasGroup>(),
+            "EnemyEditorMenuGroup", menu.GetComponent<SelectableButtonGroup>(), "EnemyEditorContentsGroup", contents.GetComponent<SelectableButtonGroup>(),
+            "editorCover", Build.Object("Cover", panel.transform, typeof(RectTransform)), "editorButtonCover", Build.Object("ButtonCover", panel.transform, typeof(RectTransform)));
+        panel.SetActive(false);
+
+        // Health bars with their damage numbers, and the item drops.
+        Build.Add<HealthBarManager>(Build.Object("HealthBarManager", canvas, typeof(RectTransform)), "healthBarPrefab",
+            Engine.CreateAsset(() => Build.Object("HealthBar", null, typeof(RectTransform), typeof(EnergyBar), typeof(EnergyBarFollowObject))));
+        Build.Object("UltimateTextDamage", canvas, typeof(RectTransform), typeof(Guirao.UltimateTextDamage.UltimateTextDamageManager));
+        var katana = Engine.CreateAsset(() =>
+        {
+            var go = Build.Object("Katana", null, typeof(Rigidbody));
+            go.tag = ConstantScriptable.Tag_Grabbable;
+            Build.Add<Katana>(go, "katana", Build.Object("Blade", go.transform), "effect", Build.Object("Effect", go.transform), "GrabTarget", go.GetComponent<Rigidbody>());
+            return go;
+        });
+        Build.Add<ItemDropManager>(Build.Object("ItemDropManager"), "DropEquipList", new List<DEquipType> { DEquipType.LA, DEquipType.DesertEagle },
+            "prefab_katana", katana, "prefab_lightSaber", LightsaberPrefab());
+
+        // A civilian walking its round of two waypoints: its agent plans, its animator walks.
+        var walker = MakeEnemy(EnemyType.CivilMale);
+        walker.name = "Walker";
+        walker.transform.position = new Vector3(-20, 0, 20);
+        Build.Add<AgentDesCheck>(Build.Object("DesCheck", walker.transform), "agent", walker.GetComponent<NavMeshAgent>());
+        var ways = new[] { Build.Object("Waypoint A", null, typeof(MWayPoint)), Build.Object("Waypoint B", null, typeof(MWayPoint)) };
+        for (int i = 0; i < 2; i++)
+        {
+            ways[i].transform.position = new Vector3(-20, 0, 40 - i * 40);
+            Build.Set(ways[i].GetComponent<MWayPoint>(), "StoppingDistance", 1f);
+            Build.Set(ways[i].GetComponent<MWayPoint>(), "NextTarget", ways[1 - i].transform);
+        }
+        Build.Add<AgentAIController>(walker, "target", ways[0].transform);
+
+        // Destructibles.
+        Destructible<ObjectHasHealthBar>("Vending Machine", new Vector3(10, 0, 10), 1f);
+        var busStop = Destructible<ObejctHasHealthBarDestroyer>("Bus Stop", new Vector3(-10, 0, 10), 2f);
+        Build.Set(busStop, "ExplodeObjects", new List<GameObject> { Build.Object("Sign", busStop.transform) });
+        Destructible<HealthDunkleosteus>("Dunkleosteus", new Vector3(0, -5, -60), 5f);
+
+        // The power plant: dark once its two hamster wheels and its mill have stopped.
+        var plant = Build.Object("PowerPlant");
+        plant.transform.position = new Vector3(100, 0, 0);
+        var saru = MakeEnemy(EnemyType.BigSaru);
+        saru.transform.SetParent(plant.transform, false);
+        saru.SetActive(false);
+        Build.Add<PowerPlant>(plant, "CableOFF", Build.Blank<Material>("Cable OFF"), "Building", Build.Blank<Material>("Power Plant"), "Saru", saru);
+        for (int i = 0; i < 2; i++)
+        {
+            var wheel = Build.Object("Hamster Wheel " + i, plant.transform, typeof(AutoRotate));
+            var hamster = Build.Object("Hamster", wheel.transform, typeof(Animator), typeof(BoxCollider));
+            Build.Add<HamsterHasHealthBar>(hamster, "autoRotate", wheel.GetComponent<AutoRotate>(), "Cables", Cables(plant.transform, "Cable " + i));
+        }
+        var mill = Build.Object("Mill", plant.transform);
+        var slaves = Build.Object("Slaves", mill.transform);
+        foreach (var type in new[] { EnemyType.CivilMale, EnemyType.CivilFemale }) MakeEnemy(type).transform.SetParent(slaves.transform, false);
+        Build.Add<SlaveRotator>(mill, "RotationSpeed", new Vector3(0, 10, 0), "SlaveParent", slaves.transform, "Cables", Cables(plant.transform, "Cable Mill"));
+
+        Object.Instantiate(Resources.Load<GameObject>(RhinoPath)).transform.position = new Vector3(-100, 0, 0);
+    }
+
+    static T Destructible<T>(string name, Vector3 position, float durability) where T : ObjectHasHealthBar
+    {
+        var go = Build.Object(name, null, typeof(BoxCollider));
+        go.transform.position = position;
+        return Build.Add<T>(go, "Durability", durability);
+    }
+
+    static List<MeshRenderer> Cables(Transform parent, string name)
+    {
+        var cable = Build.Object(name, parent, typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+        cable.material = Build.Blank<Material>("Cable ON");
+        return new List<MeshRenderer> { cable };
+    }
+
+    static GameObject LightsaberPrefab()
+    {
+        return Engine.CreateAsset(() =>
+        {
+            var go = Build.Object("Lightsaber", null, typeof(Rigidbody));
+            go.tag = ConstantScriptable.Tag_Grabbable;
+            Build.Add<Lightsaber>(go, "light", Build.Object("Light", go.transform), "rigidbody", go.GetComponent<Rigidbody>(), "GrabTarget", go.GetComponent<Rigidbody>());
+            return go;
+        });
+    }
+
+    static partial void EnemiesRegister()
+    {
+        // The rhino: broken open, it holds the next generation, and the sixth holds a lightsaber.
+        Resources.Register(RhinoPath, () =>
+        {
+            var total = Build.Object("Rhino Total");
+            var rhino = Build.Object("Rhino", total.transform, typeof(Animator), typeof(BoxCollider), typeof(CinemachineImpulseSource));
+            var skin = Build.Object("Skin", rhino.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
+            skin.material = Build.Blank<Material>("Rhino");
+            var horn = Build.Object("Horn", rhino.transform, typeof(MeshRenderer)).GetComponent<MeshRenderer>();
+            horn.material = Build.Blank<Material>("Rhino Horn");
+            var inside = Build.Object("Inside", rhino.transform, typeof(BoxCollider)).GetComponent<BoxCollider>();
+            inside.enabled = false;
+            var heart = Build.Object("Heart", rhino.transform);
+            heart.SetActive(false);
+            Build.Add<RhinoHasHealthBar>(rhino, "animator", rhino.GetComponent<Animator>(), "spawnParent", Build.Object("Belly", rhino.transform).transform,
+                "hitBoxCollider", rhino.GetComponent<BoxCollider>(), "colliders", new List<Collider> { inside }, "lightsaber", LightsaberPrefab(),
+                "Colors", new List<Color> { Color.black, Color.blue, Color.green, Color.yellow, Color.red, Color.white }, "skin", skin,
+                "Skins", new List<MeshRenderer> { horn }, "impulseSource_Big", rhino.GetComponent<CinemachineImpulseSource>(), "heart", heart);
+            return total;
+        });
+    }
+}

@@ -1,0 +1,344 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Equipment, guns and projectiles in the city (J23–J25).</summary>
+public class GearTests : GameTest
+{
+    static DEquipChecker Checker => DeeeerManager.Instance.DEquipCheckerScript;
+    static DEquipment Item(DEquipType type) => Checker.DEquipments[type].Equipment;
+
+    static void StartCity()
+    {
+        StartGame(SceneName.City);
+        // Two seconds in: past the first shot's and the missiles' waits, and the booster's cooldown.
+        Engine.Seconds(2f);
+    }
+
+    /// <summary>The deer's foot trigger touches the pickup, as the physics engine reports it.</summary>
+    static GameObject Touch(DEquipType type, string name = null)
+    {
+        var pickup = GameObject.Find(name ?? "Pickup " + type);
+        Checker.gameObject.SendMessage("OnTriggerStay", pickup.GetComponentInChildren<Collider>());
+        return pickup;
+    }
+
+    static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        Engine.Frame();
+        Input.SetButton(button, false);
+        Engine.Frame();
+    }
+
+    static void Hold(string button, float seconds)
+    {
+        Input.SetButton(button, true);
+        Engine.Seconds(seconds);
+        Input.SetButton(button, false);
+        Engine.Frame();
+    }
+
+    static GameObject Equip(DEquipType type)
+    {
+        var pickup = Touch(type);
+        Press("Mount");
+        return pickup;
+    }
+
+    /// <summary>The pool's copies that are out (active) and not yet returned.</summary>
+    static List<GameObject> Flying(string pool) =>
+        GameObject.Find("Pool " + pool).transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToList();
+
+    static ProjectileData Data(Component projectile) => Build.Get<ProjectileData>(projectile, "projectileData");
+
+    [Fact]
+    public void J23_MountEquipsPickupAndHoldingItDropsItAgain()
+    {
+        StartCity();
+        var eagle = Item(DEquipType.DesertEagle);
+        var antlers = Build.Get<Transform>(Checker, "AntlersParent").gameObject;
+        Assert.False(eagle.gameObject.activeSelf);
+
+        var pickup = Equip(DEquipType.DesertEagle);
+
+        Assert.True(eagle.IsEquipped && eagle.gameObject.activeInHierarchy);
+        Assert.True(Checker.IsEquiped);
+        Assert.True(pickup == null);
+        Assert.False(antlers.activeSelf);
+        Assert.Equal(1, Build.Get<int>(SteamAchievements.Instance, "countGun"));
+        // The first gun plays its cut scene, with the game paused, and remembers it.
+        Assert.True(SaveDataManager.Instance.Load(SaveKeyUtility.GunTimelinePlayed, false));
+        Assert.True(CityTimelineManager.Instance.IsTimelinePlaying());
+        Assert.Equal(0f, Time.timeScale);
+        Engine.Seconds(8.1f);
+        Assert.False(CityTimelineManager.Instance.IsTimelinePlaying());
+        Assert.Equal(1f, Time.timeScale);
+
+        Hold("Mount", 1.1f);
+
+        Assert.False(eagle.IsEquipped || eagle.gameObject.activeSelf || Checker.IsEquiped);
+        Assert.True(antlers.activeSelf);
+        var dropped = GameObject.Find("Pickup DesertEagle(Clone)");
+        Assert.Equal(eagle.transform.position, dropped.transform.position);
+
+        // The dropped pickup equips again; the cut scene does not play twice.
+        Touch(DEquipType.DesertEagle, dropped.name);
+        Press("Mount");
+        Assert.True(eagle.IsEquipped);
+        Assert.False(CityTimelineManager.Instance.IsTimelinePlaying());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Equip_LockedPickupsStay_ItemsStack_AndHoldRemovesTheTopOne()
+    {
+        StartCity();
+        var gatling = Item(DEquipType.DLC_GatlingGun);
+        var boots = Item(DEquipType.Boots);
+
+        // The gatling gun waits for its achievement.
+        var pickup = Equip(DEquipType.DLC_GatlingGun);
+        Assert.False(gatling.IsEquipped);
+        Assert.True(pickup != null);
+        Assert.Equal(0, Build.Get<int>(SteamAchievements.Instance, "countGun"));
+        SteamAchievements.Instance.AchievementFlag[3] = true;
+        Press("Mount");
+        Assert.True(gatling.IsEquipped);
+
+        Equip(DEquipType.Boots);
+        Assert.True(boots.IsEquipped && gatling.IsEquipped);
+        Assert.Equal(2, Build.Get<int>(SteamAchievements.Instance, "countGun"));
+        Assert.False(Build.Get<Transform>(Checker, "AntlersParent").gameObject.activeSelf);
+
+        // Each second of holding removes the last item taken, and drops its pickup.
+        Hold("Mount", 1.05f);
+        Assert.False(boots.IsEquipped);
+        Assert.True(gatling.IsEquipped);
+        Assert.NotNull(GameObject.Find("Pickup Boots(Clone)"));
+        Hold("Mount", 1.05f);
+        Assert.False(gatling.IsEquipped || Checker.IsEquiped);
+        Assert.NotNull(GameObject.Find("Pickup DLC_GatlingGun(Clone)"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void J24_HeldGunFiresEveryFireIntervalThroughThePool()
+    {
+        StartCity();
+        SaveDataManager.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
+        Equip(DEquipType.DesertEagle);
+        ProjectileManager.Reset();
+
+        // The revolver's interval is 0.25 s: a shot on the first step and every 13th after.
+        Input.SetButton("Attack", true);
+        Engine.Frames(31);
+        Assert.Equal(3, ProjectileManager.projectileCounter);
+        Input.SetButton("Attack", false);
+        Engine.Frames(20);
+        Assert.Equal(3, ProjectileManager.projectileCounter);
+
+        var shots = Flying("Revolver");
+        Assert.Equal(3, shots.Count);
+        var bullet = shots[0].GetComponent<DefaultBullet>();
+        var data = Data(bullet);
+        Assert.Equal(Build.Get<List<Transform>>(Item(DEquipType.DesertEagle), "FireFXParent")[0].position, data.startPosition);
+        Assert.Equal(DeeeerManager.Instance.HeadControllerScript.RayCTRL.toTra.position, data.endPosition);
+        Assert.Equal(DAttackType.Shot1, data.DAttackType);
+        Assert.True(data.IsDeersAttack);
+
+        // Out of time, the bullets go back to their pool.
+        Engine.Seconds(3f);
+        Assert.Empty(Flying("Revolver"));
+        Assert.Empty(Object.FindObjectsOfType<DefaultBullet>());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Projectiles_TakeTheClassPrefabAndSpeedOfTheirGunType()
+    {
+        StartCity();
+        var cases = new (GunType gun, string pool, System.Type type, float speed)[]
+        {
+            (GunType.Revolver, "Revolver", typeof(DefaultBullet), 100), (GunType.SMG02, "SMG02", typeof(DefaultBullet), 100),
+            (GunType.LMG01, "SMG02", typeof(DefaultBullet), 100), (GunType.P01, "P01", typeof(P01), 10),
+            (GunType.Grenade, "Grenade", typeof(Grenade), 100), (GunType.GLA01, "GLA01", typeof(GLA01), 100),
+            (GunType.RabbitGun, "RabbitGun", typeof(RabbitGun), 100), (GunType.DLC_GoldenGun, "DefaultBullet", typeof(GoldenGun), 100),
+        };
+        foreach (var c in cases)
+        {
+            var before = Flying(c.pool);
+            ProjectileManager.AddProjectile(DAttackType.Shot1, c.gun, Vector3.zero, Vector3.forward);
+            var shot = Flying(c.pool).Except(before).Single().GetComponent(c.type);
+            Assert.Equal(c.speed, Data(shot).speed);
+            Engine.Frames(1);
+            Assert.True(shot.transform.position.z > 0, c.gun.ToString());
+        }
+        Assert.Equal(cases.Length, ProjectileManager.projectileCounter);
+
+        // P01 stops between 0.1 s and 1 s after it is fired.
+        var p01 = Object.FindObjectOfType<P01>();
+        Engine.Seconds(0.2f);
+        var z = p01.transform.position.z;
+        Engine.Seconds(0.5f);
+        Assert.Equal(z, p01.transform.position.z);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Shotgun_FiresPelletsAroundTheAimPoint()
+    {
+        StartCity();
+        SaveDataManager.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
+        Equip(DEquipType.SG01);
+        ProjectileManager.Reset();
+        Random.InitState(8);
+
+        Input.SetButton("Attack", true);
+        Engine.Frames(2);
+        Input.SetButton("Attack", false);
+        Engine.Frame();
+
+        // One shot at the aim point and five pellets, each within 5 of it on every axis.
+        Assert.Equal(6, ProjectileManager.projectileCounter);
+        var aim = DeeeerManager.Instance.HeadControllerScript.RayCTRL.toTra.position;
+        var ends = Flying("DMR01").Select(g => Data(g.GetComponent<DefaultBullet>()).endPosition).ToList();
+        Assert.Equal(6, ends.Count);
+        Assert.Equal(1, ends.Count(e => e == aim));
+        Assert.All(ends, e => Assert.True(Mathf.Abs(e.x - aim.x) <= 5 && Mathf.Abs(e.y - aim.y) <= 5 && Mathf.Abs(e.z - aim.z) <= 5, e.ToString()));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void RocketPods_LockOnFillsFreeSlotsAndFireOneMissileEach()
+    {
+        StartCity();
+        Equip(DEquipType.RocketPods);
+        var pods = (DEquip_RocketPods)Item(DEquipType.RocketPods);
+        var missiles = Build.Get<List<HomingMissile>>(pods, "Missiles");
+        var slots = Build.Get<Dictionary<RectTransform, Collider>>(pods, "TargetDictionary");
+        Assert.Equal(4, slots.Count);
+
+        // The ray is the engine's: it stays on what the test aims it at.
+        var ray = DeeeerManager.Instance.HeadControllerScript.RayCTRL;
+        ray.enabled = false;
+        var targets = new List<Collider>();
+        for (int i = 0; i < 5; i++)
+        {
+            var target = new GameObject("Target " + i, typeof(BoxCollider), typeof(EnemyHitBox));
+            target.transform.position = new Vector3(i * 2 - 4, 0, 12);
+            targets.Add(target.GetComponent<BoxCollider>());
+        }
+        void Aim(int i)
+        {
+            Build.Set(ray, "stickObj", targets[i].gameObject);
+            Build.Set(ray, "stickPosi", targets[i].transform.position);
+            Engine.Frame();
+        }
+
+        Input.SetButton("Attack", true);
+        Engine.Frame();
+        Aim(0); Aim(1); Aim(0); Aim(2); Aim(3); Aim(4);
+        // Four slots in order, one target each; the fifth finds none free.
+        Assert.Equal(targets.Take(4), slots.Values);
+        Assert.All(slots.Keys, mark => Assert.True(mark.gameObject.activeSelf));
+
+        Input.SetButton("Attack", false);
+        Engine.Frames(2);
+        Assert.All(missiles, m => Assert.Null(m.transform.parent));
+        slots = Build.Get<Dictionary<RectTransform, Collider>>(pods, "TargetDictionary");
+        Assert.All(slots.Values, v => Assert.Null(v));
+
+        // Each missile flies to its target, hits it and goes back to its pod.
+        Engine.Seconds(1f);
+        Assert.All(missiles, m => Assert.Equal(pods.transform, m.transform.parent));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void SushiBombs_ExplodeOldestFirstAndGoBackToThePool()
+    {
+        StartCity();
+        var sushi = (DEquip_Sushi)Item(DEquipType.DLC_Sushi);
+        Equip(DEquipType.DLC_Sushi);
+
+        // Three bombs, 0.25 s apart.
+        Input.SetButton("Attack", true);
+        Engine.Frames(30);
+        Input.SetButton("Attack", false);
+        Engine.Frame();
+        var bombs = Build.Get<List<SushiBomb>>(sushi, "SushiBombsList").ToList();
+        Assert.Equal(3, bombs.Count);
+        Assert.All(bombs, b => Assert.True(b.gameObject.activeSelf && b.GetComponent<Rigidbody>().velocity.y > 0));
+
+        Input.SetKey(KeyCode.DownArrow, true);
+        Engine.Frame();
+        Input.SetKey(KeyCode.DownArrow, false);
+        Engine.Frame();
+        Assert.False(bombs[0].gameObject.activeSelf);
+        Assert.Equal(bombs.Skip(1), Build.Get<List<SushiBomb>>(sushi, "SushiBombsList"));
+
+        Input.SetKey(KeyCode.DownArrow, true);
+        Engine.Frame();
+        Assert.False(bombs[1].gameObject.activeSelf);
+        Assert.True(bombs[2].gameObject.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void J25_BootsAndBoosterSpeedUpTheDeer()
+    {
+        StartCity();
+        var animal = DeeeerManager.Instance.HeadControllerScript.animal;
+        var jump = DeeeerManager.Instance.DHumanScript.GetComponent<ThirdPersonEngineController.JumpAbility>();
+        var la = (DEquip_LA)Item(DEquipType.LA);
+
+        Equip(DEquipType.Boots);
+        Equip(DEquipType.LA);
+        Assert.Equal(2f, animal.runSpeed.animator);
+        Assert.Equal(2f, DeeeerManager.Instance.Animator_Human.speed);
+        Assert.True(GameObject.Find("Boots_Legs") != null);
+        Assert.Equal(21f, animal.JumpHeightMultiplier);
+        Assert.Equal(40f, jump.jumpPower);
+
+        // The jump state starts: the booster's jets fire 0.2 s later.
+        var state = ScriptableObject.CreateInstance<DeerJumpBehaviour>();
+        state.OnStateEnter(DeeeerManager.Instance.Animator_Normal, default, 0);
+        Assert.False(Build.Get<ParticleSystem>(la, "Jet_R").isPlaying);
+        Engine.Seconds(0.25f);
+        Assert.True(Build.Get<ParticleSystem>(la, "Jet_R").isPlaying);
+
+        Hold("Mount", 1.05f);
+        Hold("Mount", 1.05f);
+        Assert.Equal(1f, animal.runSpeed.animator);
+        Assert.Equal(7f, animal.JumpHeightMultiplier);
+        Assert.Equal(20f, jump.jumpPower);
+        Assert.Null(GameObject.Find("Boots_Legs"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void MaxPowerAndNoDamage_SetTheFlagsThatDamageReads()
+    {
+        StartCity();
+        var hitbox = DeeeerManager.Instance.DHitboxScript.GetComponent<Collider>();
+        var attack = new EnemyAttack { Damage = 10 };
+        var target = Object.FindObjectsOfType<ObjectHasHealthBar>().First();
+        var hp = target.HP;
+
+        Equip(DEquipType.NoDamage);
+        Assert.True(DeeeerManager.Instance.IsNoDamage);
+        Assert.False(DamageManager.DamageFromEnemy(hitbox, attack, Vector3.zero));
+
+        Equip(DEquipType.MaxPower);
+        Assert.True(DeeeerManager.Instance.IsMaxPower);
+        DamageManager.DamageFromDeer(target.transform, 1f, 0f, false);
+        Assert.True(target.HP <= 0 && hp > 0);
+
+        Hold("Mount", 2.1f);
+        Assert.False(DeeeerManager.Instance.IsMaxPower || DeeeerManager.Instance.IsNoDamage);
+        Assert.True(DamageManager.DamageFromEnemy(hitbox, attack, Vector3.zero));
+        Assert.Empty(Engine.Exceptions);
+    }
+}

@@ -1,0 +1,278 @@
+using System.Linq;
+using Borodar.FarlandSkies.LowPoly;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The world: zones, thrill and disaster level, the clock, switches and time travel.</summary>
+public class WorldTests : GameTest
+{
+    /// <summary>Starts the scene with the tutorial done and the given save keys set, runs its first frames.</summary>
+    static void StartCity(string scene, params string[] keys)
+    {
+        StartGame(scene);
+        SaveDataManager.Instance.Save(SaveKeyUtility.TutorialDone, true);
+        foreach (var key in keys) SaveDataManager.Instance.Save(key, true);
+        Engine.Frames(2);
+    }
+
+    static T Saved<T>(string key, T otherwise) => SaveDataManager.Instance.Load(key, otherwise);
+
+    static Collider DeerCollider => SceneTable.Deer.GetComponentInChildren<DHitbox>().GetComponent<Collider>();
+
+    /// <summary>The deer stands in, or leaves, the zone's trigger, as the physics engine reports it.</summary>
+    static void Zone(ZoneType type, string message = "OnTriggerStay")
+    {
+        var zone = Object.FindObjectsOfType<EventZone>().First(z => z.zoneType == type);
+        Object.FindObjectOfType<DZoneChecker>().gameObject.SendMessage(message, zone.GetComponent<Collider>());
+    }
+
+    /// <summary>The player presses Mount for one frame.</summary>
+    static void PressMount()
+    {
+        Input.SetButton("Mount", true);
+        Engine.Frame();
+        Input.SetButton("Mount", false);
+        Engine.Frame();
+    }
+
+    static void RunUntil(string scene)
+    {
+        for (int i = 0; i < 1000 && (SceneManager.GetActiveScene().name != scene || LoadSceneAcync.IsLoading()); i++) Engine.Frame();
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Engine.Frames(2);
+    }
+
+    [Fact]
+    public void J32_MountInAZoneLoadsItsScene()
+    {
+        StartCity(SceneName.City);
+        Zone(ZoneType.AnimalPuzzle);
+        PressMount();
+        Assert.Equal(ZoneType.AnimalPuzzle, Saved(SaveKeyUtility.CurrentZoneType, ZoneType.Other));
+        RunUntil(SceneTable.AnimalPuzzleScene);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Zones_EnterLeaveEachActionAndComingBack()
+    {
+        StartCity(SceneName.City);
+        var ui = UIManager.Instance;
+        var images = Build.Get<System.Collections.Generic.Dictionary<ZoneType, GameObject>>(ui, "ZoneImages");
+
+        // Entering shows the zone's button; another zone is ignored until this one is left.
+        Zone(ZoneType.Othello);
+        Zone(ZoneType.AnimalPuzzle);
+        Assert.Equal(ZoneType.Othello, ZoneManager.CurrentZoneType);
+        Assert.True(ui.ZoneButton.gameObject.activeSelf && images[ZoneType.Othello].activeSelf);
+        Zone(ZoneType.Othello, "OnTriggerExit");
+        Engine.Seconds(1);
+        Assert.Equal(ZoneType.Other, ZoneManager.CurrentZoneType);
+        Assert.False(ui.ZoneButton.gameObject.activeSelf);
+
+        // The enemy editor opens only once level B has been reached.
+        Zone(ZoneType.EnemyEditor);
+        PressMount();
+        Assert.False(EnemyEditorManager.IsOpen);
+        SaveKeyUtility.IsReachedLV_B = true;
+        PressMount();
+        Assert.True(EnemyEditorManager.IsOpen);
+        EnemyEditorManager.Instance.PanelClose();
+        Zone(ZoneType.EnemyEditor, "OnTriggerExit");
+        Engine.Seconds(0.2f);
+
+        // The bread zone turns the deer into bread.
+        Zone(ZoneType.Bread);
+        PressMount();
+        Assert.Equal(SkinType.Bread, SceneTable.Deer.GetComponent<DMesh>().CurrentSkinType);
+        Assert.Equal(ZoneType.Other, ZoneManager.CurrentZoneType);
+        Engine.Seconds(6);
+
+        // A locked skin's zone changes nothing, an open one puts its skin on; the store's zone
+        // opens the DLC's store page.
+        Zone(ZoneType.DLC_Skin_Bear);
+        PressMount();
+        Assert.Equal(SkinType.Bread, SceneTable.Deer.GetComponent<DMesh>().CurrentSkinType);
+        Zone(ZoneType.DLC_Skin_Bear, "OnTriggerExit");
+        Zone(ZoneType.DLC_Skin_Tiger);
+        PressMount();
+        Assert.Equal(SkinType.Tiger, SceneTable.Deer.GetComponent<DMesh>().CurrentSkinType);
+        Zone(ZoneType.DLC_Induction);
+        PressMount();
+        Assert.Equal(1, Steamworks.SteamFriends.StoreOpenCount);
+
+        // Coming back from a zone's scene: the deer stands at that zone's spawn point, and the
+        // saved zone is reset.
+        SaveDataManager.Instance.Save(SaveKeyUtility.CurrentZoneType, ZoneType.AnimalPuzzle);
+        SceneChanger.Load(SceneName.City);
+        Engine.Frame();
+        RunUntil(SceneName.City);
+        var spawn = Object.FindObjectOfType<Zones>().ZoneInfos[ZoneType.AnimalPuzzle].SpawnTransform.position;
+        Assert.Equal(spawn, SceneTable.Deer.transform.position);
+        Assert.Equal(ZoneType.Other, Saved(SaveKeyUtility.CurrentZoneType, ZoneType.None));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Door_ClosesWhenLeftAfterItsDelay()
+    {
+        StartCity(SceneName.City);
+        var door = Object.FindObjectOfType<DoorOpener>();
+        var bone = Build.Get<Transform>(door, "doorBoneTra");
+        door.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        Engine.Seconds(1);
+        Assert.Equal(120f, bone.localEulerAngles.y, 1);
+        // Still in the doorway when the delay ends; the door shuts once the deer has left.
+        Engine.Seconds(2);
+        door.gameObject.SendMessage("OnTriggerExit", DeerCollider);
+        Engine.Seconds(1);
+        Assert.Equal(0f, bone.localEulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void J33_ThrillRaisesTheDisasterLevel()
+    {
+        StartCity(SceneName.City);
+        var spawns = ScriptableObjectManager.EnemyData.EnemySpawnList;
+        var thrill = ThrillManager.Instance;
+        thrill.AddThrill(spawns[0].NecessaryThrill / 2);
+        Assert.Equal(DisasterLevel.E, thrill.CurrentDisasterLV);
+        Assert.Equal(0.5f, Build.Get<Image>(thrill, "DisasterLVImage_Front2").fillAmount, 3);
+
+        // Enough to leave level D at once: two levels up, to C, the clock set to C's hour.
+        thrill.AddThrill(spawns[1].NecessaryThrill - thrill.CurrentThrill);
+        Assert.Equal(DisasterLevel.C, thrill.CurrentDisasterLV);
+        Assert.Equal(spawns[2].Hour, TimeManager.Hour);
+        Assert.Equal(0, TimeManager.Minute);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Thrill_MaxLevelTutorialDeathAndSavedFlags()
+    {
+        StartCity(SceneName.City);
+        var spawns = ScriptableObjectManager.EnemyData.EnemySpawnList;
+        var thrill = ThrillManager.Instance;
+
+        // Not counted during the tutorial.
+        TutorialManager.Instance.IsPlayingTutorial = true;
+        thrill.AddThrill(1000);
+        Assert.Equal(0, thrill.CurrentThrill);
+        TutorialManager.Instance.IsPlayingTutorial = false;
+
+        // Level B raises its flag; past the last threshold it stops at the max level, A, saved.
+        thrill.AddThrill(spawns[2].NecessaryThrill);
+        Assert.True(thrill.CurrentDisasterLV == DisasterLevel.B && SaveKeyUtility.IsReachedLV_B);
+        thrill.AddThrill(spawns[spawns.Length - 1].NecessaryThrill);
+        Assert.Equal(DisasterLevel.A, thrill.CurrentDisasterLV);
+        Assert.True(Saved(SaveKeyUtility.ReachedLV_A, false));
+        var reached = thrill.CurrentThrill;
+        thrill.AddThrill(10);
+        Assert.Equal(reached, thrill.CurrentThrill);
+
+        // Not counted once the deer is dead.
+        thrill.SetDisasterLVOnly(DisasterLevel.E);
+        SceneTable.Deer.GetComponent<DStatus>().KillDeer();
+        thrill.AddThrill(10);
+        Assert.Equal(reached, thrill.CurrentThrill);
+    }
+
+    [Fact]
+    public void J34_ClockSkyAndNight()
+    {
+        StartCity(SceneName.City);
+        var clock = Object.FindObjectOfType<TimeManager>().timeDisplay;
+        Engine.Seconds(1);
+        Assert.Equal("8:1", clock.text);
+        Assert.True(SkyboxCycleManager.Instance.Paused);
+        Assert.Equal(TimeManager.DayProgress, SkyboxCycleManager.Instance.CycleProgress);
+
+        // At 19:00 the night schedule fires, once.
+        int fired = 0;
+        Object.FindObjectOfType<TimeManager>().scheduler[0].callMethod.AddListener(() => fired++);
+        TimeManager.ChangeTime(18, 59);
+        Engine.Seconds(2.5f);
+        Assert.Equal("19:1", clock.text);
+        Assert.Equal(1, fired);
+        var night = Object.FindObjectOfType<CityNight>().transform;
+        Assert.True(night.Find("Night Light").gameObject.activeSelf);
+        Assert.False(night.Find("Day Light").gameObject.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void J40_SwitchesCallTheRoboAndOpenThePortal()
+    {
+        StartCity(SceneName.City);
+        var caller = Object.FindObjectOfType<SwitchCallRobo>();
+        var switches = Build.Get<System.Collections.Generic.List<Switch>>(caller, "Switches");
+        var robo = Build.Get<GameObject>(caller, "robo");
+
+        // One switch still up: nothing. All down: the robot is saved and its timeline plays.
+        foreach (var s in switches.Skip(1)) s.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        Engine.Seconds(3);
+        Assert.False(Saved(SaveKeyUtility.Robo, false));
+        switches[0].gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        Engine.Seconds(2.5f);
+        Assert.True(Saved(SaveKeyUtility.Robo, false));
+        Assert.True(CityTimelineManager.Instance.IsTimelinePlaying());
+        Engine.Seconds(6);
+        Assert.True(robo.activeSelf);
+        Assert.False(CityTimelineManager.Instance.IsTimelinePlaying());
+        Engine.Seconds(3);
+        Assert.False(CityTimelineManager.Instance.IsTimelinePlaying());
+
+        // The portal: the deer's switch alone lights its cable only; with the dog's, it opens.
+        var portal = Object.FindObjectOfType<SwitchTimeTravel>();
+        Switch deer = Build.Get<Switch>(portal, "switch_Deer"), dog = Build.Get<Switch>(portal, "switch_Dog");
+        deer.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        Engine.Seconds(2.5f);
+        Assert.Same(Build.Get<Material>(portal, "on"), Build.Get<System.Collections.Generic.List<MeshRenderer>>(portal, "Cable_Deer")[0].sharedMaterial);
+        Assert.Same(Build.Get<Material>(portal, "off"), Build.Get<System.Collections.Generic.List<MeshRenderer>>(portal, "Cable_Dog")[0].sharedMaterial);
+        Assert.False(Saved(SaveKeyUtility.TimeTravelOpened, false));
+        dog.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        Engine.Seconds(3);
+        Assert.True(Saved(SaveKeyUtility.TimeTravelOpened, false));
+        Assert.True(Build.Get<GameObject>(portal, "portal").activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void J41_TimeTravelGoesToTheNextEra()
+    {
+        StartCity(SceneName.City, SaveKeyUtility.TimeTravelOpened);
+        Zone(ZoneType.TimeTravel);
+        PressMount();
+        Assert.True(Saved(SaveKeyUtility.TimeTraveled, false));
+        Assert.True(EraManager.IsTravering);
+        Assert.Equal(0, Time.timeScale);
+        Engine.Seconds(6.5f);
+        Assert.Equal(SceneName.City, SceneManager.GetActiveScene().name);
+        RunUntil(SceneName.CityFuture);
+        Assert.Equal(EraType.Future, EraManager.CurrentEra);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TimeTravel_BackToTheCityAndOnToTheBossDeer()
+    {
+        // From the future, the portal leads back to the city, in front of its portal.
+        StartCity(SceneName.CityFuture);
+        Zone(ZoneType.TimeTravel);
+        PressMount();
+        RunUntil(SceneName.City);
+        Assert.Equal(EraType.Normal, EraManager.CurrentEra);
+        var spawn = Object.FindObjectOfType<Zones>().ZoneInfos[ZoneType.TimeTravel].SpawnTransform.position;
+        Assert.Equal(spawn, SceneTable.Deer.transform.position);
+
+        // The boss deer's zone of the future leads to its city.
+        SceneChanger.Load(SceneName.CityFuture);
+        RunUntil(SceneName.CityFuture);
+        Zone(ZoneType.BossDeer);
+        PressMount();
+        RunUntil(SceneName.CityFutureBossDeer);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
