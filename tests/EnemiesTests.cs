@@ -217,6 +217,19 @@ public class EnemiesTests : GameTest
         Assert.Equal(0, EnemyManager.Instance.EnemyCount);
         Assert.True(extinction.GetBool("Start"));
         Assert.Equal("0:00:06", EnemyManager.Instance.ExtinctTime.text);
+
+        // The DLC's dolphins end their battle on the third death, police or not.
+        DLCParent.Instance.DolphinAcitve(true);
+        Engine.Frame();
+        var dolphins = Object.FindObjectsOfType<EnemyController>().Where(e => e.enemyType == EnemyType.DLC_Dolphin).ToArray();
+        Assert.Equal(3, dolphins.Length);
+        dolphins[0].GetDamage(1000);
+        dolphins[1].GetDamage(1000);
+        Assert.False(EnemyManager.Instance.ExtinctionAnimator_Dolphin.GetBool("Start"));
+        dolphins[2].GetDamage(1000);
+        Assert.True(EnemyManager.Instance.ExtinctionAnimator_Dolphin.GetBool("Start"));
+        Assert.False(dolphins[2].transform.parent.gameObject.activeSelf);
+        Assert.Equal(0, EnemyManager.Instance.EnemyCount);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -41,7 +41,6 @@ public class HudTests : GameTest
         EnemyManager.Instance.EnemySpawn(DisasterLevel.E);
         Engine.Frame();
         var police = Object.FindObjectsOfType<EnemyHitBox>().First(h => EnemyManager.IsPolice(h.EnemyControllerScript.enemyType));
-        police.gameObject.layer = LayerMask.NameToLayer("EnemyHitCollider");
         DeeeerManager.Instance.DHitboxScript.gameObject.SendMessage("OnTriggerEnter", police.GetComponent<Collider>());
         Engine.Seconds(2.1f);
         Assert.Equal(1f, music.volume);
@@ -90,6 +89,10 @@ public class HudTests : GameTest
         Assert.Contains("SteamACHV_7", SteamUserStats.Achievements);
         Assert.True(Popup("popup").activeSelf);
         Assert.Same(Build.Get<System.Collections.Generic.List<Sprite>>(Achievements, "Sprites")[7], Build.Get<UnityEngine.UI.Image>(Achievements, "popupImage").sprite);
+        // The DLC's secret box that this achievement opens shows its item at once.
+        SteamAchievements.Unlock(ACHVType.Big_Time_Monkey);
+        var chainsaw = Build.Get<System.Collections.Generic.List<DLCSecretBox>>(DLCParent.Instance, "SecretBoxes").Find(b => b.name.EndsWith("DLC_Chainsaw"));
+        Assert.True(Build.Get<GameObject>(chainsaw, "item").activeSelf);
         // The popup leaves after 4 s, even while time is stopped.
         TimeScaleManager.ToZero();
         Engine.Seconds(4.5f);

@@ -77,6 +77,7 @@ public class MenusTests : GameTest
 
         Assert.Equal(SceneName.Title, Active);
         Assert.False(SaveDataManager.Instance.KeyExists(SaveKeyUtility.ReachedSpace));
+        Assert.False(SaveDataManager.Instance.KeyExists(SaveKeyUtility.VersionKey));
         Assert.False(SaveDataManager.Instance.KeyExists(SaveKeyUtility.AchievementFlag));
         Assert.False(PlayerPrefs.HasKey("Quality"));
         Assert.DoesNotContain(true, SteamAchievements.Instance.AchievementFlag);

@@ -127,7 +127,7 @@ public class OthelloTests : GameTest
         Open();
         manager.ChooseMode(true);
         Engine.Frame();
-        // Black's last move leaves White nothing and Black nothing: Black wins against the cow.
+        // Black's last move leaves White nothing and Black nothing: beating the cow unlocks an achievement.
         Lay("BBBBBB",
             "BBBBBB",
             "BBBBBB",
@@ -138,6 +138,7 @@ public class OthelloTests : GameTest
         Assert.True(manager.TextObj_YouWin.activeSelf);
         Assert.True(Build.Get<SelectableButtonParent>(manager, "ResultObject").gameObject.activeSelf);
         Assert.Equal("36", Build.Get<Text>(manager, "CowCountText_Black").text);
+        Assert.True(SteamAchievements.Instance.AchievementFlag[(int)ACHVType.The_Divine_Move]);
 
         manager.QuitButton();
         for (int i = 0; i < 300 && SceneManager.GetActiveScene().name != SceneName.City; i++) Engine.Frame();

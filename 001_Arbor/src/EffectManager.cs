@@ -45,10 +45,9 @@ public class EffectManager : SingletonMonoBehaviour<EffectManager>
         if (effect!=null && effect.ParticleObject != null)
         {
             var prefab = effect.ParticleObject;
-            var obj = Instantiate(prefab, point, quaternion);
+            var obj = Instantiate(prefab, point, quaternion, SingletonMonoBehaviour<EffectManager>.Instance.transform);
 
-            // Emit is called on the prefab's ParticleSystem, not on the spawned instance.
-            var particle = prefab.GetComponent<ParticleSystem>();
+            var particle = obj.GetComponent<ParticleSystem>();
             if(particle)
             {
                 particle.Emit(1);

@@ -256,9 +256,9 @@ public class SteamAchievements : SingletonMonoBehaviour<SteamAchievements>
 		if (AchievementFlag[achvNum])
 			return;
 
-		DLCParent.UnlockCheck();
-
 		AchievementFlag[achvNum] = true;
+
+		DLCParent.UnlockCheck();
 
 		if (SteamManager.Initialized)
 		{

@@ -37,8 +37,8 @@ public class UpdateManager : SingletonMonoBehaviour<UpdateManager>
 
     static int Order(MonoBehaviour item)
     {
-        var ex = item as UpdateFromEx;
-        return ex != null ? ex.order : ((UpdateFromExSerialized)item).order;
+        // A type test, not == null: a destroyed item that never unregistered still has its order.
+        return item is UpdateFromEx ex ? ex.order : ((UpdateFromExSerialized)item).order;
     }
 
     static void Call(System.Action<MonoBehaviour> action)

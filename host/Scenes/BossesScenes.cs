@@ -115,6 +115,8 @@ public static partial class SceneTable
     {
         var canvas = SceneBase().transform;
         Build.Object("Exploder", null, typeof(Exploder.Utils.ExploderSingleton));
+        // The pad's navigation of the last choice.
+        Build.Object("SelectableButtonManager", null, typeof(SelectableButtonManager));
         var manager = Build.Add<BigBossFighterManager>(Build.Object("BigBossFighterManager"),
             "Bosses", new[] { Fighter("Player", true), Fighter("Boss", false) }, "AttackInterval", 6f,
             "intro1", Timeline("Intro 1", 1), "intro2", Timeline("Intro 2", 1), "end", Timeline("End", 3),

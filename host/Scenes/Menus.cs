@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 
 /// <summary>
-/// Menus and settings: the settings screen and the button navigator in the manager container; the
+/// Menus and settings: the settings screen in the manager container; the button navigator, and the
 /// title's settings and delete buttons, idle timer, first-run language panel, pad cursor and
 /// prompts; the city's pause menu with its tabs; the attract video scene.
 /// </summary>
@@ -17,7 +17,6 @@ public static partial class SceneTable
 {
     static partial void MenusContainer(GameObject container)
     {
-        Build.Add<SelectableButtonManager>(Build.Object("SelectableButtonManager", container.transform));
         Build.Get<ConstantScriptable>(container.GetComponentInChildren<ScriptableObjectManager>(), "constant").Resolutions =
             new[] { new Vector2Int(1280, 720), new Vector2Int(1920, 1080), new Vector2Int(2560, 1080) };
 
@@ -72,6 +71,7 @@ public static partial class SceneTable
         var title = UnityEngine.Object.FindObjectOfType<TitleManager>();
         var canvas = title.transform;
         canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
+        Build.Object("SelectableButtonManager", null, typeof(SelectableButtonManager));
 
         // The title's settings and delete buttons; yes and no on the delete panel.
         var call = title.gameObject.AddComponent<SettingCall>();
@@ -118,6 +118,7 @@ public static partial class SceneTable
     {
         var ui = CityCanvas.GetComponent<UIManager>();
         Build.Object("MenuManager", CityCanvas.transform, typeof(MenuManager));
+        Build.Object("SelectableButtonManager", null, typeof(SelectableButtonManager));
         var menu = ui.MenuParent.gameObject;
         var handlers = Build.Object("Menu Handlers", menu.transform);
         var menuCall = handlers.AddComponent<MenuCall>();

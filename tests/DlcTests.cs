@@ -1,0 +1,289 @@
+using System.Collections.Generic;
+using System.Linq;
+using Steamworks;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>DLC, effects and the small helpers of the city (J50, J51, J53).</summary>
+public class DlcTests : GameTest
+{
+    static DEquipChecker Checker => DeeeerManager.Instance.DEquipCheckerScript;
+
+    static void StartCity()
+    {
+        ES3.Save(SaveKeyUtility.TutorialDone, true);
+        StartGame(SceneName.City);
+        Engine.Seconds(1);
+    }
+
+    /// <summary>The test (only it) buys the DLC.</summary>
+    static void Own() => SteamApps.SetDlcOwnedForTest(new AppId_t(0), true);
+
+    static GameObject Find(string name) => Object.FindObjectsOfType<GameObject>(true).First(g => g.name == name);
+
+    static bool Open(string box) => Find("Item " + box).activeSelf && !Find("SecretBox " + box).transform.Find("Box").gameObject.activeSelf;
+
+    static bool[] Boxes(params object[] names) => names.Select(n => Open(n.ToString())).ToArray();
+
+    static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        Engine.Frame();
+        Input.SetButton(button, false);
+        Engine.Frame();
+    }
+
+    /// <summary>The deer's equipment trigger touches or leaves the item's pickup, as the physics engine reports it.</summary>
+    static void Touch(DEquipType type, string message = "OnTriggerStay")
+    {
+        Checker.gameObject.SendMessage(message, GameObject.Find("Pickup " + type).GetComponentInChildren<Collider>());
+        Engine.Frame();
+    }
+
+    static void Zone(ZoneType type, string message = "OnTriggerStay")
+    {
+        var zone = Object.FindObjectsOfType<EventZone>().First(z => z.zoneType == type);
+        Object.FindObjectOfType<DZoneChecker>().gameObject.SendMessage(message, zone.GetComponent<Collider>());
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void J50_DlcParentShowsTheInductionUntilBoughtThenBringsTheShip()
+    {
+        StartCity();
+        var parent = DLCParent.Instance;
+        Assert.False(DLCManager.Instance.IsDLCUnlocked(1));
+        Assert.True(Find("Induction Board").activeSelf);
+        Assert.False(parent.Ship.gameObject.activeSelf);
+
+        // Bought: the city shows the ship sliding in from 20 behind its place, the board gone,
+        // and the boxes of what is already open opened.
+        Own();
+        SceneManager.LoadScene(SceneName.City);
+        Engine.Frames(2);
+        parent = DLCParent.Instance;
+        var ship = parent.Ship.transform;
+        Assert.True(ship.gameObject.activeInHierarchy);
+        Assert.False(Find("Induction Board").activeSelf);
+        Assert.True(ship.localPosition.z < -9f);
+        Engine.Seconds(5);
+        Assert.Equal(new Vector3(0, 0, 10), ship.localPosition);
+        Assert.Equal(new[] { true, true }, Boxes(DEquipType.DLC_Sushi, ZoneType.DLC_Skin_Tiger));
+        Assert.DoesNotContain(true, Boxes(DEquipType.DLC_KoalaBeam, DEquipType.DLC_KoalaBeam_Holo, DEquipType.DLC_GatlingGun,
+            DEquipType.DLC_Chainsaw, ZoneType.DLC_Skin_Bear, ZoneType.DLC_Skin_You, ZoneType.DLC_Skin_Giraffe));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void SecretBoxesOpenByTheKoalaKeysAndTheAchievements()
+    {
+        Own();
+        StartCity();
+        // The big koala's death saves its key and opens its beam's box (the holo one waits).
+        var spot = new GameObject("Spot").transform;
+        spot.position = DeeeerManager.DPosition + new Vector3(0, 0, 30);
+        EnemyManager.Instance.EnemySpawn(spot, EnemyType.Koala_Big, 1);
+        Engine.Frame();
+        SpawnParentManager.Instance.Enemies.GetComponentsInChildren<EnemyController>().Last(e => e.enemyType == EnemyType.Koala_Big).GetDamage(2000);
+        Assert.Equal(new[] { true, false }, Boxes(DEquipType.DLC_KoalaBeam, DEquipType.DLC_KoalaBeam_Holo));
+
+        // An achievement opens its box as it is won: the monkey the chainsaw, the rhino the bear.
+        SteamAchievements.Unlock(ACHVType.Big_Time_Monkey);
+        Assert.True(Open(DEquipType.DLC_Chainsaw.ToString()));
+        SteamAchievements.Unlock(ACHVType.Rhinosaber);
+        Assert.True(Open(ZoneType.DLC_Skin_Bear.ToString()));
+        Assert.Equal(new[] { false, false, false }, Boxes(DEquipType.DLC_GatlingGun, ZoneType.DLC_Skin_You, ZoneType.DLC_Skin_Giraffe));
+
+        // The gatling gun follows achievement 3, the You and giraffe skins achievement 4, the
+        // holo beam its own key; everything else is always open.
+        SteamAchievements.Instance.AchievementFlag[3] = true;
+        SteamAchievements.Instance.AchievementFlag[4] = true;
+        SaveDataManager.Instance.Save(SaveKeyUtility.DLCUnlock_Koala_Holo, true);
+        DLCParent.UnlockCheck();
+        Assert.DoesNotContain(false, Boxes(DEquipType.DLC_GatlingGun, ZoneType.DLC_Skin_You, ZoneType.DLC_Skin_Giraffe, DEquipType.DLC_KoalaBeam_Holo));
+        SteamAchievements.Instance.AchievementFlag[3] = false;
+        Assert.False(DLCUnlockChecker.IsUnlocked(DEquipType.DLC_GatlingGun));
+        Assert.True(DLCUnlockChecker.IsUnlocked(DEquipType.DLC_Sushi) && DLCUnlockChecker.IsUnlocked(DEquipType.Boots)
+            && DLCUnlockChecker.IsUnlocked(ZoneType.DLC_Skin_Tiger) && DLCUnlockChecker.IsUnlocked(ZoneType.Othello));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void DlcCanvasShowsTheSealedOrOpenTextAsThePickupOrZoneChanges()
+    {
+        StartCity();
+        GameObject Text(object type, string part) => Find("Text " + type).transform.Find(part).gameObject;
+        bool Shown(object type) => Find("Text " + type).activeSelf;
+
+        // The gatling gun in reach, still sealed: its text says so; away from it, the text goes.
+        Touch(DEquipType.DLC_GatlingGun);
+        Assert.True(Shown(DEquipType.DLC_GatlingGun));
+        Assert.True(Text(DEquipType.DLC_GatlingGun, "Description_Locked").activeSelf);
+        Assert.False(Text(DEquipType.DLC_GatlingGun, "Title").activeSelf);
+        Touch(DEquipType.DLC_GatlingGun, "OnTriggerExit");
+        Engine.Seconds(0.5f);
+        Assert.False(Shown(DEquipType.DLC_GatlingGun));
+        // Once its achievement is won, the same pickup shows the open text.
+        SteamAchievements.Instance.AchievementFlag[3] = true;
+        Touch(DEquipType.DLC_GatlingGun);
+        Assert.True(Text(DEquipType.DLC_GatlingGun, "Title").activeSelf && Text(DEquipType.DLC_GatlingGun, "Description").activeSelf);
+        Assert.False(Text(DEquipType.DLC_GatlingGun, "Description_Locked").activeSelf);
+        Touch(DEquipType.DLC_GatlingGun, "OnTriggerExit");
+
+        // Skin zones: the bear's is sealed, the tiger's open.
+        Zone(ZoneType.DLC_Skin_Bear);
+        Assert.True(Shown(ZoneType.DLC_Skin_Bear) && Text(ZoneType.DLC_Skin_Bear, "Description_Locked").activeSelf);
+        Zone(ZoneType.DLC_Skin_Bear, "OnTriggerExit");
+        Zone(ZoneType.DLC_Skin_Tiger);
+        Assert.True(Text(ZoneType.DLC_Skin_Tiger, "Title").activeSelf);
+        Assert.False(Text(ZoneType.DLC_Skin_Tiger, "Description_Locked").activeSelf);
+        Zone(ZoneType.DLC_Skin_Tiger, "OnTriggerExit");
+        Engine.Seconds(0.5f);
+        Assert.False(Shown(ZoneType.DLC_Skin_Bear) || Shown(ZoneType.DLC_Skin_Tiger));
+
+        // The store's zone shows the invitation; Mount opens the DLC's store page, to the cart.
+        Zone(ZoneType.DLC_Induction);
+        var induction = Object.FindObjectOfType<DLCCanvas>().transform.Find("Induction").gameObject;
+        Assert.True(induction.activeSelf);
+        Press("Mount");
+        Assert.Equal(1, SteamFriends.StoreOpenCount);
+        Assert.Equal(new AppId_t(0), SteamFriends.LastStoreAppId);
+        Assert.Equal(EOverlayToStoreFlag.k_EOverlayToStoreFlag_AddToCartAndShow, SteamFriends.LastStoreFlag);
+        Assert.False(DLCManager.Instance.IsDLCUnlocked(1));
+        Zone(ZoneType.DLC_Induction, "OnTriggerExit");
+        Engine.Seconds(0.5f);
+        Assert.False(induction.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void DlcMusicFollowsWhichDlcBossesAreOut()
+    {
+        StartCity();
+        SaveDataManager.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
+        SteamAchievements.Instance.AchievementFlag[3] = true;
+        SteamAchievements.Instance.AchievementFlag[6] = true;
+        var music = BGMManager.Instance.GetComponent<AudioSource>();
+        var normal = music.clip;
+        var data = ScriptableObjectManager.EffectData.BGM;
+        var dolphins = Find("Dolphins");
+
+        // The gatling gun brings the dolphins and their song; the chainsaw the tornado, and the
+        // song for both.
+        Touch(DEquipType.DLC_GatlingGun);
+        Press("Mount");
+        Assert.True(dolphins.activeSelf);
+        Assert.Same(data.BGM_DLC, music.clip);
+        Touch(DEquipType.DLC_Chainsaw);
+        Press("Mount");
+        Assert.True(Find("Tornado").activeSelf);
+        Assert.Same(data.BGM_DLC_2, music.clip);
+
+        // The third dolphin's death ends them: the tornado's song goes on alone.
+        var pod = dolphins.GetComponentsInChildren<EnemyController>();
+        Assert.Equal(3, pod.Length);
+        foreach (var dolphin in pod) dolphin.GetDamage(1000);
+        Assert.False(dolphins.activeSelf);
+        Assert.Same(data.BGM_DLC, music.clip);
+
+        // Putting the chainsaw away ends the DLC battle: back to the city's music.
+        Input.SetButton("Mount", true);
+        Engine.Seconds(1.05f);
+        Input.SetButton("Mount", false);
+        Engine.Frame();
+        Assert.False(Checker.DEquipments[DEquipType.DLC_Chainsaw].Equipment.IsEquipped);
+        Assert.Same(normal, music.clip);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void J51_EffectPlayLeavesACopyOfItsEffectAtThePointForTenSeconds()
+    {
+        StartCity();
+        var manager = EffectManager.Instance.transform;
+        var prefab = ScriptableObjectManager.EffectData.EffectList[(int)EffectType.Explosion_M].ParticleObject;
+        EffectManager.EffectPlay(EffectType.Explosion_M, new Vector3(1, 2, 3));
+        var copy = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "Explosion_M(Clone)");
+        Assert.Equal(new Vector3(1, 2, 3), copy.transform.position);
+        Assert.Equal(1, copy.particleCount);
+        Assert.Equal(0, prefab.GetComponent<ParticleSystem>().particleCount);
+        Engine.Seconds(9.9f);
+        Assert.True(copy);
+        Engine.Seconds(0.2f);
+        Assert.False(copy);
+
+        // At most twenty: past that, each new one takes the oldest away.
+        for (int i = 0; i < 21; i++) EffectManager.EffectPlay(EffectType.Explosion_L, Vector3.zero);
+        Engine.Frame();
+        var oldest = manager.GetChild(0).gameObject;
+        EffectManager.EffectPlay(EffectType.BlowOff_Car, Vector3.zero);
+        Engine.Frame();
+        Assert.False(oldest);
+        Assert.Equal(21, manager.childCount);
+
+        // The scene's leftovers: the puff goes when its second of smoke is over, the chunk was
+        // blown up at its start.
+        Assert.False(GameObject.Find("Smoke Puff"));
+        Assert.False(GameObject.Find("Debris Chunk"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void J53_HelpersRunTheirFramesInTheCity()
+    {
+        StartCity();
+        Find("Debug & Samples").SetActive(true);
+        var bowls = Enumerable.Range(0, 3).Select(i => GameObject.Find("Bowl " + i).transform).ToArray();
+        var start = bowls.Select(b => b.position).ToArray();
+        foreach (var bowl in bowls) bowl.position += new Vector3(0, 0, 3);
+
+        // A player pokes about: mouse moves and drags, P puts the bowls back, N the next-scene
+        // button, T the timeline tester, H, K and R the demo animals, Human and D the booster.
+        Input.SetAxis("Mouse X", 0.5f);
+        Input.SetAxis("Horizontal", 1f);
+        Input.SetMouseButton(0, true);
+        Input.SetMousePosition(new Vector3(300, 200, 0));
+        Input.SetButton("Human", true);
+        foreach (var key in new[] { KeyCode.P, KeyCode.N, KeyCode.T, KeyCode.H, KeyCode.K, KeyCode.R, KeyCode.D })
+        {
+            Input.SetKey(key, true);
+            Engine.Frame();
+            Input.SetKey(key, false);
+            Engine.Frame();
+        }
+        Input.SetButton("Human", false);
+        Engine.Seconds(6);
+        Assert.Equal(start, bowls.Select(b => b.position).ToArray());
+        Assert.False(bowls[0].GetComponent<Rigidbody>().isKinematic);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void PlatformGatingAndRandomDressingFollowThePCBuildAndTheSeed()
+    {
+        StartCity();
+        // This is the PC build.
+        Assert.True(Find("Key Guide").GetComponent<Text>().enabled);
+        Assert.False(Find("Pad Guide").GetComponent<Text>().enabled);
+        Assert.True(Find("PC Links").activeSelf);
+        Assert.False(Find("Console Links").activeSelf || Find("PS Guide").activeSelf);
+        Assert.Null(GameObject.Find("Gamer Tag"));
+
+        // A dressing placed with a seeded Random: each can stays when its draw is 50 or more, the
+        // flower bed when its draw is 50 or less, the passer-by wears the drawn look.
+        Random.InitState(42);
+        var dressing = Object.Instantiate(SceneTable.DressingPrefab).transform;
+        Engine.Frame();
+        Random.InitState(42);
+        var cans = Enumerable.Range(0, 6).Select(i => Random.Range(0, 100) >= 50).ToArray();
+        bool flowers = 50 >= Random.Range(0, 100);
+        int look = Random.Range(0, 3);
+        Assert.Equal(cans, dressing.Find("Litter").Cast<Transform>().Select(t => t.gameObject.activeSelf).ToArray());
+        Assert.Equal(flowers, dressing.Find("Flower Bed").gameObject.activeSelf);
+        Assert.Equal(Enumerable.Range(0, 3).Select(i => i == look).ToArray(),
+            dressing.Find("Passer-by").Cast<Transform>().Select(t => t.gameObject.activeSelf).ToArray());
+        Assert.Empty(Engine.Exceptions);
+    }
+}
