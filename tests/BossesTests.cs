@@ -84,6 +84,12 @@ public class BossesTests : GameTest
         go.SetActive(true); // as the BossDog timeline shows it
         Engine.Frame();
         var dog = go.GetComponent<BossDog>();
+        // Leaving a punch's state pulls the arm back, and no way cube is built.
+        go.SendMessage("_SpineLong_Start_R");
+        Engine.Seconds(0.3f);
+        ScriptableObject.CreateInstance<BossDogArmTransition>().OnStateExit(go.GetComponent<Animator>(), default, 0);
+        Engine.Seconds(0.6f);
+        Assert.Equal((Vector3.zero, false), (go.transform.Find("Shoulder_R/BearSpine_R").localPosition, Build.Get<GameObject>(dog, "wayCube").activeSelf));
         foreach (var side in new[] { "R", "L" })
         {
             var sw = go.transform.Find("Switch_" + side);
@@ -115,6 +121,28 @@ public class BossesTests : GameTest
         Assert.Equal("Dead", State(only.GetComponent<ArborFSM>()));
         Assert.False(only.GetComponent<AutoRotate>().enabled);
         Assert.True(SteamAchievements.Instance.AchievementFlag[(int)ACHVType.Town_Musicians_of_Bremen]);
+        // Its fall's event swaps in the ragdoll.
+        only.transform.Find("Model").SendMessage("_ChangeRagdoll");
+        Assert.Equal((false, only.transform.position), (only.gameObject.activeSelf, GameObject.Find("DogOnly Ragdoll(Clone)").transform.position));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ArenaDogPunchesEachSecondAndTheHologramOnlySpins()
+    {
+        StartGame(SceneName.City);
+        var arm = Find<DogArm>("DogArm");
+        var wan = arm.GetComponent<AudioSource>();
+        for (int i = 0; i < 3; i++)
+        {
+            wan.Stop();
+            Engine.Seconds(1.05f);
+            Assert.True(wan.isPlaying);
+            Assert.InRange(Build.Get<List<GameObject>>(arm, "Arms").Count(a => a.activeSelf), 1, 2);
+        }
+        var holo = Find<BossDogHolo>("BossDog Holo");
+        DeerHits("Attack_Foot", holo.GetComponent<Collider>(), 2);
+        Assert.Equal((60f, 100f), (holo.GetComponent<AutoRotate>().RotationSpeed.y, holo.HP));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -375,6 +403,13 @@ public class BossesTests : GameTest
         Engine.Seconds(10f);
         Assert.All(missiles, m => Assert.True(m == null));
         Assert.True(next != null);
+        // Leaving the missile state puts the summoner back.
+        var state = ScriptableObject.CreateInstance<SheepMissileState>();
+        var anim = muscle.GetComponent<Animator>();
+        state.OnStateEnter(anim, default, 0);
+        muscle.transform.position += Vector3.up;
+        state.OnStateExit(anim, default, 0);
+        Assert.Equal(new Vector3(60, 0, 60), muscle.transform.position);
 
         // The shark's missile aims while it waits, flies once launched, and holds still in a pause.
         var shark = Find<SharkMissile>("Shark Missile");

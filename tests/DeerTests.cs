@@ -174,7 +174,8 @@ public class DeerTests : GameTest
         Assert.Equal(DSTATE.Photo, DeeeerManager.CurrentSTATEValue);
         D.BecomePhoto();
         Assert.Equal(DSTATE.Photo, DeeeerManager.CurrentSTATEValue);
-        D.DHumanScript.IsPlayingAnim = false;
+        // The gesture's animation ends: the next state's behaviour clears the flag.
+        ScriptableObject.CreateInstance<DHumanBehaviour>().OnStateEnter(D.Animator_Human, default, 0);
         D.BecomeDeerFrom(DSTATE.Human);
         Assert.Equal(DSTATE.Photo, DeeeerManager.CurrentSTATEValue);
         D.BecomePhoto();
@@ -226,6 +227,12 @@ public class DeerTests : GameTest
         Engine.Seconds(0.5f);
         Assert.True(Hit(10f, 1f));
         Assert.Equal(50f, status.DeerHP);
+
+        // The roll animation makes it invincible for 0.5 s too.
+        Engine.Seconds(0.55f);
+        ScriptableObject.CreateInstance<DRollingStateBehavior>().OnStateEnter(D.Animator_Human, default, 0);
+        Assert.False(Hit(10f));
+        Engine.Seconds(0.55f);
 
         // The Bear is immune in human form.
         DeeeerManager.CurrentSkin = SkinType.Bear;
@@ -320,6 +327,9 @@ public class DeerTests : GameTest
     {
         Play();
         var head = D.HeadControllerScript;
+        var gravity = head.GetComponent<GravityController>();
+        // The head set the puppet kinematic at the start.
+        Assert.Equal(RootMotion.Dynamics.PuppetMaster.Mode.Kinematic, D.DeeeerPuppet.mode);
         var spring = Build.Get<SpringJoint>(head, "spring");
         var branch = new GameObject("Branch");
         branch.transform.position = new Vector3(0f, 3f, 4f);
@@ -332,6 +342,7 @@ public class DeerTests : GameTest
         Assert.Equal(DSTATE.Ragdoll, DeeeerManager.CurrentSTATEValue);
         Assert.Equal(RootMotion.Dynamics.PuppetMaster.State.Dead, D.DeeeerPuppet.state);
         Assert.True(UI.GetUpButton.IsActive);
+        Assert.False(gravity.enabled);
 
         Engine.Seconds(2f);
         Assert.Equal(600f + 800f * (Time.time - stuckAt), spring.spring, 0);
@@ -345,6 +356,18 @@ public class DeerTests : GameTest
         Press("Jump");
         Assert.Equal(DSTATE.Normal, DeeeerManager.CurrentSTATEValue);
         Assert.Equal(RootMotion.Dynamics.PuppetMaster.State.Alive, D.DeeeerPuppet.state);
+        // The get-up animation's state runs its events; leaving it hands the body back.
+        var getUp = ScriptableObject.CreateInstance<AnimStateBehavior>();
+        var calls = "";
+        getUp.EnterEvents.AddListener(() => calls += "E");
+        getUp.UpdateEvents.AddListener(() => calls += "U");
+        getUp.ExitEvents.AddListener(() => calls += "X");
+        getUp.OnStateEnter(D.Animator_Normal, default, 0);
+        getUp.OnStateUpdate(D.Animator_Normal, default, 0);
+        getUp.OnStateExit(D.Animator_Normal, default, 0);
+        Assert.Equal("EUX", calls);
+        Assert.True(gravity.enabled);
+        Assert.True(head.GetComponent<MalbersAnimations.Utilities.LookAt>().Active);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -104,6 +104,80 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
+    public void FutureEnemyEditorSavesForBothButOverridesOnlyInTheNormalEra()
+    {
+        StartGame(SceneName.CityFuture);
+        Engine.Frame();
+        var future = EnemyEditorManagerFuture.Instance;
+        future.PanelOpen();
+        future.ChangeSettings(true);
+        Assert.Equal((0f, true), (Time.timeScale, EnemyEditorManagerFuture.IsOpen));
+        var key = new DisasterEnemyStruct { disasterLevel = DisasterLevel.E, enemyType = EnemyType.Sheep };
+        future.ValueChanged(DisasterLevel.E, EnemyType.Sheep, 7);
+        Assert.Equal(7, SaveDataManager.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int>())[key]);
+        Assert.Equal(3, future.Count(3, DisasterLevel.E, EnemyType.Sheep));
+        EraManager.CurrentEra = EraType.Normal;
+        Assert.Equal(7, future.Count(3, DisasterLevel.E, EnemyType.Sheep));
+        EraManager.CurrentEra = EraType.Future;
+
+        // Reset forgets the counts for both editors and shows the future's table again.
+        var field = GameObject.Find("E Sheep").GetComponent<TMP_InputField>();
+        field.text = "7";
+        future.Reset();
+        Assert.Empty(SaveDataManager.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int> { { key, 1 } }));
+        Assert.Equal("3", field.text);
+        future.PanelClose();
+        Assert.Equal((1f, false), (Time.timeScale, EnemyEditorManagerFuture.IsOpen));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void RunningCarsKnockAnimalsOverOnceASecondAndHitsChangeClothes()
+    {
+        StartGame(SceneName.CityFuture);
+        Engine.Seconds(1.1f);
+        var walker = GameObject.Find("Walker");
+        var puppet = walker.GetComponentInChildren<RootMotion.Dynamics.PuppetMaster>();
+        var pelvis = puppet.GetComponentInChildren<Rigidbody>();
+        var hitBox = walker.transform.Find("HitBox").gameObject;
+        // The deer's body is no car; the flying truck is.
+        hitBox.SendMessage("OnTriggerEnter", DeeeerManager.Instance.DHitboxScript.GetComponent<Collider>());
+        Assert.Equal(RootMotion.Dynamics.PuppetMaster.State.Alive, puppet.state);
+        var car = Object.FindObjectOfType<CarPath>().GetComponent<Collider>();
+        hitBox.SendMessage("OnTriggerEnter", car);
+        Assert.Equal(RootMotion.Dynamics.PuppetMaster.State.Dead, puppet.state);
+        Engine.Seconds(0.1f);
+        var push = pelvis.velocity;
+        Assert.True(push.y > 0);
+        hitBox.SendMessage("OnTriggerEnter", car);
+        Engine.Seconds(0.1f);
+        Assert.Equal(push, pelvis.velocity);
+        Engine.Seconds(1f);
+        hitBox.SendMessage("OnTriggerEnter", car);
+        Engine.Seconds(0.1f);
+        Assert.NotEqual(push, pelvis.velocity);
+
+        // A state that lays it down turns its colliders off, and on again when it is left.
+        var state = ScriptableObject.CreateInstance<NoCollidersBehavior>();
+        state.OnStateEnter(walker.GetComponent<Animator>(), default, 0);
+        Assert.All(walker.GetComponentsInChildren<Collider>(), c => Assert.False(c.enabled));
+        state.OnStateExit(walker.GetComponent<Animator>(), default, 0);
+        Assert.All(walker.GetComponentsInChildren<Collider>(), c => Assert.True(c.enabled));
+
+        // Each hit puts the next clothes on; the second civilian also swaps its face.
+        var civil = GameObject.Find("HitMaterialChangerWithFace").transform;
+        var clothes = civil.Find("Clothes").GetComponent<SkinnedMeshRenderer>();
+        foreach (var (i, face1) in new[] { (1, true), (2, false), (0, true) })
+        {
+            Tackle(civil.Find("HitBox"));
+            Assert.Equal(("Clothes " + i, face1), (clothes.material.name, civil.Find("Face 1").gameObject.activeSelf));
+            Assert.NotEqual(civil.Find("Face 0").gameObject.activeSelf, civil.Find("Face 1").gameObject.activeSelf);
+            Engine.Seconds(0.6f);
+        }
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void J37_PoliceCloseInStrikeAndTakeTheDeersHits()
     {
         StartCity();

@@ -187,6 +187,42 @@ public class GearTests : GameTest
     }
 
     [Fact]
+    public void GunsPastTheNamedTypes_EquipAndFireTheProjectileOfTheirGunType()
+    {
+        StartCity();
+        // EG01, GAT01, GLA01, GoldenGun and Remington: each in its own pool, one shot each.
+        var types = new List<DEquipType> { DEquipType.EG01, DEquipType.GAT01, DEquipType.GLA01, DEquipType.GoldenGun, DEquipType.Remington };
+        var spineEG = Build.Get<GameObject>(Item(types[0]), "spineEG");
+        Assert.False(spineEG.activeSelf);
+        foreach (var type in types) Equip(type);
+        Assert.All(types, t => Assert.True(Item(t).IsEquipped));
+        Assert.True(spineEG.activeSelf);
+        Assert.Equal(5, Build.Get<int>(SteamAchievements.Instance, "countGun"));
+        ProjectileManager.Reset();
+
+        Input.SetButton("Attack", true);
+        Engine.Frames(2);
+        Input.SetButton("Attack", false);
+        Engine.Frame();
+
+        Assert.Equal(5, ProjectileManager.projectileCounter);
+        var cases = new (string pool, System.Type type, DAttackType attack)[]
+        {
+            ("EG01", typeof(DefaultBullet), DAttackType.Shot1), ("GAT01", typeof(DefaultBullet), DAttackType.Shot1),
+            ("GLA01", typeof(GLA01), DAttackType.Shot1), ("DefaultBullet", typeof(GoldenGun), DAttackType.DLC_GoldenGun),
+            ("DMR01", typeof(DefaultBullet), DAttackType.Shot1),
+        };
+        foreach (var c in cases)
+            Assert.Equal(c.attack, Data(Flying(c.pool).Single().GetComponent(c.type)).DAttackType);
+        // The gatling gun turns its barrels by its angle a shot.
+        Assert.Equal(30f, Build.Get<Transform>(Item(types[1]), "Barrel_L").localEulerAngles.z, 3);
+
+        Hold("Mount", 5.1f);
+        Assert.False(Checker.IsEquiped || spineEG.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void Shotgun_FiresPelletsAroundTheAimPoint()
     {
         StartCity();

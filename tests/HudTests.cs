@@ -21,10 +21,14 @@ public class HudTests : GameTest
         // An animator state's sound: a one-second clip on the one-shot source.
         var se = ScriptableObject.CreateInstance<SEBehavior>();
         Build.Set(se, "index", SEType.GrassCut);
-        se.OnStateEnter(null, default(AnimatorStateInfo), 0);
+        se.OnStateEnter(DeeeerManager.Instance.Animator_Normal, default(AnimatorStateInfo), 0);
         Assert.True(OneShot.isPlaying);
         Engine.Seconds(1.1f);
         Assert.False(OneShot.isPlaying);
+        // An animation event on the deer's animator plays the sound it names.
+        DeeeerManager.Instance.Animator_Normal.SendMessage("Play", (int)SEType.GrassCut);
+        Assert.True(OneShot.isPlaying);
+        Engine.Seconds(1.1f);
 
         // The city timeline starts the level's music; 30 s without police fade it out over 2 s.
         Object.FindObjectOfType<PlayableBGMController>().PlayBGM();

@@ -369,6 +369,29 @@ public class MenusTests : GameTest
         Assert.False(Cursor.visible);
         Engine.Frames(100);
         Assert.Equal(960f, cursor.anchoredPosition.x, 2);
+        // The title's deer head follows the cursor's point, 2 units before the camera.
+        Engine.Frames(100);
+        var head = GameObject.Find("Title Head").transform.position;
+        Assert.Equal(960f, head.x, 0);
+        Assert.Equal(0f, head.y, 0);
+        Assert.Equal(2f, head.z, 1);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AchievementsOpenFromTheTitleAndTheirCloseReturnsToIt()
+    {
+        var title = OpenTitle();
+        Click("Achievements");
+        Assert.True(SteamAchievements.IsOpen);
+        Assert.False(title.panel_Title.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(new[] { "Close" }, SelectableButtonManager.Instance.SelectableButtonList.Select(b => b.name));
+
+        Press("Jump");
+        Assert.False(SteamAchievements.IsOpen);
+        Assert.True(title.panel_Title.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Engine.Exceptions);
     }
 }

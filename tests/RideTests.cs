@@ -191,7 +191,14 @@ public class RideTests : GameTest
         Engine.Seconds(5.3f);
         Assert.False(CityTimelineManager.Instance.IsTimelinePlaying());
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal("AKIRA Drive(Clone)", SpawnParentManager.Instance.Vehicles.GetChild(0).name);
+        var jet = SpawnParentManager.Instance.Vehicles.GetChild(0);
+        Assert.Equal("AKIRA Drive(Clone)", jet.name);
+        // The jet's gun fires while Attack is held.
+        var gun = jet.GetComponentInChildren<DEquipment>();
+        Hold("Attack", true);
+        Assert.True(gun.IsUsing);
+        Hold("Attack", false);
+        Assert.False(gun.IsUsing);
 
         Press("Mount");
         Assert.True(akira.activeSelf);
@@ -243,6 +250,52 @@ public class RideTests : GameTest
         Press("Mount");
         Engine.Seconds(0.4f);
         Assert.False(UI.RoboButton.IsActive);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void RideRules_TheDlcShipIsCarriedByItsDrivableAndSetDownWhereLeft()
+    {
+        Steamworks.SteamApps.SetDlcOwnedForTest(new Steamworks.AppId_t(0), true);
+        City();
+        var ship = DLCParent.Instance.Ship.transform;
+        var changer = ship.Find("VehicleChanger");
+        D.DRiderScript.DVehicleCheckerScript.SendMessage("OnTriggerEnter", changer.Find("RideTrigger").GetComponent<Collider>());
+        Press("Mount");
+        var drive = SpawnParentManager.Instance.Vehicles.GetChild(0);
+        Assert.Equal("Ship Drive(Clone)", drive.name);
+        Assert.Same(drive, ship.parent);
+        Assert.False(ship.GetComponent<Collider>().enabled);
+        Assert.False(changer.gameObject.activeSelf);
+
+        drive.position = new Vector3(0, 0, 200);
+        Press("Mount");
+        Assert.Null(ship.parent);
+        Assert.Equal(new Vector3(0, 0, 200), ship.position);
+        Assert.True(ship.GetComponent<Collider>().enabled);
+        Assert.True(changer.gameObject.activeSelf);
+        Assert.Equal(Vector3.zero, changer.localPosition);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void J21_DragonFireBurnsWhatItTouchesAtMostEachTenthOfASecond()
+    {
+        City();
+        SaveDataManager.Instance.Save(SaveKeyUtility.ReachedSpace, true);
+        SceneManager.LoadScene(SceneName.City);
+        Engine.Frames(3);
+        var fire = InCity("Dragon/DragonFire");
+        var male = InCity("CivilMale").GetComponent<EnemyController>();
+        var female = InCity("CivilFemale").GetComponent<EnemyController>();
+        float hp = male.HP;
+        fire.SendMessage("OnTriggerEnter", male.transform.Find("HitBox").GetComponent<Collider>());
+        fire.SendMessage("OnTriggerEnter", female.transform.Find("HitBox").GetComponent<Collider>());
+        Assert.Equal(hp - 2, male.HP);
+        Assert.Equal(hp, female.HP);
+        Engine.Seconds(0.12f);
+        fire.SendMessage("OnTriggerEnter", female.transform.Find("HitBox").GetComponent<Collider>());
+        Assert.Equal(hp - 2, female.HP);
         Assert.Empty(Engine.Exceptions);
     }
 

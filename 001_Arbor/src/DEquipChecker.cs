@@ -26,6 +26,11 @@ public enum DEquipType
     RocketPods,
     FT01,
     Rpg,
+    EG01,
+    GAT01,
+    GLA01,
+    GoldenGun,
+    Remington,
 }
 
 public class DEquipChecker : UpdateFromExSerialized

@@ -47,7 +47,7 @@ public class DragonFire : MonoBehaviour
 
         //damage
         Vector3 damagePoint = other.ClosestPointOnBounds(transform.position);
-        DamageManager.DamageFromDeer(other, dAttackType, damagePoint);
+        if (DamageManager.DamageFromDeer(other, dAttackType, damagePoint)) lastDamageTime = Time.time;
     }
 
     private void OnTriggerStay(Collider other)

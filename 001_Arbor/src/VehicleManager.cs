@@ -18,6 +18,7 @@ public enum CityVehicleType
 {
     Car_CargoTruck,
     AKIRA,
+    Ship,
 }
 
 public class VehicleManager : SingletonSerializedMonoBehaviour<VehicleManager>

@@ -90,5 +90,12 @@ public static partial class SceneTable
     {
         // The loading screen's overlay, shown until "Load Scene" replaces the scene.
         Resources.Register("Prefabs/Load Canvas", () => Build.Object("Load Canvas", null, typeof(RectTransform), typeof(Canvas)));
+        // The bosses' HP bar on the screen.
+        Resources.Register("Prefabs/Boss HP Bar", () =>
+        {
+            var canvas = Build.Object("Boss HP Bar", null, typeof(RectTransform), typeof(Canvas));
+            Build.Object("Bar", canvas.transform, typeof(RectTransform), typeof(EnergyBar));
+            return canvas;
+        });
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Playables;
 
 /// <summary>
-/// Bosses and set pieces in the City: the boss dog with its gate, arms, switches and the dog alone;
+/// Bosses and set pieces in the City: the boss dog with its gate, arms, switches, the dog alone, the arena's punching dog and hologram;
 /// the sheep summoner with its missiles, the shark's missile and the TV man; and the TV man's data.
 /// </summary>
 public static partial class SceneTable
@@ -137,7 +137,22 @@ public static partial class SceneTable
             "ragdollPrefab", Engine.CreateAsset(() => Build.Object("DogOnly Ragdoll")));
         only.GetComponent<AutoRotate>().enabled = false;
         Build.Add<BossDogHitBox>(Build.Object("HitBox", only.transform, typeof(BoxCollider)), "bossDog", dog, "hitType", BossDogHitType.Dog);
+        // Its model's animator plays the fall, whose event swaps in the ragdoll.
+        var model = Build.Object("Model", only.transform, typeof(Animator));
+        Build.Set(only.GetComponent<BossDogOnly>(), "animator", model.GetComponent<Animator>());
+        Build.Add<BossDogOnlyChild>(model, "bossDogOnly", only.GetComponent<BossDogOnly>());
         only.SetActive(false);
+
+        // In the arena: a dog punching with one or two of its arms at random, barking each time,
+        // and the boss's hologram, which only spins faster when hit.
+        var dogArm = Build.Object("DogArm", arena, typeof(AudioSource));
+        dogArm.transform.localPosition = new Vector3(30, 0, 0);
+        var arms = new List<GameObject>();
+        for (int i = 0; i < 4; i++) arms.Add(Build.Object("Arm " + i, dogArm.transform));
+        Build.Add<DogArm>(dogArm, "Arms", arms, "RightArm", arms[0], "Wan", dogArm.GetComponent<AudioSource>());
+        var holo = Build.Object("BossDog Holo", arena, typeof(BoxCollider), typeof(AutoRotate));
+        holo.transform.localPosition = new Vector3(-30, 0, 0);
+        Build.Add<BossDogHolo>(holo, "autoRotate", holo.GetComponent<AutoRotate>(), "addRotateSpeed", new Vector3(0, 30, 0));
 
         var wayCube = Build.Object("WayCube", go.transform, typeof(BoxCollider));
         Build.Add<EnemyHitColliderSpecial>(wayCube, "enemyType", EnemyType.CivilMale);

@@ -64,7 +64,7 @@ public static partial class SceneTable
 
         // Head and body: the four-legged form.
         var headGo = Build.Object("HeadController", root, typeof(CapsuleCollider), typeof(HeadController), typeof(GravityController),
-            typeof(MalbersInput), typeof(StepsManager), typeof(DRespawn));
+            typeof(MalbersInput), typeof(StepsManager), typeof(DRespawn), typeof(SoundEvent));
         var head = headGo.GetComponent<HeadController>();
         var puppet = Build.Object("PuppetMaster", root, typeof(PuppetMaster), typeof(BehaviourPuppet));
         var pelvis = Build.Object("Pelvis", puppet.transform, typeof(Rigidbody));
@@ -72,6 +72,8 @@ public static partial class SceneTable
         var neck = Build.Object("neckTransform", headGo.transform);
         var headBone = Build.Object("headTransform", neck.transform);
         headBone.transform.localPosition = new Vector3(0f, 0.5f, 0.5f);
+        // The head sets the shared puppet kinematic when the deer starts.
+        headBone.AddComponent<DHead>();
         var stuck = Engine.CreateAsset(() =>
         {
             var marker = Build.Object("StuckPosi");

@@ -35,7 +35,7 @@ public static partial class SceneTable
         // from 20 behind its place in 5 s.
         var ship = Build.Object("DLCShip", dlc.transform, typeof(BoxCollider), typeof(NavMeshObstacle), typeof(DLCShipPosition));
         ship.transform.localPosition = new Vector3(0, 0, 10);
-        var changer = Build.Object("VehicleChanger", ship.transform);
+        var changer = ShipChanger(ship.transform);
         Build.Add<DLCShip>(ship, "sushiRail", Build.Object("SushiRail", ship.transform, typeof(Animator)).GetComponent<Animator>(),
             "sushi", Build.Object("SushiRobo", ship.transform, typeof(Animator)).GetComponent<Animator>(),
             "shipSwitch", WorldSwitch("Ship Switch", ship.transform, new Vector3(0, 0.5f, 3)), "move", 20f, "duration", 5f,

@@ -58,6 +58,8 @@ public static partial class SceneTable
         }).ToArray();
         data.EnemySpawnList = SpawnTable(EnemyType.Cow_Big, EnemyType.Koala_Big);
         data.EnemySpawnList_Future = SpawnTable(EnemyType.Cow_Big_Future, EnemyType.Koala_Big_Future);
+        // The push that throws a knocked-over animal.
+        Build.Get<ConstantScriptable>(container.GetComponentInChildren<ScriptableObjectManager>(true), "constant").FORCE_MEDIUM = 20f;
     }
 
     /// <summary>One entry a disaster level, E to A: who comes, the thrill to reach it, the hour it sets.</summary>
@@ -86,7 +88,7 @@ public static partial class SceneTable
     /// An enemy as its prefab holds it: the agent and its FSM, the controller, a body that the
     /// distance checker hides, its hit box and melee attack, and each kind's own weapon.
     /// </summary>
-    public static GameObject MakeEnemy(EnemyType type)
+    public static GameObject MakeEnemy(EnemyType type, Type hitBox = null)
     {
         var go = Build.Object(type.ToString(), null, typeof(Animator), typeof(NavMeshAgent), typeof(EnemyAgentController), typeof(ArborFSM));
         bool police = IsPoliceType(type);
@@ -95,7 +97,8 @@ public static partial class SceneTable
         fsm.graphName = type.ToString();
         var enemy = Build.Add<EnemyController>(go, "enemyType", type, "arborFSM", fsm, "animator", go.GetComponent<Animator>(), "waitToRevive", 3f);
         Build.Add<CharacterDistanceChecker>(go, "obj", Build.Object("Body", go.transform, typeof(MeshRenderer)));
-        Build.Object("HitBox", go.transform, typeof(CapsuleCollider), typeof(EnemyHitBox)).layer = LayerMask.NameToLayer("EnemyHitCollider");
+        // A running car that touches the hit box knocks the animal over.
+        Build.Object("HitBox", go.transform, typeof(CapsuleCollider), hitBox ?? typeof(EnemyHitBox), typeof(EnemyBlowOff)).layer = LayerMask.NameToLayer("EnemyHitCollider");
         Build.Add<EnemyHitCollider>(Build.Object("Attack", go.transform), "enemyType", type);
         AddStates(fsm, enemy, police ? 1 : 3);
 
@@ -220,6 +223,10 @@ public static partial class SceneTable
         Build.Add<EnemyEditorManager>(editor, "CanvasGroup", panel.GetComponent<CanvasGroup>(),
             "EnemyEditorMenuGroup", menu.GetComponent<SelectableButtonGroup>(), "EnemyEditorContentsGroup", contents.GetComponent<SelectableButtonGroup>(),
             "editorCover", Build.Object("Cover", panel.transform, typeof(RectTransform)), "editorButtonCover", Build.Object("ButtonCover", panel.transform, typeof(RectTransform)));
+        // In the future city the future's editor drives the same panel.
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == SceneName.CityFuture)
+            Build.Add<EnemyEditorManagerFuture>(editor, "CanvasGroup", panel.GetComponent<CanvasGroup>(),
+                "EnemyEditorMenuGroup", menu.GetComponent<SelectableButtonGroup>(), "EnemyEditorContentsGroup", contents.GetComponent<SelectableButtonGroup>());
         panel.SetActive(false);
 
         // Health bars with their damage numbers, and the item drops.
@@ -249,6 +256,27 @@ public static partial class SceneTable
             Build.Set(ways[i].GetComponent<MWayPoint>(), "NextTarget", ways[1 - i].transform);
         }
         Build.Add<AgentAIController>(walker, "target", ways[0].transform);
+        // Its ragdoll: the puppet and its pelvis, which a blow pushes.
+        var puppet = Build.Object("Puppet", walker.transform, typeof(RootMotion.Dynamics.PuppetMaster));
+        Build.Object("Pelvis", puppet.transform, typeof(Rigidbody));
+        Build.Set(walker.GetComponent<EnemyController>(), "puppetMaster", puppet.GetComponent<RootMotion.Dynamics.PuppetMaster>());
+
+        // Civilians whose clothes change with each hit; the second also swaps between two faces.
+        foreach (var changer in new[] { typeof(HitMaterialChanger), typeof(HitMaterialChangerWithFace) })
+        {
+            var civil = MakeEnemy(EnemyType.CivilFemale, changer);
+            civil.name = changer.Name;
+            civil.transform.position = new Vector3(changer == typeof(HitMaterialChanger) ? 30 : -30, 0, -30);
+            var hitBox = (HitMaterialChanger)civil.transform.Find("HitBox").GetComponent(changer);
+            Build.Set(hitBox, "skinnedMeshRenderer", Build.Object("Clothes", civil.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>());
+            Build.Set(hitBox, "materials", new List<Material> { Build.Blank<Material>("Clothes 0"), Build.Blank<Material>("Clothes 1"), Build.Blank<Material>("Clothes 2") });
+            if (hitBox is HitMaterialChangerWithFace)
+            {
+                var faces = new[] { Build.Object("Face 0", civil.transform), Build.Object("Face 1", civil.transform) };
+                faces[1].SetActive(false);
+                Build.Set(hitBox, "Faces", faces);
+            }
+        }
 
         // Destructibles.
         Destructible<ObjectHasHealthBar>("Vending Machine", new Vector3(10, 0, 10), 1f);

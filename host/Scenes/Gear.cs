@@ -78,6 +78,15 @@ public static partial class SceneTable
             "clip_start", Build.Blank<AudioClip>("Saw Start"), "clip_cut", Build.Blank<AudioClip>("Saw Cut"),
             "clip_idle", Build.Blank<AudioClip>("Saw Idle"), "clip_end", Build.Blank<AudioClip>("Saw End")));
 
+        var eg = Gun<DEquip_EG01>(checker, DEquipType.EG01, head, GunType.EG01);
+        Build.Set(eg, "spineEG", Hidden("SpineEG", spine));
+        var gat = Gun<DEquip_GAT01>(checker, DEquipType.GAT01, head, GunType.GAT01);
+        Build.Add<DEquip_GAT01>(gat.gameObject, "Barrel_R", Build.Object("Barrel_R", gat.transform).transform,
+            "Barrel_L", Build.Object("Barrel_L", gat.transform).transform, "rotate", new Vector3(0f, 0f, 30f));
+        Gun<DEquip_GLA01>(checker, DEquipType.GLA01, head, GunType.GLA01);
+        Gun<DEquip_GoldenGun>(checker, DEquipType.GoldenGun, head, GunType.DLC_GoldenGun, DAttackType.DLC_GoldenGun);
+        Gun<DEquip_Remington>(checker, DEquipType.Remington, head, GunType.DMR01);
+
         // Other gear: booster, jetpack, max power, no damage, jukebox, and the deer's own boots.
         var la = Gear<DEquip_LA>(checker, DEquipType.LA, spine);
         Build.Add<DEquip_LA>(la.gameObject, "Jet_R", Build.Object("Jet_R", la.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>(),

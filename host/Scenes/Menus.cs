@@ -19,6 +19,8 @@ public static partial class SceneTable
     {
         Build.Get<ConstantScriptable>(container.GetComponentInChildren<ScriptableObjectManager>(), "constant").Resolutions =
             new[] { new Vector2Int(1280, 720), new Vector2Int(1920, 1080), new Vector2Int(2560, 1080) };
+        // Keeps the window within 16:10..16:9 from the start.
+        Build.Object("ScreenManager", container.transform, typeof(ScreenManager));
 
         // The settings screen: a menu group (contents, reset, close) and a row for each setting.
         var root = Build.Object("Settings Canvas", container.transform, typeof(RectTransform), typeof(Canvas));
@@ -71,12 +73,15 @@ public static partial class SceneTable
         var title = UnityEngine.Object.FindObjectOfType<TitleManager>();
         var canvas = title.transform;
         canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
+        // An overlay canvas covers the screen: its centre is the screen's centre.
+        canvas.position = new Vector3(960, 540, 0);
         Build.Object("SelectableButtonManager", null, typeof(SelectableButtonManager));
 
         // The title's settings and delete buttons; yes and no on the delete panel.
         var call = title.gameObject.AddComponent<SettingCall>();
         Click(title.panel_Title.transform, "Settings", () => call.DoSettings(true));
         Click(title.panel_Title.transform, "Delete Data", () => title.ShowDeleteDataPanel(true));
+        Click(title.panel_Title.transform, "Achievements", () => SteamAchievements.Instance.DoAchievements(true));
         var deletePanel = Build.Get<GameObject>(title, "panel_DeleteData");
         var erase = deletePanel.AddComponent<EraseData>();
         Click(deletePanel.transform, "Yes", erase.EraseDataAll);
@@ -110,7 +115,9 @@ public static partial class SceneTable
         Build.Get<UnityEvent>(command, "Localize_Japanese").AddPersistentListener(() => localize.SetLanguage(0));
 
         // The pad's cursor and the button prompts for each controller type.
-        Build.Add<CursorController>(Build.Object("Cursor", canvas, typeof(RectTransform), typeof(Image)), "canvas", canvas.GetComponent<RectTransform>());
+        var cursor = Build.Add<CursorController>(Build.Object("Cursor", canvas, typeof(RectTransform), typeof(Image)), "canvas", canvas.GetComponent<RectTransform>());
+        // The deer's head in front of the camera follows the cursor.
+        Build.Add<TitleHeadMove>(Build.Object("Title Head", null, typeof(Rigidbody)), "cursor", cursor);
         Prompts(canvas);
     }
 

@@ -47,6 +47,8 @@ public static partial class SceneTable
         grab.GrabObjects[GrabType.Katana] = Build.Object("Held Katana", human);
         grab.GrabObjects[GrabType.Lightsaber] = Build.Object("Held Lightsaber", human);
         if (!grab.GetComponent<Collider>()) grab.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        var vehicles = d.DRiderScript.DVehicleCheckerScript;
+        if (!vehicles.GetComponent<Collider>()) vehicles.gameObject.AddComponent<SphereCollider>().isTrigger = true;
         if (!head.GetComponent<DMountChecker>()) Build.Add<DMountChecker>(head, "rider", d.DRiderScript.Rider3rdPersonScript);
         Build.Add<DCivilChecker>(Build.Object("DCivilChecker", head.transform), "distance", 10f);
 
@@ -109,7 +111,9 @@ public static partial class SceneTable
         Build.Object("Highroad InputManager", city, typeof(InputManager));
         Build.Add<VehicleManager>(Build.Object("VehicleManager", city),
             "VehicleCamZs", new Dictionary<VehicleType, float> { { VehicleType.Other, 2f }, { VehicleType.Dragon, 4f }, { VehicleType.Cow, 3f }, { VehicleType.Robo, 5f } },
-            "CityVehicleList", new List<GameObject> { Drivable("Car_CargoTruck Drive"), Drivable("AKIRA Drive") });
+            "CityVehicleList", new List<GameObject> { Drivable("Car_CargoTruck Drive"), Drivable("AKIRA Drive", VehicleType.Other, true),
+                Drivable("Ship Drive", VehicleType.Ship) });
+        Build.Object("HumanPresetsManager", city, typeof(HumanPresetsManager));
         var truck = Parked("Car_CargoTruck", CityVehicleType.Car_CargoTruck, city, new Vector3(15, 0, 0));
         if (future)
         {
@@ -126,8 +130,12 @@ public static partial class SceneTable
         // Mounts: the rider gets on in their trigger; getting on and off calls their scripts.
         var dragon = Mount("Dragon", VehicleType.Dragon, city, new Vector3(0, 0, -20));
         dragon.AddComponent<LookAt>();
+        // Its breath: a trigger that burns what it touches.
+        var fire = Build.Object("DragonFire", dragon.transform, typeof(SphereCollider), typeof(DragonFire));
+        fire.GetComponent<SphereCollider>().isTrigger = true;
         var cow = Mount("Cow", VehicleType.Cow, city, new Vector3(20, 0, -20));
         var cowBody = Build.Object("Cow Body", cow.transform, typeof(Animator));
+        cow.AddComponent<VehicleChangerCow>();
         Build.Add<CowFly>(cow, "animator_cow", cowBody.GetComponent<Animator>(), "moo", cow.AddComponent<AudioSource>());
         var zebra = Mount("Zebra", VehicleType.Zebra, city, new Vector3(-20, 0, -20));
         Build.Object("Zebra Skin", zebra.transform, typeof(SkinnedMeshRenderer), typeof(ZebraSkin));
@@ -179,8 +187,8 @@ public static partial class SceneTable
         Build.Add<Grabbable>(body, "_enemyController", enemy, "GrabTarget", body.GetComponent<Rigidbody>());
     }
 
-    /// <summary>A drivable vehicle prefab: the seat and the get-off point, its looks, its controls.</summary>
-    static GameObject Drivable(string name)
+    /// <summary>A drivable vehicle prefab: the seat and the get-off point, its looks, its controls, its gun fired by Attack.</summary>
+    static GameObject Drivable(string name, VehicleType type = VehicleType.Other, bool gun = false)
     {
         return Engine.CreateAsset(() =>
         {
@@ -189,7 +197,8 @@ public static partial class SceneTable
             seat.transform.localPosition = Vector3.up;
             Build.Add<DVehicleController>(go, "ridePosition", seat.transform,
                 "meshes", new List<GameObject> { Build.Object("Mesh 0", go.transform), Build.Object("Mesh 1", go.transform) });
-            Build.Add<DVehicle>(go, "vehicleType", VehicleType.Other);
+            Build.Add<DVehicle>(go, "vehicleType", type);
+            if (gun) Build.Add<VehicleItemController>(go, "dEquipment", Build.Add<DEquipment>(Build.Object("Gun", go.transform), "IsEquipped", true));
             return go;
         });
     }
@@ -204,6 +213,20 @@ public static partial class SceneTable
         trigger.GetComponent<BoxCollider>().isTrigger = true;
         Build.Add<VehiclePostionSetter>(go, "Targets", new List<Transform> { Build.Object("Door", go.transform).transform });
         return Build.Add<VehicleChanger>(go, "cityVehicleType", type, "meshIndex", 1, "meshFilter", go.GetComponent<MeshFilter>());
+    }
+
+    /// <summary>
+    /// The DLC ship's changer: boarding its trigger swaps it for the drivable ship, which carries
+    /// the ship until the rider gets off.
+    /// </summary>
+    public static GameObject ShipChanger(Transform ship)
+    {
+        var go = Build.Object("VehicleChanger", ship);
+        var trigger = Build.Object("RideTrigger", go.transform, typeof(BoxCollider));
+        trigger.tag = "RideTrigger";
+        trigger.GetComponent<BoxCollider>().isTrigger = true;
+        Build.Add<VehicleChanger>(go, "cityVehicleType", CityVehicleType.Ship);
+        return go;
     }
 
     /// <summary>A mount: the animal, its mount trigger, and the vehicle script told of the rider.</summary>
