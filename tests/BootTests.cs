@@ -5,12 +5,6 @@ using Xunit;
 
 public class BootTests : GameTest
 {
-    static void RunUntil(string scene)
-    {
-        for (int i = 0; i < 500 && SceneManager.GetActiveScene().name != scene; i++) Engine.Frame();
-        Assert.Equal(scene, SceneManager.GetActiveScene().name);
-    }
-
     [Fact]
     public void J01_BootMakesTheManagerContainerOnce()
     {

@@ -12,14 +12,6 @@ public class DeerTests : GameTest
     static UIManager UI => UIManager.Instance;
 
     /// <summary>The player presses a button for one frame and lets it go.</summary>
-    static void Press(string button)
-    {
-        Input.SetButton(button, true);
-        Engine.Frame();
-        Input.SetButton(button, false);
-        Engine.Frame();
-    }
-
     static void Play(float seconds = 0f)
     {
         StartGame(SceneName.City);

@@ -27,14 +27,6 @@ public class DlcTests : GameTest
 
     static bool[] Boxes(params object[] names) => names.Select(n => Open(n.ToString())).ToArray();
 
-    static void Press(string button)
-    {
-        Input.SetButton(button, true);
-        Engine.Frame();
-        Input.SetButton(button, false);
-        Engine.Frame();
-    }
-
     /// <summary>The deer's equipment trigger touches or leaves the item's pickup, as the physics engine reports it.</summary>
     static void Touch(DEquipType type, string message = "OnTriggerStay")
     {

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,6 +31,23 @@ public abstract class GameTest : IDisposable
     protected static void StartGame(string firstScene)
     {
         Engine.Start(firstScene, typeof(SaveDataManager).Assembly);
+    }
+
+    /// <summary>The player presses and releases a button over two frames.</summary>
+    protected static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        Engine.Frame();
+        Input.SetButton(button, false);
+        Engine.Frame();
+    }
+
+    /// <summary>Runs frames until the scene is loaded and the loading screen gone.</summary>
+    protected static void RunUntil(string scene)
+    {
+        for (int i = 0; i < 1000 && (SceneManager.GetActiveScene().name != scene || LoadSceneAcync.IsLoading()); i++) Engine.Frame();
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Engine.Frames(2);
     }
 
     public void Dispose()

@@ -24,14 +24,6 @@ public class GearTests : GameTest
         return pickup;
     }
 
-    static void Press(string button)
-    {
-        Input.SetButton(button, true);
-        Engine.Frame();
-        Input.SetButton(button, false);
-        Engine.Frame();
-    }
-
     static void Hold(string button, float seconds)
     {
         Input.SetButton(button, true);

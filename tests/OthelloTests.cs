@@ -8,14 +8,6 @@ public class OthelloTests : GameTest
     OthelloManager manager;
     Othello othello;
 
-    void Press(string button)
-    {
-        Input.SetButton(button, true);
-        Engine.Frame();
-        Input.SetButton(button, false);
-        Engine.Frame();
-    }
-
     /// <summary>Starts the Othello scene and goes through the rules pages to the mode choice.</summary>
     void Open()
     {

@@ -37,13 +37,6 @@ public class WorldTests : GameTest
         Engine.Frame();
     }
 
-    static void RunUntil(string scene)
-    {
-        for (int i = 0; i < 1000 && (SceneManager.GetActiveScene().name != scene || LoadSceneAcync.IsLoading()); i++) Engine.Frame();
-        Assert.Equal(scene, SceneManager.GetActiveScene().name);
-        Engine.Frames(2);
-    }
-
     [Fact]
     public void J32_MountInAZoneLoadsItsScene()
     {
