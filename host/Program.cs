@@ -15,9 +15,10 @@ public static class Program
         Engine.Start(SceneName.LoadScene, typeof(SaveDataManager).Assembly);
         if (!RunUntil(SceneName.Title)) return 1;
 
-        // The player presses start on the title, then picks the game from the title menu.
+        // On the first run the player confirms the language (its OK starts the title); then picks
+        // the game from the title menu.
         Engine.Frames(10);
-        TitleManager.Instance.StartTitle();
+        if (!TitleManager.Instance.panel_Title.activeSelf) TitleManager.Instance.StartTitle();
         Engine.Frames(10);
         TitleManager.Instance.StartScene();
         var next = SaveDataManager.Instance.Load(SaveKeyUtility.DoneCharaEdit, false) ? SceneName.City : SceneName.CharacterEdit;
