@@ -211,6 +211,30 @@ public class EnemiesTests : GameTest
     }
 
     [Fact]
+    public void KoalaAndMonkeyCloseInOnTheDeerOnlyInTheFuture()
+    {
+        // In the present the monkey stands where it came.
+        StartCity();
+        var saru = SpawnNearDeer(EnemyType.BigSaru, new Vector3(10, 0, 0));
+        var start = saru.transform.position;
+        Engine.Seconds(2.5f);
+        Assert.Equal(("Attack", start), (StateOf(saru), saru.transform.position));
+
+        ES3.Save(SaveKeyUtility.TutorialDone, true);
+        StartGame(SceneName.CityFuture);
+        Engine.Seconds(1);
+        var koala = SpawnNearDeer(EnemyType.Koala_Big_Future, new Vector3(0, 0, 10));
+        saru = SpawnNearDeer(EnemyType.BigSaru, new Vector3(10, 0, 0));
+        Assert.Equal(("Attack", "Attack"), (StateOf(koala), StateOf(saru)));
+        // 4 m/s from 10 m: within 3 m after 1.75 s, where they strike.
+        Engine.Seconds(1.5f);
+        Assert.Equal(("Attack", "Attack"), (StateOf(koala), StateOf(saru)));
+        Engine.Seconds(0.5f);
+        Assert.Equal(("AttackNear", "AttackNear"), (StateOf(koala), StateOf(saru)));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void J38_EnemyAttacksHurtTheDeer()
     {
         StartCity();
@@ -272,6 +296,11 @@ public class EnemiesTests : GameTest
         // The game moves an FSM by a state's name.
         rabbit.ModeChange(AgentMode.Escape);
         Assert.Equal("Escape", StateOf(rabbit));
+        // The parameter faces and the behaviour tree on their object run their frames.
+        var arbor = GameObject.Find("Arbor Parameters");
+        Assert.Same(arbor.GetComponent<Arbor.BehaviourTree.BehaviourTree>(), NodeGraph.FindGraph<Arbor.BehaviourTree.BehaviourTree>("Parameters"));
+        Assert.Equal("Set", ArborFSM.FindFSM(arbor, "Parameters").currentState.name);
+        Engine.Frames(10);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -337,8 +366,9 @@ public class EnemiesTests : GameTest
         StartCity();
         var civil = SpawnNearDeer(EnemyType.CivilMale, new Vector3(0, 0, 20));
         Assert.Equal("Idle", StateOf(civil));
-        var modes = new[] { AgentMode.Escape, AgentMode.Attack, AgentMode.Follow, AgentMode.Greet, AgentMode.Dance, AgentMode.Deefy, AgentMode.Friend, AgentMode.Deefy, AgentMode.Idle };
-        var states = new[] { "Escape", "Attack", "Follow", "Greet", "Dance", "Deefy", "Friend", "Friend", "Idle" };
+        // Each dance is the next of three, in turn (OrderTransition).
+        var modes = new[] { AgentMode.Escape, AgentMode.Attack, AgentMode.Follow, AgentMode.Greet, AgentMode.Dance, AgentMode.Dance, AgentMode.Dance, AgentMode.Dance, AgentMode.Deefy, AgentMode.Friend, AgentMode.Deefy, AgentMode.Idle };
+        var states = new[] { "Escape", "Attack", "Follow", "Greet", "Dance 1", "Dance 2", "Dance 3", "Dance 1", "Deefy", "Friend", "Friend", "Idle" };
         Assert.Equal(states, modes.Select(m => { civil.ModeChange(m); return StateOf(civil); }));
         // The dead keep their state.
         civil.Die();

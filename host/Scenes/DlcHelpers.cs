@@ -150,6 +150,8 @@ public static partial class SceneTable
         var round = Obj("Round Button", ui.transform, typeof(RectTransform), typeof(Image));
         round.GetComponent<Image>().sprite = new Sprite { name = "Round", texture = new Texture2D(4, 4), rect = new Rect(0, 0, 4, 4) };
         round.AddComponent<AlphaButtonClickMask>();
+        // The language list of the settings, read from the settings' language source.
+        Build.Add<I2.Loc.LanguagePopup>(Obj("Language Popup", ui.transform, typeof(RectTransform)), "Source", Object.FindObjectOfType<I2.Loc.LanguageSource>());
         var setting = Obj("Setting Row", ui.transform, typeof(RectTransform));
         Build.Add<SettingScript>(setting, "toggle", Obj("Toggle", setting.transform, typeof(Toggle)).GetComponent<Toggle>(),
             "slider", Obj("Slider", setting.transform, typeof(Slider)).GetComponent<Slider>());

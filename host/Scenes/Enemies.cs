@@ -134,7 +134,7 @@ public static partial class SceneTable
     /// </summary>
     static void AddStates(ArborFSM fsm, EnemyController enemy, int attackedMoveCount)
     {
-        var s = new[] { "AgentTransition", "Idle", "Escape", "Attack", "AttackNear", "Follow", "Greet", "Dance", "Friend", "Deefy", "Attacked", "Angry", "Die" }
+        var s = new[] { "AgentTransition", "Idle", "Escape", "Attack", "AttackNear", "Follow", "Greet", "Dance", "Dance 1", "Dance 2", "Dance 3", "Friend", "Deefy", "Attacked", "Angry", "Die" }
             .ToDictionary(n => n, n => fsm.CreateState(n));
         Func<string, StateLink> link = n => new StateLink { stateID = s[n].stateID };
         foreach (var state in new[] { s["AgentTransition"], s["Angry"] })
@@ -150,8 +150,20 @@ public static partial class SceneTable
         fsm.AddBehaviour<AgentAnimation>(s["Idle"]);
         fsm.AddBehaviour<AgentAnimation>(s["Follow"]);
         Build.Set(fsm.AddBehaviour<AgentApproach>(s["Escape"]), "speed", 3f);
+        var go = fsm.gameObject;
+        var type = enemy.enemyType;
         fsm.AddBehaviour<AgentLookAtDeer>(s["Attack"]);
-        Build.Set(fsm.AddBehaviour<AgentApproach>(s["Attack"]), "speed", 4f);
+        // The future koala and the monkey walk straight at the deer (the monkey halts 2 m short);
+        // the others run ahead. All turn fast and raise their alert mark while closing in.
+        if (type == EnemyType.Koala_Big_Future) Build.Set(fsm.AddBehaviour<AgentApproachKoala>(s["Attack"]), "speed", 4f);
+        else if (type == EnemyType.BigSaru) With(fsm.AddBehaviour<AgentApproachSaru>(s["Attack"]), "speed", 4f, "minDistance", 2f);
+        else Build.Set(fsm.AddBehaviour<AgentApproach>(s["Attack"]), "speed", 4f);
+        Build.Set(fsm.AddBehaviour<AgentAngularSpeed>(s["Attack"]), "speed", 360f);
+        var alert = Build.Object("Alert", go.transform);
+        alert.SetActive(false);
+        With(fsm.AddBehaviour<ActivateOtherGameObject>(s["Attack"]), "_Target", alert, "_BeginActive", new FlexibleBool(true));
+        // Steam puffs from it while it strikes.
+        With(fsm.AddBehaviour<ArborParticle>(s["AttackNear"]), "particle", Build.Object("Rage", go.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>(), "BeginActive", true);
         var near = fsm.AddBehaviour<DeerDistanceTransition>(s["Attack"]);
         Build.Set(near, "_NearDistance", 3f);
         Build.Set(near, "_NearState", link("AttackNear"));
@@ -160,17 +172,37 @@ public static partial class SceneTable
         Build.Set(far, "_FarDistance", 5f);
         Build.Set(far, "_FarState", link("Attack"));
         fsm.AddBehaviour<AgentLookAtDeer>(s["Friend"]);
+        // A friend's head follows the deer and a heart grows over it.
+        var look = go.AddComponent<MalbersAnimations.Utilities.LookAt>();
+        look.Active = false;
+        With(fsm.AddBehaviour<AgentLookAt>(s["Friend"]), "lookAt", look, "_BeginActive", true);
+        var heart = Build.Object("Heart", go.transform);
+        heart.transform.localScale = Vector3.zero;
+        With(fsm.AddBehaviour<DoChangeState>(s["Friend"]), "target", heart.transform, "toScale", Vector3.one, "duration", 0.5f);
         Build.Set(fsm.AddBehaviour<AgentAction>(s["Greet"]), "triggerName", "Greet");
-        var dance = fsm.AddBehaviour<AgentAnimatorSetBool>(s["Dance"]);
-        Build.Set(dance, "paramaterName", "Dance");
-        Build.Set(dance, "enable", true);
+        // Each dance is the next of its three, in turn.
+        Build.Set(fsm.AddBehaviour<OrderTransition>(s["Dance"]), "States", new List<StateLink> { link("Dance 1"), link("Dance 2"), link("Dance 3") });
+        foreach (var n in new[] { "Dance 1", "Dance 2", "Dance 3" })
+        {
+            With(fsm.AddBehaviour<AgentAnimatorSetBool>(s[n]), "paramaterName", "Dance", "enable", true);
+            Build.Set(fsm.AddBehaviour<AgentAnimatorSetTrigger>(s[n]), "paramaterName", n);
+        }
         Build.Set(fsm.AddBehaviour<AgentAnimatorSetTrigger>(s["Deefy"]), "paramaterName", "Deefy");
         Build.Set(fsm.AddBehaviour<AgentAnimatorSetTrigger>(s["Die"]), "paramaterName", "Die");
+        // Its fall moves it by the animation.
+        With(fsm.AddBehaviour<AgentRootMotion>(s["Die"]), "BeginActive", true, "EndActive", true);
         var damage = fsm.AddBehaviour<AgentGetDamage>(s["Attacked"]);
         Build.Set(damage, "enemyController", enemy);
         Build.Set(damage, "attackedMoveCount", attackedMoveCount);
         Build.Set(damage, "_AttackedState", link("Angry"));
         Build.Set(damage, "_NotAttackedState", link("AgentTransition"));
+    }
+
+    /// <summary>Sets serialised fields by name, in pairs, as the inspector does.</summary>
+    static T With<T>(T target, params object[] pairs)
+    {
+        for (int i = 0; i < pairs.Length; i += 2) Build.Set(target, (string)pairs[i], pairs[i + 1]);
+        return target;
     }
 
     static partial void EnemiesCity()
@@ -303,6 +335,15 @@ public static partial class SceneTable
         Build.Add<SlaveRotator>(mill, "RotationSpeed", new Vector3(0, 10, 0), "SlaveParent", slaves.transform, "Cables", Cables(plant.transform, "Cable Mill"));
 
         Object.Instantiate(Resources.Load<GameObject>(RhinoPath)).transform.position = new Vector3(-100, 0, 0);
+
+        // Arbor's parameters and graphs as objects carry them: the global and local containers, a
+        // calculator and an action on them, a behaviour tree, and an FSM whose state sets one.
+        var arbor = Build.Object("Arbor Parameters", null, typeof(GlobalParameterContainer), typeof(ParameterContainer), typeof(Arbor.ParameterBehaviours.GetParameterCalculator),
+            typeof(Arbor.ParameterBehaviours.SetParameterAction), typeof(Arbor.BehaviourTree.BehaviourTree), typeof(ArborFSM));
+        arbor.GetComponent<Arbor.BehaviourTree.BehaviourTree>().graphName = "Parameters";
+        var parameters = arbor.GetComponent<ArborFSM>();
+        parameters.graphName = "Parameters";
+        parameters.AddBehaviour<Arbor.ParameterBehaviours.SetParameterBehaviour>(parameters.CreateState("Set"));
     }
 
     static T Destructible<T>(string name, Vector3 position, float durability) where T : ObjectHasHealthBar
