@@ -22,6 +22,8 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
         Engine.Reset();
+        // The same random numbers in every run.
+        UnityEngine.Random.InitState(1);
         ResetStatics(typeof(SaveDataManager).Assembly);
         ResetStatics(typeof(SceneTable).Assembly);
         SceneTable.Register();
