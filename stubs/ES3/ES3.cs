@@ -106,11 +106,6 @@ public static class ES3
         if (root.Remove(key)) WriteFile(filePath, root);
     }
 
-    public static bool FileExists(string filePath = DefaultFilePath)
-    {
-        return File.Exists(FullPath(filePath));
-    }
-
     public static void DeleteFile(string filePath = DefaultFilePath)
     {
         var path = FullPath(filePath);

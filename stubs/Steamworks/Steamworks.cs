@@ -39,12 +39,6 @@ namespace Steamworks
             return true;
         }
 
-        public static bool GetAchievement(string pchName, out bool pbAchieved)
-        {
-            pbAchieved = Achievements.Contains(pchName);
-            return true;
-        }
-
         public static bool StoreStats()
         {
             StoreCount++;
@@ -57,7 +51,6 @@ namespace Steamworks
         static readonly HashSet<AppId_t> owned = new HashSet<AppId_t>();
 
         public static bool BIsDlcInstalled(AppId_t appID) { return owned.Contains(appID); }
-        public static bool BIsSubscribedApp(AppId_t appID) { return owned.Contains(appID); }
 
         // Only a test grants ownership.
         public static void SetDlcOwnedForTest(AppId_t appID, bool isOwned)
