@@ -33,7 +33,6 @@ namespace InControl
             value = newValue;
         }
 
-        public void SetPressed(bool pressed) { SetValue(pressed ? 1f : 0f); }
     }
 
     public class InputControl : OneAxisInputControl

@@ -25,7 +25,6 @@ namespace InControl
             }
         }
 
-        public static void SetActiveDevice(InputDevice device) { activeDevice = device; }
 
         // Plugging a gamepad in makes it the active device.
         public static void AttachDevice(InputDevice device)

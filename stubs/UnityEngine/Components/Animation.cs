@@ -66,7 +66,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { Set(name, AnimatorControllerParameterType.Float, value); }
         public float GetFloat(string name) { return Get(name); }
         public void SetInteger(string name, int value) { Set(name, AnimatorControllerParameterType.Int, value); }
-        public int GetInteger(string name) { return (int)Get(name); }
         public void SetBool(string name, bool value) { Set(name, AnimatorControllerParameterType.Bool, value ? 1f : 0f); }
         public bool GetBool(string name) { return Get(name) != 0f; }
         /// <summary>A set trigger reads true through GetBool until ResetTrigger.</summary>
@@ -95,6 +94,5 @@ namespace UnityEngine
         }
 
         public void SetLayerWeight(int layerIndex, float weight) { m_LayerWeights[layerIndex] = weight; }
-        public float GetLayerWeight(int layerIndex) { float w; return m_LayerWeights.TryGetValue(layerIndex, out w) ? w : (layerIndex == 0 ? 1f : 0f); }
     }
 }

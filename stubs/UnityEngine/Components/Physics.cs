@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public void Sleep() { m_Sleeping = true; }
         /// <summary>True after Sleep() until a force wakes it.</summary>
-        public bool IsSleeping() { return m_Sleeping; }
 
         // Velocity change of a force: no simulation, so continuous modes count one fixed step.
         Vector3 Change(Vector3 f, ForceMode mode)
@@ -70,7 +69,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         /// <summary>A point at the collider's position unless a subclass gives a size.</summary>
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }

@@ -28,11 +28,9 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { m_Colors[name] = value; }
         public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
         public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
-        public Vector4 GetVector(string name) { Vector4 v; m_Vectors.TryGetValue(name, out v); return v; }
         public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
         public Vector2 GetTextureOffset(string name) { Vector2 v; m_Offsets.TryGetValue(name, out v); return v; }
         public void EnableKeyword(string keyword) { m_Keywords.Add(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
     }
 
     public class Texture : Object
@@ -54,7 +52,6 @@ namespace UnityEngine
             for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = Color.white;
         }
 
-        public void SetPixel(int x, int y, Color color) { m_Pixels[y * width + x] = color; }
         public Color GetPixel(int x, int y) { return m_Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 
         public Color32[] GetPixels32()
@@ -135,7 +132,6 @@ namespace UnityEngine
         Vector3[] m_Positions = new Vector3[2];
 
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
     }
 
     public static class RenderSettings

@@ -17,7 +17,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public override void RemoveAllListeners() => calls.Clear();
         /// <summary>Wires a listener as the inspector would.</summary>
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
@@ -36,7 +35,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public override void RemoveAllListeners() => calls.Clear();
         /// <summary>Wires a listener as the inspector would.</summary>
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(call);
