@@ -5,23 +5,23 @@ using UnityEngine.SceneManagement;
 /// What Unity would load: every scene and Resources prefab that the code names, each holding only
 /// the objects and references that the code looks up, with blank placeholders for art. The start
 /// and the tests use this one table. Each part of the game adds its objects in its own file under
-/// Scenes/ through the partial hooks below (a hook with no body does nothing).
+/// Scenes/ through the partial hooks below.
 /// </summary>
 public static partial class SceneTable
 {
     /// <summary>Objects that several parts of a scene share, set by the part that makes them.</summary>
-    public static GameObject Container, CityCanvas, Deer;
+    public static GameObject CityCanvas, Deer;
 
     /// <summary>Fills the engine's registry.</summary>
     public static void Register()
     {
         Resources.Register("Prefabs/ManagerContainer (DontDestroy)", () =>
         {
-            Container = new GameObject("ManagerContainer (DontDestroy)");
-            BootContainer(Container); MenusContainer(Container); HudContainer(Container); DeerContainer(Container);
-            GearContainer(Container); RideContainer(Container); WorldContainer(Container); EnemiesContainer(Container);
-            BossesContainer(Container); OthelloContainer(Container); DlcContainer(Container);
-            return Container;
+            var container = new GameObject("ManagerContainer (DontDestroy)");
+            BootContainer(container); MenusContainer(container); HudContainer(container); DeerContainer(container);
+            GearContainer(container); RideContainer(container); EnemiesContainer(container);
+            BossesContainer(container); DlcContainer(container);
+            return container;
         });
         SceneManager.Register(SceneName.LoadScene, () => { BootLoadScene(); });
         SceneManager.Register(SceneName.Title, () => { BootTitle(); MenusTitle(); });
@@ -30,8 +30,8 @@ public static partial class SceneTable
         {
             BootCity(); DeerCity(); MenusCity(); HudCity(); GearCity(); RideCity(); WorldCity(); EnemiesCity(); BossesCity(); DlcCity();
         });
-        BootRegister(); MenusRegister(); HudRegister(); DeerRegister(); GearRegister(); RideRegister();
-        WorldRegister(); EnemiesRegister(); BossesRegister(); OthelloRegister(); DlcRegister();
+        BootRegister(); MenusRegister(); GearRegister();
+        WorldRegister(); EnemiesRegister(); BossesRegister(); OthelloRegister();
     }
 
     // Boot (loading, title, character edit, the manager container, the city's camera and canvas).
@@ -49,11 +49,9 @@ public static partial class SceneTable
     // Sound, achievements, tutorial and HUD.
     static partial void HudContainer(GameObject container);
     static partial void HudCity();
-    static partial void HudRegister();
     // The deer.
     static partial void DeerContainer(GameObject container);
     static partial void DeerCity();
-    static partial void DeerRegister();
     // Equipment, guns and projectiles.
     static partial void GearContainer(GameObject container);
     static partial void GearCity();
@@ -62,9 +60,7 @@ public static partial class SceneTable
     static partial void RideCharacterEdit();
     static partial void RideContainer(GameObject container);
     static partial void RideCity();
-    static partial void RideRegister();
     // Zones, thrill, clock, switches, time travel.
-    static partial void WorldContainer(GameObject container);
     static partial void WorldCity();
     static partial void WorldRegister();
     // Enemies and their state machines.
@@ -76,10 +72,8 @@ public static partial class SceneTable
     static partial void BossesCity();
     static partial void BossesRegister();
     // Othello (its own scene).
-    static partial void OthelloContainer(GameObject container);
     static partial void OthelloRegister();
     // DLC, effects and the remaining helpers.
     static partial void DlcContainer(GameObject container);
     static partial void DlcCity();
-    static partial void DlcRegister();
 }

@@ -9,33 +9,7 @@ using Xunit;
 public class BossesTests : GameTest
 {
     static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
-    static Collider DeerHitbox => SceneTable.Deer.GetComponentInChildren<DHitbox>().GetComponent<Collider>();
     static string State(ArborFSM fsm) => fsm.currentState.name;
-
-    /// <summary>The deer's attack collider (switched on by its animation) touching the target.</summary>
-    static void DeerHits(string attack, Collider target, int times)
-    {
-        var hit = SceneTable.Deer.transform.GetComponentsInChildren<DHitCollider>().First(h => h.name == attack);
-        for (int i = 0; i < times; i++)
-        {
-            hit.Enable();
-            hit.gameObject.SendMessage("OnTriggerEnter", target);
-            Engine.Frame();
-        }
-    }
-
-    /// <summary>A press for one frame, and the release.</summary>
-    static void Press(KeyCode key) => Tap(down => Input.SetKey(key, down));
-    static void PressButton(string button) => Tap(down => Input.SetButton(button, down));
-    static void Tap(System.Action<bool> set)
-    {
-        set(true);
-        Engine.Frame();
-        set(false);
-        Engine.Frame();
-    }
-
-    static void PressMenu() => PressButton("Menu");
 
     /// <summary>Runs frames until the loading screen has come and gone.</summary>
     static void WaitForLoad()
@@ -209,7 +183,7 @@ public class BossesTests : GameTest
         boss.AttackCheck(1);
         Assert.True(Build.Get<GameObject>(duel, "DiedPanel").activeSelf);
         Assert.True(duel.PostProcessVolume_Dead.enabled);
-        PressMenu();
+        Press("Menu");
         WaitForLoad();
         Assert.NotSame(duel, BigBossFighterManager.Instance);
 
@@ -220,11 +194,11 @@ public class BossesTests : GameTest
         Assert.False(boss.gameObject.activeSelf);
         var choice = Build.Get<SelectableButtonParent>(duel, "choiceButton");
         Assert.False(choice.IsOpen);
-        PressMenu();
+        Press("Menu");
         Assert.True(choice.IsOpen);
 
         // Shooting (the first button): its scene skips to 65 s only with achievement 3.
-        PressButton("Jump");
+        Press("Jump");
         var shot = Find<PlayableDirector>("Shot");
         Assert.False(choice.IsOpen);
         Assert.Equal(PlayState.Playing, shot.state);
@@ -237,7 +211,7 @@ public class BossesTests : GameTest
         // Not shooting (the second button): after its scene, to space.
         duel.Choice_Open();
         Press(KeyCode.RightArrow);
-        PressButton("Jump");
+        Press("Jump");
         Engine.Seconds(2f);
         WaitForLoad();
         Assert.Equal(SceneName.Space, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -295,7 +269,7 @@ public class BossesTests : GameTest
         Assert.False(checker.enabled);
         fsm.Transition(fsm.FindState("Walk"));
         Assert.True(checker.enabled);
-        DeerHits("Attack_Antlers", checker, 1);
+        DeerHits("Attack_Antlers", checker);
         Assert.Equal("Damage", State(fsm));
 
         // At half HP it stands up (once), and walks standing from then on.
@@ -311,7 +285,7 @@ public class BossesTests : GameTest
         var shot = beam.GetComponentsInChildren<BeamParam>().Last();
         Assert.NotSame(beam.GetComponent<BeamParam>(), shot);
         Assert.True(koala.GetComponent<AudioSource>().isPlaying);
-        var toDeer = (SceneTable.Deer.GetComponentInChildren<DHitbox>().transform.position - beam.transform.position).normalized;
+        var toDeer = (DeerHitbox.transform.position - beam.transform.position).normalized;
         float before = Vector3.Angle(beam.transform.forward, toDeer);
         Engine.Seconds(2f);
         Assert.True(Vector3.Angle(beam.transform.forward, toDeer) < before);
@@ -469,7 +443,7 @@ public class BossesTests : GameTest
         var voice = Build.Get<AudioSource>(SoundManager.Instance, "pool_OneShot_Soft");
         Engine.Seconds(1.1f);
         Assert.False(voice.isPlaying);
-        DeerHits("Attack_Antlers", tv.transform.Find("HitBox").GetComponent<Collider>(), 1);
+        DeerHits("Attack_Antlers", tv.transform.Find("HitBox").GetComponent<Collider>());
         Assert.True(voice.isPlaying);
         Assert.True(tv.HP < 100);
         Assert.Empty(Engine.Exceptions);
@@ -514,7 +488,7 @@ public class BossesTests : GameTest
         Assert.Equal(100 - (int)(battle.time / 166.6 * 100), Find<EnergyBar>("Battle Bar").valueCurrent);
         Assert.InRange(Find<EnergyBar>("Battle Bar").valueCurrent, 89, 91);
         // The pause menu holds the battle until Resume.
-        PressMenu();
+        Press("Menu");
         Assert.Equal(PlayState.Paused, battle.state);
         MenuManager.Instance.DoMenu(false);
         Assert.Equal(PlayState.Playing, battle.state);
@@ -524,7 +498,7 @@ public class BossesTests : GameTest
         Assert.Equal(PlayState.Paused, battle.state);
         Assert.Equal(2, SpaceManager.SpaceLoseCount);
         Engine.Seconds(0.2f);
-        PressMenu();
+        Press("Menu");
         WaitForLoad();
         Assert.Equal(2, Hearts);
         Assert.Equal(60, DeeeerManager.Instance.DStatusScript.DeerHP);
@@ -575,14 +549,14 @@ public class BossesTests : GameTest
         var ending = Find<PlayableDirector>("Ending");
         Assert.Equal(PlayState.Playing, ending.state);
         Assert.Equal(0f, Time.timeScale);
-        PressMenu();
+        Press("Menu");
         Assert.True(ending.time < 1);
 
         SteamAchievements.Unlock((ACHVType)4);
         SceneChanger.Reload();
         WaitForLoad();
         ending = Find<PlayableDirector>("Ending");
-        PressMenu();
+        Press("Menu");
         Assert.InRange(ending.time, 38.333, 38.4);
         // Coming back to the window mid-ending skips to the credits.
         Object.FindObjectOfType<Hospital>().AppFocusEvent(true);

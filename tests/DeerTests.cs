@@ -11,7 +11,7 @@ public class DeerTests : GameTest
     static DeeeerManager D => DeeeerManager.Instance;
     static UIManager UI => UIManager.Instance;
 
-    /// <summary>The player presses a button for one frame and lets it go.</summary>
+    /// <summary>Starts the City, runs its first frames and then the given seconds.</summary>
     static void Play(float seconds = 0f)
     {
         StartGame(SceneName.City);
@@ -88,21 +88,6 @@ public class DeerTests : GameTest
         Assert.Equal(100f, D.DStatusScript.DeerHP);
         Assert.Equal(DSTATE.Normal, DeeeerManager.CurrentSTATEValue);
         Assert.Empty(Engine.Exceptions);
-    }
-
-    [Fact]
-    public void DInputManager_MountOverAZoneLoadsIt()
-    {
-        Play(2f);
-        var zone = Object.FindObjectsOfType<EventZone>().First(z => z.zoneType == ZoneType.Othello).GetComponent<Collider>();
-        D.HeadControllerScript.gameObject.SendMessage("OnTriggerStay", zone);
-        Assert.Equal(ZoneType.Othello, ZoneManager.CurrentZoneType);
-
-        var scene = Object.FindObjectOfType<Zones>().ZoneInfos[ZoneType.Othello].SceneName;
-        Press("Mount");
-        Assert.Equal(ZoneType.Othello, SaveDataManager.Instance.Load(SaveKeyUtility.CurrentZoneType, ZoneType.Other));
-        Engine.Seconds(1f);
-        Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -11,13 +11,6 @@ public class DlcTests : GameTest
 {
     static DEquipChecker Checker => DeeeerManager.Instance.DEquipCheckerScript;
 
-    static void StartCity()
-    {
-        ES3.Save(SaveKeyUtility.TutorialDone, true);
-        StartGame(SceneName.City);
-        Engine.Seconds(1);
-    }
-
     /// <summary>The test (only it) buys the DLC.</summary>
     static void Own() => SteamApps.SetDlcOwnedForTest(new AppId_t(0), true);
 
@@ -31,13 +24,6 @@ public class DlcTests : GameTest
     static void Touch(DEquipType type, string message = "OnTriggerStay")
     {
         Checker.gameObject.SendMessage(message, GameObject.Find("Pickup " + type).GetComponentInChildren<Collider>());
-        Engine.Frame();
-    }
-
-    static void Zone(ZoneType type, string message = "OnTriggerStay")
-    {
-        var zone = Object.FindObjectsOfType<EventZone>().First(z => z.zoneType == type);
-        Object.FindObjectOfType<DZoneChecker>().gameObject.SendMessage(message, zone.GetComponent<Collider>());
         Engine.Frame();
     }
 
@@ -181,10 +167,7 @@ public class DlcTests : GameTest
         Assert.Same(data.BGM_DLC, music.clip);
 
         // Putting the chainsaw away ends the DLC battle: back to the city's music.
-        Input.SetButton("Mount", true);
-        Engine.Seconds(1.05f);
-        Input.SetButton("Mount", false);
-        Engine.Frame();
+        Hold("Mount", 1.05f);
         Assert.False(Checker.DEquipments[DEquipType.DLC_Chainsaw].Equipment.IsEquipped);
         Assert.Same(normal, music.clip);
         Assert.Empty(Engine.Exceptions);
@@ -238,13 +221,7 @@ public class DlcTests : GameTest
         Input.SetMouseButton(0, true);
         Input.SetMousePosition(new Vector3(300, 200, 0));
         Input.SetButton("Human", true);
-        foreach (var key in new[] { KeyCode.P, KeyCode.N, KeyCode.T, KeyCode.H, KeyCode.K, KeyCode.R, KeyCode.D })
-        {
-            Input.SetKey(key, true);
-            Engine.Frame();
-            Input.SetKey(key, false);
-            Engine.Frame();
-        }
+        foreach (var key in new[] { KeyCode.P, KeyCode.N, KeyCode.T, KeyCode.H, KeyCode.K, KeyCode.R, KeyCode.D }) Press(key);
         Input.SetButton("Human", false);
         Engine.Seconds(6);
         Assert.Equal(start, bowls.Select(b => b.position).ToArray());

@@ -7,17 +7,6 @@ using Xunit;
 
 public class EnemiesTests : GameTest
 {
-    /// <summary>
-    /// The city after a finished tutorial (thrill counts), a second in (damage intervals count from
-    /// the start).
-    /// </summary>
-    static void StartCity()
-    {
-        ES3.Save(SaveKeyUtility.TutorialDone, true);
-        StartGame(SceneName.City);
-        Engine.Seconds(1);
-    }
-
     static EnemyController[] Spawned(EnemyType type)
     {
         return SpawnParentManager.Instance.Enemies.GetComponentsInChildren<EnemyController>().Where(e => e.enemyType == type).ToArray();
@@ -32,14 +21,6 @@ public class EnemiesTests : GameTest
         EnemyManager.Instance.EnemySpawn(spot, type, 1);
         Engine.Frame();
         return Spawned(type).Last();
-    }
-
-    /// <summary>The deer's tackle swings and touches the collider, as the physics engine reports it.</summary>
-    static void Tackle(Component target)
-    {
-        var attack = DeeeerManager.Instance.GetComponentsInChildren<DHitCollider>(true).First(c => c.name == "Attack_Human");
-        attack.Enable();
-        attack.gameObject.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
     }
 
     static string StateOf(EnemyController enemy) => enemy.arborFSM.currentState.name;
@@ -169,7 +150,7 @@ public class EnemiesTests : GameTest
         var clothes = civil.Find("Clothes").GetComponent<SkinnedMeshRenderer>();
         foreach (var (i, face1) in new[] { (1, true), (2, false), (0, true) })
         {
-            Tackle(civil.Find("HitBox"));
+            DeerHits("Attack_Human", civil.Find("HitBox").GetComponent<Collider>());
             Assert.Equal(("Clothes " + i, face1), (clothes.material.name, civil.Find("Face 1").gameObject.activeSelf));
             Assert.NotEqual(civil.Find("Face 0").gameObject.activeSelf, civil.Find("Face 1").gameObject.activeSelf);
             Engine.Seconds(0.6f);
@@ -187,7 +168,7 @@ public class EnemiesTests : GameTest
         Assert.Equal("AttackNear", StateOf(rabbit));
         Assert.True(rabbit.GetComponent<Animator>().GetBool("isAttacking"));
 
-        Tackle(rabbit.GetComponentInChildren<EnemyHitBox>());
+        DeerHits("Attack_Human", rabbit.GetComponentInChildren<EnemyHitBox>().GetComponent<Collider>());
         Assert.Equal(70f, rabbit.HP);
         Assert.Equal("Attacked", StateOf(rabbit));
         Assert.False(rabbit.GetComponent<Animator>().GetBool("isAttacking"));
@@ -239,7 +220,7 @@ public class EnemiesTests : GameTest
     {
         StartCity();
         var deer = DeeeerManager.Instance.DStatusScript;
-        var hitbox = DeeeerManager.Instance.DHitboxScript.GetComponent<Collider>();
+        var hitbox = DeerHitbox;
         var panda = SpawnNearDeer(EnemyType.Car_Panda, new Vector3(0, 0, 10));
         // Its bite swings and touches the deer's hit box, once a swing.
         var bite = panda.GetComponentInChildren<EnemyHitCollider>();
@@ -269,9 +250,7 @@ public class EnemiesTests : GameTest
     {
         StartCity();
         var machine = GameObject.Find("Vending Machine").GetComponent<ObjectHasHealthBar>();
-        var antlers = DeeeerManager.Instance.GetComponentsInChildren<DHitCollider>(true).First(c => c.name == "Attack_Antlers");
-        antlers.Enable();
-        antlers.gameObject.SendMessage("OnTriggerEnter", machine.GetComponent<Collider>());
+        DeerHits("Attack_Antlers", machine.GetComponent<Collider>());
         Assert.Equal(90f, machine.HP);
         var bar = HealthBarManager.Instance.GetComponentsInChildren<EnergyBar>().Single();
         Assert.Equal((machine.gameObject, 90), (bar.GetComponent<EnergyBarFollowObject>().followObject, bar.valueCurrent));
@@ -433,7 +412,7 @@ public class EnemiesTests : GameTest
         Assert.Equal(Color.white, building.GetColor("_EmissionColor"));
         Assert.False(saru.activeSelf);
         // The mill stops once the last civilian pushing it has been hit away.
-        foreach (var slave in GameObject.Find("Slaves").GetComponentsInChildren<EnemyController>()) Tackle(slave.GetComponentInChildren<EnemyHitBox>());
+        foreach (var slave in GameObject.Find("Slaves").GetComponentsInChildren<EnemyController>()) DeerHits("Attack_Human", slave.GetComponentInChildren<EnemyHitBox>().GetComponent<Collider>());
         Engine.Frame();
         Assert.Equal(Color.black, building.GetColor("_EmissionColor"));
         Assert.Equal(0f, RenderSettings.reflectionIntensity);
@@ -453,7 +432,7 @@ public class EnemiesTests : GameTest
             rhino.GetDamage(1000000);
             Engine.Frame();
         }
-        Assert.Empty(Object.FindObjectsOfType<RhinoHasHealthBar>().Where(r => !r.hasBreak));
+        Assert.DoesNotContain(Object.FindObjectsOfType<RhinoHasHealthBar>(), r => !r.hasBreak);
         Assert.NotNull(GameObject.Find("Lightsaber(Clone)"));
         Assert.True(Achieved(ACHVType.Rhinosaber));
         Assert.Empty(Engine.Exceptions);

@@ -3,9 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -41,6 +43,55 @@ public abstract class GameTest : IDisposable
         Input.SetButton(button, true);
         Engine.Frame();
         Input.SetButton(button, false);
+        Engine.Frame();
+    }
+
+    /// <summary>The player presses and releases a key over two frames.</summary>
+    protected static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        Engine.Frame();
+        Input.SetKey(key, false);
+        Engine.Frame();
+    }
+
+    /// <summary>The player holds a button for the given seconds, then lets it go.</summary>
+    protected static void Hold(string button, float seconds)
+    {
+        Input.SetButton(button, true);
+        Engine.Seconds(seconds);
+        Input.SetButton(button, false);
+        Engine.Frame();
+    }
+
+    /// <summary>The City after a finished tutorial (thrill counts), a second in.</summary>
+    protected static void StartCity()
+    {
+        ES3.Save(SaveKeyUtility.TutorialDone, true);
+        StartGame(SceneName.City);
+        Engine.Seconds(1);
+    }
+
+    /// <summary>The player deer's hit box collider.</summary>
+    protected static Collider DeerHitbox => SceneTable.Deer.GetComponentInChildren<DHitbox>().GetComponent<Collider>();
+
+    /// <summary>The deer's attack collider (switched on by its animation) touching the target, a frame each time.</summary>
+    protected static void DeerHits(string attack, Collider target, int times = 1)
+    {
+        var hit = DeeeerManager.Instance.GetComponentsInChildren<DHitCollider>(true).First(h => h.name == attack);
+        for (int i = 0; i < times; i++)
+        {
+            hit.Enable();
+            hit.gameObject.SendMessage("OnTriggerEnter", target);
+            Engine.Frame();
+        }
+    }
+
+    /// <summary>The deer stands in, or leaves, the zone's trigger, as the physics engine reports it.</summary>
+    protected static void Zone(ZoneType type, string message = "OnTriggerStay")
+    {
+        var zone = Object.FindObjectsOfType<EventZone>().First(z => z.zoneType == type);
+        Object.FindObjectOfType<DZoneChecker>().gameObject.SendMessage(message, zone.GetComponent<Collider>());
         Engine.Frame();
     }
 

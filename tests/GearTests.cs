@@ -9,11 +9,11 @@ public class GearTests : GameTest
     static DEquipChecker Checker => DeeeerManager.Instance.DEquipCheckerScript;
     static DEquipment Item(DEquipType type) => Checker.DEquipments[type].Equipment;
 
-    static void StartCity()
+    /// <summary>Two seconds in: past the first shot's and the missiles' waits, and the booster's cooldown.</summary>
+    static void StartCityLater()
     {
-        StartGame(SceneName.City);
-        // Two seconds in: past the first shot's and the missiles' waits, and the booster's cooldown.
-        Engine.Seconds(2f);
+        StartCity();
+        Engine.Seconds(1f);
     }
 
     /// <summary>The deer's foot trigger touches the pickup, as the physics engine reports it.</summary>
@@ -22,14 +22,6 @@ public class GearTests : GameTest
         var pickup = GameObject.Find(name ?? "Pickup " + type);
         Checker.gameObject.SendMessage("OnTriggerStay", pickup.GetComponentInChildren<Collider>());
         return pickup;
-    }
-
-    static void Hold(string button, float seconds)
-    {
-        Input.SetButton(button, true);
-        Engine.Seconds(seconds);
-        Input.SetButton(button, false);
-        Engine.Frame();
     }
 
     static GameObject Equip(DEquipType type)
@@ -48,7 +40,7 @@ public class GearTests : GameTest
     [Fact]
     public void J23_MountEquipsPickupAndHoldingItDropsItAgain()
     {
-        StartCity();
+        StartCityLater();
         var eagle = Item(DEquipType.DesertEagle);
         var antlers = Build.Get<Transform>(Checker, "AntlersParent").gameObject;
         Assert.False(eagle.gameObject.activeSelf);
@@ -86,7 +78,7 @@ public class GearTests : GameTest
     [Fact]
     public void Equip_LockedPickupsStay_ItemsStack_AndHoldRemovesTheTopOne()
     {
-        StartCity();
+        StartCityLater();
         var gatling = Item(DEquipType.DLC_GatlingGun);
         var boots = Item(DEquipType.Boots);
 
@@ -118,7 +110,7 @@ public class GearTests : GameTest
     [Fact]
     public void J24_HeldGunFiresEveryFireIntervalThroughThePool()
     {
-        StartCity();
+        StartCityLater();
         SaveDataManager.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
         Equip(DEquipType.DesertEagle);
         ProjectileManager.Reset();
@@ -150,7 +142,7 @@ public class GearTests : GameTest
     [Fact]
     public void Projectiles_TakeTheClassPrefabAndSpeedOfTheirGunType()
     {
-        StartCity();
+        StartCityLater();
         var cases = new (GunType gun, string pool, System.Type type, float speed)[]
         {
             (GunType.Revolver, "Revolver", typeof(DefaultBullet), 100), (GunType.SMG02, "SMG02", typeof(DefaultBullet), 100),
@@ -181,7 +173,7 @@ public class GearTests : GameTest
     [Fact]
     public void GunsPastTheNamedTypes_EquipAndFireTheProjectileOfTheirGunType()
     {
-        StartCity();
+        StartCityLater();
         // EG01, GAT01, GLA01, GoldenGun and Remington: each in its own pool, one shot each.
         var types = new List<DEquipType> { DEquipType.EG01, DEquipType.GAT01, DEquipType.GLA01, DEquipType.GoldenGun, DEquipType.Remington };
         var spineEG = Build.Get<GameObject>(Item(types[0]), "spineEG");
@@ -217,7 +209,7 @@ public class GearTests : GameTest
     [Fact]
     public void Shotgun_FiresPelletsAroundTheAimPoint()
     {
-        StartCity();
+        StartCityLater();
         SaveDataManager.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
         Equip(DEquipType.SG01);
         ProjectileManager.Reset();
@@ -241,7 +233,7 @@ public class GearTests : GameTest
     [Fact]
     public void RocketPods_LockOnFillsFreeSlotsAndFireOneMissileEach()
     {
-        StartCity();
+        StartCityLater();
         Equip(DEquipType.RocketPods);
         var pods = (DEquip_RocketPods)Item(DEquipType.RocketPods);
         var missiles = Build.Get<List<HomingMissile>>(pods, "Missiles");
@@ -287,7 +279,7 @@ public class GearTests : GameTest
     [Fact]
     public void SushiBombs_ExplodeOldestFirstAndGoBackToThePool()
     {
-        StartCity();
+        StartCityLater();
         var sushi = (DEquip_Sushi)Item(DEquipType.DLC_Sushi);
         Equip(DEquipType.DLC_Sushi);
 
@@ -300,10 +292,7 @@ public class GearTests : GameTest
         Assert.Equal(3, bombs.Count);
         Assert.All(bombs, b => Assert.True(b.gameObject.activeSelf && b.GetComponent<Rigidbody>().velocity.y > 0));
 
-        Input.SetKey(KeyCode.DownArrow, true);
-        Engine.Frame();
-        Input.SetKey(KeyCode.DownArrow, false);
-        Engine.Frame();
+        Press(KeyCode.DownArrow);
         Assert.False(bombs[0].gameObject.activeSelf);
         Assert.Equal(bombs.Skip(1), Build.Get<List<SushiBomb>>(sushi, "SushiBombsList"));
 
@@ -317,7 +306,7 @@ public class GearTests : GameTest
     [Fact]
     public void J25_BootsAndBoosterSpeedUpTheDeer()
     {
-        StartCity();
+        StartCityLater();
         var animal = DeeeerManager.Instance.HeadControllerScript.animal;
         var jump = DeeeerManager.Instance.DHumanScript.GetComponent<ThirdPersonEngineController.JumpAbility>();
         var la = (DEquip_LA)Item(DEquipType.LA);
@@ -349,8 +338,8 @@ public class GearTests : GameTest
     [Fact]
     public void MaxPowerAndNoDamage_SetTheFlagsThatDamageReads()
     {
-        StartCity();
-        var hitbox = DeeeerManager.Instance.DHitboxScript.GetComponent<Collider>();
+        StartCityLater();
+        var hitbox = DeerHitbox;
         var attack = new EnemyAttack { Damage = 10 };
         var target = Object.FindObjectsOfType<ObjectHasHealthBar>().First();
         var hp = target.HP;

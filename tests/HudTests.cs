@@ -45,7 +45,7 @@ public class HudTests : GameTest
         EnemyManager.Instance.EnemySpawn(DisasterLevel.E);
         Engine.Frame();
         var police = Object.FindObjectsOfType<EnemyHitBox>().First(h => EnemyManager.IsPolice(h.EnemyControllerScript.enemyType));
-        DeeeerManager.Instance.DHitboxScript.gameObject.SendMessage("OnTriggerEnter", police.GetComponent<Collider>());
+        DeerHitbox.SendMessage("OnTriggerEnter", police.GetComponent<Collider>());
         Engine.Seconds(2.1f);
         Assert.Equal(1f, music.volume);
         Assert.Empty(Engine.Exceptions);
@@ -176,14 +176,6 @@ public class HudTests : GameTest
     static System.Collections.Generic.List<GameObject> CheckMarks => Build.Get<System.Collections.Generic.List<GameObject>>(TutorialManager.Instance, "CheckMarks");
     static int MarksShown => CheckMarks.Count(m => m.activeSelf);
 
-    static void Press(string button, float seconds = 0.1f)
-    {
-        Input.SetButton(button, true);
-        Engine.Seconds(seconds);
-        Input.SetButton(button, false);
-        Engine.Frame();
-    }
-
     [Fact]
     public void J16_TheTutorialRunsItsFiveStepsAndIsSavedAsDone()
     {
@@ -205,7 +197,7 @@ public class HudTests : GameTest
         Press("Jump");
         Assert.Equal(2, MarksShown);
         Input.SetKey(KeyCode.W, true);
-        Press("Human", 2.2f);
+        Hold("Human", 2.2f);
         Input.SetKey(KeyCode.W, false);
         Assert.Equal(3, MarksShown);
         Press("Attack");

@@ -28,14 +28,14 @@ public class MenusTests : GameTest
         Engine.Frame();
     }
 
-    static void Key(KeyCode key, int times = 1)
+    static void Press(KeyCode key, int times)
     {
-        for (int i = 0; i < times; i++) { Input.SetKey(key, true); Engine.Frame(); Input.SetKey(key, false); Engine.Frame(); }
+        for (int i = 0; i < times; i++) Press(key);
     }
 
-    static void Press(string button, int times = 1)
+    static void Press(string button, int times)
     {
-        for (int i = 0; i < times; i++) { Input.SetButton(button, true); Engine.Frame(); Input.SetButton(button, false); Engine.Frame(); }
+        for (int i = 0; i < times; i++) Press(button);
     }
 
     /// <summary>The title, past the first-run language panel.</summary>
@@ -92,7 +92,7 @@ public class MenusTests : GameTest
     {
         OpenTitle();
         Engine.Seconds(30);
-        Input.SetKey(KeyCode.Space, true); Engine.Frame(); Input.SetKey(KeyCode.Space, false);
+        Press(KeyCode.Space);
         Engine.Seconds(45);
         // The key press at 30 s started the minute again.
         Assert.Equal(SceneName.Title, Active);
@@ -104,7 +104,7 @@ public class MenusTests : GameTest
 
         SaveDataManager.Instance.Save(SaveKeyUtility.CurrentZoneType, ZoneType.Othello);
         Press("Menu");
-        RunUntil(() => Active == SceneName.City);
+        RunUntil(SceneName.City);
         Assert.Equal(ZoneType.Other, SaveDataManager.Instance.Load(SaveKeyUtility.CurrentZoneType, ZoneType.None));
     }
 
@@ -119,7 +119,7 @@ public class MenusTests : GameTest
         Assert.NotNull(GameObject.Find("Menu Panel"));
 
         // The tabs wrap both ways; the controls tab names the prompt style and picks another.
-        Key(KeyCode.RightArrow);
+        Press(KeyCode.RightArrow);
         Assert.Null(GameObject.Find("Menu Panel"));
         var dropdown = GameObject.Find("Controller DropDown").GetComponent<Dropdown>();
         Assert.Equal("KEYBOARD", dropdown.captionText.text);
@@ -127,9 +127,9 @@ public class MenusTests : GameTest
         Engine.Frame();
         Assert.Equal(CTRLType.PS4, ControllerManager.Instance.CurrentCTRL);
         Assert.Equal("PS4", dropdown.captionText.text);
-        Key(KeyCode.LeftArrow, 2);
+        Press(KeyCode.LeftArrow, 2);
         Assert.NotNull(GameObject.Find("About Panel"));
-        Key(KeyCode.RightArrow);
+        Press(KeyCode.RightArrow);
         Assert.NotNull(GameObject.Find("Menu Panel"));
 
         // Resume closes it a frame later and time runs again.
@@ -141,7 +141,7 @@ public class MenusTests : GameTest
         // Quit is the last choice: up from the first (input rests 0.1 s after a resume).
         Engine.Seconds(0.2f);
         Press("Menu");
-        Key(KeyCode.UpArrow);
+        Press(KeyCode.UpArrow);
         Press("Jump");
         Assert.True(Application.isQuitting);
     }
@@ -156,11 +156,11 @@ public class MenusTests : GameTest
         Assert.Equal(new[] { "Game Settings", "Reset", "Close" }, manager.SelectableButtonList.Select(b => b.name));
         Assert.True(marked(0));
 
-        Key(KeyCode.UpArrow);
+        Press(KeyCode.UpArrow);
         Assert.Equal(2, SelectableButtonManager.CurrentButtonIndex);
         Assert.True(marked(2));
         Assert.False(marked(0));
-        Key(KeyCode.DownArrow);
+        Press(KeyCode.DownArrow);
         Assert.Equal(0, SelectableButtonManager.CurrentButtonIndex);
         InputManager.ActiveDevice.LeftStick.SetValue(new Vector2(0, -1));
         Engine.Frame();
@@ -192,8 +192,8 @@ public class MenusTests : GameTest
         Assert.False(title.panel_Title.activeSelf);
 
         Press("Jump");
-        Key(KeyCode.DownArrow, 5);
-        Key(KeyCode.LeftArrow);
+        Press(KeyCode.DownArrow, 5);
+        Press(KeyCode.LeftArrow);
         Assert.Equal(0.9f, SettingsManager.DSettings.Volume_BGM, 4);
         Press("Menu");
         Assert.False(SettingsGUIManager.IsOpen);
@@ -216,9 +216,9 @@ public class MenusTests : GameTest
         Click("OK");
         Click("Settings");
         Press("Jump");
-        Key(KeyCode.RightArrow);
-        Key(KeyCode.Backspace);
-        Key(KeyCode.DownArrow);
+        Press(KeyCode.RightArrow);
+        Press(KeyCode.Backspace);
+        Press(KeyCode.DownArrow);
         Press("Jump");
         Assert.Equal(5f, SettingsManager.DSettings.CameraSpeed);
         Press("Menu");
@@ -235,11 +235,11 @@ public class MenusTests : GameTest
         Click("Settings");
         Press("Jump");
         var s = SettingsManager.DSettings;
-        Key(KeyCode.RightArrow);
+        Press(KeyCode.RightArrow);
         Assert.Equal(5.95f, s.CameraSpeed, 4);
 
         // Language: OK steps to the next, wrapping past the last; I2 follows.
-        Key(KeyCode.DownArrow, 3);
+        Press(KeyCode.DownArrow, 3);
         Press("Jump");
         Assert.Equal(2, s.Language);
         Assert.Equal("Korean", LocalizationManager.CurrentLanguage);
@@ -250,17 +250,17 @@ public class MenusTests : GameTest
         Assert.Equal("Japanese", LocalizationManager.CurrentLanguage);
 
         // Volumes step by a tenth: master 0.9, music 0.5, effects down to 0.
-        Key(KeyCode.DownArrow);
-        Key(KeyCode.LeftArrow);
-        Key(KeyCode.DownArrow);
-        Key(KeyCode.LeftArrow, 5);
-        Key(KeyCode.DownArrow);
-        Key(KeyCode.LeftArrow, 10);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.LeftArrow);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.LeftArrow, 5);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.LeftArrow, 10);
         Assert.Equal(0.5f, s.Volume_BGM, 4);
         Assert.Equal(0f, s.Volume_SE, 4);
 
         // Resolution: the next entry, wrapping; the screen keeps within 16:9.
-        Key(KeyCode.DownArrow, 2);
+        Press(KeyCode.DownArrow, 2);
         var label = SettingsGUIManager.Instance.GetComponentsInChildren<SettingButton>()[8].text;
         Press("Jump");
         Assert.Equal("1280 X 720", label.text);
@@ -272,12 +272,12 @@ public class MenusTests : GameTest
         Assert.Equal(0, s.ResoIndex);
 
         // Full screen flips with OK; the camera distance steps by a tenth of -2.5..5.
-        Key(KeyCode.DownArrow);
+        Press(KeyCode.DownArrow);
         Press("Jump");
         Assert.False(s.FullScreen);
         Assert.False(Screen.fullScreen);
-        Key(KeyCode.DownArrow);
-        Key(KeyCode.RightArrow);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.RightArrow);
         Assert.Equal(0.75f, s.CameraDistance, 4);
 
         // Closing applies: -20 + 20 v dB, and -80 dB below -18.
@@ -306,9 +306,9 @@ public class MenusTests : GameTest
         Assert.True(TitleManager.Instance.panel_Title.activeSelf);
 
         // The debug keys: 1 English, 2 Japanese.
-        Key(KeyCode.Alpha1);
+        Press(KeyCode.Alpha1);
         Assert.Equal("English", LocalizationManager.CurrentLanguage);
-        Key(KeyCode.Alpha2);
+        Press(KeyCode.Alpha2);
         Assert.Equal("Japanese", LocalizationManager.CurrentLanguage);
         Assert.Empty(Engine.Exceptions);
 

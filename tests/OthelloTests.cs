@@ -59,8 +59,9 @@ public class OthelloTests : GameTest
         Press("Jump");
         Assert.Equal(2, Count(Stone.Black));
         // Left, then down twice: board cell (4,3), which closes the line over (3,3).
-        Input.SetKey(KeyCode.LeftArrow, true); Engine.Frame(); Input.SetKey(KeyCode.LeftArrow, false); Engine.Frame();
-        for (int i = 0; i < 2; i++) { Input.SetKey(KeyCode.DownArrow, true); Engine.Frame(); Input.SetKey(KeyCode.DownArrow, false); Engine.Frame(); }
+        Press(KeyCode.LeftArrow);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.DownArrow);
         Press("Jump");
         Assert.Equal(Stone.Black, Board()[3, 3]);
         Assert.Equal(4, Count(Stone.Black));
@@ -133,8 +134,7 @@ public class OthelloTests : GameTest
         Assert.True(SteamAchievements.Instance.AchievementFlag[(int)ACHVType.The_Divine_Move]);
 
         manager.QuitButton();
-        for (int i = 0; i < 300 && SceneManager.GetActiveScene().name != SceneName.City; i++) Engine.Frame();
-        Assert.Equal(SceneName.City, SceneManager.GetActiveScene().name);
+        RunUntil(SceneName.City);
     }
 
     [Fact]

@@ -19,20 +19,6 @@ public class RideTests : GameTest
         Engine.Frame();
     }
 
-    static void Press(string button)
-    {
-        Hold(button, true);
-        Hold(button, false);
-    }
-
-    static void Key(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        Engine.Frame();
-        Input.SetKey(key, false);
-        Engine.Frame();
-    }
-
     static GameObject InCity(string path) => GameObject.Find("Ride").transform.Find(path).gameObject;
 
     static void City()
@@ -365,27 +351,27 @@ public class RideTests : GameTest
         Assert.True(UI.CivilButtonsPanel.IsActive);
         Assert.True(UI.CivilDeerifyTexts[0].activeSelf);
 
-        Key(KeyCode.UpArrow);
+        Press(KeyCode.UpArrow);
         Assert.Equal(new[] { enemy }, friends);
         Assert.True(agent.IsFriend);
         Assert.True(UI.CivilDeerifyTexts[1].activeSelf);
         Assert.Equal(1, Build.Get<int>(SteamAchievements.Instance, "countDeerfy"));
 
-        Key(KeyCode.LeftArrow);
+        Press(KeyCode.LeftArrow);
         Assert.Equal(DSTATE.Human, DeeeerManager.CurrentSTATEValue);
         Assert.True(D.Animator_Human.GetBool("Greet"));
         Assert.Equal(AgentMode.Deefy, agent.AgentMode);
 
         // Friends dance with the deer even once it looks away.
         Physics.RayHit = null;
-        Key(KeyCode.RightArrow);
+        Press(KeyCode.RightArrow);
         Assert.True(D.Animator_Human.GetBool("Dance"));
         Assert.Equal(AgentMode.Dance, agent.AgentMode);
         Engine.Seconds(0.4f);
         Assert.False(UI.CivilButtonsPanel.IsActive);
 
         Physics.RayHit = ray => face;
-        Key(KeyCode.UpArrow);
+        Press(KeyCode.UpArrow);
         Assert.Empty(friends);
         Assert.False(agent.IsFriend);
         Assert.Equal(AgentMode.Follow, agent.AgentMode);

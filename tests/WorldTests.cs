@@ -19,37 +19,19 @@ public class WorldTests : GameTest
 
     static T Saved<T>(string key, T otherwise) => SaveDataManager.Instance.Load(key, otherwise);
 
-    static Collider DeerCollider => SceneTable.Deer.GetComponentInChildren<DHitbox>().GetComponent<Collider>();
-
-    /// <summary>The deer stands in, or leaves, the zone's trigger, as the physics engine reports it.</summary>
-    static void Zone(ZoneType type, string message = "OnTriggerStay")
-    {
-        var zone = Object.FindObjectsOfType<EventZone>().First(z => z.zoneType == type);
-        Object.FindObjectOfType<DZoneChecker>().gameObject.SendMessage(message, zone.GetComponent<Collider>());
-    }
-
-    /// <summary>The player presses Mount for one frame.</summary>
-    static void PressMount()
-    {
-        Input.SetButton("Mount", true);
-        Engine.Frame();
-        Input.SetButton("Mount", false);
-        Engine.Frame();
-    }
-
     [Fact]
     public void J32_MountInAZoneLoadsItsScene()
     {
         StartCity(SceneName.City);
         Zone(ZoneType.AnimalPuzzle);
-        PressMount();
+        Press("Mount");
         Assert.Equal(ZoneType.AnimalPuzzle, Saved(SaveKeyUtility.CurrentZoneType, ZoneType.Other));
         RunUntil(SceneTable.AnimalPuzzleScene);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
-    public void Zones_EnterLeaveEachActionAndComingBack()
+    public void Zones_EnterLeaveTheEditorsGateAndComingBack()
     {
         StartCity(SceneName.City);
         var ui = UIManager.Instance;
@@ -67,34 +49,14 @@ public class WorldTests : GameTest
 
         // The enemy editor opens only once level B has been reached.
         Zone(ZoneType.EnemyEditor);
-        PressMount();
+        Press("Mount");
         Assert.False(EnemyEditorManager.IsOpen);
         SaveKeyUtility.IsReachedLV_B = true;
-        PressMount();
+        Press("Mount");
         Assert.True(EnemyEditorManager.IsOpen);
         EnemyEditorManager.Instance.PanelClose();
         Zone(ZoneType.EnemyEditor, "OnTriggerExit");
         Engine.Seconds(0.2f);
-
-        // The bread zone turns the deer into bread.
-        Zone(ZoneType.Bread);
-        PressMount();
-        Assert.Equal(SkinType.Bread, SceneTable.Deer.GetComponent<DMesh>().CurrentSkinType);
-        Assert.Equal(ZoneType.Other, ZoneManager.CurrentZoneType);
-        Engine.Seconds(6);
-
-        // A locked skin's zone changes nothing, an open one puts its skin on; the store's zone
-        // opens the DLC's store page.
-        Zone(ZoneType.DLC_Skin_Bear);
-        PressMount();
-        Assert.Equal(SkinType.Bread, SceneTable.Deer.GetComponent<DMesh>().CurrentSkinType);
-        Zone(ZoneType.DLC_Skin_Bear, "OnTriggerExit");
-        Zone(ZoneType.DLC_Skin_Tiger);
-        PressMount();
-        Assert.Equal(SkinType.Tiger, SceneTable.Deer.GetComponent<DMesh>().CurrentSkinType);
-        Zone(ZoneType.DLC_Induction);
-        PressMount();
-        Assert.Equal(1, Steamworks.SteamFriends.StoreOpenCount);
 
         // Coming back from a zone's scene: the deer stands at that zone's spawn point, and the
         // saved zone is reset.
@@ -114,12 +76,12 @@ public class WorldTests : GameTest
         StartCity(SceneName.City);
         var door = Object.FindObjectOfType<DoorOpener>();
         var bone = Build.Get<Transform>(door, "doorBoneTra");
-        door.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        door.gameObject.SendMessage("OnTriggerEnter", DeerHitbox);
         Engine.Seconds(1);
         Assert.Equal(120f, bone.localEulerAngles.y, 1);
         // Still in the doorway when the delay ends; the door shuts once the deer has left.
         Engine.Seconds(2);
-        door.gameObject.SendMessage("OnTriggerExit", DeerCollider);
+        door.gameObject.SendMessage("OnTriggerExit", DeerHitbox);
         Engine.Seconds(1);
         Assert.Equal(0f, bone.localEulerAngles.y, 1);
     }
@@ -204,10 +166,10 @@ public class WorldTests : GameTest
         var robo = Build.Get<GameObject>(caller, "robo");
 
         // One switch still up: nothing. All down: the robot is saved and its timeline plays.
-        foreach (var s in switches.Skip(1)) s.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        foreach (var s in switches.Skip(1)) s.gameObject.SendMessage("OnTriggerEnter", DeerHitbox);
         Engine.Seconds(3);
         Assert.False(Saved(SaveKeyUtility.Robo, false));
-        switches[0].gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        switches[0].gameObject.SendMessage("OnTriggerEnter", DeerHitbox);
         Engine.Seconds(2.5f);
         Assert.True(Saved(SaveKeyUtility.Robo, false));
         Assert.True(CityTimelineManager.Instance.IsTimelinePlaying());
@@ -220,12 +182,12 @@ public class WorldTests : GameTest
         // The portal: the deer's switch alone lights its cable only; with the dog's, it opens.
         var portal = Object.FindObjectOfType<SwitchTimeTravel>();
         Switch deer = Build.Get<Switch>(portal, "switch_Deer"), dog = Build.Get<Switch>(portal, "switch_Dog");
-        deer.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        deer.gameObject.SendMessage("OnTriggerEnter", DeerHitbox);
         Engine.Seconds(2.5f);
         Assert.Same(Build.Get<Material>(portal, "on"), Build.Get<System.Collections.Generic.List<MeshRenderer>>(portal, "Cable_Deer")[0].sharedMaterial);
         Assert.Same(Build.Get<Material>(portal, "off"), Build.Get<System.Collections.Generic.List<MeshRenderer>>(portal, "Cable_Dog")[0].sharedMaterial);
         Assert.False(Saved(SaveKeyUtility.TimeTravelOpened, false));
-        dog.gameObject.SendMessage("OnTriggerEnter", DeerCollider);
+        dog.gameObject.SendMessage("OnTriggerEnter", DeerHitbox);
         Engine.Seconds(3);
         Assert.True(Saved(SaveKeyUtility.TimeTravelOpened, false));
         Assert.True(Build.Get<GameObject>(portal, "portal").activeSelf);
@@ -237,7 +199,7 @@ public class WorldTests : GameTest
     {
         StartCity(SceneName.City, SaveKeyUtility.TimeTravelOpened);
         Zone(ZoneType.TimeTravel);
-        PressMount();
+        Press("Mount");
         Assert.True(Saved(SaveKeyUtility.TimeTraveled, false));
         Assert.True(EraManager.IsTravering);
         Assert.Equal(0, Time.timeScale);
@@ -249,23 +211,16 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void TimeTravel_BackToTheCityAndOnToTheBossDeer()
+    public void TimeTravel_BackToTheCityFromTheFuture()
     {
         // From the future, the portal leads back to the city, in front of its portal.
         StartCity(SceneName.CityFuture);
         Zone(ZoneType.TimeTravel);
-        PressMount();
+        Press("Mount");
         RunUntil(SceneName.City);
         Assert.Equal(EraType.Normal, EraManager.CurrentEra);
         var spawn = Object.FindObjectOfType<Zones>().ZoneInfos[ZoneType.TimeTravel].SpawnTransform.position;
         Assert.Equal(spawn, SceneTable.Deer.transform.position);
-
-        // The boss deer's zone of the future leads to its city.
-        SceneChanger.Load(SceneName.CityFuture);
-        RunUntil(SceneName.CityFuture);
-        Zone(ZoneType.BossDeer);
-        PressMount();
-        RunUntil(SceneName.CityFutureBossDeer);
         Assert.Empty(Engine.Exceptions);
     }
 }

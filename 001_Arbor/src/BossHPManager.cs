@@ -47,14 +47,13 @@ public static class BossHPManager
 
     static bool CreateBar()
     {
-        var prefab = Resources.Load<GameObject>(PrefabPath);
-        if (prefab == null)
+        GameObject barObject = Loader.LoadGameObject(PrefabPath);
+        if (!barObject)
         {
-            Debug.LogWarning("BossHPManager: no prefab at " + PrefabPath);
             return false;
         }
 
-        bar = Object.Instantiate(prefab).GetComponentInChildren<EnergyBar>();
+        bar = barObject.GetComponentInChildren<EnergyBar>();
         namePlate = null;
         return bar;
     }

@@ -9,7 +9,6 @@ public class CarPath : UpdateFromEx
 {
     [SerializeField] List<Transform> points = new List<Transform>();
     [SerializeField] float speed = 10f;
-    [SerializeField] bool loop = true;
 
     int currentIndex;
     bool isStopped;
@@ -52,8 +51,6 @@ public class CarPath : UpdateFromEx
         if (currentIndex >= points.Count)
         {
             currentIndex = 0;
-            // 一周で終わる道なら止まる
-            if (!loop) isStopped = true;
         }
     }
 

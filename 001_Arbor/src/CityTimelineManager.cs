@@ -23,7 +23,6 @@ public class CityTimelineManager : SingletonSerializedMonoBehaviour<CityTimeline
     public VehicleChanger CurrentVehicle { get; set; }
 
     PlayableDirector currentTimeline;
-    PlayableDirector playedTimeline;
 
     /// <summary>
     /// 死んだ後はタイムラインを再生しない。
@@ -35,15 +34,6 @@ public class CityTimelineManager : SingletonSerializedMonoBehaviour<CityTimeline
         if (currentTimeline)
         {
             currentTimeline.stopped -= TimelinePlayed;
-        }
-    }
-
-    private void Update()
-    {
-        // 終わった後の処理は stopped の中ではなく次のフレームで行う
-        if (playedTimeline)
-        {
-            TimelinePlayed_2(playedTimeline);
         }
     }
 
@@ -87,12 +77,6 @@ public class CityTimelineManager : SingletonSerializedMonoBehaviour<CityTimeline
     void TimelinePlayed(PlayableDirector playableDirector)
     {
         playableDirector.stopped -= TimelinePlayed;
-        playedTimeline = playableDirector;
-    }
-
-    void TimelinePlayed_2(PlayableDirector playableDirector)
-    {
-        playedTimeline = null;
         if (playableDirector != currentTimeline) return;
 
         currentTimeline = null;
@@ -141,7 +125,6 @@ public class CityTimelineManager : SingletonSerializedMonoBehaviour<CityTimeline
         currentTimeline.stopped -= TimelinePlayed;
         currentTimeline.Pause();
         currentTimeline = null;
-        playedTimeline = null;
         CinemachineBrainChanger.DisableCinemachineBrainOnTimeline();
         TimeScaleManager.ToOne();
     }

@@ -342,7 +342,7 @@ public class DEquipChecker : UpdateFromExSerialized
 
     public void GunTimelineCheck(DEquipType eType)
     {
-        // The first-gun timeline plays only in the Present era, and only once per save because of
+        // The first-gun timeline plays only in the Normal era, and only once per save because of
         // the flag.
         if (EraManager.CurrentEra != EraType.Normal)
         {

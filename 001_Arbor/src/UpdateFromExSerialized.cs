@@ -20,6 +20,4 @@ public class UpdateFromExSerialized : SerializedMonoBehaviour
     public virtual void UpdateMe() { }
 
     public virtual void FixedUpdateMe() { }
-
-    public virtual void LateUpdateMe() { }
 }

@@ -70,6 +70,6 @@ public class UpdateManager : SingletonMonoBehaviour<UpdateManager>
 
     void LateUpdate()
     {
-        Call(item => { if (item is UpdateFromEx ex) ex.LateUpdateMe(); else ((UpdateFromExSerialized)item).LateUpdateMe(); });
+        Call(item => { if (item is UpdateFromEx ex) ex.LateUpdateMe(); });
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -83,7 +84,10 @@ public static partial class SceneTable
     static partial void BootCity()
     {
         CityCanvas = SceneBase();
-        Build.Fill(Build.Add<UIManager>(CityCanvas));
+        var ui = Build.Fill(Build.Add<UIManager>(CityCanvas));
+        // The prompts slide in and out: each is a RectTransform.
+        foreach (var f in typeof(UIManager).GetFields(BindingFlags.Instance | BindingFlags.Public))
+            if (f.FieldType == typeof(UIAnimation) && f.GetValue(ui) is UIAnimation a && a) a.gameObject.AddComponent<RectTransform>();
     }
 
     static partial void BootRegister()

@@ -21,12 +21,6 @@ public static partial class SceneTable
             data.TVManAssets.Add(new TVManAsset { TName = "Channel " + i, TMaterial = Build.Blank<Material>("Channel " + i), TVoice = voice });
         }
         data.TVNoiseMaterial = Build.Blank<Material>("Noise");
-
-        // The summoning circle under the sheep, played in its prefab's rotation.
-        var effects = Build.Get<EffectDataScriptable>(container.GetComponentInChildren<ScriptableObjectManager>(true), "effectData");
-        var summon = effects.EffectList[(int)EffectType.SheepSummon];
-        if (!summon.ParticleObject)
-            summon.ParticleObject = Engine.CreateAsset(() => Build.Object("SheepSummon", null, typeof(ParticleSystem)));
     }
 
     static partial void BossesCity()
@@ -183,5 +177,11 @@ public static partial class SceneTable
         var director = Build.Object(name, parent).AddComponent<PlayableDirector>();
         director.duration = duration;
         return director;
+    }
+
+    /// <summary>The city's cut-scene manager: the first part that needs it makes it, the others add to it.</summary>
+    static CityTimelineManager CityTimelines()
+    {
+        return Object.FindObjectOfType<CityTimelineManager>() ?? Build.Add<CityTimelineManager>(Build.Object("CityTimelineManager"));
     }
 }

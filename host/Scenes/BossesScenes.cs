@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Arbor;
 using Arbor.StateMachine.StateBehaviours;
 using AdvancedCustomizableSystem;
@@ -29,9 +28,6 @@ public static partial class SceneTable
     {
         BootCity();
         MenusCity();
-        foreach (var f in typeof(UIManager).GetFields(BindingFlags.Instance | BindingFlags.Public))
-            if (f.FieldType == typeof(UIAnimation) && f.GetValue(CityCanvas.GetComponent<UIManager>()) is UIAnimation a && a)
-                a.gameObject.AddComponent<RectTransform>();
         Deer = MakeDeer();
         var wormholes = Build.Object("Wormholes");
         wormholes.SetActive(false);
@@ -96,8 +92,7 @@ public static partial class SceneTable
             var f = y.GetComponent<ArborFSM>();
             foreach (var state in new[] { "Idle", "OpenMouse", "LaserStart" }) f.CreateState(state);
             fsms.Add(f);
-            faces.Add(Build.Add<CharacterCustomController>(y, "male", Build.Object("Male", y.transform, typeof(CharacterCustomization)).GetComponent<CharacterCustomization>(),
-                "female", Build.Object("Female", y.transform, typeof(CharacterCustomization)).GetComponent<CharacterCustomization>()));
+            faces.Add(Build.Add<CharacterCustomController>(y, "male", Character("Male", y.transform), "female", Character("Female", y.transform)));
         }
         Build.Add<MouseLaserController>(lasers, "LaserFSMs", fsms, "CCCs", faces);
     }
@@ -129,10 +124,9 @@ public static partial class SceneTable
         Build.Set(manager, "choiceButton", choice.GetComponent<SelectableButtonParent>());
         foreach (var (name, pick) in new (string, UnityEngine.Events.UnityAction)[] { ("Shot", manager.Choice_Shot), ("DontShot", manager.Choice_DontShot) })
         {
-            var button = Build.Object(name, choice.transform, typeof(RectTransform), typeof(Button));
-            var selectable = Build.Add<SelectableButton>(button, "selectedMark", Build.Object("Selected", button.transform, typeof(RectTransform)),
-                "nextLeft", -1, "nextRight", 1);
-            Build.Get<UnityEngine.Events.UnityEvent>(selectable, "ChoosedEvent").AddPersistentListener(pick);
+            var button = Choice(choice.transform, name, pick);
+            button.gameObject.AddComponent<Button>();
+            Build.Add<SelectableButton>(button.gameObject, "nextLeft", -1, "nextRight", 1);
         }
         foreach (var name in new[] { "UI", "LoadBlack", "DiedPanel", "toTitleText" })
             Build.Set(manager, name, Build.Object(name, canvas, typeof(RectTransform)));

@@ -22,43 +22,42 @@ public static partial class SceneTable
         var root = Build.Object("Helpers").transform;
         var canvas = CityCanvas.transform;
         var hitbox = Deer.GetComponentInChildren<DHitbox>(true).transform;
-        GameObject Obj(string name, Transform parent, params System.Type[] types) => Build.Object(name, parent, types);
         Rigidbody Body(string name, Transform parent, params System.Type[] types)
         {
-            var go = Obj(name, parent, types);
+            var go = Build.Object(name, parent, types);
             return go.GetComponent<Rigidbody>() ?? go.AddComponent<Rigidbody>();
         }
 
         // Platform gating (this is the PC build): the key guide's text on, the pad guide's off; the
         // PC links stay, the console links and the PlayStation guide hide; the Xbox tag goes.
-        var platform = Obj("Platform", canvas, typeof(RectTransform));
-        var keyGuide = Obj("Key Guide", platform.transform, typeof(RectTransform), typeof(Text));
+        var platform = Build.Object("Platform", canvas, typeof(RectTransform));
+        var keyGuide = Build.Object("Key Guide", platform.transform, typeof(RectTransform), typeof(Text));
         Build.Add<ActiveBehaviour>(keyGuide, "behaviour", keyGuide.GetComponent<Text>());
-        var padGuide = Obj("Pad Guide", platform.transform, typeof(RectTransform), typeof(Text));
+        var padGuide = Build.Object("Pad Guide", platform.transform, typeof(RectTransform), typeof(Text));
         Build.Add<ActiveBehaviour>(padGuide, "behaviour", padGuide.GetComponent<Text>(), "PC", false);
-        Obj("PC Links", platform.transform, typeof(RectTransform), typeof(ActivePlatform));
-        Build.Add<ActivePlatform>(Obj("Console Links", platform.transform, typeof(RectTransform)), "PC", false);
-        Build.Add<PlayStationSetActive>(Obj("PS Guide", platform.transform, typeof(RectTransform)), "activePS", true);
-        var tag = Obj("Gamer Tag", platform.transform, typeof(RectTransform));
-        Build.Add<XboxGamerTagDisplay>(tag, "_text", Obj("Name", tag.transform, typeof(Text)).GetComponent<Text>(),
-            "_image", Obj("Picture", tag.transform, typeof(Image)).GetComponent<Image>());
+        Build.Object("PC Links", platform.transform, typeof(RectTransform), typeof(ActivePlatform));
+        Build.Add<ActivePlatform>(Build.Object("Console Links", platform.transform, typeof(RectTransform)), "PC", false);
+        Build.Add<PlayStationSetActive>(Build.Object("PS Guide", platform.transform, typeof(RectTransform)), "activePS", true);
+        var tag = Build.Object("Gamer Tag", platform.transform, typeof(RectTransform));
+        Build.Add<XboxGamerTagDisplay>(tag, "_text", Build.Object("Name", tag.transform, typeof(Text)).GetComponent<Text>(),
+            "_image", Build.Object("Picture", tag.transform, typeof(Image)).GetComponent<Image>());
         Build.Add<PSEnterButtonIconChanger>(platform, "circleSprite", Build.Blank<Sprite>("Circle"), "crossSprite", Build.Blank<Sprite>("Cross"));
         platform.AddComponent<XboxPluginInitializer>();
-        Obj("NXPostProcess", root, typeof(NXPostProcessDisabler));
+        Build.Object("NXPostProcess", root, typeof(NXPostProcessDisabler));
 
         // Random dressing, a prefab placed in the city: litter (each piece half the time), a
         // flower bed (half the time), one of three passers-by, a sushi plate.
         DressingPrefab = Engine.CreateAsset(() =>
         {
-            var dressing = Obj("Random Dressing", null).transform;
-            var litter = Obj("Litter", dressing, typeof(RandomActiveChildren));
-            for (int i = 0; i < 6; i++) Obj("Can " + i, litter.transform);
-            Build.Add<RandomAppearance>(Obj("Flower Bed", dressing), "percent", 50f);
-            var crowd = Obj("Passer-by", dressing);
+            var dressing = Build.Object("Random Dressing", null).transform;
+            var litter = Build.Object("Litter", dressing, typeof(RandomActiveChildren));
+            for (int i = 0; i < 6; i++) Build.Object("Can " + i, litter.transform);
+            Build.Add<RandomAppearance>(Build.Object("Flower Bed", dressing), "percent", 50f);
+            var crowd = Build.Object("Passer-by", dressing);
             var skins = new List<SkinnedMeshRenderer>();
-            for (int i = 0; i < 3; i++) skins.Add(Obj("Look " + i, crowd.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>());
+            for (int i = 0; i < 3; i++) skins.Add(Build.Object("Look " + i, crowd.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>());
             Build.Add<RandomSkinnedMesh>(crowd, "Skins", skins);
-            var plate = Obj("Sushi Plate", dressing, typeof(MeshFilter));
+            var plate = Build.Object("Sushi Plate", dressing, typeof(MeshFilter));
             Build.Add<SushiMeshRandomizer>(plate, "meshFilter", plate.GetComponent<MeshFilter>());
             return dressing.gameObject;
         });
@@ -66,31 +65,31 @@ public static partial class SceneTable
 
         // Followers: a shadow under the deer, a statue watching it, a drone and a marker on it,
         // the ground under it, a moveen walker kept near its body, a rail locked on x = 0.
-        var followers = Obj("Followers", root).transform;
-        Build.Add<FollowX>(Obj("Shadow", followers), "t", Deer.transform);
-        Obj("Statue Head", followers, typeof(LookAtDeer));
-        var drone = Obj("Drone", followers, typeof(SmoothTracker)).GetComponent<SmoothTracker>();
+        var followers = Build.Object("Followers", root).transform;
+        Build.Add<FollowX>(Build.Object("Shadow", followers), "t", Deer.transform);
+        Build.Object("Statue Head", followers, typeof(LookAtDeer));
+        var drone = Build.Object("Drone", followers, typeof(SmoothTracker)).GetComponent<SmoothTracker>();
         drone.m_target = hitbox;
-        Build.Add<TransformUpdater>(Obj("Marker", followers), "target", hitbox);
-        Obj("UnderGround", followers, typeof(UnderGround));
-        var moveen = Obj("Moveen Body", followers);
-        Build.Add<MoveenWarp>(Obj("Moveen", moveen.transform), "target", moveen.transform);
-        Obj("Rail", followers, typeof(LockAxis), typeof(BodyFix), typeof(TransformLocker));
-        var area = Obj("DevelopingArea", followers);
+        Build.Add<TransformUpdater>(Build.Object("Marker", followers), "target", hitbox);
+        Build.Object("UnderGround", followers, typeof(UnderGround));
+        var moveen = Build.Object("Moveen Body", followers);
+        Build.Add<MoveenWarp>(Build.Object("Moveen", moveen.transform), "target", moveen.transform);
+        Build.Object("Rail", followers, typeof(LockAxis), typeof(BodyFix), typeof(TransformLocker));
+        var area = Build.Object("DevelopingArea", followers);
         area.transform.localScale = new Vector3(20, 1, 20);
-        Build.Add<DevelopingArea>(area, "developper", Obj("Developper", followers).transform, "topArm", Obj("TopArm", area.transform).transform,
-            "buttomArm", Obj("ButtomArm", area.transform).transform, "lookTarget", Obj("LookTarget", area.transform).transform);
+        Build.Add<DevelopingArea>(area, "developper", Build.Object("Developper", followers).transform, "topArm", Build.Object("TopArm", area.transform).transform,
+            "buttomArm", Build.Object("ButtomArm", area.transform).transform, "lookTarget", Build.Object("LookTarget", area.transform).transform);
 
         // The flying feet: the foot trails its effect point; the trail plays where it touches.
-        var footPoint = Obj("Foot Point", followers);
+        var footPoint = Build.Object("Foot Point", followers);
         footPoint.transform.position = new Vector3(0, 0, 5);
-        var foot = Obj("Fly Foot", followers, typeof(Animator), typeof(Rigidbody), typeof(Fly), typeof(FlyEffect));
+        var foot = Build.Object("Fly Foot", followers, typeof(Animator), typeof(Rigidbody), typeof(Fly), typeof(FlyEffect));
         Build.Add<FlyFollower>(foot, "target", footPoint.transform);
 
         // Rigidbody helpers: debris kicked off (gone after 3 s), a spun can, a box that settles to
         // sleep, one asleep from the start, a roly-poly, a speed limit over them all, the deer's
         // ragdoll pusher, an old ragdoll removed after 5 s.
-        var bodies = Obj("Bodies", root, typeof(RigidbodyManager), typeof(ShakeManager), typeof(PuppetPostionSetter));
+        var bodies = Build.Object("Bodies", root, typeof(RigidbodyManager), typeof(ShakeManager), typeof(PuppetPostionSetter));
         var limited = new List<Rigidbody>
         {
             Body("Debris", bodies.transform, typeof(RigidBodyAddForceCustom)),
@@ -101,18 +100,18 @@ public static partial class SceneTable
         Build.Add<CenterOfMass>(Body("Roly-poly", bodies.transform).gameObject, "forceUp", 1f);
         Build.Add<SpeedLimitter>(bodies, "RigidbodyList", limited, "MaxMagnitude", 50f);
         Body("Ragdoll Pusher", bodies.transform, typeof(DAddForce));
-        Obj("Old Ragdoll", bodies.transform, typeof(RagdollDestroyer));
+        Build.Object("Old Ragdoll", bodies.transform, typeof(RagdollDestroyer));
 
         // The deer's human body feels for steps ahead of its feet.
         var human = Deer.GetComponentInChildren<DHuman>(true).transform;
-        var stepChild = Obj("StepUpChild", human, typeof(BoxCollider), typeof(StepUpChild)).GetComponent<StepUpChild>();
-        Build.Add<StepUp>(Obj("StepUp", human, typeof(BoxCollider)), "stepUpChild", stepChild, "layerMask", (LayerMask)1);
+        var stepChild = Build.Object("StepUpChild", human, typeof(BoxCollider), typeof(StepUpChild)).GetComponent<StepUpChild>();
+        Build.Add<StepUp>(Build.Object("StepUp", human, typeof(BoxCollider)), "stepUpChild", stepChild, "layerMask", (LayerMask)1);
         stepChild.GetComponent<BoxCollider>().isTrigger = true;
         human.Find("StepUp").GetComponent<BoxCollider>().isTrigger = true;
 
         // The bowls: P puts them back where they stood.
         var bowls = new List<GameObject>();
-        var bowlRoot = Obj("Bowls", root);
+        var bowlRoot = Build.Object("Bowls", root);
         for (int i = 0; i < 3; i++)
         {
             bowls.Add(Body("Bowl " + i, bowlRoot.transform).gameObject);
@@ -122,39 +121,39 @@ public static partial class SceneTable
 
         // Effect leftovers: a puff returned to its pool when done (with no pool it goes), a chunk
         // blown up at once, a puddle that splashes, a cow statue that turns to beef.
-        var puff = Obj("Smoke Puff", root, typeof(ParticleSystem));
+        var puff = Build.Object("Smoke Puff", root, typeof(ParticleSystem));
         var particles = puff.GetComponent<ParticleSystem>();
         particles.duration = 1f;
         var done = puff.AddComponent<DestroyOnParticlesDone>();
         Build.Get<UnityEvent>(Build.Add<EventScript>(puff), "event_Awake").AddPersistentListener(() => { done.Initialize("Smoke Puff"); particles.Play(); });
-        Obj("Debris Chunk", root, typeof(DestroyOnStart));
-        var puddle = Obj("Puddle", root, typeof(BoxCollider));
+        Build.Object("Debris Chunk", root, typeof(DestroyOnStart));
+        var puddle = Build.Object("Puddle", root, typeof(BoxCollider));
         puddle.GetComponent<BoxCollider>().isTrigger = true;
-        Build.Add<TouchAndEffect>(puddle, "effectObj", Engine.CreateAsset(() => Obj("Splash", null, typeof(ParticleSystem))), "targetTag", "DHitBox");
-        var statue = Obj("Cow Statue", root);
-        var beef = Obj("Beef", statue.transform);
+        Build.Add<TouchAndEffect>(puddle, "effectObj", Engine.CreateAsset(() => Build.Object("Splash", null, typeof(ParticleSystem))), "targetTag", "DHitBox");
+        var statue = Build.Object("Cow Statue", root);
+        var beef = Build.Object("Beef", statue.transform);
         beef.SetActive(false);
-        Build.Add<BeBeef>(statue, "cow", Obj("Cow", statue.transform), "beef", beef);
-        Obj("Switch Key", root, typeof(SwitchKey), typeof(DModeChange));
-        Build.Add<PosToShader>(Obj("Grass", root, typeof(MeshRenderer)), "positionTargetTransform", hitbox, "positionTargetTransform_Damaged", hitbox,
+        Build.Add<BeBeef>(statue, "cow", Build.Object("Cow", statue.transform), "beef", beef);
+        Build.Object("Switch Key", root, typeof(SwitchKey), typeof(DModeChange));
+        Build.Add<PosToShader>(Build.Object("Grass", root, typeof(MeshRenderer)), "positionTargetTransform", hitbox, "positionTargetTransform_Damaged", hitbox,
             "RendererList", new List<Renderer> { root.Find("Grass").GetComponent<MeshRenderer>() });
         root.Find("Grass").GetComponent<MeshRenderer>().sharedMaterial = Build.Blank<Material>("Grass");
-        var glass = Obj("Glass Deer", root, typeof(SkinnedMeshRenderer));
+        var glass = Build.Object("Glass Deer", root, typeof(SkinnedMeshRenderer));
         glass.GetComponent<SkinnedMeshRenderer>().sharedMaterial = Build.Blank<Material>("Glass");
         Build.Add<TransparentShaderController>(glass, "smeshRenderer", glass.GetComponent<SkinnedMeshRenderer>());
 
         // UI bits: a colour button, a round button that ignores clicks on its clear corners, the
         // event system check, the zone banner and pointer animations, a settings row.
-        var ui = Obj("UI Helpers", canvas, typeof(RectTransform), typeof(EventSystemChecker), typeof(ActionButtons), typeof(ZoneUIAnimation), typeof(UIPointerAnimation));
-        Obj("Color Button", ui.transform, typeof(RectTransform), typeof(Image), typeof(ImageColorChanger));
-        var round = Obj("Round Button", ui.transform, typeof(RectTransform), typeof(Image));
+        var ui = Build.Object("UI Helpers", canvas, typeof(RectTransform), typeof(EventSystemChecker), typeof(ActionButtons), typeof(ZoneUIAnimation), typeof(UIPointerAnimation));
+        Build.Object("Color Button", ui.transform, typeof(RectTransform), typeof(Image), typeof(ImageColorChanger));
+        var round = Build.Object("Round Button", ui.transform, typeof(RectTransform), typeof(Image));
         round.GetComponent<Image>().sprite = new Sprite { name = "Round", texture = new Texture2D(4, 4), rect = new Rect(0, 0, 4, 4) };
         round.AddComponent<AlphaButtonClickMask>();
         // The language list of the settings, read from the settings' language source.
-        Build.Add<I2.Loc.LanguagePopup>(Obj("Language Popup", ui.transform, typeof(RectTransform)), "Source", Object.FindObjectOfType<I2.Loc.LanguageSource>());
-        var setting = Obj("Setting Row", ui.transform, typeof(RectTransform));
-        Build.Add<SettingScript>(setting, "toggle", Obj("Toggle", setting.transform, typeof(Toggle)).GetComponent<Toggle>(),
-            "slider", Obj("Slider", setting.transform, typeof(Slider)).GetComponent<Slider>());
+        Build.Add<I2.Loc.LanguagePopup>(Build.Object("Language Popup", ui.transform, typeof(RectTransform)), "Source", Object.FindObjectOfType<I2.Loc.LanguageSource>());
+        var setting = Build.Object("Setting Row", ui.transform, typeof(RectTransform));
+        Build.Add<SettingScript>(setting, "toggle", Build.Object("Toggle", setting.transform, typeof(Toggle)).GetComponent<Toggle>(),
+            "slider", Build.Object("Slider", setting.transform, typeof(Slider)).GetComponent<Slider>());
 
         DlcDebugAndSamples();
     }

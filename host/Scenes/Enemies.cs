@@ -265,15 +265,8 @@ public static partial class SceneTable
         Build.Add<HealthBarManager>(Build.Object("HealthBarManager", canvas, typeof(RectTransform)), "healthBarPrefab",
             Engine.CreateAsset(() => Build.Object("HealthBar", null, typeof(RectTransform), typeof(EnergyBar), typeof(EnergyBarFollowObject))));
         Build.Object("UltimateTextDamage", canvas, typeof(RectTransform), typeof(Guirao.UltimateTextDamage.UltimateTextDamageManager));
-        var katana = Engine.CreateAsset(() =>
-        {
-            var go = Build.Object("Katana", null, typeof(Rigidbody));
-            go.tag = ConstantScriptable.Tag_Grabbable;
-            Build.Add<Katana>(go, "katana", Build.Object("Blade", go.transform), "effect", Build.Object("Effect", go.transform), "GrabTarget", go.GetComponent<Rigidbody>());
-            return go;
-        });
         Build.Add<ItemDropManager>(Build.Object("ItemDropManager"), "DropEquipList", new List<DEquipType> { DEquipType.LA, DEquipType.DesertEagle },
-            "prefab_katana", katana, "prefab_lightSaber", LightsaberPrefab());
+            "prefab_katana", Engine.CreateAsset(() => KatanaItem(null, Vector3.zero)), "prefab_lightSaber", LightsaberPrefab());
 
         // A civilian walking its round of two waypoints: its agent plans, its animator walks.
         var walker = MakeEnemy(EnemyType.CivilMale);
@@ -362,13 +355,7 @@ public static partial class SceneTable
 
     static GameObject LightsaberPrefab()
     {
-        return Engine.CreateAsset(() =>
-        {
-            var go = Build.Object("Lightsaber", null, typeof(Rigidbody));
-            go.tag = ConstantScriptable.Tag_Grabbable;
-            Build.Add<Lightsaber>(go, "light", Build.Object("Light", go.transform), "rigidbody", go.GetComponent<Rigidbody>(), "GrabTarget", go.GetComponent<Rigidbody>());
-            return go;
-        });
+        return Engine.CreateAsset(() => LightsaberItem(null, Vector3.zero));
     }
 
     static partial void EnemiesRegister()

@@ -107,10 +107,8 @@ public static partial class SceneTable
         boots.Boots[DSTATE.Human] = new List<GameObject> { Hidden("Boots_Feet", human.transform) };
 
         // The first gun's cut scene (other parts add theirs to the same manager).
-        var timelines = Object.FindObjectOfType<CityTimelineManager>() ?? Build.Add<CityTimelineManager>(Build.Object("CityTimelineManager"));
-        var gunTimeline = Build.Object("Timeline Gun", timelines.transform).AddComponent<PlayableDirector>();
-        gunTimeline.duration = 8;
-        Build.Get<Dictionary<PlayableType, PlayableDirector>>(timelines, "Timelines")[PlayableType.Gun] = gunTimeline;
+        var timelines = CityTimelines();
+        Build.Get<Dictionary<PlayableType, PlayableDirector>>(timelines, "Timelines")[PlayableType.Gun] = Timeline("Timeline Gun", 8, timelines.transform);
 
         // A pickup of each item, in a row in front of the start.
         var pickups = Build.Object("Equipment Pickups").transform;

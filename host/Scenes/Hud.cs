@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,9 +42,7 @@ public static partial class SceneTable
             sprites.Add(Build.Blank<Sprite>("Achievement " + i));
         }
         // Its one choice closes it (the pad's Menu button does too).
-        var close = Build.Object("Close", panel.transform, typeof(RectTransform));
-        Build.Get<UnityEngine.Events.UnityEvent>(Build.Add<SelectableButton>(close, "selectedMark", Build.Object("Selected", close.transform)), "ChoosedEvent")
-            .AddPersistentListener(() => SteamAchievements.Instance.DoAchievements(false));
+        Choice(panel.transform, "Close", () => SteamAchievements.Instance.DoAchievements(false));
         var popup = Build.Object("Popup", root.transform, typeof(RectTransform), typeof(UIAnimationPopup), typeof(CanvasGroup));
         Build.Add<SteamAchievements>(root,
             "AchievementsParent", parent,
@@ -64,10 +61,6 @@ public static partial class SceneTable
     {
         var ui = CityCanvas.GetComponent<UIManager>();
         var canvas = CityCanvas.transform;
-
-        // The prompts slide in and out: each is a RectTransform.
-        foreach (var f in typeof(UIManager).GetFields(BindingFlags.Instance | BindingFlags.Public))
-            if (f.FieldType == typeof(UIAnimation) && f.GetValue(ui) is UIAnimation a && a) a.gameObject.AddComponent<RectTransform>();
 
         // One image a zone on the zone button, the befriend texts, the missile lock-on marks.
         var zoneImages = new Dictionary<ZoneType, GameObject>();

@@ -17,7 +17,6 @@ public static partial class SceneTable
         UnityEngine.SceneManagement.SceneManager.Register(OthelloScene, Othello);
     }
 
-
     static GameObject Stone(string name)
     {
         return Engine.CreateAsset(() => Build.Object(name, null, typeof(MeshRenderer)));
@@ -27,12 +26,7 @@ public static partial class SceneTable
     static SelectableButtonParent ButtonPanel(string name, Transform parent, params (string, UnityAction)[] buttons)
     {
         var panel = Build.Object(name, parent, typeof(CanvasGroup)).AddComponent<SelectableButtonParent>();
-        foreach (var (label, action) in buttons)
-        {
-            var go = Build.Object(label, panel.transform, typeof(RectTransform));
-            var button = Build.Add<SelectableButton>(go, "selectedMark", Build.Object("Selected", go.transform));
-            Build.Get<UnityEvent>(button, "ChoosedEvent").AddPersistentListener(action);
-        }
+        foreach (var (label, action) in buttons) Choice(panel.transform, label, action);
         panel.gameObject.SetActive(false);
         return panel;
     }

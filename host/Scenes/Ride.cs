@@ -46,10 +46,10 @@ public static partial class SceneTable
         var grab = d.DGrabCheckerScript;
         grab.GrabObjects[GrabType.Katana] = Build.Object("Held Katana", human);
         grab.GrabObjects[GrabType.Lightsaber] = Build.Object("Held Lightsaber", human);
-        if (!grab.GetComponent<Collider>()) grab.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        grab.gameObject.AddComponent<SphereCollider>().isTrigger = true;
         var vehicles = d.DRiderScript.DVehicleCheckerScript;
-        if (!vehicles.GetComponent<Collider>()) vehicles.gameObject.AddComponent<SphereCollider>().isTrigger = true;
-        if (!head.GetComponent<DMountChecker>()) Build.Add<DMountChecker>(head, "rider", d.DRiderScript.Rider3rdPersonScript);
+        vehicles.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+        Build.Add<DMountChecker>(head, "rider", d.DRiderScript.Rider3rdPersonScript);
         Build.Add<DCivilChecker>(Build.Object("DCivilChecker", head.transform), "distance", 10f);
 
         // Skins: each DLC skin's human body copies the deer's human animator; the You skin wears the
@@ -75,10 +75,10 @@ public static partial class SceneTable
         };
 
         // Cut scenes: the AKIRA jet's take-off and the bread's change (other parts add theirs).
-        var timelines = Object.FindObjectOfType<CityTimelineManager>() ?? Build.Add<CityTimelineManager>(Build.Object("CityTimelineManager"));
+        var timelines = CityTimelines();
         var played = Build.Get<Dictionary<PlayableType, PlayableDirector>>(timelines, "Timelines");
-        played[PlayableType.AKIRA] = RideTimeline("Timeline AKIRA", timelines.transform);
-        played[PlayableType.Bread] = RideTimeline("Timeline Bread", timelines.transform);
+        played[PlayableType.AKIRA] = Timeline("Timeline AKIRA", 5, timelines.transform);
+        played[PlayableType.Bread] = Timeline("Timeline Bread", 5, timelines.transform);
 
         // The skin zones: Mount in one puts on its skin.
         for (var zone = ZoneType.DLC_Skin_Tiger; zone <= ZoneType.DLC_Skin_Giraffe; zone++)
@@ -90,24 +90,16 @@ public static partial class SceneTable
         }
 
         // Things to grab: a katana, a lightsaber, a crate, and the civilians.
-        var katana = Grabbable("Katana", city, new Vector3(3, 0, 3));
-        Build.Add<Katana>(katana, "katana", Build.Object("Blade", katana.transform), "effect", Build.Object("Effect", katana.transform),
-            "GrabTarget", katana.GetComponent<Rigidbody>());
-        var saber = Grabbable("Lightsaber", city, new Vector3(-3, 0, 3));
-        Build.Add<Lightsaber>(saber, "light", Build.Object("Light", saber.transform), "rigidbody", saber.GetComponent<Rigidbody>(),
-            "GrabTarget", saber.GetComponent<Rigidbody>());
+        KatanaItem(city, new Vector3(3, 0, 3));
+        LightsaberItem(city, new Vector3(-3, 0, 3));
         Grabbable("Crate", city, new Vector3(0, 0, -3));
         Civilian(EnemyType.CivilMale, city, new Vector3(0, 0, 6));
         Civilian(EnemyType.CivilFemale, city, new Vector3(6, 0, 6));
 
         // Vehicles: the parked ones are swapped for their drivable prefab, by type, while ridden.
-        var parents = Object.FindObjectOfType<SpawnParentManager>();
-        if (!parents)
-        {
-            var go = Build.Object("SpawnParentManager");
-            Build.Add<SpawnParentManager>(go, "Vehicles", Build.Object("Vehicles", go.transform).transform,
-                "Enemies", Build.Object("Enemies", go.transform).transform, "DiedBodies", Build.Object("DiedBodies", go.transform).transform);
-        }
+        var parents = Build.Object("SpawnParentManager");
+        Build.Add<SpawnParentManager>(parents, "Vehicles", Build.Object("Vehicles", parents.transform).transform,
+            "Enemies", Build.Object("Enemies", parents.transform).transform, "DiedBodies", Build.Object("DiedBodies", parents.transform).transform);
         Build.Object("Highroad InputManager", city, typeof(InputManager));
         Build.Add<VehicleManager>(Build.Object("VehicleManager", city),
             "VehicleCamZs", new Dictionary<VehicleType, float> { { VehicleType.Other, 2f }, { VehicleType.Dragon, 4f }, { VehicleType.Cow, 3f }, { VehicleType.Robo, 5f } },
@@ -157,19 +149,30 @@ public static partial class SceneTable
     /// <summary>The robot's mount in the present city, which the switches call.</summary>
     public static GameObject RoboMount;
 
-    static PlayableDirector RideTimeline(string name, Transform parent)
-    {
-        var director = Build.Object(name, parent, typeof(PlayableDirector)).GetComponent<PlayableDirector>();
-        director.duration = 5;
-        return director;
-    }
-
     static GameObject Grabbable(string name, Transform parent, Vector3 position)
     {
         var go = Build.Object(name, parent, typeof(Rigidbody), typeof(BoxCollider));
         go.transform.position = position;
         go.tag = ConstantScriptable.Tag_Grabbable;
         return go;
+    }
+
+    /// <summary>A katana to grab: its blade and its effect.</summary>
+    static GameObject KatanaItem(Transform parent, Vector3 position)
+    {
+        var katana = Grabbable("Katana", parent, position);
+        Build.Add<Katana>(katana, "katana", Build.Object("Blade", katana.transform), "effect", Build.Object("Effect", katana.transform),
+            "GrabTarget", katana.GetComponent<Rigidbody>());
+        return katana;
+    }
+
+    /// <summary>A lightsaber to grab: its light and its body.</summary>
+    static GameObject LightsaberItem(Transform parent, Vector3 position)
+    {
+        var saber = Grabbable("Lightsaber", parent, position);
+        Build.Add<Lightsaber>(saber, "light", Build.Object("Light", saber.transform), "rigidbody", saber.GetComponent<Rigidbody>(),
+            "GrabTarget", saber.GetComponent<Rigidbody>());
+        return saber;
     }
 
     /// <summary>A civilian: the enemy with its face for the deer's look, a head that grows and a body to carry.</summary>

@@ -34,10 +34,10 @@ public static partial class SceneTable
 
         // Cut scenes of the city (other parts add theirs to the same manager): one a rise of the
         // disaster level (level E, the start, has none, so the game starts in play).
-        var timelines = Object.FindObjectOfType<CityTimelineManager>() ?? Build.Add<CityTimelineManager>(Build.Object("CityTimelineManager"));
+        var timelines = CityTimelines();
         var played = Build.Get<Dictionary<PlayableType, PlayableDirector>>(timelines, "Timelines");
         var disasters = Build.Get<Dictionary<DisasterLevel, PlayableDirector>>(timelines, "DisasterTimelines");
-        for (var lv = DisasterLevel.D; lv <= DisasterLevel.A; lv++) disasters[lv] = WorldTimeline("Timeline " + lv, 5, timelines.transform);
+        for (var lv = DisasterLevel.D; lv <= DisasterLevel.A; lv++) disasters[lv] = Timeline("Timeline " + lv, 5, timelines.transform);
 
         // The era, with the travel animation and the wormholes shown when leaving.
         var era = Build.Object("EraManager", world, typeof(Animator));
@@ -86,8 +86,7 @@ public static partial class SceneTable
         Build.Add<ZoneManager>(zoneRoot);
 
         // The deer reports the zone triggers it stands in.
-        if (Deer && !Deer.GetComponentInChildren<DZoneChecker>(true))
-            Deer.GetComponentInChildren<HeadController>(true).gameObject.AddComponent<DZoneChecker>();
+        Deer.GetComponentInChildren<HeadController>(true).gameObject.AddComponent<DZoneChecker>();
 
         // The time portal: two switches (the deer's and the dog's) open it; the deer coming back
         // from the future stands in front of it.
@@ -99,24 +98,20 @@ public static partial class SceneTable
         Spawn(ZoneType.TimeTravel, portalSite.transform.position + new Vector3(0, 1, 5));
         var on = Build.Blank<Material>("Cable On");
         var off = Build.Blank<Material>("Cable Off");
-        List<MeshRenderer> Cables(string name) => new List<MeshRenderer>
-        {
-            Build.Object(name, portalSite.transform, typeof(MeshRenderer)).GetComponent<MeshRenderer>(),
-        };
-        played[PlayableType.TimeTravel] = WorldTimeline("Timeline TimeTravel", 5, portalSite.transform);
+        played[PlayableType.TimeTravel] = Timeline("Timeline TimeTravel", 5, portalSite.transform);
         Build.Add<SwitchTimeTravel>(portalSite, "switch_Deer", WorldSwitch("Switch Deer", portalSite.transform, new Vector3(-5, 0, 0)),
             "switch_Dog", WorldSwitch("Switch Dog", portalSite.transform, new Vector3(5, 0, 0)), "portal", portal,
-            "Cable_Deer", Cables("Cable Deer"), "Cable_Dog", Cables("Cable Dog"), "on", on, "off", off);
+            "Cable_Deer", Cables(portalSite.transform, "Cable Deer"), "Cable_Dog", Cables(portalSite.transform, "Cable Dog"), "on", on, "off", off);
 
         if (!future)
         {
             // Three switches call the robot; its timeline ends with the robot standing in the city.
             var roboSite = Build.Object("SwitchCallRobo", world);
             roboSite.transform.position = new Vector3(60, 0, 0);
-            var robo = RoboMount ? RoboMount : Build.Object("Robo", roboSite.transform);
+            var robo = RoboMount;
             var switches = new List<Switch>();
             for (int i = 0; i < 3; i++) switches.Add(WorldSwitch("Switch " + i, roboSite.transform, new Vector3(i * 10, 0, 10)));
-            var roboTimeline = WorldTimeline("Timeline Robo", 5, roboSite.transform);
+            var roboTimeline = Timeline("Timeline Robo", 5, roboSite.transform);
             roboTimeline.stopped += d => { if (robo) robo.SetActive(true); };
             played[PlayableType.Robo] = roboTimeline;
             Build.Add<SwitchCallRobo>(roboSite, "robo", robo, "Switches", switches);
@@ -171,13 +166,5 @@ public static partial class SceneTable
         go.transform.localPosition = position;
         go.GetComponent<BoxCollider>().isTrigger = true;
         return Build.Add<Switch>(go, "Z_Normal", position.y, "Z_Pressd", position.y - 0.2f, "duration", 1f);
-    }
-
-    /// <summary>A timeline of the given length in seconds.</summary>
-    static PlayableDirector WorldTimeline(string name, double duration, Transform parent)
-    {
-        var director = Build.Object(name, parent).AddComponent<PlayableDirector>();
-        director.duration = duration;
-        return director;
     }
 }

@@ -33,10 +33,6 @@ namespace Arbor
     public class StateLink
     {
         public int stateID;
-
-        public StateLink()
-        {
-        }
     }
 
     /// <summary>
@@ -60,16 +56,6 @@ namespace Arbor
         int _TransitionDepth;
         int _TransitionCount;
         bool _Ending;
-
-        public IList<State> states { get { return _States; } }
-
-        public int startStateID
-        {
-            get { return _StartStateID; }
-            set { _StartStateID = value; }
-        }
-
-        public State startState { get { return GetStateFromID(_StartStateID); } }
 
         public State currentState { get { return _CurrentState; } }
 
@@ -259,7 +245,7 @@ namespace Arbor
         {
             if (_CurrentState == null)
             {
-                Transition(startState);
+                Transition(GetStateFromID(_StartStateID));
             }
         }
 
@@ -304,8 +290,6 @@ namespace Arbor
         public int stateID { get { return _StateID; } }
 
         public ArborFSMInternal stateMachine { get { return nodeGraph as ArborFSMInternal; } }
-
-        public State state { get { return stateMachine ? stateMachine.GetStateFromID(_StateID) : null; } }
 
         internal void Attach(ArborFSMInternal fsm, int stateID)
         {

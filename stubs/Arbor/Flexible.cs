@@ -43,10 +43,5 @@ namespace Arbor
         {
             return new FlexibleTransform(value);
         }
-
-        public static explicit operator Transform(FlexibleTransform flexible)
-        {
-            return flexible != null ? flexible.value : null;
-        }
     }
 }

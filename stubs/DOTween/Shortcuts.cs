@@ -17,19 +17,19 @@ namespace DG.Tweening
         static TweenerCore<Vector3, Vector3, VectorOptions> V(Transform t, DOGetter<Vector3> get, DOSetter<Vector3> set, Vector3 end, float duration)
             => Make<Vector3, VectorOptions>(t, get, set, end, duration, LerpV);
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration)
             => V(target, () => target.position, v => target.position = v, endValue, duration);
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveY(this Transform target, float endValue, float duration)
             => V(target, () => target.position, v => { var p = target.position; p.y = v.y; target.position = p; }, new Vector3(0f, endValue, 0f), duration);
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
             => V(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration)
             => V(target, () => target.localPosition, v => { var p = target.localPosition; p.y = v.y; target.localPosition = p; }, new Vector3(0f, endValue, 0f), duration);
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveZ(this Transform target, float endValue, float duration)
             => V(target, () => target.localPosition, v => { var p = target.localPosition; p.z = v.z; target.localPosition = p; }, new Vector3(0f, 0f, endValue), duration);
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
@@ -38,17 +38,17 @@ namespace DG.Tweening
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, float endValue, float duration)
             => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
 
-        // RotateMode.Fast: each Euler angle takes the shortest way to its end value.
+        // Each Euler angle takes the shortest way to its end value.
         static TweenerCore<Quaternion, Vector3, QuaternionOptions> Rotate(Transform target, DOGetter<Quaternion> get, DOSetter<Quaternion> set, Vector3 end, float duration)
             => DOTween.Register(new TweenerCore<Quaternion, Vector3, QuaternionOptions>(get, set, end, duration, q => q.eulerAngles,
                 (a, b, t) => Quaternion.Euler(a + new Vector3(Shortest(b.x - a.x), Shortest(b.y - a.y), Shortest(b.z - a.z)) * t)), target);
 
         static float Shortest(float d) => ((d % 360f) + 540f) % 360f - 180f;
 
-        public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DORotate(this Transform target, Vector3 endValue, float duration)
             => Rotate(target, () => target.rotation, q => target.rotation = q, endValue, duration);
 
-        public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DOLocalRotate(this Transform target, Vector3 endValue, float duration)
             => Rotate(target, () => target.localRotation, q => target.localRotation = q, endValue, duration);
 
         // Punch: an oscillation of `vibrato` half-waves around the start that decays to it;
@@ -63,8 +63,8 @@ namespace DG.Tweening
             }).SetEase(Ease.Linear);
         }
 
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1, bool snapping = false)
-            => Punch(target, () => target.localPosition, v => target.localPosition = v, punch, duration, vibrato, elasticity);
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10)
+            => Punch(target, () => target.localPosition, v => target.localPosition = v, punch, duration, vibrato, 1f);
 
         public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
             => Punch(target, () => target.localScale, v => target.localScale = v, punch, duration, vibrato, elasticity);

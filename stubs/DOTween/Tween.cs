@@ -18,19 +18,16 @@ namespace DG.Tweening
         InBounce, OutBounce, InOutBounce, Flash, InFlash, OutFlash, InOutFlash
     }
 
-    public enum RotateMode { Fast }
-
     public abstract class Tween
     {
         internal float duration, elapsed;
         internal Ease ease;
-        internal bool unscaled, active = true, playing = true, started, completed;
+        internal bool unscaled, active = true, started, completed;
         internal UnityEngine.Object target;
-        internal bool hasTarget;
         internal TweenCallback onComplete;
         internal Sequence parent;
 
-        internal bool TargetLost => hasTarget && target == null;
+        internal bool TargetLost => target is object && target == null;
 
         // Moves the playhead to `time`: captures the start on first use, applies, completes at the end.
         internal void GoTo(float time)
@@ -142,7 +139,6 @@ namespace DG.Tweening
                 UnityEngine.Object.DontDestroyOnLoad(go);
             }
             t.target = target;
-            t.hasTarget = target is object;
             if (t is Tweener && t.ease == Ease.Unset) t.ease = Ease.OutQuad;
             tweens.Add(t);
             return t;
@@ -153,7 +149,7 @@ namespace DG.Tweening
         {
             foreach (var t in tweens.ToArray())
             {
-                if (!t.active || t.parent != null || !t.playing) continue;
+                if (!t.active || t.parent != null) continue;
                 if (t.TargetLost) { t.active = false; continue; }
                 try { t.GoTo(t.elapsed + (t.unscaled ? unscaledDt : dt)); }
                 catch (Exception e)
@@ -208,32 +204,25 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        // complete = true jumps to the end (firing OnComplete) before killing.
+        // The game never asks for completion on kill.
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (t == null || !t.active) return;
-            if (complete && !t.TargetLost) t.GoTo(Math.Max(t.duration, 0f));
-            t.active = false;
+            if (t != null) t.active = false;
         }
 
-        public static T Play<T>(this T t) where T : Tween
-        {
-            if (t != null) t.playing = true;
-            return t;
-        }
+        // Tweens play from creation; there is no pause.
+        public static T Play<T>(this T t) where T : Tween => t;
 
         public static bool IsActive(this Tween t) => t != null && t.active;
 
-        public static bool IsPlaying(this Tween t) => t != null && t.active && t.playing && !t.completed;
+        public static bool IsPlaying(this Tween t) => t != null && t.active && !t.completed;
     }
 
     // DOTween Pro's inspector-made tween components; the game only replays them.
-    public abstract class ABSAnimationComponent : MonoBehaviour
+    public class DOTweenAnimation : MonoBehaviour
     {
-        public virtual void DORestart() { }
+        public void DORestart() { }
     }
-
-    public class DOTweenAnimation : ABSAnimationComponent { }
 }
 
 namespace DG.Tweening.Core

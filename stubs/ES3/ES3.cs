@@ -2,38 +2,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Serialization;
 using UnityEngine;
 
 public static class ES3
 {
     public const string DefaultFilePath = "SaveFile.es3";
-
-    // Engine types (Vector3, Quaternion, Color, ...) are written as their public fields only,
-    // so computed properties such as normalized or magnitude are never followed.
-    class FieldsOnlyForEngineTypes : DefaultContractResolver
-    {
-        protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
-        {
-            if (type.Namespace == null || !type.Namespace.StartsWith("UnityEngine"))
-                return base.CreateProperties(type, memberSerialization);
-
-            return type.GetFields(BindingFlags.Public | BindingFlags.Instance)
-                .Select(f =>
-                {
-                    var p = CreateProperty(f, memberSerialization);
-                    p.Readable = true;
-                    p.Writable = true;
-                    p.Ignored = false;
-                    return p;
-                })
-                .ToList();
-        }
-    }
 
     // A dictionary whose key is not a plain value (e.g. a struct) is kept as a list of key/value
     // pairs, since JSON object names are strings only.
@@ -69,10 +44,7 @@ public static class ES3
     static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings
     {
         Converters = { new StructKeyDictionaries() },
-        ContractResolver = new FieldsOnlyForEngineTypes(),
-        TypeNameHandling = TypeNameHandling.None,
         ObjectCreationHandling = ObjectCreationHandling.Replace,
-        ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
     });
 
     public static void Save<T>(string key, T value, string filePath = DefaultFilePath)
@@ -85,30 +57,25 @@ public static class ES3
     // Returns defaultValue when the file or the key is missing.
     public static T Load<T>(string key, T defaultValue)
     {
-        return Load(key, DefaultFilePath, defaultValue);
-    }
-
-    public static T Load<T>(string key, string filePath, T defaultValue)
-    {
         JToken token;
-        if (!ReadFile(filePath).TryGetValue(key, out token)) return defaultValue;
+        if (!ReadFile(DefaultFilePath).TryGetValue(key, out token)) return defaultValue;
         return token.ToObject<T>(Serializer);
     }
 
-    public static bool KeyExists(string key, string filePath = DefaultFilePath)
+    public static bool KeyExists(string key)
     {
-        return ReadFile(filePath).ContainsKey(key);
+        return ReadFile(DefaultFilePath).ContainsKey(key);
     }
 
-    public static void DeleteKey(string key, string filePath = DefaultFilePath)
+    public static void DeleteKey(string key)
     {
-        var root = ReadFile(filePath);
-        if (root.Remove(key)) WriteFile(filePath, root);
+        var root = ReadFile(DefaultFilePath);
+        if (root.Remove(key)) WriteFile(DefaultFilePath, root);
     }
 
-    public static void DeleteFile(string filePath = DefaultFilePath)
+    public static void DeleteFile()
     {
-        var path = FullPath(filePath);
+        var path = FullPath(DefaultFilePath);
         if (File.Exists(path)) File.Delete(path);
     }
 

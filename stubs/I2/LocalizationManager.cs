@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization's LocalizationManager: the language list, the current language and its change event.
+// Stand-in for I2 Localization's LocalizationManager: the language list and the current language.
 using System;
 using System.Collections.Generic;
 
@@ -6,8 +6,8 @@ namespace I2.Loc
 {
     public static class LocalizationManager
     {
-        // The languages the game names (Settings.Init order); the host may replace the list.
-        public static List<string> Languages = new List<string>
+        // The languages the game names (Settings.Init order).
+        static readonly List<string> Languages = new List<string>
         {
             "Japanese", "English", "Korean", "Chinese (Simplified)", "Chinese (Traditional)",
             "Italian", "French", "German", "Russian", "Portuguese", "Spanish",
@@ -15,22 +15,14 @@ namespace I2.Loc
 
         static string currentLanguage;
 
-        // Raised after the current language changes.
-        public static event Action OnLocalizeEvent;
-
         // Defaults to the first language of the list.
         public static string CurrentLanguage
         {
             get { return currentLanguage ?? (Languages.Count > 0 ? Languages[0] : string.Empty); }
-            set
-            {
-                if (string.IsNullOrEmpty(value) || value == CurrentLanguage) return;
-                currentLanguage = value;
-                OnLocalizeEvent?.Invoke();
-            }
+            set { if (!string.IsNullOrEmpty(value)) currentLanguage = value; }
         }
 
-        public static List<string> GetAllLanguages(bool SkipDisabled = true)
+        public static List<string> GetAllLanguages()
         {
             return new List<string>(Languages);
         }
@@ -53,11 +45,10 @@ namespace I2.Loc
             return term;
         }
 
-        // Back to the default list and language, with no listeners.
+        // Back to the default language.
         public static void Reset()
         {
             currentLanguage = null;
-            OnLocalizeEvent = null;
         }
 
         static string BaseName(string language)

@@ -15,7 +15,6 @@ namespace InControl
 
     public enum InputControlType
     {
-        None,
         Action1, Action2, Action3, Action4,
         DPadUp, DPadDown, DPadLeft, DPadRight,
         LeftBumper, RightBumper, LeftTrigger, RightTrigger,
@@ -29,22 +28,16 @@ namespace InControl
 
         public InputDevice(string name = "Gamepad", InputDeviceStyle style = InputDeviceStyle.Unknown)
         {
-            Name = name;
             DeviceStyle = style;
         }
 
-        public string Name { get; set; }
         public InputDeviceStyle DeviceStyle { get; set; }
 
-        // The last rumble asked for, and how many times Vibrate was called.
-        public float VibrationLeft;
-        public float VibrationRight;
+        // How many times Vibrate was called.
         public int VibrateCount;
 
         public void Vibrate(float leftIntensity, float rightIntensity)
         {
-            VibrationLeft = leftIntensity;
-            VibrationRight = rightIntensity;
             VibrateCount++;
         }
 

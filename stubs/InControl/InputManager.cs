@@ -18,11 +18,7 @@ namespace InControl
         // With no gamepad, a blank device that stays at rest unless set.
         public static InputDevice ActiveDevice
         {
-            get
-            {
-                EnsureFrameDriver();
-                return activeDevice ?? (activeDevice = new InputDevice("None"));
-            }
+            get { return activeDevice ?? (activeDevice = new InputDevice("None")); }
         }
 
 

@@ -16,9 +16,7 @@ namespace RootMotion.Dynamics
         public bool isActive => isActiveAndEnabled;
     }
 
-    public class BehaviourBase : MonoBehaviour { }
-
-    public class BehaviourPuppet : BehaviourBase { }
+    public class BehaviourPuppet : MonoBehaviour { }
 }
 
 namespace RootMotion.FinalIK

@@ -1,29 +1,20 @@
 // Stand-in for Steamworks.NET: achievements kept in memory, DLC not owned unless a test says so, store overlay calls recorded.
-using System;
 using System.Collections.Generic;
 
 namespace Steamworks
 {
-    public struct AppId_t : IEquatable<AppId_t>
+    public struct AppId_t
     {
         public uint m_AppId;
 
         public AppId_t(uint value) { m_AppId = value; }
 
-        public bool Equals(AppId_t other) { return m_AppId == other.m_AppId; }
-        public override bool Equals(object other) { return other is AppId_t && Equals((AppId_t)other); }
-        public override int GetHashCode() { return m_AppId.GetHashCode(); }
         public override string ToString() { return m_AppId.ToString(); }
-        public static bool operator ==(AppId_t a, AppId_t b) { return a.m_AppId == b.m_AppId; }
-        public static bool operator !=(AppId_t a, AppId_t b) { return a.m_AppId != b.m_AppId; }
-        public static explicit operator AppId_t(uint value) { return new AppId_t(value); }
-        public static explicit operator uint(AppId_t id) { return id.m_AppId; }
     }
 
     public enum EOverlayToStoreFlag
     {
         k_EOverlayToStoreFlag_None = 0,
-        k_EOverlayToStoreFlag_AddToCart = 1,
         k_EOverlayToStoreFlag_AddToCartAndShow = 2,
     }
 

@@ -35,7 +35,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        // Parameters in the order they were first set (or declared by the host), with their values.
+        // Parameters in the order they were first set, with their values.
         readonly List<AnimatorControllerParameter> m_Params = new List<AnimatorControllerParameter>();
         readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
         readonly Dictionary<int, string> m_States = new Dictionary<int, string>();
@@ -43,21 +43,12 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
-        /// <summary>The state last started by Play/CrossFade on any layer (null before any).</summary>
-        public string CurrentStateName { get; private set; }
 
         public AnimatorControllerParameter[] parameters { get { return m_Params.ToArray(); } }
 
-        /// <summary>Declares a parameter as the controller asset would (host use).</summary>
-        public void AddParameter(string name, AnimatorControllerParameterType type)
-        {
-            if (m_Params.Any(p => p.name == name)) return;
-            m_Params.Add(new AnimatorControllerParameter { name = name, type = type });
-        }
-
         void Set(string name, AnimatorControllerParameterType type, float value)
         {
-            AddParameter(name, type);
+            if (!m_Params.Any(p => p.name == name)) m_Params.Add(new AnimatorControllerParameter { name = name, type = type });
             m_Values[name] = value;
         }
 
@@ -76,20 +67,13 @@ namespace UnityEngine
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f) { StartState(stateName, layer); }
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f) { StartState(stateName, layer); }
 
-        void StartState(string stateName, int layer)
-        {
-            m_States[layer < 0 ? 0 : layer] = stateName;
-            CurrentStateName = stateName;
-        }
-
-        /// <summary>The state last started on a layer (null before any).</summary>
-        public string GetCurrentStateName(int layerIndex) { string s; return m_States.TryGetValue(layerIndex, out s) ? s : null; }
+        void StartState(string stateName, int layer) { m_States[layer < 0 ? 0 : layer] = stateName; }
 
         /// <summary>One clip named after the layer's current state; empty before any state is started.</summary>
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            string s = GetCurrentStateName(layerIndex);
-            if (s == null) return new AnimatorClipInfo[0];
+            string s;
+            if (!m_States.TryGetValue(layerIndex, out s)) return new AnimatorClipInfo[0];
             return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = s } } };
         }
 

@@ -18,20 +18,18 @@ namespace UnityEngine
     {
         bool m_Main, m_OneShot, m_OneShotEndless;
         float m_OneShotLeft;
+        float m_Time; // seconds into the clip; advances in real time while playing
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public float spatialBlend { get; set; }
         public float minDistance { get; set; } = 1f;
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
-        /// <summary>Seconds into the clip; advances in real time while playing.</summary>
-        public float time { get; set; }
         /// <summary>True after Play or PlayOneShot until Stop, or until a clip of known length ends.</summary>
         public bool isPlaying { get { return m_Main || m_OneShot; } }
 
-        public void Play() { time = 0f; m_Main = true; }
+        public void Play() { m_Time = 0f; m_Main = true; }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
@@ -40,7 +38,7 @@ namespace UnityEngine
             else m_OneShotLeft = Mathf.Max(m_OneShotLeft, clip.length);
         }
 
-        public void Stop() { m_Main = m_OneShot = m_OneShotEndless = false; m_OneShotLeft = 0f; time = 0f; }
+        public void Stop() { m_Main = m_OneShot = m_OneShotEndless = false; m_OneShotLeft = 0f; m_Time = 0f; }
 
         // A clip of known length ends (or wraps, when looping) as the engine's would; 0 plays on.
         void Update()
@@ -48,11 +46,11 @@ namespace UnityEngine
             float dt = Time.unscaledDeltaTime;
             if (m_Main)
             {
-                time += dt;
-                if (clip != null && clip.length > 0f && time >= clip.length)
+                m_Time += dt;
+                if (clip != null && clip.length > 0f && m_Time >= clip.length)
                 {
-                    if (loop) time %= clip.length;
-                    else { m_Main = false; time = 0f; }
+                    if (loop) m_Time %= clip.length;
+                    else { m_Main = false; m_Time = 0f; }
                 }
             }
             if (m_OneShot && !m_OneShotEndless && (m_OneShotLeft -= dt) <= 0f) m_OneShot = false;

@@ -1,25 +1,18 @@
 // Stand-in for Unity's Camera, Screen and Cursor: values are kept; screen maths is a simple
 // orthographic mapping of one world unit to one pixel, centred on the camera.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        static readonly List<Camera> s_Enabled = new List<Camera>();
-
         /// <summary>The first enabled camera whose object is tagged "MainCamera".</summary>
         public static Camera main
         {
             get
             {
-                foreach (var c in s_Enabled) if (c && c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
+                foreach (var c in FindObjectsOfType<Camera>()) if (c.enabled && c.CompareTag("MainCamera")) return c;
                 return null;
             }
         }
-
-        protected virtual void OnEnable() { if (!s_Enabled.Contains(this)) s_Enabled.Add(this); }
-        protected virtual void OnDisable() { s_Enabled.Remove(this); }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
@@ -31,8 +24,6 @@ namespace UnityEngine
         {
             return transform.TransformPoint(new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f, position.z));
         }
-
-        internal static void ResetState() { s_Enabled.Clear(); }
     }
 
     public class Projector : Behaviour { }
@@ -42,7 +33,6 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
     }
 
     public static class Screen
@@ -51,7 +41,7 @@ namespace UnityEngine
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
         /// <summary>The display's own mode; a host may set it.</summary>
-        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        public static Resolution currentResolution { get; set; } = new Resolution { width = 1920, height = 1080 };
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
@@ -63,7 +53,7 @@ namespace UnityEngine
         internal static void ResetState()
         {
             SetResolution(1920, 1080, true);
-            currentResolution = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+            currentResolution = new Resolution { width = 1920, height = 1080 };
         }
     }
 

@@ -6,7 +6,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             Physics.ResetState();
-            Camera.ResetState();
             Screen.ResetState();
             Cursor.ResetState();
             AudioListener.volume = 1f;

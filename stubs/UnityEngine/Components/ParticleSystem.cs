@@ -7,16 +7,17 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        float m_Time;
+
         public bool isPlaying { get; private set; }
         public int particleCount { get; private set; }
         public bool loop { get; set; } = true;
         /// <summary>Seconds a non-looping system plays before it stops (Unity's default is 5).</summary>
         public float duration { get; set; } = 5f;
-        public float time { get; set; }
 
         public void Play(bool withChildren = true)
         {
-            if (!isPlaying) time = 0f;
+            if (!isPlaying) m_Time = 0f;
             isPlaying = true;
             if (withChildren) foreach (var c in Children()) c.Play(false);
         }
@@ -47,8 +48,8 @@ namespace UnityEngine
         {
             if (isPlaying)
             {
-                time += Time.deltaTime;
-                if (!loop && time >= duration) isPlaying = false;
+                m_Time += Time.deltaTime;
+                if (!loop && m_Time >= duration) isPlaying = false;
             }
             if (!isPlaying) particleCount = 0;
         }

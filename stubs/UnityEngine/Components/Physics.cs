@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics types: bodies and colliders keep their values, casts report no hit.
+// Stand-in for Unity's physics types: bodies and colliders keep their values; casts hit only what a test gives.
 // Trigger and collision messages are sent by the host or a test, as the physics engine would.
 namespace UnityEngine
 {
@@ -26,13 +26,11 @@ namespace UnityEngine
         public Vector3 centerOfMass { get; set; }
         public RigidbodyConstraints constraints { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
-        bool m_Sleeping;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-        public void Sleep() { m_Sleeping = true; }
-        /// <summary>True after Sleep() until a force wakes it.</summary>
+        public void Sleep() { }
 
         // Velocity change of a force: no simulation, so continuous modes count one fixed step.
         Vector3 Change(Vector3 f, ForceMode mode)
@@ -49,7 +47,6 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            m_Sleeping = false;
             velocity += Change(force, mode);
         }
 
@@ -58,7 +55,6 @@ namespace UnityEngine
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            m_Sleeping = false;
             angularVelocity += Change(torque, mode);
         }
 
@@ -84,17 +80,9 @@ namespace UnityEngine
     }
 
     // Box and sphere colliders: the scene table's trigger volumes.
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-    }
+    public class BoxCollider : Collider { }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-    }
+    public class SphereCollider : Collider { }
 
     public class CapsuleCollider : Collider
     {
@@ -119,7 +107,6 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
     }
 
     /// <summary>What a host or test passes to OnCollisionEnter/Stay/Exit.</summary>
@@ -128,10 +115,6 @@ namespace UnityEngine
         public Collider collider { get; set; }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-
-        public Collision() { }
-        public Collision(Collider collider, params ContactPoint[] contacts) { this.collider = collider; this.contacts = contacts; }
     }
 
     public struct RaycastHit
@@ -143,12 +126,12 @@ namespace UnityEngine
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
-    /// <summary>No physics world: every cast reports no hit.</summary>
+    /// <summary>No physics world: overlaps find nothing, and a ray hits only what RayHit answers.</summary>
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 
         /// <summary>
         /// The physics world's answer to a ray, when a host or test gives one (as it sends trigger
@@ -175,7 +158,7 @@ namespace UnityEngine
             return new Collider[0];
         }
 
-        internal static void ResetState() { gravity = new Vector3(0f, -9.81f, 0f); RayHit = null; }
+        internal static void ResetState() { RayHit = null; }
     }
 
     public struct LayerMask

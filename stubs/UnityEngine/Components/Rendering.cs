@@ -33,16 +33,13 @@ namespace UnityEngine
         public void EnableKeyword(string keyword) { m_Keywords.Add(keyword); }
     }
 
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
-
     /// <summary>A readable texture of one colour per pixel (white unless set).</summary>
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
         Color[] m_Pixels;
+
+        public int width { get; }
+        public int height { get; }
 
         public Texture2D(int width, int height)
         {
@@ -149,30 +146,12 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        static readonly Dictionary<string, string> s_Names = new Dictionary<string, string>
-        {
-            { "red", "FF0000" }, { "cyan", "00FFFF" }, { "blue", "0000FF" }, { "darkblue", "0000A0" },
-            { "lightblue", "ADD8E6" }, { "purple", "800080" }, { "yellow", "FFFF00" }, { "lime", "00FF00" },
-            { "fuchsia", "FF00FF" }, { "white", "FFFFFF" }, { "silver", "C0C0C0" }, { "grey", "808080" },
-            { "black", "000000" }, { "orange", "FFA500" }, { "brown", "A52A2A" }, { "maroon", "800000" },
-            { "green", "008000" }, { "olive", "808000" }, { "navy", "000080" }, { "teal", "008080" },
-            { "aqua", "00FFFF" }, { "magenta", "FF00FF" },
-        };
-
-        /// <summary>Reads #RGB, #RGBA, #RRGGBB, #RRGGBBAA or a colour name.</summary>
+        /// <summary>Reads #RRGGBB or #RRGGBBAA.</summary>
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
             color = new Color(0f, 0f, 0f, 1f);
-            if (string.IsNullOrEmpty(htmlString)) return false;
-            string hex;
-            if (htmlString[0] == '#') hex = htmlString.Substring(1);
-            else if (!s_Names.TryGetValue(htmlString.ToLowerInvariant(), out hex)) return false;
-            if (hex.Length == 3 || hex.Length == 4)
-            {
-                var sb = new System.Text.StringBuilder();
-                foreach (char ch in hex) sb.Append(ch).Append(ch);
-                hex = sb.ToString();
-            }
+            if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#') return false;
+            string hex = htmlString.Substring(1);
             if (hex.Length == 6) hex += "FF";
             uint v;
             if (hex.Length != 8 || !uint.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out v)) return false;

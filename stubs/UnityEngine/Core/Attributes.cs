@@ -6,11 +6,7 @@ namespace UnityEngine
 {
     public class SerializeField : Attribute { }
     public class HideInInspector : Attribute { }
-    public class SerializeReference : Attribute { }
     public class ExecuteInEditMode : Attribute { }
-    public class ExecuteAlways : Attribute { }
-    public class DisallowMultipleComponent : Attribute { }
-    public class SelectionBaseAttribute : Attribute { }
 
     public abstract class PropertyAttribute : Attribute { }
 
@@ -43,22 +39,6 @@ namespace UnityEngine
     {
         public MultilineAttribute() { }
         public MultilineAttribute(int lines) { }
-    }
-
-    public class TextAreaAttribute : PropertyAttribute
-    {
-        public TextAreaAttribute() { }
-        public TextAreaAttribute(int minLines, int maxLines) { }
-    }
-
-    public class MinAttribute : PropertyAttribute
-    {
-        public MinAttribute(float min) { }
-    }
-
-    public class ContextMenu : Attribute
-    {
-        public ContextMenu(string itemName) { }
     }
 
     public class AddComponentMenu : Attribute

@@ -42,15 +42,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
     public sealed class WaitWhile : CustomYieldInstruction
     {
         readonly Func<bool> m_Predicate;
@@ -60,20 +51,9 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        internal Action m_Complete;
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 
-        public event Action<AsyncOperation> completed;
-
-        internal void Finish()
-        {
-            isDone = true;
-            progress = 1f;
-            completed?.Invoke(this);
-        }
+        internal void Finish() { isDone = true; }
     }
 
     public sealed class ResourceRequest : AsyncOperation
@@ -89,7 +69,6 @@ namespace UnityEngine
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_WaitFrame;
-        internal int m_WaitFixed;
         internal float m_WaitUntil;
         internal bool m_Done;
 
@@ -112,10 +91,9 @@ namespace UnityEngine
             var w = m_Wait;
             switch (phase)
             {
-                case Engine.Phase.Fixed: return w is WaitForFixedUpdate && Engine.FixedSteps > m_WaitFixed;
                 case Engine.Phase.EndOfFrame: return w is WaitForEndOfFrame;
             }
-            if (w is WaitForFixedUpdate || w is WaitForEndOfFrame) return false;
+            if (w is WaitForEndOfFrame) return false;
             if (Time.frameCount <= m_WaitFrame) return false;
             if (w is WaitForSeconds) return Time.time >= m_WaitUntil;
             if (w is Coroutine c) return c.m_Done;
@@ -153,7 +131,6 @@ namespace UnityEngine
                 }
                 m_Wait = y;
                 m_WaitFrame = Time.frameCount;
-                m_WaitFixed = Engine.FixedSteps;
                 if (y is WaitForSeconds ws) m_WaitUntil = Time.time + ws.m_Seconds;
                 return;
             }

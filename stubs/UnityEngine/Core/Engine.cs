@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal enum Phase { Fixed, Update, EndOfFrame }
+        internal enum Phase { Update, EndOfFrame }
 
         internal sealed class SceneData
         {
@@ -28,7 +28,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float time, repeat;
+            public float time;
         }
 
         /// <summary>How long one frame lasts, in unscaled seconds.</summary>
@@ -37,7 +37,6 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the game's messages and coroutines (Unity logs them and goes on).</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
-        internal static int FixedSteps;
         static readonly List<GameObject> s_GameObjects = new List<GameObject>();
         static readonly List<Component> s_Components = new List<Component>();
         static readonly List<SceneData> s_Loaded = new List<SceneData>();
@@ -67,9 +66,8 @@ namespace UnityEngine
             s_Building = null;
             s_Suspend = s_AssetDepth = 0;
             s_FixedAccumulator = 0f;
-            FixedSteps = 0;
             Time.timeScale = 1f;
-            Time.time = Time.unscaledTime = Time.fixedTime = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0f;
+            Time.time = Time.realtimeSinceStartup = 0f;
             Time.s_DeltaTime = Time.s_UnscaledDeltaTime = 0f;
             Time.frameCount = 0;
             Input.ResetAll();
@@ -125,8 +123,6 @@ namespace UnityEngine
             Time.s_UnscaledDeltaTime = FrameTime;
             Time.s_DeltaTime = FrameTime * Time.timeScale;
             Time.time += Time.s_DeltaTime;
-            Time.timeSinceLevelLoad += Time.s_DeltaTime;
-            Time.unscaledTime += FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             Input.NextFrame();
 
@@ -135,12 +131,9 @@ namespace UnityEngine
             while (s_FixedAccumulator >= Time.fixedDeltaTime - 1e-5f)
             {
                 s_FixedAccumulator -= Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Time.s_InFixedUpdate = true;
                 try { Broadcast("FixedUpdate"); }
                 finally { Time.s_InFixedUpdate = false; }
-                FixedSteps++;
-                Resume(Phase.Fixed);
             }
             RunStarts();
             Broadcast("Update");
@@ -175,13 +168,6 @@ namespace UnityEngine
         }
 
         internal static List<SceneData> LoadedScenes() { return s_Loaded.Where(s => s.isLoaded).ToList(); }
-
-        internal static void SetActiveScene(SceneData scene)
-        {
-            var old = ActiveScene;
-            ActiveScene = scene;
-            SceneManager.RaiseActiveChanged(new Scene(old), new Scene(scene));
-        }
 
         internal static void SetScene(GameObject go, SceneData scene)
         {
@@ -337,30 +323,18 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            s_Invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            s_Invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_Invokes.Any(i => i.target == target && (method == null || i.method == method));
+            s_Invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + time });
         }
 
         static void RunInvokes()
         {
             foreach (var entry in s_Invokes.ToArray())
             {
-                if (!s_Invokes.Contains(entry)) continue;
                 if (entry.target == null) { s_Invokes.Remove(entry); continue; }
                 if (entry.time > Time.time) continue;
-                if (entry.repeat >= 0f) entry.time += Mathf.Max(entry.repeat, FrameTime);
-                else s_Invokes.Remove(entry);
+                s_Invokes.Remove(entry);
                 var m = FindMethod(entry.target.GetType(), entry.method, 0);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + entry.target.GetType().Name + "." + entry.method + " couldn't be called.");
                 else Call(entry.target, m, null);
@@ -437,7 +411,7 @@ namespace UnityEngine
             {
                 var op = load.Item3;
                 // An asynchronous load takes at least the frame after the one that asked for it.
-                if (op != null && (!op.allowSceneActivation || Time.frameCount <= load.Item4)) { op.progress = 0.9f; continue; }
+                if (op != null && Time.frameCount <= load.Item4) continue;
                 s_SceneLoads.Remove(load);
                 LoadNow(load.Item1, load.Item2, null);
                 if (op != null) op.Finish();
@@ -459,7 +433,6 @@ namespace UnityEngine
             foreach (var root in LiveGameObjects().Where(g => g.m_Scene == scene && g.transform.parent == null)) DestroyNow(root);
             scene.isLoaded = false;
             s_Loaded.Remove(scene);
-            SceneManager.RaiseUnloaded(new Scene(scene));
         }
 
         static void LoadNow(string name, LoadSceneMode mode, SceneData scene)
@@ -469,11 +442,7 @@ namespace UnityEngine
                 foreach (var old in s_Loaded.ToList()) UnloadScene(old);
             scene = scene ?? new SceneData(name);
             s_Loaded.Add(scene);
-            if (mode == LoadSceneMode.Single)
-            {
-                SetActiveScene(scene);
-                Time.timeSinceLevelLoad = 0f;
-            }
+            if (mode == LoadSceneMode.Single) ActiveScene = scene;
             // As Unity deserialises a scene whole before its Awake calls, the objects get their
             // messages only when the scene is built.
             var previous = s_Building;
@@ -579,7 +548,6 @@ namespace UnityEngine
             var go = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
             go.tag = src.tag;
             go.layer = src.layer;
-            go.isStatic = src.isStatic;
             go.m_Active = src.m_Active;
             map[src] = go;
             map[src.transform] = go.transform;

@@ -40,7 +40,6 @@ namespace UnityEngine
         }
 
         public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public bool activeSelf { get { return m_Active; } }
 
@@ -183,16 +182,6 @@ namespace UnityEngine
                 received |= Engine.SendTo(c, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = m_Transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var c in Below(typeof(Component), false).ToArray()) Engine.SendTo(c, methodName, parameter);
         }
 
         // ---- static finds ----

@@ -26,10 +26,7 @@ namespace UnityEngine
         static Vector3 s_PendingMouse, s_Mouse;
 
         public static Vector3 mousePosition { get { return s_Mouse; } }
-        public static Vector2 mouseScrollDelta { get { return new Vector2(0f, GetAxis("Mouse ScrollWheel")); } }
         public static bool anyKey { get { return s_Held.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (var k in s_Held) if (!s_Previous.Contains(k)) return true; return false; } }
-        public static bool mousePresent { get { return true; } }
 
         // ---- what the host or a test sets (for the next frame) ----
 
@@ -93,7 +90,6 @@ namespace UnityEngine
         public static bool GetButtonUp(string buttonName) { return Up("button:" + buttonName); }
         public static bool GetMouseButton(int button) { return Held("mouse:" + button); }
         public static bool GetMouseButtonDown(int button) { return Down("mouse:" + button); }
-        public static bool GetMouseButtonUp(int button) { return Up("mouse:" + button); }
 
         public static float GetAxis(string axisName)
         {
@@ -101,6 +97,5 @@ namespace UnityEngine
             return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
         }
 
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
     }
 }

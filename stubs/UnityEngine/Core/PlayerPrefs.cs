@@ -29,20 +29,7 @@ namespace UnityEngine
         static bool TryGet(string key, out object value) { return Read().TryGetValue(key, out value); }
 
         public static void SetInt(string key, int value) { Set(key, (long)value); }
-        public static void SetFloat(string key, float value) { Set(key, (double)value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            object v;
-            return TryGet(key, out v) && v is long l ? (int)l : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return TryGet(key, out v) && (v is double || v is long) ? System.Convert.ToSingle(v) : defaultValue;
-        }
 
         public static string GetString(string key, string defaultValue = "")
         {
@@ -52,14 +39,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Read().ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            var prefs = Read();
-            if (prefs.Remove(key)) Write(prefs);
-        }
-
         public static void DeleteAll() { Write(new Dictionary<string, object>()); }
 
-        public static void Save() { }
     }
 }

@@ -15,11 +15,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(Engine.SceneData data) { m_Data = data; }
 
         public string name { get { return m_Data == null ? null : m_Data.name; } }
-        public bool isLoaded { get { return m_Data != null && m_Data.isLoaded; } }
-        public int buildIndex { get { return m_Data == null ? -1 : SceneManager.BuildIndex(m_Data.name); } }
         public int handle { get { return m_Data == null ? 0 : m_Data.handle; } }
-        public bool IsValid() { return m_Data != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -38,8 +34,6 @@ namespace UnityEngine.SceneManagement
         static readonly List<KeyValuePair<string, Action>> s_Builders = new List<KeyValuePair<string, Action>>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         /// <summary>Registers a scene: its build index is its place in the registry.</summary>
         public static void Register(string sceneName, Action build)
@@ -60,26 +54,12 @@ namespace UnityEngine.SceneManagement
         internal static void ClearEvents()
         {
             sceneLoaded = null;
-            sceneUnloaded = null;
-            activeSceneChanged = null;
         }
 
         internal static void RaiseLoaded(Scene scene, LoadSceneMode mode) { sceneLoaded?.Invoke(scene, mode); }
-        internal static void RaiseUnloaded(Scene scene) { sceneUnloaded?.Invoke(scene); }
-        internal static void RaiseActiveChanged(Scene from, Scene to) { activeSceneChanged?.Invoke(from, to); }
 
-        public static int sceneCount { get { return Engine.LoadedScenes().Count; } }
-        public static int sceneCountInBuildSettings { get { return s_Builders.Count; } }
         public static Scene GetActiveScene() { return new Scene(Engine.ActiveScene); }
         public static Scene GetSceneAt(int index) { return new Scene(Engine.LoadedScenes()[index]); }
-        public static Scene GetSceneByName(string name) { return new Scene(Engine.LoadedScenes().FirstOrDefault(s => s.name == name)); }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            Engine.SetActiveScene(scene.m_Data);
-            return true;
-        }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(int sceneBuildIndex) { LoadScene(s_Builders[sceneBuildIndex].Key, LoadSceneMode.Single); }
@@ -100,12 +80,5 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            var op = new AsyncOperation();
-            Engine.UnloadScene(Engine.LoadedScenes().FirstOrDefault(s => s.name == sceneName));
-            op.Finish();
-            return op;
-        }
     }
 }

@@ -45,9 +45,7 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() { if (current == this) current = null; }
     }
 
-    public abstract class BaseInputModule : UIBehaviour { }
-
-    public class StandaloneInputModule : BaseInputModule
+    public class StandaloneInputModule : UIBehaviour
     {
         public bool forceModuleActive { get; set; }
     }

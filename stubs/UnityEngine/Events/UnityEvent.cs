@@ -3,13 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    /// <summary>Common base. Persistent listeners stand for the ones wired in the inspector:
-    /// RemoveAllListeners leaves them, as Unity does.</summary>
-    public abstract class UnityEventBase
-    {
-        public abstract int GetPersistentEventCount();
-        public abstract void RemoveAllListeners();
-    }
+    /// <summary>Common base. Persistent listeners stand for the ones wired in the inspector and
+    /// are called first, as Unity does.</summary>
+    public abstract class UnityEventBase { }
 
     public class UnityEvent : UnityEventBase
     {
@@ -17,10 +13,8 @@ namespace UnityEngine.Events
         readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public override void RemoveAllListeners() => calls.Clear();
         /// <summary>Wires a listener as the inspector would.</summary>
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
-        public override int GetPersistentEventCount() => persistent.Count;
 
         public void Invoke()
         {
@@ -35,10 +29,8 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public override void RemoveAllListeners() => calls.Clear();
         /// <summary>Wires a listener as the inspector would.</summary>
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(call);
-        public override int GetPersistentEventCount() => persistent.Count;
 
         public void Invoke(T0 arg0)
         {

@@ -7,8 +7,6 @@ namespace UnityEngine.Playables
 {
     public enum PlayState { Paused = 0, Playing = 1 }
 
-    public enum DirectorUpdateMode { DSPClock = 0, GameTime = 1, UnscaledGameTime = 2, Manual = 3 }
-
     public class PlayableDirector : Behaviour
     {
         public event Action<PlayableDirector> stopped;
@@ -17,8 +15,6 @@ namespace UnityEngine.Playables
         /// <summary>The timeline's length in seconds; the host sets it as the asset would.</summary>
         public double duration { get; set; }
         public PlayState state { get; private set; }
-        /// <summary>UnscaledGameTime by default: this game runs its timelines with timeScale at 0.</summary>
-        public DirectorUpdateMode timeUpdateMode { get; set; } = DirectorUpdateMode.UnscaledGameTime;
 
         public void Play() { state = PlayState.Playing; }
         public void Pause() { state = PlayState.Paused; }
@@ -32,12 +28,12 @@ namespace UnityEngine.Playables
             stopped?.Invoke(this);
         }
 
-        // Called each frame by the engine while enabled and active.
+        // Called each frame by the engine while enabled and active; unscaled time, as this game runs
+        // its timelines with timeScale at 0.
         void Update()
         {
             if (state != PlayState.Playing) return;
-            if (timeUpdateMode == DirectorUpdateMode.GameTime) time += Time.deltaTime;
-            else if (timeUpdateMode != DirectorUpdateMode.Manual) time += Time.unscaledDeltaTime;
+            time += Time.unscaledDeltaTime;
             if (time >= duration) Stop();
         }
     }

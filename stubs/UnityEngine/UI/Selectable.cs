@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.UI's controls. Setting a value raises the control's event when the value
-// changes, as Unity's controls do when the user changes them; a click (ExecuteEvents or a test)
-// presses a Button or flips a Toggle.
+// Stand-in for UnityEngine.UI's controls. Setting a Dropdown's value raises its event when the value
+// changes, as Unity's does when the user changes it; a click (ExecuteEvents or a test) presses a Button.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -16,16 +15,13 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable { get; set; } = true;
         public Navigation navigation { get; set; } = new Navigation { mode = Navigation.Mode.Automatic };
 
         /// <summary>Makes this the current event system's selection.</summary>
-        public virtual void Select()
+        public void Select()
         {
             if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
         }
-
-        protected bool CanUse() { return isActiveAndEnabled && interactable; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -34,56 +30,26 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
-        public virtual void OnPointerClick(PointerEventData eventData) { if (CanUse()) onClick.Invoke(); }
+        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled) onClick.Invoke(); }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
-        public class ToggleEvent : UnityEvent<bool> { }
-
-        bool m_IsOn;
-
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData) { if (CanUse()) isOn = !isOn; }
+        public bool isOn { get; set; }
     }
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-
         float m_Value, m_Min, m_Max = 1f;
-        bool m_WholeNumbers;
-
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         public float minValue { get { return m_Min; } set { m_Min = value; this.value = m_Value; } }
         public float maxValue { get { return m_Max; } set { m_Max = value; this.value = m_Value; } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; this.value = m_Value; } }
 
-        /// <summary>Clamped to min..max (rounded with wholeNumbers); a change raises onValueChanged.</summary>
+        /// <summary>Clamped to min..max.</summary>
         public float value
         {
             get { return m_Value; }
-            set
-            {
-                float v = Clamp(value);
-                if (v == m_Value) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
-
-        float Clamp(float v)
-        {
-            v = Mathf.Clamp(v, Mathf.Min(m_Min, m_Max), Mathf.Max(m_Min, m_Max));
-            return m_WholeNumbers ? Mathf.Round(v) : v;
+            set { m_Value = Mathf.Clamp(value, Mathf.Min(m_Min, m_Max), Mathf.Max(m_Min, m_Max)); }
         }
     }
 
