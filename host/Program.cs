@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -20,11 +21,23 @@ public static class Program
         Engine.Frames(10);
         if (!TitleManager.Instance.panel_Title.activeSelf) TitleManager.Instance.StartTitle();
         Engine.Frames(10);
-        TitleManager.Instance.StartScene();
-        var next = SaveDataManager.Instance.Load(SaveKeyUtility.DoneCharaEdit, false) ? SceneName.City : SceneName.CharacterEdit;
-        if (!RunUntil(next)) return 1;
+        Click("Start");
+        // A new save makes the character first: OK finishes it and goes on to the city.
+        if (!SaveDataManager.Instance.Load(SaveKeyUtility.DoneCharaEdit, false))
+        {
+            if (!RunUntil(SceneName.CharacterEdit)) return 1;
+            Engine.Frames(10);
+            Click("OK");
+        }
+        if (!RunUntil(SceneName.City)) return 1;
         Engine.Seconds(2);
         return Engine.Exceptions.Count == 0 ? 0 : 1;
+    }
+
+    /// <summary>A pointer click on the visible object of that name, as the event system sends it.</summary>
+    static void Click(string name)
+    {
+        ExecuteEvents.Execute(GameObject.Find(name), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
     }
 
     /// <summary>Runs frames until the scene is the active one (at most a minute of game time).</summary>

@@ -62,16 +62,32 @@ public class BootTests : GameTest
 
         title.StartTitle();
         Assert.True(title.panel_Title.activeSelf);
-        title.StartScene();
+        Click("Start");
         RunUntil(SceneName.CharacterEdit);
 
-        // Once the character is made and space reached: the boss button shows, and start goes to the city.
-        SaveDataManager.Instance.Save(SaveKeyUtility.DoneCharaEdit, true);
+        // The character editor's OK saves the made character and goes on to the city.
+        Click("Gender");
+        Click("OK");
+        RunUntil(SceneName.City);
+        Assert.True(SaveDataManager.Instance.Load(SaveKeyUtility.DoneCharaEdit, false));
+        Assert.True(YouManager.Instance.IsFemale);
+
+        // Once space is reached the boss button shows and goes to the boss battle; start goes to the city.
         SaveDataManager.Instance.Save(SaveKeyUtility.ReachedSpace, true);
         SceneManager.LoadScene(SceneName.Title);
         Engine.Frames(2);
         Assert.True(Build.Get<GameObject>(TitleManager.Instance, "bossButton").activeSelf);
-        TitleManager.Instance.StartScene();
+        Click("bossButton");
+        RunUntil(SceneName.CityFutureBossDeer);
+        SceneManager.LoadScene(SceneName.Title);
+        Engine.Frames(2);
+        TitleManager.Instance.StartTitle();
+        Click("Credits");
+        RunUntil(SceneName.Credits);
+        SceneManager.LoadScene(SceneName.Title);
+        Engine.Frames(2);
+        TitleManager.Instance.StartTitle();
+        Click("Start");
         RunUntil(SceneName.City);
         Assert.Equal(ZoneType.Other, SaveDataManager.Instance.Load(SaveKeyUtility.CurrentZoneType, ZoneType.None));
     }

@@ -574,6 +574,9 @@ public class BossesTests : GameTest
         var list = GameObject.Find("Credits List").transform;
         Assert.Equal(new[] { "Staff", "Abe", "Kato", "Sato", "Yamada", "Thanks For Playing" },
             Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i).name));
+        // Back returns to the title.
+        Click("Back");
+        RunUntil(SceneName.Title);
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -52,6 +53,15 @@ public abstract class GameTest : IDisposable
         Input.SetKey(key, true);
         Engine.Frame();
         Input.SetKey(key, false);
+        Engine.Frame();
+    }
+
+    /// <summary>A pointer click on the visible object of that name, as the event system sends it.</summary>
+    protected static void Click(string name)
+    {
+        var go = GameObject.Find(name);
+        Assert.NotNull(go);
+        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
         Engine.Frame();
     }
 

@@ -19,15 +19,6 @@ public class MenusTests : GameTest
         Assert.True(done());
     }
 
-    /// <summary>A pointer click on the visible object of that name, as the event system sends it.</summary>
-    static void Click(string name)
-    {
-        var go = GameObject.Find(name);
-        Assert.NotNull(go);
-        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-        Engine.Frame();
-    }
-
     static void Press(KeyCode key, int times)
     {
         for (int i = 0; i < times; i++) Press(key);

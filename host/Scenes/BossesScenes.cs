@@ -186,5 +186,7 @@ public static partial class SceneTable
         foreach (var name in new[] { "Staff", "Yamada", "Abe", "Sato", "Kato", "Thanks For Playing" })
             Build.Object(name, list, typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = name;
         Build.Add<CreditsSort>(Build.Object("CreditsSort"), "targetParent", list, "startIndex", 1);
+        var changer = Build.Object("SceneChanger").AddComponent<SceneChanger>();
+        Click(canvas, "Back", () => changer.Load_ForEvent(SceneName.Title));
     }
 }

@@ -77,8 +77,9 @@ public static partial class SceneTable
         canvas.position = new Vector3(960, 540, 0);
         Build.Object("SelectableButtonManager", null, typeof(SelectableButtonManager));
 
-        // The title's settings and delete buttons; yes and no on the delete panel.
+        // The title's start, settings and delete buttons; yes and no on the delete panel.
         var call = title.gameObject.AddComponent<SettingCall>();
+        Click(title.panel_Title.transform, "Start", title.StartScene);
         Click(title.panel_Title.transform, "Settings", () => call.DoSettings(true));
         Click(title.panel_Title.transform, "Delete Data", () => title.ShowDeleteDataPanel(true));
         Click(title.panel_Title.transform, "Achievements", () => SteamAchievements.Instance.DoAchievements(true));
@@ -86,6 +87,10 @@ public static partial class SceneTable
         var erase = deletePanel.AddComponent<EraseData>();
         Click(deletePanel.transform, "Yes", erase.EraseDataAll);
         Click(deletePanel.transform, "No", () => title.ShowDeleteDataPanel(false));
+        // The boss battle (shown once space is reached) and the credits load through a scene changer.
+        var changer = Build.Object("SceneChanger", canvas).AddComponent<SceneChanger>();
+        Build.Add<Button>(Build.Get<GameObject>(title, "bossButton")).onClick.AddPersistentListener(() => changer.Load_ForEvent(SceneName.CityFutureBossDeer));
+        Click(title.panel_Title.transform, "Credits", () => changer.Load_ForEvent(SceneName.Credits));
 
         // After a minute without input the attract video plays; the seconds left show here.
         Build.Add<PVTimeChecker>(Build.Object("PV Time", canvas, typeof(RectTransform)),

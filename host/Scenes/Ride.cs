@@ -25,7 +25,11 @@ public static partial class SceneTable
     static partial void RideCharacterEdit()
     {
         var edit = Build.Object("CharacterCustom");
-        Build.Add<CharacterCustomController>(edit, "male", Character("Male", edit.transform), "female", Character("Female", edit.transform));
+        var ccc = Build.Add<CharacterCustomController>(edit, "male", Character("Male", edit.transform), "female", Character("Female", edit.transform));
+        // The editor's buttons: the body, and OK to finish.
+        var canvas = Object.FindObjectOfType<Canvas>().transform;
+        Click(canvas, "Gender", ccc.ChangeGender);
+        Click(canvas, "OK", Build.Add<CharacterEditManager>(edit, "ccc", ccc).Finish);
     }
 
     static CharacterCustomization Character(string name, Transform parent)
