@@ -114,10 +114,14 @@ public class DeerTests : GameTest
         Assert.True(D.DHumanScript.Rigidbody.isKinematic);
         Assert.True(D.HeadControllerScript.animal.enabled);
 
-        // Respawn from the menu: out of the ragdoll, at the start point.
+        // Respawn from the pause menu (its second choice): out of the ragdoll, at the start point.
         D.HeadControllerScript.ActivateRagDoll();
         D.transform.position = new Vector3(100f, 0f, 0f);
-        D.SetStartPosition();
+        Engine.Seconds(2f);
+        Press("Menu");
+        Press(KeyCode.DownArrow);
+        Press("Jump");
+        Assert.False(MenuManager.IsOpen);
         Assert.Equal(DSTATE.Normal, DeeeerManager.CurrentSTATEValue);
         Assert.Equal(Object.FindObjectOfType<Zones>().ZoneInfos[ZoneType.Other].SpawnTransform.position, D.transform.position);
         Assert.Empty(Engine.Exceptions);
@@ -164,6 +168,7 @@ public class DeerTests : GameTest
     public void J20_Damage_EnemyHitsTakeHPUntilDeathShowsTheDiedPanel()
     {
         Play();
+        Assert.Equal(100, UI.HPBar.valueCurrent);
         Assert.True(Hit(30f));
         Assert.Equal(70f, D.DStatusScript.DeerHP);
         Assert.Equal(70, UI.HPBar.valueCurrent);
@@ -178,6 +183,9 @@ public class DeerTests : GameTest
         Assert.Equal(DSTATE.Dead, DeeeerManager.CurrentSTATEValue);
         Assert.True(UI.DiedPanel.gameObject.activeSelf);
         Assert.True(D.PostProcessVolume_Dead.enabled);
+        // The body is blown off upwards.
+        Engine.Frame();
+        Assert.True(D.DeeeerPuppetPelvisRigidbody.velocity.y > 0);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -308,11 +316,11 @@ public class DeerTests : GameTest
         // The head set the puppet kinematic at the start.
         Assert.Equal(RootMotion.Dynamics.PuppetMaster.Mode.Kinematic, D.DeeeerPuppet.mode);
         var spring = Build.Get<SpringJoint>(head, "spring");
-        var branch = new GameObject("Branch");
-        branch.transform.position = new Vector3(0f, 3f, 4f);
-
-        // The neck press with the ray on a branch (the ray itself is physics).
-        head.AntlersStuck(branch.transform.position, branch);
+        // Neck held with a branch 6 m ahead, where the neck's ray meets it.
+        var branch = new GameObject("Branch", typeof(BoxCollider));
+        branch.transform.position = head.RayCTRL.transform.position + head.RayCTRL.transform.forward * 6f;
+        Physics.RayHit = ray => branch.GetComponent<BoxCollider>();
+        Input.SetButton("Neck", true);
         for (int i = 0; i < 50 && !head.IsStuck; i++) Engine.Frame();
         var stuckAt = Time.time;
         Assert.True(head.IsStuck);
@@ -326,8 +334,8 @@ public class DeerTests : GameTest
         Engine.Seconds(18f);
         Assert.Equal(15000f, spring.spring);
 
-        Press("Neck");
-        Engine.Frame();
+        Input.SetButton("Neck", false);
+        Engine.Frames(2);
         Assert.False(head.IsStuck);
         Assert.Equal(0f, spring.spring);
         Press("Jump");

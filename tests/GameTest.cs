@@ -65,6 +65,16 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
+    /// <summary>The player quits and starts the program again in that scene.</summary>
+    protected static void Restart(string scene)
+    {
+        Application.Quit();
+        Engine.Reset();
+        SpawnManagerContainer.s_created = false;
+        StartGame(scene);
+        Engine.Frame();
+    }
+
     /// <summary>The player holds a button for the given seconds, then lets it go.</summary>
     protected static void Hold(string button, float seconds)
     {

@@ -240,20 +240,18 @@ public class GearTests : GameTest
         var slots = Build.Get<Dictionary<RectTransform, Collider>>(pods, "TargetDictionary");
         Assert.Equal(4, slots.Count);
 
-        // The ray is the engine's: it stays on what the test aims it at.
-        var ray = DeeeerManager.Instance.HeadControllerScript.RayCTRL;
-        ray.enabled = false;
+        // The neck's ray meets the target the deer turns to (the meeting is the physics engine's).
+        var ray = DeeeerManager.Instance.HeadControllerScript.RayCTRL.transform;
         var targets = new List<Collider>();
         for (int i = 0; i < 5; i++)
         {
             var target = new GameObject("Target " + i, typeof(BoxCollider), typeof(EnemyHitBox));
-            target.transform.position = new Vector3(i * 2 - 4, 0, 12);
+            target.transform.position = ray.position + new Vector3(i * 2 - 4, 0, 8);
             targets.Add(target.GetComponent<BoxCollider>());
         }
         void Aim(int i)
         {
-            Build.Set(ray, "stickObj", targets[i].gameObject);
-            Build.Set(ray, "stickPosi", targets[i].transform.position);
+            Physics.RayHit = r => targets[i];
             Engine.Frame();
         }
 
@@ -273,6 +271,34 @@ public class GearTests : GameTest
         // Each missile flies to its target, hits it and goes back to its pod.
         Engine.Seconds(1f);
         Assert.All(missiles, m => Assert.Equal(pods.transform, m.transform.parent));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ChainSaw_TheBladesFirstHitCutsUntilItLeaves()
+    {
+        StartCityLater();
+        SteamAchievements.Instance.AchievementFlag[6] = true;
+        Equip(DEquipType.DLC_Chainsaw);
+        var saw = Item(DEquipType.DLC_Chainsaw).transform.Find("ChainSaw");
+        var blade = saw.Find("Blade").gameObject;
+        var sparks = saw.Find("FX/Spark_Particle").GetComponent<ParticleSystem>();
+        var sound = saw.Find("FX/Audio").GetComponent<AudioSource>();
+        Input.SetButton("Attack", true);
+        Engine.Frame();
+        Assert.Equal("Saw Idle", sound.clip.name);
+
+        EnemyManager.Instance.EnemySpawn(DisasterLevel.E);
+        Engine.Frame();
+        var target = Object.FindObjectsOfType<EnemyHitBox>().First(h => h.EnemyControllerScript).GetComponent<Collider>();
+        blade.SendMessage("OnTriggerEnter", target);
+        Assert.True(sparks.isPlaying);
+        Assert.Equal("Saw Cut", sound.clip.name);
+        // 0.4 s after the blade leaves, the cut ends.
+        blade.SendMessage("OnTriggerExit", target);
+        Engine.Seconds(0.5f);
+        Assert.False(sparks.isPlaying);
+        Assert.Equal("Saw Idle", sound.clip.name);
         Assert.Empty(Engine.Exceptions);
     }
 

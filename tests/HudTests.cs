@@ -30,12 +30,11 @@ public class HudTests : GameTest
         Assert.True(OneShot.isPlaying);
         Engine.Seconds(1.1f);
 
-        // The city timeline starts the level's music; 30 s without police fade it out over 2 s.
-        Object.FindObjectOfType<PlayableBGMController>().PlayBGM();
+        // The scene's start plays the level's music; 30 s without police fade it out over 2 s.
         var music = BGMManager.Instance.GetComponent<AudioSource>();
         Assert.Same(ScriptableObjectManager.EffectData.BGM.BGM_E, music.clip);
         Assert.True(music.isPlaying);
-        Engine.Seconds(29);
+        Engine.Seconds(26.8f);
         Assert.Equal(1f, music.volume);
         Assert.Equal("BGM:1.0", Object.FindObjectOfType<BGMVolumeTimeUI>().GetComponent<TMPro.TextMeshProUGUI>().text);
         Engine.Seconds(3.5f);
@@ -48,6 +47,12 @@ public class HudTests : GameTest
         DeerHitbox.SendMessage("OnTriggerEnter", police.GetComponent<Collider>());
         Engine.Seconds(2.1f);
         Assert.Equal(1f, music.volume);
+
+        // The end of level D's cut scene plays its music.
+        ThrillManager.Instance.SetDisasterLV(DisasterLevel.D);
+        Engine.Seconds(5.5f);
+        Assert.Same(ScriptableObjectManager.EffectData.BGM.BGM_D, music.clip);
+        Assert.True(music.isPlaying);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -101,6 +106,19 @@ public class HudTests : GameTest
         TimeScaleManager.ToZero();
         Engine.Seconds(4.5f);
         Assert.False(Popup("popup").activeSelf);
+
+        // Counts are kept over a quit: three beef, Quit from the pause menu (its last choice), and
+        // the fourth after a restart unlocks the achievement.
+        TimeScaleManager.ToOne();
+        for (int i = 0; i < 3; i++) SteamAchievements.CountBeef();
+        Engine.Seconds(2f);
+        Press("Menu");
+        Press(KeyCode.UpArrow);
+        Press("Jump");
+        Assert.True(Application.isQuitting);
+        Restart(SceneName.City);
+        SteamAchievements.CountBeef();
+        Assert.True(Achievements.AchievementFlag[(int)ACHVType._100_BEEF]);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -189,7 +207,7 @@ public class HudTests : GameTest
         Assert.Equal(0, MarksShown);
 
         // Walk 5 m (the body moves as the animal would), jump, hold Human while moving for 2 s,
-        // attack, and stick the antlers (as the neck's ray would on a branch) for 0.3 s.
+        // attack, and hold Neck on a branch ahead, so that the antlers stick for 0.3 s.
         var body = DeeeerManager.Instance.HeadControllerScript.transform;
         body.position += new Vector3(5, 0, 0);
         Engine.Frame();
@@ -203,9 +221,10 @@ public class HudTests : GameTest
         Press("Attack");
         Assert.Equal(4, MarksShown);
         Assert.False(SaveDataManager.Instance.Load(SaveKeyUtility.TutorialDone, false));
-        var branch = new GameObject("Branch");
-        DeeeerManager.Instance.HeadControllerScript.AntlersStuck(body.position + Vector3.forward * 3, branch);
-        Engine.Seconds(1.5f);
+        var branch = new GameObject("Branch", typeof(BoxCollider));
+        branch.transform.position = body.position + Vector3.forward * 3;
+        Physics.RayHit = ray => branch.GetComponent<BoxCollider>();
+        Hold("Neck", 1.5f);
         Assert.Equal(5, MarksShown);
         Assert.True(SaveDataManager.Instance.Load(SaveKeyUtility.TutorialDone, false));
         Assert.False(TutorialManager.Instance.IsPlayingTutorial);

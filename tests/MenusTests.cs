@@ -38,16 +38,6 @@ public class MenusTests : GameTest
         return TitleManager.Instance;
     }
 
-    /// <summary>The player quits and starts the program again in that scene.</summary>
-    static void Restart(string scene)
-    {
-        Application.Quit();
-        Engine.Reset();
-        SpawnManagerContainer.s_created = false;
-        StartGame(scene);
-        Engine.Frame();
-    }
-
     static float Mixer(string name)
     {
         float v;

@@ -10,7 +10,7 @@ public class HomingMissile : UpdateFromEx
     /// <summary>
     /// 向きを変える速さ（大きいほど急に曲がる）。
     /// </summary>
-    [SerializeField] float turnSpeed = 5f;
+    [SerializeField] float turnSpeed = 20f;
     [SerializeField] float lifeTime = 5f;
     /// <summary>
     /// 相手の中心にこれより近づいたら当たり。

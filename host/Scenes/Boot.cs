@@ -36,7 +36,8 @@ public static partial class SceneTable
             "deerAttackData", Build.Asset<DeerAttackDataScriptable>(),
             "enemyData", Build.Asset<EnemyDataScriptable>(),
             "effectData", effects,
-            "constant", Build.Asset<ConstantScriptable>(),
+            // The pushes of blow-offs: small, medium (a knocked-over animal) and large.
+            "constant", Build.Asset<ConstantScriptable>("FORCE_SMALL", 10f, "FORCE_MEDIUM", 20f, "FORCE_LARGE", 40f),
             "tvManData", Build.Asset<TVManData>());
 
         var settings = Build.Object("SettingsManager", container.transform, typeof(I2.Loc.LanguageSource));
@@ -85,6 +86,8 @@ public static partial class SceneTable
     {
         CityCanvas = SceneBase();
         var ui = Build.Fill(Build.Add<UIManager>(CityCanvas));
+        // The HP bar shows full HP until the first hit.
+        ui.HPBar.valueCurrent = 100;
         // The prompts slide in and out: each is a RectTransform.
         foreach (var f in typeof(UIManager).GetFields(BindingFlags.Instance | BindingFlags.Public))
             if (f.FieldType == typeof(UIAnimation) && f.GetValue(ui) is UIAnimation a && a) a.gameObject.AddComponent<RectTransform>();

@@ -93,7 +93,8 @@ public static partial class SceneTable
         head.rig = headGo.GetComponent<Rigidbody>();
         Build.Get<Transform>(ray, "toTra").localPosition = new Vector3(0f, 0f, 10f);
         Build.Get<Transform>(ray, "toTra_min").localPosition = new Vector3(0f, 0f, 2f);
-        Build.Object("RaycastDraw", Build.Get<Transform>(ray, "raycastDrawsParent"), typeof(RaycastDraw));
+        // The neck's ray reaches as far as the antlers' target.
+        Build.Add<RaycastDraw>(Build.Object("RaycastDraw", Build.Get<Transform>(ray, "raycastDrawsParent")), "distance", 10f);
 
         // Hit box, with the blow-off and the police watcher.
         var hitbox = Build.Object("DHitbox", root, typeof(CapsuleCollider), typeof(DHitbox), typeof(DBlowOff), typeof(DEnemyChecker));

@@ -58,8 +58,6 @@ public static partial class SceneTable
         }).ToArray();
         data.EnemySpawnList = SpawnTable(EnemyType.Cow_Big, EnemyType.Koala_Big);
         data.EnemySpawnList_Future = SpawnTable(EnemyType.Cow_Big_Future, EnemyType.Koala_Big_Future);
-        // The push that throws a knocked-over animal.
-        Build.Get<ConstantScriptable>(container.GetComponentInChildren<ScriptableObjectManager>(true), "constant").FORCE_MEDIUM = 20f;
     }
 
     /// <summary>One entry a disaster level, E to A: who comes, the thrill to reach it, the hour it sets.</summary>

@@ -74,9 +74,12 @@ public static partial class SceneTable
         Build.Object("Audio", fx, typeof(AudioSource));
         var blade = Build.Add<DHitColliderSpecial>(Build.Object("Blade", controller.transform, typeof(BoxCollider)), "dAttackType", DAttackType.PunchRuch);
         blade.IsActive = false;
-        Build.Set(saw, "chainSaw_Controller", Build.Add<ChainSaw_Controller>(controller, "dHitColliderSpecial", blade,
+        var sawController = Build.Add<ChainSaw_Controller>(controller, "dHitColliderSpecial", blade,
             "clip_start", Build.Blank<AudioClip>("Saw Start"), "clip_cut", Build.Blank<AudioClip>("Saw Cut"),
-            "clip_idle", Build.Blank<AudioClip>("Saw Idle"), "clip_end", Build.Blank<AudioClip>("Saw End")));
+            "clip_idle", Build.Blank<AudioClip>("Saw Idle"), "clip_end", Build.Blank<AudioClip>("Saw End"));
+        Build.Set(saw, "chainSaw_Controller", sawController);
+        // The blade's first hit starts the cut.
+        Build.Get<UnityEngine.Events.UnityEvent>(blade, "OnHit").AddPersistentListener(sawController.Start_Cutting);
 
         var eg = Gun<DEquip_EG01>(checker, DEquipType.EG01, head, GunType.EG01);
         Build.Set(eg, "spineEG", Hidden("SpineEG", spine));

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -97,7 +98,8 @@ public static partial class SceneTable
 
         // The police watch (the deer's DEnemyChecker) shows its time left here.
         Build.Object("BGMVolumeTime", canvas, typeof(RectTransform), typeof(BGMVolumeTimeUI));
-        // The city timeline signals this to start its music.
-        Build.Add<PlayableBGMController>(Build.Object("BGM Timeline"), "disasterLevel", DisasterLevel.E);
+        // The scene's start plays the music of the level that the city starts at.
+        var bgm = Build.Add<PlayableBGMController>(Build.Object("BGM Timeline"), "disasterLevel", DisasterLevel.E);
+        Build.Get<UnityEvent>(bgm.gameObject.AddComponent<EventScript>(), "event_Start").AddPersistentListener(bgm.PlayBGM);
     }
 }

@@ -154,6 +154,10 @@ public static partial class SceneTable
         }
         Build.Add<MenuBar>(bar.gameObject, "Buttons", tabs, "ButtonsChildren", tabChildren, "Panels", panels);
         Choice(panels[0].transform, "Resume", () => menuCall.DoMenu(false));
+        // In the cities the deer can go back to the start point.
+        var scene = SceneManager.GetActiveScene().name;
+        if (scene == SceneName.City || scene == SceneName.CityFuture)
+            Choice(panels[0].transform, "Start Point", () => { menuCall.DoMenu(false); DeeeerManager.Instance.SetStartPosition(); });
         Choice(panels[0].transform, "Settings", () => settingCall.DoSettings(true));
         Choice(panels[0].transform, "Quit", quit.Quit);
 

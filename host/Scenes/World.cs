@@ -37,7 +37,13 @@ public static partial class SceneTable
         var timelines = CityTimelines();
         var played = Build.Get<Dictionary<PlayableType, PlayableDirector>>(timelines, "Timelines");
         var disasters = Build.Get<Dictionary<DisasterLevel, PlayableDirector>>(timelines, "DisasterTimelines");
-        for (var lv = DisasterLevel.D; lv <= DisasterLevel.A; lv++) disasters[lv] = Timeline("Timeline " + lv, 5, timelines.transform);
+        for (var lv = DisasterLevel.D; lv <= DisasterLevel.A; lv++)
+        {
+            disasters[lv] = Timeline("Timeline " + lv, 5, timelines.transform);
+            // Its end signals the level's music.
+            var bgm = Build.Add<PlayableBGMController>(disasters[lv].gameObject, "disasterLevel", lv);
+            disasters[lv].stopped += d => bgm.PlayBGM();
+        }
 
         // The era, with the travel animation and the wormholes shown when leaving.
         var era = Build.Object("EraManager", world, typeof(Animator));

@@ -50,6 +50,8 @@ namespace UnityEngine
             if (isQuitting) return;
             isQuitting = true;
             Engine.SendToAll("OnApplicationQuit");
+            // Then the engine unloads everything: OnDisable and OnDestroy reach every live object.
+            Engine.DestroyAll();
         }
 
         internal static void ResetState()

@@ -388,6 +388,11 @@ namespace UnityEngine
             else obj.m_Destroyed = true;
         }
 
+        internal static void DestroyAll()
+        {
+            foreach (var go in LiveGameObjects()) if (go.transform.m_Parent == null) DestroyNow(go);
+        }
+
         static void EndOfFrame()
         {
             foreach (var pair in s_TimedDestroys.Where(p => p.Value <= Time.time).ToList())
