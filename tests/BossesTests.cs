@@ -158,6 +158,13 @@ public class BossesTests : GameTest
         Assert.Equal(90, Build.Get<EnergyBar>(boss, "energyBar").valueCurrent);
         Engine.Seconds(0.6f);
         Assert.NotNull(BossCommand());
+        // Menu pauses the fight; Menu again goes back to it.
+        Press("Menu");
+        Assert.True(MenuManagerWithoutUIManager.IsOpen);
+        Assert.Equal(0f, Time.timeScale);
+        Press("Menu");
+        Assert.False(MenuManagerWithoutUIManager.IsOpen);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -482,8 +489,9 @@ public class BossesTests : GameTest
         Assert.True(GameObject.Find("Wave 1"));
         Assert.Equal(PlayState.Paused, battle.state);
 
-        // The intro starts the battle; its bar drains along the timeline.
-        space.StartBattle();
+        // The intro's end starts the battle; its bar drains along the timeline.
+        Engine.Seconds(5f);
+        Assert.Equal(PlayState.Playing, battle.state);
         Engine.Seconds(16.66f);
         Assert.Equal(100 - (int)(battle.time / 166.6 * 100), Find<EnergyBar>("Battle Bar").valueCurrent);
         Assert.InRange(Find<EnergyBar>("Battle Bar").valueCurrent, 89, 91);
@@ -538,6 +546,9 @@ public class BossesTests : GameTest
         Assert.Equal(1, SpaceManager.SpaceLoseCount);
         CityTimelineManager.Instance.SkipTimeline();
         Assert.True(end.time < 1);
+        // Its end goes on to the hospital.
+        Engine.Seconds(30f);
+        RunUntil(SceneName.Hospital);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -563,6 +574,8 @@ public class BossesTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Find<RectTransform>("Credits"));
         Assert.False(GameObject.Find("Hospital Room"));
+        // The ending's end goes back to the title.
+        RunUntil(SceneName.Title);
         Assert.Empty(Engine.Exceptions);
     }
 

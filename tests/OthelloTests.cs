@@ -8,8 +8,11 @@ public class OthelloTests : GameTest
     OthelloManager manager;
     Othello othello;
 
-    /// <summary>Starts the Othello scene and goes through the rules pages to the mode choice.</summary>
-    void Open()
+    /// <summary>
+    /// Starts the Othello scene, goes through the rules pages and chooses the mode with the arrows
+    /// and OK: against the cow (the first choice) or two players (the next one down).
+    /// </summary>
+    void Open(bool cow)
     {
         StartGame(SceneTable.OthelloScene);
         Engine.Frame();
@@ -21,6 +24,9 @@ public class OthelloTests : GameTest
         Assert.True(pages[1].activeSelf);
         Press("Jump");
         Assert.True(Build.Get<SelectableButtonParent>(manager, "BattleChoiceObject").gameObject.activeSelf);
+        if (!cow) Press(KeyCode.DownArrow);
+        Press("Jump");
+        Assert.False(Build.Get<SelectableButtonParent>(manager, "BattleChoiceObject").gameObject.activeSelf);
     }
 
     Stone[,] Board()
@@ -47,12 +53,22 @@ public class OthelloTests : GameTest
                 cells[x, y].Set(rows[y][x] == 'B' ? Stone.Black : rows[y][x] == 'W' ? Stone.White : Stone.Empty);
     }
 
+    /// <summary>Black's last move leaves neither side a move: the game ends.</summary>
+    void LastMove()
+    {
+        Lay("BBBBBB",
+            "BBBBBB",
+            "BBBBBB",
+            "BBBBBB",
+            "BBBBBW",
+            "BBBBW.");
+        othello.ClickCell(5, 5);
+    }
+
     [Fact]
     public void J49_PlayerMovesThenTheCowAnswers()
     {
-        Open();
-        manager.ChooseMode(true);
-        Engine.Frame();
+        Open(true);
         Assert.Equal(2, Count(Stone.Black));
 
         // The cursor starts on (4,2) of the board; OK there flips nothing and places nothing.
@@ -73,15 +89,21 @@ public class OthelloTests : GameTest
         Assert.True(Count(Stone.White) >= 2);
         Assert.True(manager.TextObj_YouTurn.activeSelf);
         Assert.Equal(Count(Stone.Black).ToString(), Build.Get<Text>(manager, "CowCountText_Black").text);
+
+        // Menu pauses; its Back, chosen with OK, closes it.
+        Press("Menu");
+        Assert.True(MenuManagerWithoutUIManager.IsOpen);
+        Assert.Equal(0f, Time.timeScale);
+        Press("Jump");
+        Assert.False(MenuManagerWithoutUIManager.IsOpen);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
     public void AMoveFlipsEveryLineItClosesThenTheTurnPassesOrIsSkipped()
     {
-        Open();
-        manager.ChooseMode(false);
-        Engine.Frame();
+        Open(false);
         Lay("B.B...",
             "WW....",
             ".W....",
@@ -117,37 +139,31 @@ public class OthelloTests : GameTest
     [Fact]
     public void TheGameEndsWhenNeitherSideCanMove()
     {
-        Open();
-        manager.ChooseMode(true);
-        Engine.Frame();
-        // Black's last move leaves White nothing and Black nothing: beating the cow unlocks an achievement.
-        Lay("BBBBBB",
-            "BBBBBB",
-            "BBBBBB",
-            "BBBBBB",
-            "BBBBBW",
-            "BBBBW.");
-        othello.ClickCell(5, 5);
+        Open(true);
+        // Beating the cow unlocks an achievement.
+        LastMove();
         Assert.True(manager.TextObj_YouWin.activeSelf);
         Assert.True(Build.Get<SelectableButtonParent>(manager, "ResultObject").gameObject.activeSelf);
         Assert.Equal("36", Build.Get<Text>(manager, "CowCountText_Black").text);
         Assert.True(SteamAchievements.Instance.AchievementFlag[(int)ACHVType.The_Divine_Move]);
 
-        manager.QuitButton();
+        // Quit, the second choice, goes back to the city.
+        Press(KeyCode.DownArrow);
+        Press("Jump");
         RunUntil(SceneName.City);
     }
 
     [Fact]
-    public void RetryReloadsTheSceneAndTheCursorWraps()
+    public void TheCursorWrapsAndRetryReloadsTheScene()
     {
-        Open();
-        manager.ChooseMode(false);
-        Engine.Frame();
+        Open(false);
         var select = othello.OthelloSelectScript;
         select.Move(-1, 6);
         Assert.Equal(new Vector2Int(5, 0), Build.Get<Vector2Int>(select, "currentPosition"));
 
-        manager.RetryButton();
+        // At the end, Retry (the first choice) plays again.
+        LastMove();
+        Press("Jump");
         var old = manager;
         for (int i = 0; i < 300 && (old != null || OthelloManager.Instance == null); i++) Engine.Frame();
         Assert.Equal(SceneTable.OthelloScene, SceneManager.GetActiveScene().name);

@@ -134,6 +134,9 @@ public static partial class SceneTable
         Build.Get<GameObject>(manager, "DiedPanel").SetActive(false);
         manager.PostProcessVolume_Dead.enabled = false;
         Build.Get<ETFXPitchRandomizer>(manager, "dogVoice").gameObject.AddComponent<AudioSource>();
+        // The pause menu: its Back closes it.
+        var menu = Build.Object("Menu", canvas).AddComponent<MenuManagerWithoutUIManager>();
+        menu.MenuParent = ButtonPanel("Menu Panel", canvas, ("Back", () => menu.DoMenu(false)));
     }
 
     /// <summary>A duel fighter: its shield, trails, bars and animator.</summary>
@@ -151,7 +154,11 @@ public static partial class SceneTable
     static void SpaceScene()
     {
         var timelines = PlayScene(EraType.Space);
-        Build.Set(timelines, "Timelines", new Dictionary<PlayableType, UnityEngine.Playables.PlayableDirector> { { PlayableType.SpaceEnd, Timeline("Timeline SpaceEnd", 30, timelines.transform) } });
+        var end = Timeline("Timeline SpaceEnd", 30, timelines.transform);
+        Build.Set(timelines, "Timelines", new Dictionary<PlayableType, UnityEngine.Playables.PlayableDirector> { { PlayableType.SpaceEnd, end } });
+        // The end goes on to the hospital.
+        var changer = Build.Object("SceneChanger").AddComponent<SceneChanger>();
+        end.stopped += d => changer.Load_ForEvent(SceneName.Hospital);
 
         // The battle runs along its timeline; the waves of Yous are its parts.
         var go = Build.Object("SpaceManager");
@@ -161,6 +168,10 @@ public static partial class SceneTable
             "audio", Build.Object("You Voice", go.transform, typeof(AudioSource), typeof(ETFXPitchRandomizer)).GetComponent<ETFXPitchRandomizer>(),
             "wave2Time", 3000f, "wave3Time", 6000f, "repeated", hearts.GetComponent<EnergyBarToolkit.RepeatedRendererUGUI>(),
             "wave1", Build.Object("Wave 1", go.transform), "wave2", Build.Object("Wave 2", go.transform));
+        // The intro plays at the scene's start; its end starts the battle.
+        var intro = Timeline("Timeline Intro", 5, go.transform);
+        Build.Get<UnityEngine.Events.UnityEvent>(intro.gameObject.AddComponent<EventScript>(), "event_Start").AddPersistentListener(intro.Play);
+        intro.stopped += d => go.GetComponent<SpaceManager>().StartBattle();
         // Below the battle: falling out of it kills.
         var fall = Build.Object("DeadCollider", null, typeof(BoxCollider), typeof(DeadCollider));
         fall.transform.position = new Vector3(0, -100, 0);
@@ -174,8 +185,12 @@ public static partial class SceneTable
         credits.SetActive(false);
         var scroller = Build.Add<CreditScroller2>(Build.Object("CreditScroller"), "credits", credits.GetComponent<RectTransform>(),
             "hospital", Build.Object("Hospital Room"));
-        Build.Add<Hospital>(Build.Object("Hospital"), "ending", Timeline("Ending", 90), "LoadBlack", Build.Object("LoadBlack", canvas, typeof(RectTransform)),
+        var ending = Timeline("Ending", 90);
+        Build.Add<Hospital>(Build.Object("Hospital"), "ending", ending, "LoadBlack", Build.Object("LoadBlack", canvas, typeof(RectTransform)),
             "creditScroller", scroller);
+        // The ending's end goes back to the title.
+        var changer = Build.Object("SceneChanger").AddComponent<SceneChanger>();
+        ending.stopped += d => changer.Load_ForEvent(SceneName.Title);
     }
 
     static void CreditsScene()

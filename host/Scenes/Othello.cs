@@ -22,11 +22,12 @@ public static partial class SceneTable
         return Engine.CreateAsset(() => Build.Object(name, null, typeof(MeshRenderer)));
     }
 
-    /// <summary>A panel of navigable buttons, each choosing its action.</summary>
+    /// <summary>A panel of navigable buttons, each choosing its action; it starts closed.</summary>
     static SelectableButtonParent ButtonPanel(string name, Transform parent, params (string, UnityAction)[] buttons)
     {
         var panel = Build.Object(name, parent, typeof(CanvasGroup)).AddComponent<SelectableButtonParent>();
         foreach (var (label, action) in buttons) Choice(panel.transform, label, action);
+        panel.GetComponent<CanvasGroup>().alpha = 0;
         panel.gameObject.SetActive(false);
         return panel;
     }
@@ -34,6 +35,8 @@ public static partial class SceneTable
     static void Othello()
     {
         var canvas = SceneBase().transform;
+        // The pad's navigation of the buttons.
+        Build.Object("SelectableButtonManager", null, typeof(SelectableButtonManager));
 
         // The cell that Init copies over the board: its renderer and its first child's show the hints.
         var board = Build.Object("Othello");
