@@ -11,12 +11,13 @@ public class DlcTests : GameTest
 {
     static DEquipChecker Checker => DeeeerManager.Instance.DEquipCheckerScript;
 
-    /// <summary>The test (only it) buys the DLC.</summary>
-    static void Own() => SteamApps.SetDlcOwnedForTest(new AppId_t(0), true);
-
     static GameObject Find(string name) => Object.FindObjectsOfType<GameObject>(true).First(g => g.name == name);
 
-    static bool Open(string box) => Find("Item " + box).activeSelf && !Find("SecretBox " + box).transform.Find("Box").gameObject.activeSelf;
+    static bool Open(string box)
+    {
+        var secret = Find("SecretBox " + box).GetComponent<DLCSecretBox>();
+        return Build.Get<GameObject>(secret, "item").activeSelf && !secret.transform.Find("Box").gameObject.activeSelf;
+    }
 
     static bool[] Boxes(params object[] names) => names.Select(n => Open(n.ToString())).ToArray();
 
@@ -35,6 +36,22 @@ public class DlcTests : GameTest
         Assert.False(DLCManager.Instance.IsDLCUnlocked(1));
         Assert.True(Find("Induction Board").activeSelf);
         Assert.False(parent.Ship.gameObject.activeSelf);
+        // Not bought: none of the DLC's pickups or skin zones is within reach.
+        Assert.DoesNotContain(Object.FindObjectsOfType<DEquipChanger>(), c => c.EquipType.ToString().StartsWith("DLC_"));
+        Assert.DoesNotContain(Object.FindObjectsOfType<EventZone>(), z => z.zoneType.ToString().StartsWith("DLC_Skin"));
+
+        // The store's zone shows the invitation; Mount opens the DLC's store page, to the cart.
+        Zone(ZoneType.DLC_Induction);
+        var induction = Object.FindObjectOfType<DLCCanvas>().transform.Find("Induction").gameObject;
+        Assert.True(induction.activeSelf);
+        Press("Mount");
+        Assert.Equal(1, SteamFriends.StoreOpenCount);
+        Assert.Equal(new AppId_t(0), SteamFriends.LastStoreAppId);
+        Assert.Equal(EOverlayToStoreFlag.k_EOverlayToStoreFlag_AddToCartAndShow, SteamFriends.LastStoreFlag);
+        Assert.False(DLCManager.Instance.IsDLCUnlocked(1));
+        Zone(ZoneType.DLC_Induction, "OnTriggerExit");
+        Engine.Seconds(0.5f);
+        Assert.False(induction.activeSelf);
 
         // Bought: the city shows the ship sliding in from 20 behind its place, the board gone,
         // and the boxes of what is already open opened.
@@ -51,6 +68,10 @@ public class DlcTests : GameTest
         Assert.Equal(new[] { true, true }, Boxes(DEquipType.DLC_Sushi, ZoneType.DLC_Skin_Tiger));
         Assert.DoesNotContain(true, Boxes(DEquipType.DLC_KoalaBeam, DEquipType.DLC_KoalaBeam_Holo, DEquipType.DLC_GatlingGun,
             DEquipType.DLC_Chainsaw, ZoneType.DLC_Skin_Bear, ZoneType.DLC_Skin_You, ZoneType.DLC_Skin_Giraffe));
+        // The sushi's open box holds its pickup: Mount there equips it.
+        Touch(DEquipType.DLC_Sushi);
+        Press("Mount");
+        Assert.True(Checker.DEquipments[DEquipType.DLC_Sushi].Equipment.IsEquipped);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -91,23 +112,29 @@ public class DlcTests : GameTest
     [Fact]
     public void DlcCanvasShowsTheSealedOrOpenTextAsThePickupOrZoneChanges()
     {
+        Own();
         StartCity();
         GameObject Text(object type, string part) => Find("Text " + type).transform.Find(part).gameObject;
         bool Shown(object type) => Find("Text " + type).activeSelf;
+        // The gatling gun's and the bear's boxes opened; then their achievements are lost again.
+        SteamAchievements.Instance.AchievementFlag[3] = true;
+        SteamAchievements.Instance.AchievementFlag[7] = true;
+        DLCParent.UnlockCheck();
 
-        // The gatling gun in reach, still sealed: its text says so; away from it, the text goes.
+        // The gatling gun in reach, open: its text says so; away from it, the text goes.
         Touch(DEquipType.DLC_GatlingGun);
         Assert.True(Shown(DEquipType.DLC_GatlingGun));
-        Assert.True(Text(DEquipType.DLC_GatlingGun, "Description_Locked").activeSelf);
-        Assert.False(Text(DEquipType.DLC_GatlingGun, "Title").activeSelf);
+        Assert.True(Text(DEquipType.DLC_GatlingGun, "Title").activeSelf && Text(DEquipType.DLC_GatlingGun, "Description").activeSelf);
+        Assert.False(Text(DEquipType.DLC_GatlingGun, "Description_Locked").activeSelf);
         Touch(DEquipType.DLC_GatlingGun, "OnTriggerExit");
         Engine.Seconds(0.5f);
         Assert.False(Shown(DEquipType.DLC_GatlingGun));
-        // Once its achievement is won, the same pickup shows the open text.
-        SteamAchievements.Instance.AchievementFlag[3] = true;
+        // Sealed again, the same pickup shows the sealed text.
+        SteamAchievements.Instance.AchievementFlag[3] = false;
+        SteamAchievements.Instance.AchievementFlag[7] = false;
         Touch(DEquipType.DLC_GatlingGun);
-        Assert.True(Text(DEquipType.DLC_GatlingGun, "Title").activeSelf && Text(DEquipType.DLC_GatlingGun, "Description").activeSelf);
-        Assert.False(Text(DEquipType.DLC_GatlingGun, "Description_Locked").activeSelf);
+        Assert.True(Text(DEquipType.DLC_GatlingGun, "Description_Locked").activeSelf);
+        Assert.False(Text(DEquipType.DLC_GatlingGun, "Title").activeSelf);
         Touch(DEquipType.DLC_GatlingGun, "OnTriggerExit");
 
         // Skin zones: the bear's is sealed, the tiger's open.
@@ -120,29 +147,18 @@ public class DlcTests : GameTest
         Zone(ZoneType.DLC_Skin_Tiger, "OnTriggerExit");
         Engine.Seconds(0.5f);
         Assert.False(Shown(ZoneType.DLC_Skin_Bear) || Shown(ZoneType.DLC_Skin_Tiger));
-
-        // The store's zone shows the invitation; Mount opens the DLC's store page, to the cart.
-        Zone(ZoneType.DLC_Induction);
-        var induction = Object.FindObjectOfType<DLCCanvas>().transform.Find("Induction").gameObject;
-        Assert.True(induction.activeSelf);
-        Press("Mount");
-        Assert.Equal(1, SteamFriends.StoreOpenCount);
-        Assert.Equal(new AppId_t(0), SteamFriends.LastStoreAppId);
-        Assert.Equal(EOverlayToStoreFlag.k_EOverlayToStoreFlag_AddToCartAndShow, SteamFriends.LastStoreFlag);
-        Assert.False(DLCManager.Instance.IsDLCUnlocked(1));
-        Zone(ZoneType.DLC_Induction, "OnTriggerExit");
-        Engine.Seconds(0.5f);
-        Assert.False(induction.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
     public void DlcMusicFollowsWhichDlcBossesAreOut()
     {
+        Own();
         StartCity();
         SaveDataManager.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
         SteamAchievements.Instance.AchievementFlag[3] = true;
         SteamAchievements.Instance.AchievementFlag[6] = true;
+        DLCParent.UnlockCheck();
         var music = BGMManager.Instance.GetComponent<AudioSource>();
         var normal = music.clip;
         var data = ScriptableObjectManager.EffectData.BGM;

@@ -84,6 +84,9 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
+    /// <summary>The test (only it) buys the DLC.</summary>
+    protected static void Own() => Steamworks.SteamApps.SetDlcOwnedForTest(new Steamworks.AppId_t(0), true);
+
     /// <summary>The City after a finished tutorial (thrill counts), a second in.</summary>
     protected static void StartCity()
     {

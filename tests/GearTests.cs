@@ -78,11 +78,15 @@ public class GearTests : GameTest
     [Fact]
     public void Equip_LockedPickupsStay_ItemsStack_AndHoldRemovesTheTopOne()
     {
+        Own();
         StartCityLater();
         var gatling = Item(DEquipType.DLC_GatlingGun);
         var boots = Item(DEquipType.Boots);
 
-        // The gatling gun waits for its achievement.
+        // The gatling gun's box opened, then its achievement lost: it waits for the achievement.
+        SteamAchievements.Instance.AchievementFlag[3] = true;
+        DLCParent.UnlockCheck();
+        SteamAchievements.Instance.AchievementFlag[3] = false;
         var pickup = Equip(DEquipType.DLC_GatlingGun);
         Assert.False(gatling.IsEquipped);
         Assert.True(pickup != null);
@@ -277,8 +281,9 @@ public class GearTests : GameTest
     [Fact]
     public void ChainSaw_TheBladesFirstHitCutsUntilItLeaves()
     {
+        Own();
         StartCityLater();
-        SteamAchievements.Instance.AchievementFlag[6] = true;
+        SteamAchievements.Unlock(ACHVType.Big_Time_Monkey);
         Equip(DEquipType.DLC_Chainsaw);
         var saw = Item(DEquipType.DLC_Chainsaw).transform.Find("ChainSaw");
         var blade = saw.Find("Blade").gameObject;
@@ -305,6 +310,7 @@ public class GearTests : GameTest
     [Fact]
     public void SushiBombs_ExplodeOldestFirstAndGoBackToThePool()
     {
+        Own();
         StartCityLater();
         var sushi = (DEquip_Sushi)Item(DEquipType.DLC_Sushi);
         Equip(DEquipType.DLC_Sushi);

@@ -88,6 +88,7 @@ public class HudTests : GameTest
     public void J15_AnAchievementUnlocksIsSavedShownAndToldToSteam()
     {
         SteamManager.InitializeForTest();
+        Own();
         StartGame(SceneName.City);
         Engine.Frame();
         Assert.False(Popup("popup").activeSelf);

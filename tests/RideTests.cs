@@ -242,7 +242,7 @@ public class RideTests : GameTest
     [Fact]
     public void RideRules_TheDlcShipIsCarriedByItsDrivableAndSetDownWhereLeft()
     {
-        Steamworks.SteamApps.SetDlcOwnedForTest(new Steamworks.AppId_t(0), true);
+        Own();
         City();
         var ship = DLCParent.Instance.Ship.transform;
         var changer = ship.Find("VehicleChanger");
@@ -288,12 +288,13 @@ public class RideTests : GameTest
     [Fact]
     public void J28_SkinZonePutsOnItsSkinAndNeckTakesItOff()
     {
+        Own();
         City();
         var changed = new List<SkinType>();
         Build.Get<UnityEvent<SkinType>>(D.DMeshScript, "skinChanged").AddListener(changed.Add);
         var tiger = Build.Get<List<GameObject>>(D.DMeshScript, "DLC_NormalSet")[0];
 
-        MountInZone(InCity("Zone DLC_Skin_Tiger"));
+        MountInZone(GameObject.Find("Zone DLC_Skin_Tiger"));
         Assert.Equal(SkinType.Tiger, DeeeerManager.CurrentSkin);
         Assert.Equal(new[] { SkinType.Tiger }, changed);
         Assert.True(UI.BeDeerButton.IsActive);
@@ -310,9 +311,14 @@ public class RideTests : GameTest
     [Fact]
     public void SkinRules_LockedZoneRefusedAndBreadOnce()
     {
+        Own();
         City();
-        // The bear skin waits for its achievement.
-        var bear = InCity("Zone DLC_Skin_Bear");
+        // The bear's box opened, then its achievement lost: the skin waits for the achievement.
+        SteamAchievements.Instance.AchievementFlag[7] = true;
+        DLCParent.UnlockCheck();
+        Engine.Frame();
+        SteamAchievements.Instance.AchievementFlag[7] = false;
+        var bear = GameObject.Find("Zone DLC_Skin_Bear");
         MountInZone(bear);
         Assert.Equal(SkinType.Deer, DeeeerManager.CurrentSkin);
         Assert.False(UI.BeDeerButton.IsActive);
@@ -393,11 +399,14 @@ public class RideTests : GameTest
         // The next start reads it back, and the You skin wears it.
         Engine.Reset();
         SpawnManagerContainer.s_created = false;
+        Own();
         City();
         Assert.True(YouManager.Instance.IsFemale);
         Assert.NotNull(YouManager.Instance.YouSetup);
         SteamAchievements.Instance.AchievementFlag[4] = true;
-        MountInZone(InCity("Zone DLC_Skin_You"));
+        DLCParent.UnlockCheck();
+        Engine.Frame();
+        MountInZone(GameObject.Find("Zone DLC_Skin_You"));
         var you = Build.Get<List<GameObject>>(D.DMeshScript, "DLC_NormalSet")[SkinType.You - SkinType.Tiger].GetComponent<CharacterCustomController>();
         Assert.True(you.isActiveAndEnabled);
         Assert.True(you.IsFemale);

@@ -4,13 +4,17 @@ using UnityEngine.AI;
 
 /// <summary>
 /// DLC and effects: a blank particle prefab for each entry of the effect list; in the city the DLC
-/// parent (the induction board, the sushi ship with its secret boxes, the dolphins and the tornado)
+/// parent (the induction board, the sushi ship with its secret boxes holding the DLC's pickups and
+/// skin zones, the dolphins and the tornado)
 /// and the DLC canvas with its equipment and skin texts.
 /// </summary>
 public static partial class SceneTable
 {
     /// <summary>The effect list's entry that FlyEffect plays: the flying feet's trail.</summary>
     public const int FlyFootEffect = 14;
+
+    /// <summary>The DLC's equipment: each is found in its secret box on the ship, not in the open.</summary>
+    static readonly DEquipType[] DlcEquipTypes = { DEquipType.DLC_KoalaBeam, DEquipType.DLC_KoalaBeam_Holo, DEquipType.DLC_GatlingGun, DEquipType.DLC_Chainsaw, DEquipType.DLC_Sushi };
 
     static partial void DlcContainer(GameObject container)
     {
@@ -42,17 +46,20 @@ public static partial class SceneTable
             "colliders", new List<Collider> { ship.GetComponent<BoxCollider>() }, "vehicleChangerTransform", changer.transform,
             "navMeshObstacle", ship.GetComponent<NavMeshObstacle>());
 
-        // On board, a sealed box for each DLC item and skin: the box hides its item until unlocked.
+        // On board, a sealed box for each DLC item and skin: the box hides its item (the item's
+        // pickup, or the skin's zone; the koala beams have no equipment to pick up) until unlocked.
+        var equipments = Deer.GetComponent<DeeeerManager>().DEquipCheckerScript.DEquipments;
         var boxes = new List<DLCSecretBox>();
         DLCSecretBox Box(string name, DEquipType equip, ZoneType zone)
         {
             var go = Build.Object("SecretBox " + name, ship.transform);
             go.transform.localPosition = new Vector3(2 * boxes.Count - 8, 1, 0);
-            var item = Build.Object("Item " + name, go.transform);
+            var item = zone != ZoneType.None ? SkinZone(zone, go.transform)
+                : equipments.ContainsKey(equip) ? Pickup(equip, go.transform) : Build.Object("Item " + name, go.transform);
             item.SetActive(false);
             return Build.Add<DLCSecretBox>(go, "box", Build.Object("Box", go.transform), "item", item, "equipType", equip, "zoneType", zone);
         }
-        foreach (var equip in new[] { DEquipType.DLC_KoalaBeam, DEquipType.DLC_KoalaBeam_Holo, DEquipType.DLC_GatlingGun, DEquipType.DLC_Chainsaw, DEquipType.DLC_Sushi })
+        foreach (var equip in DlcEquipTypes)
             boxes.Add(Box(equip.ToString(), equip, ZoneType.None));
         for (var zone = ZoneType.DLC_Skin_Tiger; zone <= ZoneType.DLC_Skin_Giraffe; zone++)
             boxes.Add(Box(zone.ToString(), DEquipType.None, zone));
@@ -85,7 +92,7 @@ public static partial class SceneTable
                 "Description_Locked", Build.Object("Description_Locked", go.transform));
         }
         var equipTexts = new Dictionary<DEquipType, DLCTextObjects>();
-        foreach (var equip in new[] { DEquipType.DLC_KoalaBeam, DEquipType.DLC_KoalaBeam_Holo, DEquipType.DLC_GatlingGun, DEquipType.DLC_Chainsaw, DEquipType.DLC_Sushi })
+        foreach (var equip in DlcEquipTypes)
             equipTexts[equip] = Text(equip.ToString());
         var skinTexts = new Dictionary<ZoneType, DLCTextObjects>();
         for (var zone = ZoneType.DLC_Skin_Tiger; zone <= ZoneType.DLC_Skin_Giraffe; zone++) skinTexts[zone] = Text(zone.ToString());

@@ -113,11 +113,11 @@ public static partial class SceneTable
         var timelines = CityTimelines();
         Build.Get<Dictionary<PlayableType, PlayableDirector>>(timelines, "Timelines")[PlayableType.Gun] = Timeline("Timeline Gun", 8, timelines.transform);
 
-        // A pickup of each item, in a row in front of the start.
+        // A pickup of each item but the DLC's, in a row in front of the start.
         var pickups = Build.Object("Equipment Pickups").transform;
         int n = 0;
         foreach (var type in checker.DEquipments.Keys)
-            Pickup(type, pickups).transform.localPosition = new Vector3(3f * n++, 0f, 5f);
+            if (System.Array.IndexOf(DlcEquipTypes, type) < 0) Pickup(type, pickups).transform.localPosition = new Vector3(3f * n++, 0f, 5f);
     }
 
     static partial void GearRegister()

@@ -12,7 +12,8 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Grab, ride, skins, civilians and the custom character: the deer's grab, mount, civilian and
 /// skin parts; in the city the katana and lightsaber, the parked vehicles with their drivable
-/// prefabs, the mounts, the skin zones and the civilians; the character editor; YouManager.
+/// prefabs, the mounts and the civilians; the skin zones (in the DLC's boxes); the character
+/// editor; YouManager.
 /// </summary>
 public static partial class SceneTable
 {
@@ -30,6 +31,15 @@ public static partial class SceneTable
         var canvas = Object.FindObjectOfType<Canvas>().transform;
         Click(canvas, "Gender", ccc.ChangeGender);
         Click(canvas, "OK", Build.Add<CharacterEditManager>(edit, "ccc", ccc).Finish);
+    }
+
+    /// <summary>A skin zone: Mount in it puts on its skin. The DLC's secret boxes hold them.</summary>
+    static GameObject SkinZone(ZoneType zone, Transform parent)
+    {
+        var go = Build.Object("Zone " + zone, parent, typeof(BoxCollider));
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        Build.Add<EventZone>(go, "zoneType", zone);
+        return go;
     }
 
     static CharacterCustomization Character(string name, Transform parent)
@@ -83,15 +93,6 @@ public static partial class SceneTable
         var played = Build.Get<Dictionary<PlayableType, PlayableDirector>>(timelines, "Timelines");
         played[PlayableType.AKIRA] = Timeline("Timeline AKIRA", 5, timelines.transform);
         played[PlayableType.Bread] = Timeline("Timeline Bread", 5, timelines.transform);
-
-        // The skin zones: Mount in one puts on its skin.
-        for (var zone = ZoneType.DLC_Skin_Tiger; zone <= ZoneType.DLC_Skin_Giraffe; zone++)
-        {
-            var go = Build.Object("Zone " + zone, city, typeof(BoxCollider));
-            go.transform.position = new Vector3(20 * (zone - ZoneType.DLC_Skin_Tiger) - 30, 0, -30);
-            go.GetComponent<BoxCollider>().isTrigger = true;
-            Build.Add<EventZone>(go, "zoneType", zone);
-        }
 
         // Things to grab: a katana, a lightsaber, a crate, and the civilians.
         KatanaItem(city, new Vector3(3, 0, 3));
