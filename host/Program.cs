@@ -35,7 +35,7 @@ public static class Program
     }
 
     /// <summary>A pointer click on the visible object of that name, as the event system sends it.</summary>
-    static void Click(string name)
+    public static void Click(string name)
     {
         ExecuteEvents.Execute(GameObject.Find(name), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
     }

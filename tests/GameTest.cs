@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -59,9 +58,8 @@ public abstract class GameTest : IDisposable
     /// <summary>A pointer click on the visible object of that name, as the event system sends it.</summary>
     protected static void Click(string name)
     {
-        var go = GameObject.Find(name);
-        Assert.NotNull(go);
-        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        Assert.NotNull(GameObject.Find(name));
+        Program.Click(name);
         Engine.Frame();
     }
 

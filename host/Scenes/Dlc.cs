@@ -54,7 +54,7 @@ public static partial class SceneTable
         {
             var go = Build.Object("SecretBox " + name, ship.transform);
             go.transform.localPosition = new Vector3(2 * boxes.Count - 8, 1, 0);
-            var item = zone != ZoneType.None ? SkinZone(zone, go.transform)
+            var item = zone != ZoneType.None ? ZoneTrigger(zone, go.transform)
                 : equipments.ContainsKey(equip) ? Pickup(equip, go.transform) : Build.Object("Item " + name, go.transform);
             item.SetActive(false);
             return Build.Add<DLCSecretBox>(go, "box", Build.Object("Box", go.transform), "item", item, "equipType", equip, "zoneType", zone);

@@ -33,15 +33,6 @@ public static partial class SceneTable
         Click(canvas, "OK", Build.Add<CharacterEditManager>(edit, "ccc", ccc).Finish);
     }
 
-    /// <summary>A skin zone: Mount in it puts on its skin. The DLC's secret boxes hold them.</summary>
-    static GameObject SkinZone(ZoneType zone, Transform parent)
-    {
-        var go = Build.Object("Zone " + zone, parent, typeof(BoxCollider));
-        go.GetComponent<BoxCollider>().isTrigger = true;
-        Build.Add<EventZone>(go, "zoneType", zone);
-        return go;
-    }
-
     static CharacterCustomization Character(string name, Transform parent)
     {
         return Build.Object(name, parent, typeof(CharacterCustomization)).GetComponent<CharacterCustomization>();

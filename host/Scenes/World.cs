@@ -67,10 +67,8 @@ public static partial class SceneTable
         }
         GameObject Zone(ZoneType type, Vector3 position, Transform parent = null)
         {
-            var go = Build.Object("Zone " + type, parent ?? zoneRoot.transform, typeof(BoxCollider));
+            var go = ZoneTrigger(type, parent ?? zoneRoot.transform);
             go.transform.position = position;
-            go.GetComponent<BoxCollider>().isTrigger = true;
-            Build.Add<EventZone>(go, "zoneType", type);
             return go;
         }
         Spawn(ZoneType.Other, future ? new Vector3(0, 1, 10) : new Vector3(0, 1, 0));
@@ -172,5 +170,14 @@ public static partial class SceneTable
         go.transform.localPosition = position;
         go.GetComponent<BoxCollider>().isTrigger = true;
         return Build.Add<Switch>(go, "Z_Normal", position.y, "Z_Pressd", position.y - 0.2f, "duration", 1f);
+    }
+
+    /// <summary>A zone: a trigger that EventZone tags Zone, of the given type.</summary>
+    static GameObject ZoneTrigger(ZoneType type, Transform parent)
+    {
+        var go = Build.Object("Zone " + type, parent, typeof(BoxCollider));
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        Build.Add<EventZone>(go, "zoneType", type);
+        return go;
     }
 }
