@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 public static partial class SceneTable
 {
     /// <summary>Objects that several parts of a scene share, set by the part that makes them.</summary>
-    public static GameObject CityCanvas, Deer;
+    public static GameObject CityCanvas, CharacterEditCanvas, Deer;
 
     /// <summary>Fills the engine's registry.</summary>
     public static void Register()

@@ -71,6 +71,8 @@ public class BootTests : GameTest
         RunUntil(SceneName.City);
         Assert.True(SaveDataManager.Instance.Load(SaveKeyUtility.DoneCharaEdit, false));
         Assert.True(YouManager.Instance.IsFemale);
+        Assert.Null(GameObject.Find("Gender"));
+        Assert.Null(GameObject.Find("OK"));
 
         // Once space is reached the boss button shows and goes to the boss battle; start goes to the city.
         SaveDataManager.Instance.Save(SaveKeyUtility.ReachedSpace, true);

@@ -79,7 +79,7 @@ public static partial class SceneTable
 
     static partial void BootCharacterEdit()
     {
-        SceneBase();
+        CharacterEditCanvas = SceneBase();
     }
 
     static partial void BootCity()

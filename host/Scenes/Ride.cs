@@ -28,7 +28,7 @@ public static partial class SceneTable
         var edit = Build.Object("CharacterCustom");
         var ccc = Build.Add<CharacterCustomController>(edit, "male", Character("Male", edit.transform), "female", Character("Female", edit.transform));
         // The editor's buttons: the body, and OK to finish.
-        var canvas = Object.FindObjectOfType<Canvas>().transform;
+        var canvas = CharacterEditCanvas.transform;
         Click(canvas, "Gender", ccc.ChangeGender);
         Click(canvas, "OK", Build.Add<CharacterEditManager>(edit, "ccc", ccc).Finish);
     }
