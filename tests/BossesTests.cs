@@ -562,9 +562,12 @@ public class BossesTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Press("Menu");
         Assert.True(ending.time < 1);
+        // The ending's own end goes back to the title.
+        Engine.Seconds(90);
+        RunUntil(SceneName.Title);
 
         SteamAchievements.Unlock((ACHVType)4);
-        SceneChanger.Reload();
+        SceneChanger.Load(SceneName.Hospital);
         WaitForLoad();
         ending = Find<PlayableDirector>("Ending");
         Press("Menu");
@@ -574,8 +577,14 @@ public class BossesTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Find<RectTransform>("Credits"));
         Assert.False(GameObject.Find("Hospital Room"));
-        // The ending's end goes back to the title.
+        // The credits scroll on past the ending's end, and their own end goes back to the title.
+        var credits = Find<RectTransform>("Credits");
+        Engine.Seconds(1);
+        Assert.Equal(SceneName.Hospital, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(credits.anchoredPosition.y > 0);
+        Engine.Seconds(48);
         RunUntil(SceneName.Title);
+        Assert.Equal(3000f, credits.anchoredPosition.y);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -14,7 +14,7 @@ public class CreditScroller2 : UpdateFromEx
     [SerializeField] GameObject hospital;
     [SerializeField] float speed = 60f;
     /// <summary>
-    /// ここまで上がったら止まる。
+    /// ここまで上がったら止まり、タイトルに戻る。
     /// </summary>
     [SerializeField] float endPositionY = 3000f;
 
@@ -37,6 +37,7 @@ public class CreditScroller2 : UpdateFromEx
         {
             position.y = endPositionY;
             isScrolling = false;
+            SceneChanger.Load(SceneName.Title);
         }
         credits.anchoredPosition = position;
     }

@@ -183,14 +183,15 @@ public static partial class SceneTable
         var canvas = SceneBase().transform;
         var credits = Build.Object("Credits", canvas, typeof(RectTransform));
         credits.SetActive(false);
+        var room = Build.Object("Hospital Room");
         var scroller = Build.Add<CreditScroller2>(Build.Object("CreditScroller"), "credits", credits.GetComponent<RectTransform>(),
-            "hospital", Build.Object("Hospital Room"));
+            "hospital", room);
         var ending = Timeline("Ending", 90);
         Build.Add<Hospital>(Build.Object("Hospital"), "ending", ending, "LoadBlack", Build.Object("LoadBlack", canvas, typeof(RectTransform)),
             "creditScroller", scroller);
-        // The ending's end goes back to the title.
+        // The ending's end goes back to the title, unless the room was left for the credits, whose end goes there.
         var changer = Build.Object("SceneChanger").AddComponent<SceneChanger>();
-        ending.stopped += d => changer.Load_ForEvent(SceneName.Title);
+        ending.stopped += d => { if (room.activeSelf) changer.Load_ForEvent(SceneName.Title); };
     }
 
     static void CreditsScene()
