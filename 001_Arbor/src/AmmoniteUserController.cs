@@ -42,16 +42,6 @@ public class AmmoniteUserController : MonoBehaviour
         {
             ammoniteCharacter.Rebirth();
         }
-    }
-    void FixedUpdate()
-    {
-        float turn = Input.GetAxis("Horizontal");
-        float forward = Input.GetAxis("Vertical");
-
-        // Axis values in -1..1 set accelerations, not speeds.
-        ammoniteCharacter.forwardAcceleration = forward;
-        ammoniteCharacter.turnAcceleration = turn;
-
         //submerge : n
         if (Input.GetKeyDown("n"))
         {
@@ -74,5 +64,14 @@ public class AmmoniteUserController : MonoBehaviour
         {
             ammoniteCharacter.upDownAcceleration = 0;
         }
+    }
+    void FixedUpdate()
+    {
+        float turn = Input.GetAxis("Horizontal");
+        float forward = Input.GetAxis("Vertical");
+
+        // Axis values in -1..1 set accelerations, not speeds.
+        ammoniteCharacter.forwardAcceleration = forward;
+        ammoniteCharacter.turnAcceleration = turn;
     }
 }
