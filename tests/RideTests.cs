@@ -240,6 +240,24 @@ public class RideTests : GameTest
     }
 
     [Fact]
+    public void RideRules_TheRaccoonsRiderWalksOnADiagonal()
+    {
+        City();
+        var raccoon = InCity("Raccoon");
+        var mountChecker = D.HeadControllerScript.GetComponent<DMountChecker>();
+        mountChecker.SendMessage("OnTriggerEnter", raccoon.transform.Find("MountTrigger").GetComponent<Collider>());
+        Press("Mount");
+        Assert.True(raccoon.GetComponent<DVehicle>().isRiding);
+
+        // Right and back at once: the axes have opposite signs, and the rider still walks.
+        Input.SetAxis("Horizontal", 1f);
+        Input.SetAxis("Vertical", -1f);
+        Engine.Frame();
+        Assert.Equal(2f, raccoon.transform.Find("Raccoon Rider").GetComponent<Animator>().GetFloat("Walk"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void RideRules_TheDlcShipIsCarriedByItsDrivableAndSetDownWhereLeft()
     {
         Own();

@@ -14,8 +14,8 @@ public class RaccoonRoll : MonoBehaviour {
         float h = Input.GetAxis("Horizontal");
         float v = Input.GetAxis("Vertical");
 
-        // Opposite axis inputs cancel, e.g. 1 and -1 give a Walk of 0.
-        this.humanAnimator.GetComponent<Animator>().SetFloat("Walk", Mathf.Abs(h+v));
+        // Either axis moving makes the rider walk, whatever their signs.
+        this.humanAnimator.GetComponent<Animator>().SetFloat("Walk", Mathf.Abs(h) + Mathf.Abs(v));
     }
 
 
