@@ -53,12 +53,12 @@ public class VehicleTire : MonoBehaviour
         if (withTween)
         {
             var angleVector = t.transform.localEulerAngles;
-            angleVector.z = -70;
+            angleVector.z = angle;
             t.DOLocalRotate(angleVector, duration).SetEase(ease);
         }
         else
         {
-            t.SetEulerAngleZ(TargetAngle);
+            t.SetEulerAngleZ(angle);
         }
     }
 }
