@@ -140,7 +140,7 @@ public class WorldTests : GameTest
         StartCity(SceneName.City);
         var clock = Object.FindObjectOfType<TimeManager>().timeDisplay;
         Engine.Seconds(1);
-        Assert.Equal("8:1", clock.text);
+        Assert.Equal("8:01", clock.text);
         Assert.True(SkyboxCycleManager.Instance.Paused);
         Assert.Equal(TimeManager.DayProgress, SkyboxCycleManager.Instance.CycleProgress);
 
@@ -149,11 +149,39 @@ public class WorldTests : GameTest
         Object.FindObjectOfType<TimeManager>().scheduler[0].callMethod.AddListener(() => fired++);
         TimeManager.ChangeTime(18, 59);
         Engine.Seconds(2.5f);
-        Assert.Equal("19:1", clock.text);
+        Assert.Equal("19:01", clock.text);
         Assert.Equal(1, fired);
         var night = Object.FindObjectOfType<CityNight>().transform;
         Assert.True(night.Find("Night Light").gameObject.activeSelf);
         Assert.False(night.Find("Day Light").gameObject.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void SeaAnimalDemo_DiveAndRiseKeysCountOnFramesWithoutAPhysicsStep()
+    {
+        StartCity(SceneName.City);
+        Object.FindObjectsOfType<GameObject>(true).First(g => g.name == "Debug & Samples").SetActive(true);
+        var ammonite = GameObject.Find("Ammonite Demo").GetComponent<AmmoniteCharacter>();
+        // A display at 100 frames a second: the physics step runs every other frame, and the
+        // keys below are pressed and released on frames between two steps.
+        Engine.FrameTime = 0.01f;
+        try
+        {
+            Input.SetKey(KeyCode.N, true);
+            Engine.Frames(4);
+            Assert.Equal(-1f, ammonite.upDownAcceleration);
+            Input.SetKey(KeyCode.N, false);
+            Engine.Frames(4);
+            Assert.Equal(0f, ammonite.upDownAcceleration);
+            Input.SetKey(KeyCode.U, true);
+            Engine.Frames(4);
+            Assert.Equal(1f, ammonite.upDownAcceleration);
+        }
+        finally
+        {
+            Engine.FrameTime = 0.02f;
+        }
         Assert.Empty(Engine.Exceptions);
     }
 

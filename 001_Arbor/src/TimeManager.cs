@@ -121,16 +121,16 @@ public class TimeManager : UpdateFromEx
 
         if (timeDisplay)
         {
-            currentTimeText = string.Format("{0:d}:{1:d}", Hour, Minute);
+            currentTimeText = string.Format("{0:d}:{1:d2}", Hour, Minute);
 
             timeDisplay.text = currentTimeText;
         }
 
         //scheduleCounterと分が違えば処理開始
         //分でログに記録する方針
-        if (scheduleCounter != (int)instance.counter / 60)
+        if (scheduleCounter != (int)instance.counter / 60 % 1440)
         {
-            scheduleCounter = (int)instance.counter / 60;
+            scheduleCounter = (int)instance.counter / 60 % 1440;
 
             // A frame long enough to skip a whole minute skips that minute's schedule.
             if (scheduleDict.ContainsKey(scheduleCounter))
