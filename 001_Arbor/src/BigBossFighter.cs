@@ -39,6 +39,7 @@ public class BigBossFighter : UpdateFromEx
     [SerializeField]
     Ease shieldFadeEase;
     Vector3 shieldOriginalScale;
+    Tween shieldTween;
 
 
     [SerializeField]
@@ -164,6 +165,9 @@ public class BigBossFighter : UpdateFromEx
 
     public void ShiedOn()
     {
+        // A shrink still running from ShiedOff would hide the raised shield.
+        if (shieldTween != null)
+            shieldTween.Kill();
         shield.SetActive(true);
         // Restores the scale that ShiedOff tweened to zero.
         shield.transform.localScale = shieldOriginalScale;
@@ -171,7 +175,7 @@ public class BigBossFighter : UpdateFromEx
 
     public void ShiedOff()
     {
-        shield.transform.DOScale(0,shieldFadeDuration).SetEase(shieldFadeEase).OnComplete(() =>
+        shieldTween = shield.transform.DOScale(0,shieldFadeDuration).SetEase(shieldFadeEase).OnComplete(() =>
         {
             shield.SetActive(false);
         });

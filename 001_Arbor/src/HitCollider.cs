@@ -43,9 +43,9 @@ public class HitCollider : UpdateFromEx
         // Drawn only while enabled, and only after Enable or Disable has cached the collider.
         if (capsuleCollider && capsuleCollider.enabled)
         {
-            var Pos = transform.right * (capsuleCollider.center.x / capsuleCollider.height / 2f) +
-                transform.up * (capsuleCollider.center.y / capsuleCollider.height / 2f) +
-                transform.forward * (capsuleCollider.center.z / capsuleCollider.height / 2f);
+            var Pos = transform.right * (capsuleCollider.center.x * transform.lossyScale.x) +
+                transform.up * (capsuleCollider.center.y * transform.lossyScale.y) +
+                transform.forward * (capsuleCollider.center.z * transform.lossyScale.z);
             // The built-in capsule mesh has radius 0.5 and height 2. Radius 0.25 and height 1 give
             // a scale of (0.5, 0.5, 0.5) times the lossy scale.
             var scale = new Vector3(

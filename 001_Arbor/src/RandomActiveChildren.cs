@@ -12,11 +12,11 @@ public class RandomActiveChildren : UpdateFromEx
     private int percent = 50;
 
     /// <summary>
-    /// Uses a fixed 50 rather than the percent field.
+    /// Shows each child with the percent field's chance.
     /// </summary>
     private void Start()
     {
-        InactiveChildren(50);
+        InactiveChildren(100 - percent);
     }
 
     /// <summary>

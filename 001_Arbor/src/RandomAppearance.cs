@@ -10,9 +10,9 @@ public class RandomAppearance : MonoBehaviour
         // 0~100の間でランダムな数字を生成する//
         int rnd = UnityEngine.Random.Range(0, 100);
 
-        // percent が rnd 以上なら有効にする。 
+        // percent が rnd より大きければ有効にする。 
         // rnd の数字によって生成する確率に差があたえられる // 
-        bool isValid = percent >= rnd;
+        bool isValid = percent > rnd;
         gameObject.SetActive(isValid);
     }
 }

@@ -229,7 +229,7 @@ public class VehicleChanger : MonoBehaviour
         HeadController h = SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript;
         // The head is placed 2 units above the rider, for example at rider y 5 it goes to y 7.
         h.transform.position = SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.transform.position + Vector3.up * 2;
-        h.transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, 0);
+        h.transform.eulerAngles = new Vector3(0, newObj.transform.eulerAngles.y, 0);
         h.ModifyPuppetPelvisPosition();
     }
 

@@ -25,9 +25,7 @@ namespace Arbor.StateMachine.StateBehaviours
                 this.target = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
             }
 
-            if (EraManager.CurrentEra == EraType.Future && this.target) {
-                this.isEnabled = true;
-            }
+            this.isEnabled = EraManager.CurrentEra == EraType.Future && this.target;
             
             BGMManager.PlayBGM_KOALA();
         }
