@@ -124,6 +124,23 @@ public class HudTests : GameTest
     }
 
     [Fact]
+    public void AnAchievementDuringThePopupsLeavingShowsItAgain()
+    {
+        StartGame(SceneName.City);
+        Engine.Frame();
+        SteamAchievements.Unlock(ACHVType.Victim);
+        // 4 s on, the popup is sliding out when the next achievement comes; it stays shown.
+        Engine.Seconds(4.1f);
+        Assert.True(Popup("popup").activeSelf);
+        SteamAchievements.Unlock(ACHVType.Rhinosaber);
+        Engine.Seconds(1);
+        Assert.True(Popup("popup").activeSelf);
+        Engine.Seconds(3.5f);
+        Assert.False(Popup("popup").activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void AchievementsUnlockOnceTellSteamOnlyWhenInitialisedAndAllComesLast()
     {
         StartGame(SceneName.City);
@@ -325,6 +342,36 @@ public class HudTests : GameTest
         Engine.Seconds(1);
         Assert.True(EnemyManager.Instance.EnemyCount > count);
         Assert.Equal("ENEMY:" + EnemyManager.Instance.EnemyCount, Text<EnemyCounter>());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheThrillBarIsEmptyOnceTheMaxLevelIsReached()
+    {
+        StartCity();
+        var thrill = ThrillManager.Instance;
+        // Past level B's threshold of 100 (not yet A's 150): at once the max level, A.
+        thrill.AddThrill(120);
+        Assert.Equal(DisasterLevel.A, thrill.CurrentDisasterLV);
+        Assert.Equal(0f, Build.Get<UnityEngine.UI.Image>(thrill, "DisasterLVImage_Front").fillAmount);
+        Assert.Equal(0f, Build.Get<UnityEngine.UI.Image>(thrill, "DisasterLVImage_Front2").fillAmount);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheHudDialsShowTheAnglesTheyTurnBy()
+    {
+        StartCity();
+        Object.FindObjectsOfType<GameObject>(true).First(g => g.name == "Debug & Samples").SetActive(true);
+        // The camera looks 30 degrees down and 90 degrees to the right.
+        Camera.main.transform.eulerAngles = new Vector3(30, 90, 0);
+        Engine.Seconds(3);
+        var dialX = GameObject.Find("Dial X").transform;
+        var dialY = GameObject.Find("Dial Y").transform;
+        Assert.Equal(90f, dialX.localEulerAngles.z, 1);
+        Assert.Equal("90", dialX.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(30f, dialY.localEulerAngles.z, 1);
+        Assert.Equal("30", dialY.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
         Assert.Empty(Engine.Exceptions);
     }
 }

@@ -49,8 +49,8 @@ public class HUDmanager : MonoBehaviour {
         // as 360.
         Text childTextX = mobilePartHUD_Xrotation.GetChild(0).GetComponent<Text>();
         Text childTextY = mobilePartHUD_Yrotation.GetChild(0).GetComponent<Text>();
-        childTextX.text = Mathf.Round(rotationY).ToString();
-        childTextY.text = Mathf.Round(rotationX).ToString();
+        childTextX.text = Mathf.Round(rotationX).ToString();
+        childTextY.text = Mathf.Round(rotationY).ToString();
     }
 
     IEnumerator writeNameLeterByLeter()

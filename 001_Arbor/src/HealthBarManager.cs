@@ -77,14 +77,14 @@ public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
             }
         }
 
-        // With all bars busy, bar 0 is taken over and gets a second coroutine; both count down the
-        // same timer slot.
+        // With all bars busy, bar 0 is taken over; resetting its counter extends its running
+        // ReturnToPool coroutine.
         Debug.Log("HealthBarのプールサイズが足りていません");
         var followobj = SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].transform.GetComponent<EnergyBarFollowObject>();
         SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].gameObject.SetActive(true);
         followobj.followObject = target;
         SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].SetValueCurrent(hp);
-        SingletonMonoBehaviour<HealthBarManager>.Instance.StartCoroutine(SingletonMonoBehaviour<HealthBarManager>.Instance.ReturnToPool(SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].gameObject, _displayTime,  0, isEnemy));
+        SingletonMonoBehaviour<HealthBarManager>.Instance.displayTimeCounter[0] = _displayTime;
         SingletonMonoBehaviour<HealthBarManager>.Instance.currentDisplayTarget[0] = target;
     }
 

@@ -81,6 +81,9 @@ public class ThrillManager : SingletonMonoBehaviour<ThrillManager>
 
 	private void ThirillBarUpdate()
 	{
+		// At the max level the bar keeps the empty fill set in SetDisasterLVOnly.
+		if (CurrentDisasterLV == maxLevel) return;
+
 		float minNecessaryThrill = 0.0f;
 
 		if (CurrentDisasterLV > 0)

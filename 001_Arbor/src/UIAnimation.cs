@@ -68,7 +68,10 @@ public class UIAnimation : MonoBehaviour
 
     private void Activate()
     {
-        if (gameObject.activeSelf)
+        // A panel still closing is opened again: its close slide is stopped.
+        if (tweenerClose != null && tweenerClose.IsActive() && tweenerClose.IsPlaying())
+            tweenerClose.Kill();
+        else if (gameObject.activeSelf)
             return;
 
         gameObject.SetActive(true);
@@ -102,7 +105,6 @@ public class UIAnimation : MonoBehaviour
 
     private void Disactivate()
     {
-        // A panel that is still closing counts as active, so opening it then does nothing.
         if (!gameObject.activeSelf)
             return;
 

@@ -15,6 +15,8 @@ public class UIAnimationPopup : MonoBehaviour
 
     private bool setupDone = false;
 
+    private Tweener tweenerClose;
+
     private void Setup()
     {
         setupDone = true;
@@ -43,6 +45,10 @@ public class UIAnimationPopup : MonoBehaviour
 
     private void Activate()
     {
+        // A hide slide still running would move the popup away and switch it off.
+        if (tweenerClose != null)
+            tweenerClose.Kill();
+
         gameObject.SetActive(true);
         rect.transform.localPosition = moveLocalPosition;
         // SetUpdate(true) uses unscaled time, so the slide still plays at timeScale zero.
@@ -53,6 +59,6 @@ public class UIAnimationPopup : MonoBehaviour
     {
         rect.transform.localPosition = originalLocalPosition;
         // Switched off only after the slide ends, so it stays visible while leaving.
-        rect.DOLocalMove(moveLocalPosition, duration).SetEase(ease).OnComplete(() => gameObject.SetActive(false)).SetUpdate(true);
+        tweenerClose = rect.DOLocalMove(moveLocalPosition, duration).SetEase(ease).OnComplete(() => gameObject.SetActive(false)).SetUpdate(true);
     }
 }
