@@ -207,6 +207,19 @@ public class MenusTests : GameTest
         Restart(SceneName.Title);
         Assert.Equal(0, SettingsManager.DSettings.Language);
         Assert.Equal("Japanese", LocalizationManager.CurrentLanguage);
+
+        // The reset's own save keeps the language too: the game may end before the close.
+        Click("Settings");
+        Press("Jump");
+        Press(KeyCode.DownArrow, 3);
+        Press("Jump");
+        Press(KeyCode.Backspace);
+        Press(KeyCode.DownArrow);
+        Press("Jump");
+        Assert.True(SettingsGUIManager.IsOpen);
+        Restart(SceneName.Title);
+        Assert.Equal(1, SettingsManager.DSettings.Language);
+        Assert.Equal("English", LocalizationManager.CurrentLanguage);
     }
 
     [Fact]

@@ -87,8 +87,7 @@ public class SettingsManager : SingletonSerializedMonoBehaviour<SettingsManager>
     public static void Reset()
     {
         int last = DSettings.Language;
-        DSettings = new Settings { Inithialized = true };
-        DSettings.Language = last;
+        DSettings = new Settings { Inithialized = true, Language = last };
 
         ApplySettings();
     }
