@@ -136,6 +136,12 @@ public class CursorController : UpdateFromEx {
                     
                 }
             }
+            else
+            {
+                // The hovered object is still the frontmost that takes the enter: nothing behind it
+                // gets one.
+                break;
+            }
         }
     }
 }
