@@ -35,8 +35,10 @@ public class SelectableButtonGroup : MonoBehaviour
 
     private void OnDisable()
     {
+        // A group that never registered its buttons leaves the manager and the open group alone.
+        if (isOpen == false) return;
         isOpen = false;
-        // Buttons are removed from the manager whenever this object is disabled.
+        // Buttons are removed from the manager whenever this open object is disabled.
         ClearButtons();
     }
 
@@ -65,6 +67,7 @@ public class SelectableButtonGroup : MonoBehaviour
     /// </summary>
     private void Close()
     {
+        if (isOpen == false) return;
         ClearButtons();
         isOpen = false;
     }

@@ -95,9 +95,8 @@ public class SelectableButtonManager : SingletonMonoBehaviour<SelectableButtonMa
     }
 
     /// <summary>
-    /// Throws on an empty list because of the sbl[0] access; the first button of the added group
-    /// becomes selected while the index is set to 0, so both match only when the list was empty
-    /// before.
+    /// Throws on an empty group; the first button of the added group becomes the selected one, in
+    /// place of the button selected before.
     /// </summary>
     public static void SetupButton(List<SelectableButton> sbl)
     {
@@ -111,7 +110,8 @@ public class SelectableButtonManager : SingletonMonoBehaviour<SelectableButtonMa
             Instance.SelectableButtonList.Add(sb);
             sb.Deselect();
         }
-        CurrentButtonIndex = 0;
+        Instance.SelectableButtonList[CurrentButtonIndex].Deselect();
+        CurrentButtonIndex = Instance.SelectableButtonList.IndexOf(sbl[0]);
         sbl[0].Select();
     }
 
