@@ -19,9 +19,8 @@ public class ControllerDropDown : SerializedMonoBehaviour
         if (SingletonMonoBehaviour<ControllerManager>.Instance)
         {
             SingletonMonoBehaviour<ControllerManager>.Instance.ControllerDropDowns.Add(this);
+            ChangeCTRL(SingletonMonoBehaviour<ControllerManager>.Instance.CurrentCTRL);
         }
-
-        ChangeCTRL(SingletonMonoBehaviour<ControllerManager>.Instance.CurrentCTRL);
     }
 
     private void OnDisable()

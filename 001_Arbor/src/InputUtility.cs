@@ -24,8 +24,8 @@ public static class InputUtility
             }
 
             rightStick = ActiveDevice.RightStick;
-            // The stick's Y is inverted to match mouse Y.
-            return new Vector2(rightStick.x, -rightStick.y);
+            // The stick's Y is up-positive, as mouse Y is.
+            return new Vector2(rightStick.x, rightStick.y);
         }
     }
 

@@ -13,8 +13,8 @@ public static class OneAxisInputControlExt
     /// <returns></returns>
     public static bool IsDown(this InControl.OneAxisInputControl self, float value = 0.5f)
     {
-        // Both ends are inclusive, so a value held exactly at the threshold counts as down every
-        // frame.
-        return (value <= self.Value && self.LastValue <= value);
+        // Down only on the frame the value reaches the threshold from below, so a value held
+        // exactly at the threshold counts once.
+        return (value <= self.Value && self.LastValue < value);
     }
 }

@@ -8,7 +8,7 @@ public class StickInputManager : SingletonMonoBehaviour<StickInputManager>
 {
 	public static StickInputManager Initiate()
 	{
-		GameObject StickInputManagerObject = Object.Instantiate(new GameObject());
+		GameObject StickInputManagerObject = new GameObject();
 		return StickInputManagerObject.AddComponent<StickInputManager>();
 	}
 
