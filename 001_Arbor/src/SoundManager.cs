@@ -59,8 +59,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     float lastTimeScale = 1;
 
     /// <summary>
-    /// SE is muted at -80 dB while time is stopped, such as in menus, and restored to the last SE
-    /// volume set through VolumeChange.
+    /// SE is muted at -80 dB while time is stopped, such as in menus, and restored to the level it
+    /// had before, or to the SE volume set through VolumeChange meanwhile.
     /// </summary>
     private void Update()
     {
@@ -69,6 +69,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             lastTimeScale = Time.timeScale;
             if (Time.timeScale == 0)
             {
+                audioMixer.GetFloat(ConstantScriptable.Sound_SE, out Volume);
                 audioMixer.SetFloat(ConstantScriptable.Sound_SE, -80);
             }
             else
