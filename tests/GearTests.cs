@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Equipment, guns and projectiles in the city (J23–J25).</summary>
+/// <summary>Equipment, guns and projectiles, and grabbing, in the city (J23–J26).</summary>
 public class GearTests : GameTest
 {
     static DEquipChecker Checker => DeeeerManager.Instance.DEquipCheckerScript;
@@ -364,6 +364,75 @@ public class GearTests : GameTest
         Assert.Equal(7f, animal.JumpHeightMultiplier);
         Assert.Equal(20f, jump.jumpPower);
         Assert.Null(GameObject.Find("Boots_Legs"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Jetpack_PlaysItsEndSoundOnlyWhenARunningJetStops()
+    {
+        StartCityLater();
+        var jetpack = Item(DEquipType.FlightUnit);
+        var jet = Build.Get<ParticleSystem>(jetpack, "jet");
+        var end = Build.Get<AudioSource>(jetpack, "sfx_end_boost");
+        var animal = DeeeerManager.Instance.HeadControllerScript.animal;
+
+        // Standing on the ground with no jet: silence.
+        Equip(DEquipType.FlightUnit);
+        Engine.Frames(5);
+        Assert.False(jet.isPlaying || end.isPlaying);
+
+        // Jump held in the air runs the jet; landing stops it with the end sound.
+        animal.IsInAir = true;
+        Input.SetButton("Jump", true);
+        Engine.Frame();
+        Assert.True(jet.isPlaying);
+        Assert.False(end.isPlaying);
+        animal.IsInAir = false;
+        Engine.Frame();
+        Assert.False(jet.isPlaying);
+        Assert.True(end.isPlaying);
+        Input.SetButton("Jump", false);
+        Engine.Frame();
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Grab_LettingGoOfTheKatanaOrLightsaberFinishesTheGrab()
+    {
+        StartCityLater();
+        var grab = DeeeerManager.Instance.DGrabCheckerScript;
+        var fullBody = Build.Get<RootMotion.FinalIK.FullBodyBipedIK>(grab, "fullBody");
+        var enemy = GameObject.Find("Ride").transform.Find("CivilMale").GetComponent<EnemyController>();
+        var weapons = new (Grabbable weapon, string shown)[] { (Object.FindObjectOfType<Katana>(), "katana"), (Object.FindObjectOfType<Lightsaber>(), "light") };
+        foreach (var (weapon, shown) in weapons)
+        {
+            // The civilian holds it: taking it grabs him, letting go of it lets him go.
+            Build.Set(weapon, "_enemyController", enemy);
+            grab.SendMessage("OnTriggerStay", weapon.GetComponent<Collider>());
+            Input.SetButton("Human", true);
+            Engine.Frame();
+            Assert.True(enemy.Grabbed);
+            Assert.False(Build.Get<GameObject>(weapon, shown).activeSelf);
+            Input.SetButton("Human", false);
+            Engine.Frame();
+            Assert.True(Build.Get<GameObject>(weapon, shown).activeSelf);
+            Assert.False(enemy.Grabbed, weapon.name);
+            Assert.True(weapon.CanGrab());
+        }
+
+        // A grabbable with no body for the hand's joint is not taken.
+        var sign = new GameObject("Sign", typeof(BoxCollider), typeof(Grabbable));
+        sign.tag = ConstantScriptable.Tag_Grabbable;
+        grab.SendMessage("OnTriggerStay", sign.GetComponent<Collider>());
+        Input.SetButton("Human", true);
+        Engine.Frame();
+        Assert.Empty(Engine.Exceptions);
+        Assert.Equal(DSTATE.Human, DeeeerManager.CurrentSTATEValue);
+        Assert.False(fullBody.enabled);
+        Engine.Frame();
+        Input.SetButton("Human", false);
+        Engine.Frame();
+        Assert.Equal(DSTATE.Normal, DeeeerManager.CurrentSTATEValue);
         Assert.Empty(Engine.Exceptions);
     }
 

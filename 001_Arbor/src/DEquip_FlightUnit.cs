@@ -85,8 +85,7 @@ public class DEquip_FlightUnit : DEquipment
             case DSTATE.Animal:
                 if(!DeeeerManager.Instance.HeadControllerScript.animal.IsInAir)
                 {
-                    // On the ground the jet is stopped every frame, which also replays the end
-                    // sound.
+                    // On the ground a running jet is stopped, which plays the end sound once.
                     JetStop();
                     return;
                 }
@@ -136,6 +135,10 @@ public class DEquip_FlightUnit : DEquipment
 
     void JetStop()
     {
+        if (!jet.isPlaying)
+        {
+            return;
+        }
         jet.Stop();
         sfx_end_boost.Play();
         sfx_in_boost.Stop();

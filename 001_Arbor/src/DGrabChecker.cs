@@ -59,7 +59,7 @@ public class DGrabChecker : UpdateFromExSerialized
             {
                 if (!joint.connectedBody.gameObject.activeInHierarchy)
                 {
-                    DontGrabOnly();
+                    DontGrab();
                 }
             }
         }
@@ -96,7 +96,7 @@ public class DGrabChecker : UpdateFromExSerialized
             }
         }
 
-        if(grabbable || rig)
+        if(rig)
         {
             Grab(grabbable, rig);
             return true;
@@ -122,7 +122,7 @@ public class DGrabChecker : UpdateFromExSerialized
         {
             return;
         }
-        if (CurrentTarget == other.transform)
+        if (CurrentTarget == other.gameObject)
         {
             return;
         }
@@ -214,7 +214,7 @@ public class DGrabChecker : UpdateFromExSerialized
 
     /// <summary>
     /// Full release: ends the fighter's hit event, notifies the Grabbable and restores the ragdoll
-    /// destroyer. The self-release in GrabExistsCheck skips these steps.
+    /// destroyer. The self-release for a destroyed body in GrabExistsCheck skips these steps.
     /// </summary>
     void DontGrab()
     {
@@ -228,7 +228,7 @@ public class DGrabChecker : UpdateFromExSerialized
                 CurrentGrab = null;
             }
 
-            var r = joint.connectedBody.GetComponentInParent<RagdollDestroyer>();
+            var r = joint.connectedBody.gameObject.GetComponentInParent<RagdollDestroyer>(true);
             if (r)
             {
                 r.IsActive = true;

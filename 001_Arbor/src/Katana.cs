@@ -29,7 +29,7 @@ public class Katana : Grabbable
     public override void GrabbedFinish()
     {
         katana.SetActive(true);
-        base.GrabbedStart();
+        base.GrabbedFinish();
         effect.SetActive(true);
     }
 

@@ -47,7 +47,7 @@ public class Lightsaber : Grabbable
             rigidbody.isKinematic = true;
         }
         light.SetActive(true);
-        base.GrabbedStart();
+        base.GrabbedFinish();
     }
 
 }

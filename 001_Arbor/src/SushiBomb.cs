@@ -87,6 +87,7 @@ public class SushiBomb : UpdateFromEx, IProjectile {
 	public void Destroy()
 	{
 		// Cleared so a reused bomb does not snap to an earlier anchor.
+		if (target) Destroy(target.gameObject);
 		target = null;
 		PoolManager.ReturnObjectToPool(this.projectileData.prefab, gameObject);
 	}
@@ -95,6 +96,7 @@ public class SushiBomb : UpdateFromEx, IProjectile {
 	{
 		// The anchor is a child of the hit object, so UpdateMe makes the bomb follow it. Kinematic
 		// mode stops physics from moving the bomb any further.
+		if (target) Destroy(target.gameObject);
 		target = new GameObject("Sushi Position").transform;
 		target.parent = other.transform;
 		target.transform.position = transform.position;
