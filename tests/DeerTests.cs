@@ -87,6 +87,18 @@ public class DeerTests : GameTest
         Assert.True(dead == null);
         Assert.Equal(100f, D.DStatusScript.DeerHP);
         Assert.Equal(DSTATE.Normal, DeeeerManager.CurrentSTATEValue);
+
+        // The game has finished (its flag set, as the finish sets it): again only the restart.
+        Engine.Seconds(2f);
+        animal = D.HeadControllerScript.animal;
+        DInputManager.Instance.IsGameFinished = true;
+        Press("Jump");
+        Assert.Equal(0, animal.JumpCount);
+        var finished = D;
+        Press("Menu");
+        Assert.False(MenuManager.IsOpen);
+        Engine.Seconds(1f);
+        Assert.True(finished == null);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -353,6 +365,64 @@ public class DeerTests : GameTest
         Assert.Equal("EUX", calls);
         Assert.True(gravity.enabled);
         Assert.True(head.GetComponent<MalbersAnimations.Utilities.LookAt>().Active);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void SpeedEffect_ASteadyWalkIsNoDash()
+    {
+        Play(1f);
+        var speed = D.SpeedEffectScript;
+        var camEffect = Build.Get<GameObject>(speed, "camEffect");
+        // The hit box moves on at a steady 1 m/s, below the dash speed of 1.5 m/s.
+        for (int i = 0; i < 30; i++)
+        {
+            D.transform.position += Vector3.forward * Time.unscaledDeltaTime;
+            Engine.Frame();
+            Assert.False(camEffect.activeSelf);
+        }
+        Assert.Equal(1f, speed.DeerSpeed().magnitude, 2);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void MoveenWarp_ADriftingWalkerGoesBackBesideItsBody()
+    {
+        Play();
+        var walker = GameObject.Find("Moveen").transform;
+        var body = walker.parent;
+        Assert.Equal(body.position + new Vector3(1, 0, 0), walker.position);
+        // Its legs carry it 5 m off: it is put back at its place beside the body, and stays there.
+        walker.position += new Vector3(0, 0, 5);
+        Engine.Seconds(1.5f);
+        Assert.Equal(body.position + new Vector3(1, 0, 0), walker.position);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void LaserSight_ARabbitStopsShootingWhenItsLaserLeavesTheDeer()
+    {
+        StartCity();
+        var spot = new GameObject("Spot").transform;
+        spot.position = D.DHitboxScript.transform.position + new Vector3(0, 0, 10);
+        EnemyManager.Instance.EnemySpawn(spot, EnemyType.Rabbit, 1);
+        Engine.Frame();
+        var sight = Object.FindObjectsOfType<LaserSight>().Last();
+        // The laser meets the deer's hit box: the rabbit fires.
+        int shots = ProjectileManager.projectileCounter;
+        Physics.RayHit = ray => DeerHitbox;
+        Engine.Seconds(1f);
+        Assert.True(sight.IsHit);
+        Assert.True(ProjectileManager.projectileCounter > shots);
+        // The deer steps behind a wall: the laser meets the wall, and no more shots come.
+        var wall = new GameObject("Wall", typeof(BoxCollider));
+        wall.transform.position = spot.position + new Vector3(0, 0, -2);
+        Physics.RayHit = ray => wall.GetComponent<BoxCollider>();
+        Engine.Frame();
+        Assert.False(sight.IsHit);
+        shots = ProjectileManager.projectileCounter;
+        Engine.Seconds(2f);
+        Assert.Equal(shots, ProjectileManager.projectileCounter);
         Assert.Empty(Engine.Exceptions);
     }
 

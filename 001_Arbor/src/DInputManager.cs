@@ -300,14 +300,13 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     //ゲームの終わりなので、リスタートボタンだけ監視
     private bool Check_GameFinished()
     {
-        // Always returns false, so after the game finishes deer input keeps running; only the
-        // restart press is added.
+        // Once the game has finished this returns true, so only the restart press is read.
         if (IsGameFinished &&
             InputUtility.GetButtonDown("Menu"))
         {
             SceneChanger.Reload();
         }
-        return false;
+        return IsGameFinished;
     }
 
     //鹿の操作

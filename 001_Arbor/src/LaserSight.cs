@@ -69,9 +69,8 @@ public class LaserSight : UpdateFromEx
         if (Physics.Raycast(ray, out Hit, maxDistance,mask))
         {
             hitPointSphere.transform.position = Hit.point;
-            // IsHit is set true only when the hit object carries a DHitbox; a hit on anything else
-            // keeps the previous frame's value.
-            if (Hit.transform.GetComponent<DHitbox>()) IsHit = true;
+            // IsHit is true only when the hit object carries a DHitbox.
+            IsHit = Hit.transform.GetComponent<DHitbox>();
         }
         else
         {

@@ -43,9 +43,8 @@ public class MoveenWarp : UpdateFromEx
         // ムービーンが離れたらすっ飛ばす
         if (Vector3.Distance(target.position, this.transform.position) > warpStartDistance)
         {
-            // The tween runs toward the target, but the next line places the object at target plus
-            // offset straight away.
-            this.transform.DOMove(target.position, warpTime);
+            // The object is placed at target plus offset straight away, and the tween holds it there.
+            this.transform.DOMove(target.position + buffer, warpTime);
             this.transform.position = target.transform.position + buffer;
         }
     }

@@ -76,6 +76,11 @@ public class RayController : UpdateFromEx
                     {
                         TargetMark.enabled = true;
                     }
+                    else
+                    {
+                        TargetMark.enabled = false;
+                    }
+                    marks.MarkChange(TargetMark, marks.Mark_CanStuck);
 
                     var image = RectTransformUtility.WorldToScreenPoint(Camera.main, raycastDraw.Hit.point);
                     // It moves part of the way each frame: speed 10 at 60 fps covers about 0.17 of

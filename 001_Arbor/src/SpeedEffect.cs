@@ -58,9 +58,9 @@ public class SpeedEffect : UpdateFromEx
     }
     public override void UpdateMe()
     {
-        // latestPos updates only every posCheckInterval, so the gap grows over up to about 0.1 s
-        // while still being divided by a single frame's deltaTime.
-        speed = (dHitBoxTransform.position - latestPos) / Time.unscaledDeltaTime;
+        // latestPos updates only every posCheckInterval, so the gap is divided by the time since
+        // that refresh.
+        speed = (dHitBoxTransform.position - latestPos) / (posCheckInterval - posCheckTime + Time.unscaledDeltaTime);
 
         posCheckTime -= Time.unscaledDeltaTime;
         if(posCheckTime <= 0)

@@ -64,7 +64,7 @@ public static partial class SceneTable
         Object.Instantiate(DressingPrefab, root).name = "Random Dressing";
 
         // Followers: a shadow under the deer, a statue watching it, a drone and a marker on it,
-        // the ground under it, a moveen walker kept near its body, a rail locked on x = 0.
+        // the ground under it, a moveen walker kept 1 m beside its body, a rail locked on x = 0.
         var followers = Build.Object("Followers", root).transform;
         Build.Add<FollowX>(Build.Object("Shadow", followers), "t", Deer.transform);
         Build.Object("Statue Head", followers, typeof(LookAtDeer));
@@ -73,7 +73,9 @@ public static partial class SceneTable
         Build.Add<TransformUpdater>(Build.Object("Marker", followers), "target", hitbox);
         Build.Object("UnderGround", followers, typeof(UnderGround));
         var moveen = Build.Object("Moveen Body", followers);
-        Build.Add<MoveenWarp>(Build.Object("Moveen", moveen.transform), "target", moveen.transform);
+        var walker = Build.Object("Moveen", moveen.transform);
+        walker.transform.localPosition = new Vector3(1, 0, 0);
+        Build.Add<MoveenWarp>(walker, "target", moveen.transform);
         Build.Object("Rail", followers, typeof(LockAxis), typeof(BodyFix), typeof(TransformLocker));
         var area = Build.Object("DevelopingArea", followers);
         area.transform.localScale = new Vector3(20, 1, 20);
