@@ -108,9 +108,8 @@ public class TimeManager : UpdateFromEx
     {
         get
         {
-            // This is a percentage of the first day only, and it goes past 100 once counter passes
-            // 86400.
-            return instance.counter / 86400f * 100f;
+            // A percentage of the current day, so it starts again from 0 after midnight.
+            return instance.counter % 86400f / 86400f * 100f;
         }
     }
 
