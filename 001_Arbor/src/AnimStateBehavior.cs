@@ -26,6 +26,6 @@ public class AnimStateBehavior : StateMachineBehaviour
         ExitEvents.Invoke();
         // Every state this behaviour is attached to reports get-up finished on exit, whatever the
         // state is, so attach it only to states whose exit means the deer is back on its feet.
-        SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.GetUpFinished();
+        DeeeerManager.Instance.HeadControllerScript.GetUpFinished();
     }
 }

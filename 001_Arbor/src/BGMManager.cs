@@ -41,7 +41,7 @@ public class BGMManager : SingletonMonoBehaviour<BGMManager>
     {
         get
         {
-            if (!SingletonMonoBehaviour<ScriptableObjectManager>.Instance || ScriptableObjectManager.EffectData == null) return emptyBGM;
+            if (!ScriptableObjectManager.Instance || ScriptableObjectManager.EffectData == null) return emptyBGM;
             return ScriptableObjectManager.EffectData.BGM;
         }
     }

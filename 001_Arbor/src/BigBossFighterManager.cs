@@ -109,7 +109,7 @@ public class BigBossFighterManager : SingletonMonoBehaviour<BigBossFighterManage
         choiceButton.SetActive(false);
         // Once the player has attacked, the boss keeps attacking on its own timer, even after a
         // reload.
-        isPlayerAttacked = SingletonMonoBehaviour<SaveDataManager>.Instance.Load<bool>(SaveKeyUtility.BigBoss_IsPlayerAttacked, false); ;
+        isPlayerAttacked = SaveDataManager.Instance.Load<bool>(SaveKeyUtility.BigBoss_IsPlayerAttacked, false); ;
     }
 
 
@@ -354,7 +354,7 @@ public class BigBossFighterManager : SingletonMonoBehaviour<BigBossFighterManage
         if (!isPlayerAttacked)
         {
             isPlayerAttacked = true;
-            SingletonMonoBehaviour<SaveDataManager>.Instance.Save<bool>(SaveKeyUtility.BigBoss_IsPlayerAttacked, true);
+            SaveDataManager.Instance.Save<bool>(SaveKeyUtility.BigBoss_IsPlayerAttacked, true);
         }
         StartCoroutine(_EnemyReaction(correct));
     }
@@ -489,7 +489,7 @@ public class BigBossFighterManager : SingletonMonoBehaviour<BigBossFighterManage
             // and only when achievement flag 3 is set.
             float _time = 65;//無理やりにかえる
             if (currentTimeline.time - _time >= 0) return;
-            if (!SingletonMonoBehaviour<SteamAchievements>.Instance.AchievementFlag[3])
+            if (!SteamAchievements.Instance.AchievementFlag[3])
             {
                 return;
             }

@@ -120,7 +120,7 @@ public class BossDog : UpdateFromEx {
 		wayCube.transform.parent = parent;
 		BossHPManager.DisplayHealthBar(100, EnemyController.enemyType);
 		// Registers the boss with the enemy count. This runs once per spawn.
-		SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyCount++;
+		EnemyManager.Instance.EnemyCount++;
 		switch_L.IsEnabled = false;
 		switch_R.IsEnabled = false;
 		arrowParticle.SetActive(false);
@@ -352,7 +352,7 @@ public class BossDog : UpdateFromEx {
 		ragdollTransform.gameObject.SetActive(true);
 		// The ragdoll is moved under the dead-bodies parent so it stays in the scene independently
 		// of the boss.
-		ragdollTransform.parent = SingletonMonoBehaviour<SpawnParentManager>.Instance.DiedBodies;
+		ragdollTransform.parent = SpawnParentManager.Instance.DiedBodies;
 		if (BothArmBroken) {
 			SetState("Dead");
 			BGMManager.PlayBGM(DisasterLevel.E);

@@ -12,7 +12,7 @@ public class BossDogGate : MonoBehaviour
     {
 
         // The sitting dog is shown only once ReachedLV_A is saved as true.
-        DogSetActive(SingletonMonoBehaviour<SaveDataManager>.Instance.Load<bool>(SaveKeyUtility.ReachedLV_A, false));
+        DogSetActive(SaveDataManager.Instance.Load<bool>(SaveKeyUtility.ReachedLV_A, false));
     }
 
     public void DogSetActive(bool active)
@@ -28,12 +28,12 @@ public class BossDogGate : MonoBehaviour
 
         print("BossDogGate");
 
-        if(!SingletonMonoBehaviour<SaveDataManager>.Instance.Load<bool>(SaveKeyUtility.ReachedLV_A, false))
+        if(!SaveDataManager.Instance.Load<bool>(SaveKeyUtility.ReachedLV_A, false))
         {
             // Skipping while the notice is showing keeps a second timer from hiding it early.
-            if (!SingletonSerializedMonoBehaviour<UIManager>.Instance.CautionZone_Dog.IsActive)
+            if (!UIManager.Instance.CautionZone_Dog.IsActive)
             {
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.CautionZone_Dog.SetActive(true);
+                UIManager.Instance.CautionZone_Dog.SetActive(true);
                 StartCoroutine(WaitAndDisactive());
             }
             return;
@@ -42,13 +42,13 @@ public class BossDogGate : MonoBehaviour
         // Cleared first so the cutscene and level change run only once; later touches return
         // early.
         active = false;
-        SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.PlayTimeline(PlayableType.BossDog);
-        SingletonMonoBehaviour<ThrillManager>.Instance.SetDisasterLVOnly(DisasterLevel.A);
+        CityTimelineManager.Instance.PlayTimeline(PlayableType.BossDog);
+        ThrillManager.Instance.SetDisasterLVOnly(DisasterLevel.A);
         DogSetActive(false);
     }
     IEnumerator WaitAndDisactive()
     {
         yield return new WaitForSeconds(2f);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CautionZone_Dog.SetActive(false);
+        UIManager.Instance.CautionZone_Dog.SetActive(false);
     }
 }

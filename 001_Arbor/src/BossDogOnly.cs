@@ -13,7 +13,7 @@ public class BossDogOnly: MonoBehaviour {
 	[SerializeField] GameObject ragdollPrefab = default; 
 	// Start is called before the first frame update
 	void Start() {
-		transform.parent = SingletonMonoBehaviour<SpawnParentManager>.Instance.Enemies;
+		transform.parent = SpawnParentManager.Instance.Enemies;
 		StartCoroutine(Setup());
 		if (!BGMManager.IsNormalBGM_DLC()) {
 			endBGM.Play();

@@ -72,7 +72,7 @@ public class CameraShake : UpdateFromEx
         {
             lastCameraDistance = cameraDistance;
             remainUITime = UITime;
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.CamDistanceButton.SetActive(true);
+            UIManager.Instance.CamDistanceButton.SetActive(true);
             CinemachineBrainChanger.EnableCinemachineBrain();
         }
         else
@@ -83,7 +83,7 @@ public class CameraShake : UpdateFromEx
                 // The large value stops the hide call from repeating each frame until the distance
                 // changes again.
                 remainUITime = 100;
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.CamDistanceButton.SetActive(false);
+                UIManager.Instance.CamDistanceButton.SetActive(false);
             }
         }
     }

@@ -35,13 +35,13 @@ public class CharacterCustomController : MonoBehaviour
         if (IsYou)
         {
             // Without a YouManager instance, no look is applied to the player.
-            if (SingletonMonoBehaviour<YouManager>.Instance)
+            if (YouManager.Instance)
             {
                 // IsFemale must be assigned first because CurrentCharacter picks the body from it.
-                IsFemale = SingletonMonoBehaviour<YouManager>.Instance.IsFemale;
+                IsFemale = YouManager.Instance.IsFemale;
                 if (IsFemale) CurrentCharacter.ResetSkin();
-                if (SingletonMonoBehaviour<YouManager>.Instance.YouSetup != null)
-                    CurrentCharacter.SetCharacterSetup(SingletonMonoBehaviour<YouManager>.Instance.YouSetup);
+                if (YouManager.Instance.YouSetup != null)
+                    CurrentCharacter.SetCharacterSetup(YouManager.Instance.YouSetup);
                 else CurrentCharacter.ResetAll();
             }
         }

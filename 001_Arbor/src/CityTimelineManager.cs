@@ -105,7 +105,7 @@ public class CityTimelineManager : SingletonSerializedMonoBehaviour<CityTimeline
         // 宇宙の最後は、実績（Stop）を持っていないとスキップできない
         PlayableDirector spaceEnd;
         if (Timelines.TryGetValue(PlayableType.SpaceEnd, out spaceEnd) && spaceEnd == currentTimeline
-            && SingletonMonoBehaviour<SpaceManager>.Instance && SingletonMonoBehaviour<SpaceManager>.Instance.CantSkip)
+            && SpaceManager.Instance && SpaceManager.Instance.CantSkip)
         {
             return;
         }

@@ -16,18 +16,18 @@ public class ControllerDropDown : SerializedMonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        if (SingletonMonoBehaviour<ControllerManager>.Instance)
+        if (ControllerManager.Instance)
         {
-            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerDropDowns.Add(this);
-            ChangeCTRL(SingletonMonoBehaviour<ControllerManager>.Instance.CurrentCTRL);
+            ControllerManager.Instance.ControllerDropDowns.Add(this);
+            ChangeCTRL(ControllerManager.Instance.CurrentCTRL);
         }
     }
 
     private void OnDisable()
     {
-        if (SingletonMonoBehaviour<ControllerManager>.Instance)
+        if (ControllerManager.Instance)
         {
-            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerDropDowns.Remove(this);
+            ControllerManager.Instance.ControllerDropDowns.Remove(this);
         }
     }
 
@@ -36,7 +36,7 @@ public class ControllerDropDown : SerializedMonoBehaviour
     /// </summary>
     public void Change(int index)
     {
-        SingletonMonoBehaviour<ControllerManager>.Instance.ChangeCTRL((CTRLType)index);
+        ControllerManager.Instance.ChangeCTRL((CTRLType)index);
     }
 
     public void ChangeCTRL(CTRLType ctrl)

@@ -11,18 +11,18 @@ public class ControllerTypeUGUI : MonoBehaviour {
     {
         // Registers so the manager can push changes, and sets the right hints immediately on
         // enable.
-        if (SingletonMonoBehaviour<ControllerManager>.Instance)
+        if (ControllerManager.Instance)
         {
-            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerTypeUGUIs.Add(this);
-            ChangeCTRL(SingletonMonoBehaviour<ControllerManager>.Instance.CurrentCTRL);
+            ControllerManager.Instance.ControllerTypeUGUIs.Add(this);
+            ChangeCTRL(ControllerManager.Instance.CurrentCTRL);
         }
     }
 
     private void OnDisable()
     {
-        if (SingletonMonoBehaviour<ControllerManager>.Instance)
+        if (ControllerManager.Instance)
         {
-            SingletonMonoBehaviour<ControllerManager>.Instance.ControllerTypeUGUIs.Remove(this);
+            ControllerManager.Instance.ControllerTypeUGUIs.Remove(this);
         }
     }
 

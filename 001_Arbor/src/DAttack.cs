@@ -70,7 +70,7 @@ public class DAttack : UpdateFromEx
 
     private void Start()
     {
-        d = SingletonMonoBehaviour<DeeeerManager>.Instance;
+        d = DeeeerManager.Instance;
         neckR_original = neck.transform.localEulerAngles;
         RayCTRL = d.HeadControllerScript.RayCTRL;
         EffectDataScriptable _data = ScriptableObjectManager.EffectData;

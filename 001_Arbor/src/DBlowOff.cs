@@ -40,7 +40,7 @@ public class DBlowOff : UpdateFromEx
         {
             if(_state == DSTATE.Normal)
             {
-                SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.ActivateRagDoll(false);
+                DeeeerManager.Instance.HeadControllerScript.ActivateRagDoll(false);
             }
             StartCoroutine(WaitAndBlowOff(hitPos));
         }
@@ -57,7 +57,7 @@ public class DBlowOff : UpdateFromEx
         // Y is set to 1 after normalising, so the launch always points at least 45 degrees upward
         // and its length exceeds 1.
         direction.y = 1;
-        Rigidbody _rig = SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerPuppetPelvisRigidbody;
+        Rigidbody _rig = DeeeerManager.Instance.DeeeerPuppetPelvisRigidbody;
         float _power = ScriptableObjectManager.Constant.FORCE_LARGE;
         DamageManager.BlowOff(_rig, direction, _power);
     }

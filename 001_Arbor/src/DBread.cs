@@ -63,8 +63,8 @@ public class DBread : UpdateFromExSerialized
         }
 
         BreadChange(true);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.ZoneButton.SetActive(false);
-        SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.PlayTimeline(PlayableType.Bread);
+        UIManager.Instance.ZoneButton.SetActive(false);
+        CityTimelineManager.Instance.PlayTimeline(PlayableType.Bread);
         return true;
     }
 
@@ -75,8 +75,8 @@ public class DBread : UpdateFromExSerialized
             // Reparenting and IK targets must be set before the skin change and the equipment move
             // so they follow the state that is current now.
             SetCurrentState();
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DMeshScript.SkinChange_ByType(SkinType.Bread);
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DEquipCheckerScript.ChangeEquipPosition_ByState(DeeeerManager.CurrentSTATEValue);
+            DeeeerManager.Instance.DMeshScript.SkinChange_ByType(SkinType.Bread);
+            DeeeerManager.Instance.DEquipCheckerScript.ChangeEquipPosition_ByState(DeeeerManager.CurrentSTATEValue);
         }
 
         foreach (BreadInfo _info in BreadInfos)

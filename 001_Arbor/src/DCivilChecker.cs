@@ -41,13 +41,13 @@ public class DCivilChecker : RaycastDraw
                 return;
             }
         }
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CivilPanel.gameObject.SetActive(true);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CivilButtonsPanel            .SetActive(true);
+        UIManager.Instance.CivilPanel.gameObject.SetActive(true);
+        UIManager.Instance.CivilButtonsPanel            .SetActive(true);
         // ウィンドウ表示
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CivilPanel.position = RectTransformUtility.WorldToScreenPoint(Camera.main, currentEnemyCivil.transform.position);
+        UIManager.Instance.CivilPanel.position = RectTransformUtility.WorldToScreenPoint(Camera.main, currentEnemyCivil.transform.position);
         // テキストの切り換え
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CivilDeerifyTexts[0].SetActive(!currentEnemyCivil.EnemyControllerScript.EnemyAgentController.IsFriend);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CivilDeerifyTexts[1].SetActive( currentEnemyCivil.EnemyControllerScript.EnemyAgentController.IsFriend);
+        UIManager.Instance.CivilDeerifyTexts[0].SetActive(!currentEnemyCivil.EnemyControllerScript.EnemyAgentController.IsFriend);
+        UIManager.Instance.CivilDeerifyTexts[1].SetActive( currentEnemyCivil.EnemyControllerScript.EnemyAgentController.IsFriend);
         // These keys match InputCheck_Deer, so one press drives both every friend and the civilian
         // in view.
         InputCheck_Enemy();
@@ -56,21 +56,21 @@ public class DCivilChecker : RaycastDraw
     {
         currentEnemyCivil = null;
         enemyController   = null;
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CivilPanel.gameObject.SetActive(false);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.CivilButtonsPanel            .SetActive(false);
+        UIManager.Instance.CivilPanel.gameObject.SetActive(false);
+        UIManager.Instance.CivilButtonsPanel            .SetActive(false);
     }
     void InputCheck_Deer()
     {
         // 挨拶
         if (InputUtility.GetKeyDown(KeyCode.LeftArrow))
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DHumanScript.Greet();
+            DeeeerManager.Instance.DHumanScript.Greet();
             FriendsModeChange(AgentMode.Deefy);
         }
         // ダンス
         if (InputUtility.GetKeyDown(KeyCode.RightArrow))
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DHumanScript.Dance();
+            DeeeerManager.Instance.DHumanScript.Dance();
             FriendsModeChange(AgentMode.Dance);
         }
     }

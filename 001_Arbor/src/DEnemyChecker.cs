@@ -16,11 +16,11 @@ public class DEnemyChecker : UpdateFromEx
     {
         base.OnEnable();
         lastEnemyInTime = Time.time;
-        if (SingletonMonoBehaviour<BGMManager>.Instance)
+        if (BGMManager.Instance)
         {
             // The subscription is only made if the manager already exists, so if it appears later
             // this checker misses music change events.
-            SingletonMonoBehaviour<BGMManager>.Instance.BGMChanged += BGMChanged;
+            BGMManager.Instance.BGMChanged += BGMChanged;
         }
     }
 
@@ -28,9 +28,9 @@ public class DEnemyChecker : UpdateFromEx
     {
         base.OnDisable();
 
-        if (SingletonMonoBehaviour<BGMManager>.Instance)
+        if (BGMManager.Instance)
         {
-            SingletonMonoBehaviour<BGMManager>.Instance.BGMChanged -= BGMChanged;
+            BGMManager.Instance.BGMChanged -= BGMChanged;
         }
     }
 
@@ -44,7 +44,7 @@ public class DEnemyChecker : UpdateFromEx
     public override void UpdateMe()
     {
         // At disaster level A the music is never faded.
-        if (SingletonMonoBehaviour<ThrillManager>.Instance.CurrentDisasterLV == DisasterLevel.A)
+        if (ThrillManager.Instance.CurrentDisasterLV == DisasterLevel.A)
         {
             return;
         }
@@ -53,7 +53,7 @@ public class DEnemyChecker : UpdateFromEx
         if (RemainTime <= 0 && canFadeBGM)
         {
             canFadeBGM = false;
-            SingletonMonoBehaviour<BGMManager>.Instance.ChangeBGMVolume_Silent();
+            BGMManager.Instance.ChangeBGMVolume_Silent();
         }
     }
 
@@ -76,6 +76,6 @@ public class DEnemyChecker : UpdateFromEx
     {
         lastEnemyInTime = Time.time;
         canFadeBGM = true;
-        SingletonMonoBehaviour<BGMManager>.Instance.ChangeBGMVolume_Original();
+        BGMManager.Instance.ChangeBGMVolume_Original();
     }
 }

@@ -105,8 +105,8 @@ public class DEquipChecker : UpdateFromExSerialized
     public override void UpdateMe()
     {
         // Button visibility is polled every frame from the current pickup and state.
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.EquipButton.SetActive(CanEquip());
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.UnequipButton.SetActive(CanUnquip());
+        UIManager.Instance.EquipButton.SetActive(CanEquip());
+        UIManager.Instance.UnequipButton.SetActive(CanUnquip());
 
         lookAt.Active = isLooking;
         lookAt_Tiger.Active = isLooking;
@@ -142,7 +142,7 @@ public class DEquipChecker : UpdateFromExSerialized
     private void EquipParentSetup()
     {
         // Equipment is hidden while riding a vehicle.
-        bool _active = !SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.DVehicleCheckerScript.IsRiding;
+        bool _active = !DeeeerManager.Instance.DRiderScript.DVehicleCheckerScript.IsRiding;
         EquipParent.gameObject.SetActive(_active);
         EquipParent_Spine.gameObject.SetActive(_active);
 
@@ -188,7 +188,7 @@ public class DEquipChecker : UpdateFromExSerialized
     public bool GetButtonDown_Mount()
     {
         pressedTime = 0;
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.UnequipTimer.fillAmount = 0f;
+        UIManager.Instance.UnequipTimer.fillAmount = 0f;
         // The press tries to equip right away; holding the same button is what unequips.
         return CanEquip() && Equip();
     }
@@ -197,7 +197,7 @@ public class DEquipChecker : UpdateFromExSerialized
     {
         pressedTime += Time.deltaTime;
         float _x = pressedTime / unequipTime;
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.UnequipTimer.fillAmount = _x;
+        UIManager.Instance.UnequipTimer.fillAmount = _x;
         // Holding for unequipTime (1 s) removes one item and restarts the count, so a long hold
         // keeps removing items one per second.
         if (_x >= 1)
@@ -210,7 +210,7 @@ public class DEquipChecker : UpdateFromExSerialized
     public void GetButtonUp_Mount()
     {
         pressedTime = 0f;
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.UnequipTimer.fillAmount = 0f;
+        UIManager.Instance.UnequipTimer.fillAmount = 0f;
     }
 
     public bool GetButtonDown_Attack()
@@ -349,10 +349,10 @@ public class DEquipChecker : UpdateFromExSerialized
             return;
         }
         //DesertEagleが最初に装備された時、鹿の場合のみ、タイムラインを再生する
-        if (eType == DEquipType.DesertEagle && SingletonMonoBehaviour<DeeeerManager>.Instance && DeeeerManager.CurrentSkin == SkinType.Deer && !SingletonMonoBehaviour<SaveDataManager>.Instance.Load(SaveKeyUtility.GunTimelinePlayed, false))
+        if (eType == DEquipType.DesertEagle && DeeeerManager.Instance && DeeeerManager.CurrentSkin == SkinType.Deer && !SaveDataManager.Instance.Load(SaveKeyUtility.GunTimelinePlayed, false))
         {
-            SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.PlayTimeline(PlayableType.Gun);
-            SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
+            CityTimelineManager.Instance.PlayTimeline(PlayableType.Gun);
+            SaveDataManager.Instance.Save(SaveKeyUtility.GunTimelinePlayed, true);
         }
     }
 

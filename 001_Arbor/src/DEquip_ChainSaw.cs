@@ -11,16 +11,16 @@ public class DEquip_ChainSaw : DEquip_Gun
     public override void OnEquip()
     {
         base.OnEquip();
-        if(SingletonMonoBehaviour<DLCParent>.Instance)
-            SingletonMonoBehaviour<DLCParent>.Instance.TornadeActive(true);
+        if(DLCParent.Instance)
+            DLCParent.Instance.TornadeActive(true);
     }
 
     public override void OnUnequip()
     {
         base.OnUnequip();
 
-        if(SingletonMonoBehaviour<DLCParent>.Instance)
-            SingletonMonoBehaviour<DLCParent>.Instance.TornadeActive(false);
+        if(DLCParent.Instance)
+            DLCParent.Instance.TornadeActive(false);
 
     }
 

@@ -39,16 +39,16 @@ public class DEquip_FlightUnit : DEquipment
 
     public override void OnUnequip()
     {
-        if (SingletonSerializedMonoBehaviour<UIManager>.Instance)
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.FlightUnitButton.SetActive(false);
+        if (UIManager.Instance)
+            UIManager.Instance.FlightUnitButton.SetActive(false);
 
         base.OnUnequip();
     }
 
     public override void OnDisable()
     {
-        if (SingletonSerializedMonoBehaviour<UIManager>.Instance)
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.FlightUnitButton.SetActive(false);
+        if (UIManager.Instance)
+            UIManager.Instance.FlightUnitButton.SetActive(false);
         base.OnDisable();
     }
 
@@ -78,7 +78,7 @@ public class DEquip_FlightUnit : DEquipment
         bool active = (dSTATE == DSTATE.Animal || dSTATE == DSTATE.Human);
 
         // Button only shown in Animal or Human state.
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.FlightUnitButton.SetActive(active);
+        UIManager.Instance.FlightUnitButton.SetActive(active);
 
         switch (dSTATE)
         {

@@ -14,15 +14,15 @@ public class DEquip_MiniGun : DEquip_Gun
 
     public override void OnEquip()
     {
-        if(SingletonMonoBehaviour<DLCParent>.Instance)
-            SingletonMonoBehaviour<DLCParent>.Instance.DolphinAcitve(true);
+        if(DLCParent.Instance)
+            DLCParent.Instance.DolphinAcitve(true);
         base.OnEquip();
     }
 
     public override void OnUnequip()
     {
-        if(SingletonMonoBehaviour<DLCParent>.Instance)
-            SingletonMonoBehaviour<DLCParent>.Instance.DolphinAcitve(false);
+        if(DLCParent.Instance)
+            DLCParent.Instance.DolphinAcitve(false);
         base.OnUnequip();
     }
 

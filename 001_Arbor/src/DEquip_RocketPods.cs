@@ -97,7 +97,7 @@ public class DEquip_RocketPods : DEquip_Gun
     {
         TargetDictionary = new Dictionary<RectTransform, Collider>();
 
-        foreach (RectTransform item in SingletonSerializedMonoBehaviour<UIManager>.Instance.MissileTargetParent)
+        foreach (RectTransform item in UIManager.Instance.MissileTargetParent)
         {
             TargetDictionary.Add(item, null);
         }

@@ -13,9 +13,9 @@ public class DEquip_Sushi : DEquip_Gun
     public override void OnEquip()
     {
         sushiBody.SetActive(true);
-        if(SingletonSerializedMonoBehaviour<UIManager>.Instance)
+        if(UIManager.Instance)
         {
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.SushiExplodeButton.SetActive(true);
+            UIManager.Instance.SushiExplodeButton.SetActive(true);
         }
         base.OnEquip();
     }
@@ -23,18 +23,18 @@ public class DEquip_Sushi : DEquip_Gun
     public override void OnUnequip()
     {
         sushiBody.SetActive(false);
-        if (SingletonSerializedMonoBehaviour<UIManager>.Instance)
+        if (UIManager.Instance)
         {
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.SushiExplodeButton.SetActive(false);
+            UIManager.Instance.SushiExplodeButton.SetActive(false);
         }
         base.OnUnequip();
     }
 
     public override void OnDisable()
     {
-        if (SingletonSerializedMonoBehaviour<UIManager>.Instance)
+        if (UIManager.Instance)
         {
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.SushiExplodeButton.SetActive(false);
+            UIManager.Instance.SushiExplodeButton.SetActive(false);
         }
         base.OnDisable();
     }
@@ -54,7 +54,7 @@ public class DEquip_Sushi : DEquip_Gun
 
         // The explode button is shown only while in Normal state; the UIManager instance is not
         // null-checked here.
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.SushiExplodeButton.SetActive(isExplodeActive);
+        UIManager.Instance.SushiExplodeButton.SetActive(isExplodeActive);
 
         if (isExplodeActive)
         {

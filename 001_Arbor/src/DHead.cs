@@ -19,7 +19,7 @@ public class DHead : UpdateFromEx
 
     void Start()
     {
-        puppet = SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerPuppet;
+        puppet = DeeeerManager.Instance.DeeeerPuppet;
         // The shared puppet starts kinematic, so it follows the animation and not physics.
         puppet.mode = PuppetMaster.Mode.Kinematic;
     }

@@ -67,11 +67,11 @@ public class DHitbox : UpdateFromEx
 
         if (DeeeerManager.CurrentSkin == SkinType.You)
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DStatusScript.KillDeer();
+            DeeeerManager.Instance.DStatusScript.KillDeer();
             return true;
         }
 
-        SingletonMonoBehaviour<DeeeerManager>.Instance.DStatusScript.ChangeHP(-damage);
+        DeeeerManager.Instance.DStatusScript.ChangeHP(-damage);
         // Any hit within invincibleTime after this one is ignored.
         BeInvincible();
         if (activateRagdoll)
@@ -131,7 +131,7 @@ public class DHitbox : UpdateFromEx
 
         if(DeeeerManager.StateEquals(DSTATE.Normal))
         {
-            var anim = SingletonMonoBehaviour<DeeeerManager>.Instance.Animator_Normal;
+            var anim = DeeeerManager.Instance.Animator_Normal;
 
             anim.SetInteger("IDInt", AngleToIndex(angle));
             anim.SetTrigger("Damaged");

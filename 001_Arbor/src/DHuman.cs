@@ -131,13 +131,13 @@ public class DHuman : UpdateFromEx
             return;
         }
 
-        var grabType = SingletonMonoBehaviour<DeeeerManager>.Instance.DGrabCheckerScript.CurrentGrabType;
+        var grabType = DeeeerManager.Instance.DGrabCheckerScript.CurrentGrabType;
 
         switch (grabType)
         {
             case GrabType.Other:
                 // Bare-hand attack sets a bool, not a trigger, and has no cooldown.
-                SingletonMonoBehaviour<DeeeerManager>.Instance.Animator_Human.SetBool("IsAttacking",true);
+                DeeeerManager.Instance.Animator_Human.SetBool("IsAttacking",true);
                 break;
 
             case GrabType.Katana:
@@ -180,7 +180,7 @@ public class DHuman : UpdateFromEx
             return false;
         }
 
-        SingletonMonoBehaviour<DeeeerManager>.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Human);
+        DeeeerManager.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Human);
         IsPlayingAnim = true;
 
         return true;

@@ -43,12 +43,12 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
             });
 
 
-        d = SingletonMonoBehaviour<DeeeerManager>.Instance;
+        d = DeeeerManager.Instance;
 
         //メニューボタン押していたら隠して起動時に表示しないようにする
-        if (SingletonMonoBehaviour<SaveDataManager>.Instance.Load(SaveKeyUtility.MenuOpened, false))
+        if (SaveDataManager.Instance.Load(SaveKeyUtility.MenuOpened, false))
         {
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.MenuGuid.SetActive(false);
+            UIManager.Instance.MenuGuid.SetActive(false);
         }
     }
 
@@ -169,7 +169,7 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     {
         // Dead is tested by state or by HP at or below 0, so restart works even before the state
         // change lands.
-        if (DeeeerManager.CurrentSTATEValue == DSTATE.Dead || SingletonMonoBehaviour<DeeeerManager>.Instance.DStatusScript.DeerHP <= 0)
+        if (DeeeerManager.CurrentSTATEValue == DSTATE.Dead || DeeeerManager.Instance.DStatusScript.DeerHP <= 0)
         {
             if (InputUtility.GetButtonDown("Menu"))
             {
@@ -188,26 +188,26 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
             return false;
         }
 
-        if (!SingletonMonoBehaviour<MenuManager>.Instance || !InputUtility.GetButtonDown("Menu"))
+        if (!MenuManager.Instance || !InputUtility.GetButtonDown("Menu"))
         {
             return false;
         }
 
         if (MenuManager.IsOpen)
         {
-            SingletonMonoBehaviour<MenuManager>.Instance.DoMenu(false);
+            MenuManager.Instance.DoMenu(false);
         }
         else
         {
             // The guide hides on the first menu open and the save stops Start from showing it in
             // later sessions.
-            if (SingletonSerializedMonoBehaviour<UIManager>.Instance.MenuGuid.IsActive)
+            if (UIManager.Instance.MenuGuid.IsActive)
             {
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.MenuGuid.SetActive(false);
+                UIManager.Instance.MenuGuid.SetActive(false);
                 //メニューボタンをおしたことを記憶
-                SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.MenuOpened, true);
+                SaveDataManager.Instance.Save(SaveKeyUtility.MenuOpened, true);
             }
-            SingletonMonoBehaviour<MenuManager>.Instance.DoMenu(true);
+            MenuManager.Instance.DoMenu(true);
         }
         return true;
     }
@@ -218,7 +218,7 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
         if (EnemyEditorManager.IsOpen &&
             InputUtility.GetButtonDown_Cancel())
         {
-            SingletonMonoBehaviour<EnemyEditorManager>.Instance.ChangeSettings(false);
+            EnemyEditorManager.Instance.ChangeSettings(false);
             return true;
         }
         return false;
@@ -230,18 +230,18 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
 
         // While settings are open this always returns true, swallowing all later input even on
         // frames with no button press.
-        if (SingletonSerializedMonoBehaviour<SettingsGUIManager>.Instance)
+        if (SettingsGUIManager.Instance)
         {
             if (SettingsGUIManager.IsOpen)
             {
                 if (InputUtility.GetButtonDown("Menu"))
                 {
-                    SingletonSerializedMonoBehaviour<SettingsGUIManager>.Instance.DoSettings(false);
+                    SettingsGUIManager.Instance.DoSettings(false);
                     return true;
                 }
                 else if (InputUtility.GetButtonDown_Cancel())
                 {
-                    SingletonSerializedMonoBehaviour<SettingsGUIManager>.Instance.ChangeSettings(false);
+                    SettingsGUIManager.Instance.ChangeSettings(false);
                     return true;
                 }
             }
@@ -254,10 +254,10 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     //アチーブメント開いた時にメニューボタンで閉じれるようする
     private bool Check_Achievements()
     {
-        if (SingletonMonoBehaviour<SteamAchievements>.Instance &&
+        if (SteamAchievements.Instance &&
             SteamAchievements.IsOpen && InputUtility.GetButtonDown("Menu"))
         {
-            SingletonMonoBehaviour<SteamAchievements>.Instance.DoAchievements(false);
+            SteamAchievements.Instance.DoAchievements(false);
             return true;
         }
         // Returns true while achievements are open, so the menu and deer checks below are skipped.
@@ -267,17 +267,17 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     //カットシーンでスキップする
     private bool Check_Timeline()
     {
-        if (!SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance)
+        if (!CityTimelineManager.Instance)
         {
             return false;
         }
 
         //ダログタイム中はメニューボタンでスキップ
-        if (SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.IsTimelinePlaying())
+        if (CityTimelineManager.Instance.IsTimelinePlaying())
         {
             if (InputUtility.GetButtonDown("Menu"))
             {
-                SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.SkipTimeline();
+                CityTimelineManager.Instance.SkipTimeline();
             }
             return true;
         }
@@ -288,7 +288,7 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     //ゾーン（社長室とか）のロード
     private bool Check_Zone()
     {
-        if (!SingletonMonoBehaviour<ZoneManager>.Instance)
+        if (!ZoneManager.Instance)
         {
             return false;
         }
@@ -323,7 +323,7 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
             }
             if (d.DRiderScript.GetButtonDown_Mount())
             {
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.HaveButton.SetActive(false);
+                UIManager.Instance.HaveButton.SetActive(false);
                 return true;
             }
         }
@@ -450,7 +450,7 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
 
         // Timed form: starts the rumble, then a delayed call stops it after time seconds; a newer
         // call replaces the older stop timer.
-        if (!SingletonMonoBehaviour<DInputManager>.Instance)
+        if (!DInputManager.Instance)
         {
             return;
         }
@@ -461,11 +461,11 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
         }
 
         Vibrate(leftIntensity, rightIntensity);
-        if (SingletonMonoBehaviour<DInputManager>.Instance.tween != null)
+        if (DInputManager.Instance.tween != null)
         {
-            SingletonMonoBehaviour<DInputManager>.Instance.tween.Kill();
+            DInputManager.Instance.tween.Kill();
         }
-        SingletonMonoBehaviour<DInputManager>.Instance.tween = DOVirtual.DelayedCall(time, () => Vibrate(0, 0));
+        DInputManager.Instance.tween = DOVirtual.DelayedCall(time, () => Vibrate(0, 0));
     }
 
     //シェイク
@@ -485,12 +485,12 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     public static void InputStopMoment()
     {
         // Named for one frame but blocks input for 0.1 s of real time, unaffected by timeScale.
-        if (!SingletonMonoBehaviour<DInputManager>.Instance)
+        if (!DInputManager.Instance)
         {
             return;
         }
 
-        SingletonMonoBehaviour<DInputManager>.Instance.InputStopOneFrame();
+        DInputManager.Instance.InputStopOneFrame();
     }
 
     private void InputStopOneFrame()
@@ -502,7 +502,7 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     {
         // Skipped if input is already disabled, so overlapping calls cannot re-enable input that
         // some other code turned off.
-        if (!SingletonMonoBehaviour<DeeeerManager>.Instance || !IsEnableInput)
+        if (!DeeeerManager.Instance || !IsEnableInput)
         {
             yield break;
         }

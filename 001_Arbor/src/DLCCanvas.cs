@@ -47,12 +47,12 @@ public class DLCCanvas : UpdateFromExSerialized
         SetStoreMessage();
         // Without a DeeeerManager the component disables itself, so UpdateMe never dereferences
         // the null checker.
-        if (!SingletonMonoBehaviour<DeeeerManager>.Instance)
+        if (!DeeeerManager.Instance)
         {
             enabled = false;
             return;
         }
-        dEquipChecker = SingletonMonoBehaviour<DeeeerManager>.Instance.DEquipCheckerScript;
+        dEquipChecker = DeeeerManager.Instance.DEquipCheckerScript;
 
         foreach (var t in EquipTexts)
         {

@@ -25,7 +25,7 @@ public class DLCParent : SingletonMonoBehaviour<DLCParent> {
     DolphinAcitve(false);
     TornadeActive(false, false);
 
-    bool unlocked = SingletonMonoBehaviour<DLCManager>.Instance.IsDLCUnlocked(1);
+    bool unlocked = DLCManager.Instance.IsDLCUnlocked(1);
     if (unlocked == false) {
       //DLC未購入時はおすすめ画面表示(プレイ不可)
       //DLC購入時は船が行ったり来たりしコンテンツを開放する。
@@ -46,9 +46,9 @@ public class DLCParent : SingletonMonoBehaviour<DLCParent> {
   public static void UnlockCheck() {
     // Returns when no instance exists or it has been destroyed, so this can be called from scenes
     // without a DLCParent.
-    if (SingletonMonoBehaviour<DLCParent>.Instance == false) return;
+    if (DLCParent.Instance == false) return;
 
-    foreach (var item in SingletonMonoBehaviour<DLCParent>.Instance.SecretBoxes) {
+    foreach (var item in DLCParent.Instance.SecretBoxes) {
       item.UnlockCheck();
     }
   }

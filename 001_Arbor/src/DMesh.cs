@@ -59,7 +59,7 @@ public class DMesh : UpdateFromEx
             // assignment, even when the value is unchanged.
             _CurrentSkinType = value;
             skinChanged.Invoke(value);
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.BeDeerButton.SetActive(value != SkinType.Deer);
+            UIManager.Instance.BeDeerButton.SetActive(value != SkinType.Deer);
         } 
     }
 
@@ -85,7 +85,7 @@ public class DMesh : UpdateFromEx
             Antlers[1].gameObject.SetActive(true);
         }
 
-        d = SingletonMonoBehaviour<DeeeerManager>.Instance;
+        d = DeeeerManager.Instance;
     }
 
     //鹿の角が赤く光るメッシュの表示/非表示

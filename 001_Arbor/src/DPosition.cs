@@ -75,12 +75,12 @@ public class DPosition : UpdateFromEx
     private void Start()
     {
         //コンストラクタ的な何か
-        head = SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript;
+        head = DeeeerManager.Instance.HeadControllerScript;
         r_Character = head.GetComponent<Rigidbody>();
-        r_Human = SingletonMonoBehaviour<DeeeerManager>.Instance.DHumanScript.GetComponent<Rigidbody>();
-        t_Rider = SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.transform;
+        r_Human = DeeeerManager.Instance.DHumanScript.GetComponent<Rigidbody>();
+        t_Rider = DeeeerManager.Instance.DRiderScript.transform;
 
         r_Character.position = head.transform.position;
-        r_Human.position = SingletonMonoBehaviour<DeeeerManager>.Instance.DHumanScript.transform.position;
+        r_Human.position = DeeeerManager.Instance.DHumanScript.transform.position;
     }
 }

@@ -23,8 +23,8 @@ public class DRider : UpdateFromEx
 
     private void Start()
     {
-        characterRigidbody = SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.transform;
-        riderRigidbody = SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.transform;
+        characterRigidbody = DeeeerManager.Instance.HeadControllerScript.transform;
+        riderRigidbody = DeeeerManager.Instance.DRiderScript.transform;
     }
 
     public override void UpdateMe()
@@ -45,8 +45,8 @@ public class DRider : UpdateFromEx
     private void Update_UI()
     {
         bool haveMountTarget = DVehicleCheckerScript.CanRide() || Rider3rdPersonScript.CanMount;
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.RideButton.SetActive(haveMountTarget);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.GetOffButton.SetActive(CanDismount);
+        UIManager.Instance.RideButton.SetActive(haveMountTarget);
+        UIManager.Instance.GetOffButton.SetActive(CanDismount);
     }
 
     //Mount

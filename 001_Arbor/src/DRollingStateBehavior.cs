@@ -7,6 +7,6 @@ public class DRollingStateBehavior : StateMachineBehaviour
     public override void OnStateEnter(Animator animator, AnimatorStateInfo animatorStateInfo, int layerIndex)
     {
         // Fires on each entry into the roll animation state.
-        SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.BeInvincible();
+        DeeeerManager.Instance.DHitboxScript.BeInvincible();
     }
 }

@@ -21,7 +21,7 @@ public class DStatus : UpdateFromEx
 
     private void Start()
     {
-        hpBar = SingletonSerializedMonoBehaviour<UIManager>.Instance.HPBar;
+        hpBar = UIManager.Instance.HPBar;
         hpBarOriginalScale = hpBar.transform.localScale;
     }
 
@@ -76,17 +76,17 @@ public class DStatus : UpdateFromEx
     public void DeerDie()
     {
         print("DeerDie");
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.DiedPanel.gameObject.SetActive(true);
+        UIManager.Instance.DiedPanel.gameObject.SetActive(true);
 
         DeerHP = 0;
 
         // The forced dismount goes through the normal mount button path.
-        if (SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.CanDismount)
+        if (DeeeerManager.Instance.DRiderScript.CanDismount)
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.GetButtonDown_Mount();
+            DeeeerManager.Instance.DRiderScript.GetButtonDown_Mount();
         }
 
-        SingletonMonoBehaviour<DeeeerManager>.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Dead);
+        DeeeerManager.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Dead);
         StartCoroutine(WaitAndBlowOff());
     }
 

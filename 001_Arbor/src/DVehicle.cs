@@ -53,12 +53,12 @@ public class DVehicle : UpdateFromEx
         {
             // The dragon only exists once the space save flag is set. The false default keeps it
             // hidden on a fresh save.
-            var isEnd = SingletonMonoBehaviour<SaveDataManager>.Instance.Load(SaveKeyUtility.ReachedSpace, false);
+            var isEnd = SaveDataManager.Instance.Load(SaveKeyUtility.ReachedSpace, false);
             gameObject.SetActive(isEnd);
 
             var look = gameObject.GetComponent<LookAt>();
             look.Active = true;
-            look.Target = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+            look.Target = DeeeerManager.Instance.DHitboxScript.transform;
         }
         else if (vehicleType == VehicleType.Zebra)
         {
@@ -89,14 +89,14 @@ public class DVehicle : UpdateFromEx
     {
         isRiding = true;
         // The camera distance depends on the vehicle type, not on this instance.
-        SingletonMonoBehaviour<DeeeerManager>.Instance.CamTargetCTRL.ChangeCamZ(SingletonSerializedMonoBehaviour<VehicleManager>.Instance.VehicleCamZ(vehicleType));
+        DeeeerManager.Instance.CamTargetCTRL.ChangeCamZ(VehicleManager.Instance.VehicleCamZ(vehicleType));
         if (dHitColliderSpecial)
         {
             dHitColliderSpecial.IsActive = true;
         }
         if (dHitBoxTransform)
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.SetHitBoxPoint(dHitBoxTransform);
+            DeeeerManager.Instance.DHitboxScript.SetHitBoxPoint(dHitBoxTransform);
         }
         if (enemyHitBox)
         {
@@ -106,28 +106,28 @@ public class DVehicle : UpdateFromEx
         switch (vehicleType)
         {
             case VehicleType.Dragon:
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.DragonFlyButton.SetActive(true);
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.UpDownButton.SetActive(true);
+                UIManager.Instance.DragonFlyButton.SetActive(true);
+                UIManager.Instance.UpDownButton.SetActive(true);
                 var look = gameObject.GetComponent<LookAt>();
                 if (!look)
                 {
                     break;
                 }
                 look.Active = true;
-                look.Target = SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.target_long.transform;
+                look.Target = DeeeerManager.Instance.HeadControllerScript.target_long.transform;
                 break;
             case VehicleType.Cow:
                 SteamAchievements.Unlock(ACHVType.God_Disguised_as_a_Cow);
                 break;
             case VehicleType.Robo:
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.TargetRobo.SetActive(true);
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.RoboButton.SetActive(true);
+                UIManager.Instance.TargetRobo.SetActive(true);
+                UIManager.Instance.RoboButton.SetActive(true);
                 SteamAchievements.Unlock(ACHVType.Kept_You_Waiting);
                 break;
             case VehicleType.Ship:
-                if(SingletonMonoBehaviour<DLCParent>.Instance)
+                if(DLCParent.Instance)
                 {
-                    SingletonMonoBehaviour<DLCParent>.Instance.Ship.RideOn(transform);
+                    DLCParent.Instance.Ship.RideOn(transform);
                 }
                 break;
             default:
@@ -148,9 +148,9 @@ public class DVehicle : UpdateFromEx
             enemyHitBox.gameObject.SetActive(true);
         }
         // These buttons are hidden for every vehicle type, including ones that never showed them.
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.JumpButton.SetActive(false);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.UpDownButton.SetActive(false);
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.DragonFlyButton.SetActive(false);
+        UIManager.Instance.JumpButton.SetActive(false);
+        UIManager.Instance.UpDownButton.SetActive(false);
+        UIManager.Instance.DragonFlyButton.SetActive(false);
         switch (vehicleType)
         {
             // Types without special handling return here. Nothing after the switch would run
@@ -166,7 +166,7 @@ public class DVehicle : UpdateFromEx
                 look.Active = false;
                 // The LookAt is switched off, and its target goes back to the head controller
                 // instead of the long-range target set in RideOn.
-                look.Target = SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.transform;
+                look.Target = DeeeerManager.Instance.HeadControllerScript.transform;
                 break;
             case VehicleType.Zebra:
                 if (!zebraSkin)
@@ -176,13 +176,13 @@ public class DVehicle : UpdateFromEx
                 zebraSkin.SpeedChange_Normal();
                 break;
             case VehicleType.Robo:
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.TargetRobo.SetActive(false);
-                SingletonSerializedMonoBehaviour<UIManager>.Instance.RoboButton.SetActive(false);
+                UIManager.Instance.TargetRobo.SetActive(false);
+                UIManager.Instance.RoboButton.SetActive(false);
                 break;
             case VehicleType.Ship:
-                if(SingletonMonoBehaviour<DLCParent>.Instance)
+                if(DLCParent.Instance)
                 {
-                    SingletonMonoBehaviour<DLCParent>.Instance.Ship.RideOff();
+                    DLCParent.Instance.Ship.RideOff();
                 }
                     break;
         }

@@ -45,7 +45,7 @@ public class DVehicleChecker : UpdateFromEx
         }
         // The skin is reset before the VehicleChanger lookup, so it happens even when no changer
         // is found.
-        SingletonMonoBehaviour<DeeeerManager>.Instance.DMeshScript.SkinReset(true);
+        DeeeerManager.Instance.DMeshScript.SkinReset(true);
         var ontTmpVC = currentRideTriggerObj.GetComponentInParent<VehicleChanger>();
         if (ontTmpVC)
         {
@@ -61,8 +61,8 @@ public class DVehicleChecker : UpdateFromEx
         // to remount.
         currentRideTriggerObj = null;
         lastVehicleChanger = vc;
-        SingletonMonoBehaviour<DeeeerManager>.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Ride);
-        SingletonMonoBehaviour<DeeeerManager>.Instance.DMeshScript.AllMeshObjectHide();
+        DeeeerManager.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Ride);
+        DeeeerManager.Instance.DMeshScript.AllMeshObjectHide();
         vc.Ride();
     }
 
@@ -73,7 +73,7 @@ public class DVehicleChecker : UpdateFromEx
             print("GetOff 1");
             lastVehicleChanger.GetOff();
             lastVehicleChanger = null;
-            SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.DisactivateRagDoll();
+            DeeeerManager.Instance.HeadControllerScript.DisactivateRagDoll();
             return true;
         }
         return false;

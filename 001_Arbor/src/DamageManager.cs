@@ -50,7 +50,7 @@ public static class DamageManager
 
         EffectManager.EffectPlay(atInfo.effectType, hitPosition);
 
-        SingletonMonoBehaviour<DeeeerManager>.Instance.CameraShakeScript.Shake();
+        DeeeerManager.Instance.CameraShakeScript.Shake();
 
         return true;
     }
@@ -58,7 +58,7 @@ public static class DamageManager
     public static bool DamageFromDeer(Transform target, float damage, float damageInterval, bool activateRagdoll)
     {
         // Max power overrides every attack with a flat 1,000,000 damage.
-        if (SingletonMonoBehaviour<DeeeerManager>.Instance.IsMaxPower)
+        if (DeeeerManager.Instance.IsMaxPower)
         {
             damage = 1000000f;
         }
@@ -134,7 +134,7 @@ public static class DamageManager
 
     public static void BlowOff(Vector3 dir, float force)
     {
-        BlowOff(SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerPuppetPelvisRigidbody, dir, force);
+        BlowOff(DeeeerManager.Instance.DeeeerPuppetPelvisRigidbody, dir, force);
     }
 
     public static void BlowOff(Rigidbody rig, Vector3 dir, float force)
@@ -152,7 +152,7 @@ public static class DamageManager
     public static bool DamageFromEnemy(Collider collider, EnemyAttack eAttack, Vector3 from)
     {
         // ダメージなし状態はダメージを受けない
-        if (SingletonMonoBehaviour<DeeeerManager>.Instance.IsNoDamage) return false;
+        if (DeeeerManager.Instance.IsNoDamage) return false;
 
         var hitbox = collider.transform.GetComponent<DHitbox>();
 

@@ -19,11 +19,11 @@ public class DeadCollider : MonoBehaviour
 
         if(EraManager.CurrentEra == EraType.Space)
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DStatusScript.KillDeer();
+            DeeeerManager.Instance.DStatusScript.KillDeer();
         }
         else
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.SetPosition_Air();
+            DeeeerManager.Instance.SetPosition_Air();
         }
 
     }

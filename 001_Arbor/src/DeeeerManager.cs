@@ -40,9 +40,9 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     {
         get
         {
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+            if (DeeeerManager.Instance)
             {
-                return SingletonMonoBehaviour<DeeeerManager>.Instance.CurrentSTATE.Value;
+                return DeeeerManager.Instance.CurrentSTATE.Value;
             }
             return DSTATE.Normal;
         }
@@ -55,17 +55,17 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     {
         get
         {
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+            if (DeeeerManager.Instance)
             {
-                return SingletonMonoBehaviour<DeeeerManager>.Instance.DMeshScript.CurrentSkinType;
+                return DeeeerManager.Instance.DMeshScript.CurrentSkinType;
             }
             return SkinType.Deer;
         }
         set
         {
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+            if (DeeeerManager.Instance)
             {
-                SingletonMonoBehaviour<DeeeerManager>.Instance.DMeshScript.CurrentSkinType = value;
+                DeeeerManager.Instance.DMeshScript.CurrentSkinType = value;
             }
         }
     }
@@ -75,11 +75,11 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     /// </summary>
     public static void InPauseCollider(bool active)
     {
-        if (!SingletonMonoBehaviour<DeeeerManager>.Instance)
+        if (!DeeeerManager.Instance)
         {
             return;
         }
-        SingletonMonoBehaviour<DeeeerManager>.Instance.inPauseCollider.enabled = active;
+        DeeeerManager.Instance.inPauseCollider.enabled = active;
     }
 
     [SerializeField]
@@ -157,9 +157,9 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
         get
         {
             var pos = Vector3.zero;
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+            if (DeeeerManager.Instance)
             {
-                pos = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform.position;
+                pos = DeeeerManager.Instance.DHitboxScript.transform.position;
             }
             return pos;
         }
@@ -249,7 +249,7 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     /// </summary>
     public void BecomeDeerFrom(DSTATE fromState)
     {
-        if (SingletonMonoBehaviour<DeeeerManager>.Instance.DHumanScript.IsPlayingAnim)
+        if (DeeeerManager.Instance.DHumanScript.IsPlayingAnim)
         {
             return;
         }
@@ -361,17 +361,17 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
             BGMManager.PlayInDead();
             PostProcessVolume_Dead.enabled = true;
 
-            if (SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance)
+            if (CityTimelineManager.Instance)
             {
-                SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.Dead();
+                CityTimelineManager.Instance.Dead();
             }
-            if (SingletonMonoBehaviour<SpaceManager>.Instance)
+            if (SpaceManager.Instance)
             {
-                SingletonMonoBehaviour<SpaceManager>.Instance.Dead();
+                SpaceManager.Instance.Dead();
             }
-            if (SingletonSerializedMonoBehaviour<BossDeerManager>.Instance)
+            if (BossDeerManager.Instance)
             {
-                SingletonSerializedMonoBehaviour<BossDeerManager>.Instance.Dead(); 
+                BossDeerManager.Instance.Dead(); 
             }
         }
 
@@ -384,16 +384,16 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     {
         // Plays a sound and fades in, then respawns at the Other zone.
         SoundManager.PlaySound(11, 1f, default(Vector3));
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.FadeIn.FadeInStart();
+        UIManager.Instance.FadeIn.FadeInStart();
         SetPosition(ZoneType.Other);
     }
 
     public void SetPosition(ZoneType zone)
     {
         // The player dismounts first, so the rider is not left on a vehicle at the old place.
-        if (SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.CanDismount)
+        if (DeeeerManager.Instance.DRiderScript.CanDismount)
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.GetButtonDown_Mount();
+            DeeeerManager.Instance.DRiderScript.GetButtonDown_Mount();
         }
 
         // A ragdoll is ended directly. Any other state goes back to deer, unless a human animation
@@ -409,8 +409,8 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
 
         // Mapping weight 0 stops the puppet's physics pose from being mapped onto the character
         // during the teleport.
-        SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerPuppet.mappingWeight = 0f;
-        SingletonMonoBehaviour<ZoneManager>.Instance.DeerPositionSet(zone);
+        DeeeerManager.Instance.DeeeerPuppet.mappingWeight = 0f;
+        ZoneManager.Instance.DeerPositionSet(zone);
         // The head controller is put back on the new root and loses its old speed, so it does not
         // keep falling or sliding.
         HeadControllerScript.transform.localPosition = Vector3.zero;
@@ -421,9 +421,9 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     }
     public void SetPosition_Air()
     {
-        if (SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.CanDismount)
+        if (DeeeerManager.Instance.DRiderScript.CanDismount)
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.GetButtonDown_Mount();
+            DeeeerManager.Instance.DRiderScript.GetButtonDown_Mount();
         }
 
         if (StateEquals(DSTATE.Ragdoll))
@@ -435,7 +435,7 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
             BecomeDeerFrom(CurrentSTATEValue);
         }
 
-        SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerPuppet.mappingWeight = 0f;
+        DeeeerManager.Instance.DeeeerPuppet.mappingWeight = 0f;
         // Puts the player 1000 units above the world origin, whatever the current spot is.
         transform.position = Vector3.up * 1000f;
         HeadControllerScript.transform.localPosition = Vector3.zero;

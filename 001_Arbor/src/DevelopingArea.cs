@@ -13,7 +13,7 @@ public class DevelopingArea : UpdateFromEx
     Transform dHitBox;
     void Start()
     {
-        dHitBox = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+        dHitBox = DeeeerManager.Instance.DHitboxScript.transform;
         // Radius is half the x scale, so this assumes a uniformly scaled round area.
         r       = transform.localScale.x / 2f;
         armY    = buttomArm.transform.position.y;

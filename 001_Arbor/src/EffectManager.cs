@@ -35,9 +35,9 @@ public class EffectManager : SingletonMonoBehaviour<EffectManager>
     {
         // Keeps the child count near 20 by destroying the oldest child before spawning; only one
         // is removed per call.
-        if(SingletonMonoBehaviour<EffectManager>.Instance.transform.childCount > SingletonMonoBehaviour<EffectManager>.Instance.maxEfxCount)
+        if(EffectManager.Instance.transform.childCount > EffectManager.Instance.maxEfxCount)
         {
-            Destroy(SingletonMonoBehaviour<EffectManager>.Instance.transform.GetChild(0).gameObject);
+            Destroy(EffectManager.Instance.transform.GetChild(0).gameObject);
         }
 
         var effect = ScriptableObjectManager.EffectData.EffectList[(int)effectType];
@@ -45,7 +45,7 @@ public class EffectManager : SingletonMonoBehaviour<EffectManager>
         if (effect!=null && effect.ParticleObject != null)
         {
             var prefab = effect.ParticleObject;
-            var obj = Instantiate(prefab, point, quaternion, SingletonMonoBehaviour<EffectManager>.Instance.transform);
+            var obj = Instantiate(prefab, point, quaternion, EffectManager.Instance.transform);
 
             var particle = obj.GetComponent<ParticleSystem>();
             if(particle)

@@ -240,9 +240,9 @@ public class EnemyController : UpdateFromEx
 			}
 			Voice_Damaged();
 			// Only hits above 10 raw damage trigger the space voice.
-			if ((bool)SingletonMonoBehaviour<SpaceManager>.Instance && damage > 10f)
+			if ((bool)SpaceManager.Instance && damage > 10f)
 			{
-				SingletonMonoBehaviour<SpaceManager>.Instance.YouDamagedVoicePlay();
+				SpaceManager.Instance.YouDamagedVoicePlay();
 			}
 			// Bosses and the future deer outside space show their own HP display instead of the
 			// floating bar.
@@ -308,7 +308,7 @@ public class EnemyController : UpdateFromEx
 		}
 		if (enemy.IsPolice)
 		{
-			SingletonMonoBehaviour<DeeeerManager>.Instance.DEnemyChecker.EnemyIn();
+			DeeeerManager.Instance.DEnemyChecker.EnemyIn();
 		}
 		return true;
 	}
@@ -344,25 +344,25 @@ public class EnemyController : UpdateFromEx
 		{
 			if (enemyType == EnemyType.You_Sheep)
 			{
-				SingletonMonoBehaviour<SpaceManager>.Instance.YouDamagedVoicePlay();
+				SpaceManager.Instance.YouDamagedVoicePlay();
 			}
 			else
 			{
-				SingletonMonoBehaviour<SpaceManager>.Instance.YouDieVoicePlay();
+				SpaceManager.Instance.YouDieVoicePlay();
 			}
 			SpawnRagdoll();
 			return;
 		}
-		SingletonSerializedMonoBehaviour<EnemyManager>.Instance.DiePoliceCheck(enemyType);
+		EnemyManager.Instance.DiePoliceCheck(enemyType);
 		if (enemyType == EnemyType.DLC_Dolphin)
 		{
-			SingletonSerializedMonoBehaviour<EnemyManager>.Instance.DieDLCCheck();
+			EnemyManager.Instance.DieDLCCheck();
 		}
 		// DLC animals and bosses give no thrill; others add durability plus 0.3, so durability 1
 		// adds 1.3.
 		if (!IsDLCAnimal() && thrillUp && !isBoss)
 		{
-			SingletonMonoBehaviour<ThrillManager>.Instance.AddThrill(Durability + 0.3f);
+			ThrillManager.Instance.AddThrill(Durability + 0.3f);
 		}
 		if (isBoss)
 		{
@@ -390,12 +390,12 @@ public class EnemyController : UpdateFromEx
 			CarCheck();
 			if (enemyType == EnemyType.Koala_Big)
 			{
-				SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.DLCUnlock_Koala, value: true);
+				SaveDataManager.Instance.Save(SaveKeyUtility.DLCUnlock_Koala, value: true);
 				DLCParent.UnlockCheck();
 			}
 			else if (enemyType == EnemyType.Koala_Big_Future)
 			{
-				SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.DLCUnlock_Koala_Holo, value: true);
+				SaveDataManager.Instance.Save(SaveKeyUtility.DLCUnlock_Koala_Holo, value: true);
 				DLCParent.UnlockCheck();
 			}
 		}
@@ -423,7 +423,7 @@ public class EnemyController : UpdateFromEx
 	/// </summary>
 	private bool DragonCheck()
 	{
-		if (SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.Rider3rdPersonScript.IsRidingDragon && (enemyType == EnemyType.Cow_Big || enemyType == EnemyType.Cow_Big_Future))
+		if (DeeeerManager.Instance.DRiderScript.Rider3rdPersonScript.IsRidingDragon && (enemyType == EnemyType.Cow_Big || enemyType == EnemyType.Cow_Big_Future))
 		{
 			Effect effect = ScriptableObjectManager.EffectData.EffectList[22];
 			if (effect != null && effect.ParticleObject != null)
@@ -453,7 +453,7 @@ public class EnemyController : UpdateFromEx
 		if ((bool)enemy.DeadRagdoll)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(enemy.DeadRagdoll, HPBarAndRagdollPosition.position, HPBarAndRagdollPosition.rotation);
-			SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyDied(gameObject.transform);
+			EnemyManager.Instance.EnemyDied(gameObject.transform);
 			DestroyThis();
 		}
 	}

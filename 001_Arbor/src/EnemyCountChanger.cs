@@ -45,7 +45,7 @@ public class EnemyCountChanger : MonoBehaviour
 			num = ScriptableObjectManager.EnemyData.EnemySpawnList_Future[(int)disasterLevel].EnemySpawnCount(enemyType);
 		}
 		// A saved editor value for this level and animal overrides the table default.
-		num = SingletonMonoBehaviour<EnemyEditorManager>.Instance.Count(num, disasterLevel, enemyType);
+		num = EnemyEditorManager.Instance.Count(num, disasterLevel, enemyType);
 		SetValueText(num);
 	}
 
@@ -87,7 +87,7 @@ public class EnemyCountChanger : MonoBehaviour
 		}
 		// Writing the clamped value back shows the player the corrected count.
 		inputField.text = result.ToString();
-		SingletonMonoBehaviour<EnemyEditorManager>.Instance.ValueChanged(disasterLevel, enemyType, result);
+		EnemyEditorManager.Instance.ValueChanged(disasterLevel, enemyType, result);
 	}
 
 	public void SelectInputField()

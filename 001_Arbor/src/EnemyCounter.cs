@@ -15,6 +15,6 @@ public class EnemyCounter : UpdateFromEx
     public override void UpdateMe()
     {
         // Rebuilt on every update, so a change in the count shows on the next frame.
-        TEXT.text = "ENEMY:" + SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyCount;
+        TEXT.text = "ENEMY:" + EnemyManager.Instance.EnemyCount;
     }
 }

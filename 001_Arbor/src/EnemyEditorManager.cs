@@ -34,7 +34,7 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 			if (_EnemyCountDictionary == null)
 			{
 				print("EnemyCountDictionary初期化");
-				_EnemyCountDictionary = SingletonMonoBehaviour<SaveDataManager>.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int>());
+				_EnemyCountDictionary = SaveDataManager.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int>());
 				if (_EnemyCountDictionary == null)
 				{
 					print("null ");
@@ -52,7 +52,7 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 		{
 			_EnemyCountDictionary = value;
 			print("セーブ");
-			SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.EnemyCountDictionary, _EnemyCountDictionary);
+			SaveDataManager.Instance.Save(SaveKeyUtility.EnemyCountDictionary, _EnemyCountDictionary);
 		}
 	}
 
@@ -64,11 +64,11 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 	{
 		get
 		{
-			if ((bool)SingletonMonoBehaviour<EnemyEditorManager>.Instance)
+			if ((bool)EnemyEditorManager.Instance)
 			{
-				if (!SingletonMonoBehaviour<EnemyEditorManager>.Instance.EnemyEditorMenuGroup.IsOpen)
+				if (!EnemyEditorManager.Instance.EnemyEditorMenuGroup.IsOpen)
 				{
-					return SingletonMonoBehaviour<EnemyEditorManager>.Instance.EnemyEditorContentsGroup.IsOpen;
+					return EnemyEditorManager.Instance.EnemyEditorContentsGroup.IsOpen;
 				}
 				return true;
 			}
@@ -167,7 +167,7 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 	public void ReloadData()
 	{
 		// Reads straight from save and bypasses the getter's null fallback.
-		_EnemyCountDictionary = SingletonMonoBehaviour<SaveDataManager>.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int>());
+		_EnemyCountDictionary = SaveDataManager.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int>());
 		if (enemyCountChangers == null)
 		{
 			enemyCountChangers = EnemyEditorContentsGroup.transform.GetComponentsInChildren<EnemyCountChanger>();

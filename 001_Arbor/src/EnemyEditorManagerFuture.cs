@@ -29,7 +29,7 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 				print("EnemyCountDictionary初期化");
 				// Uses the same save key as EnemyEditorManager, so both managers read and write
 				// one stored dictionary.
-				_EnemyCountDictionary = SingletonMonoBehaviour<SaveDataManager>.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int>());
+				_EnemyCountDictionary = SaveDataManager.Instance.Load(SaveKeyUtility.EnemyCountDictionary, new Dictionary<DisasterEnemyStruct, int>());
 				if (_EnemyCountDictionary == null)
 				{
 					print("null ");
@@ -46,7 +46,7 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 		{
 			_EnemyCountDictionary = value;
 			print("セーブ");
-			SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.EnemyCountDictionary, _EnemyCountDictionary);
+			SaveDataManager.Instance.Save(SaveKeyUtility.EnemyCountDictionary, _EnemyCountDictionary);
 		}
 	}
 
@@ -54,11 +54,11 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 	{
 		get
 		{
-			if ((bool)SingletonMonoBehaviour<EnemyEditorManagerFuture>.Instance)
+			if ((bool)EnemyEditorManagerFuture.Instance)
 			{
-				if (!SingletonMonoBehaviour<EnemyEditorManagerFuture>.Instance.EnemyEditorMenuGroup.IsOpen)
+				if (!EnemyEditorManagerFuture.Instance.EnemyEditorMenuGroup.IsOpen)
 				{
-					return SingletonMonoBehaviour<EnemyEditorManagerFuture>.Instance.EnemyEditorContentsGroup.IsOpen;
+					return EnemyEditorManagerFuture.Instance.EnemyEditorContentsGroup.IsOpen;
 				}
 				return true;
 			}

@@ -61,7 +61,7 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
         for (int i = 0; i < count; i++)
         {
             var go = Instantiate(enemyPrefab, spawnTransform.position, spawnTransform.rotation);
-            go.transform.parent = SingletonMonoBehaviour<SpawnParentManager>.Instance.Enemies;
+            go.transform.parent = SpawnParentManager.Instance.Enemies;
             
             EnemyCount++;
         }
@@ -104,7 +104,7 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
             int count = spawner.Count;
 
             // The editor manager may override the configured count per level and type.
-            count = SingletonMonoBehaviour<EnemyEditorManager>.Instance.Count(count, disasterLevel, eType);
+            count = EnemyEditorManager.Instance.Count(count, disasterLevel, eType);
             
             for (int i = 0; i < count; i++)
             {
@@ -114,7 +114,7 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
                 // empty spawn list would divide by zero here.
                 var spawnTransform = EnemySpawnPositionList[currentIndex % spawnPointCount];
                 var go = Instantiate(enemyPrefab, spawnTransform.position, spawnTransform.rotation);
-                go.transform.parent = SingletonMonoBehaviour<SpawnParentManager>.Instance.Enemies;
+                go.transform.parent = SpawnParentManager.Instance.Enemies;
                 
                 EnemyCount++;currentIndex++;
             }
@@ -132,13 +132,13 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
     {
         if (IsPolice(enemyType))
         {
-            SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyCount--;
-            if (SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyCount <= 0)
+            EnemyManager.Instance.EnemyCount--;
+            if (EnemyManager.Instance.EnemyCount <= 0)
             {
-                SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyCount = 0;
+                EnemyManager.Instance.EnemyCount = 0;
 
                 // Eがワールド警官で必ず呼ばれる前提
-                if (SingletonMonoBehaviour<ThrillManager>.Instance.CurrentDisasterLV != DisasterLevel.A)
+                if (ThrillManager.Instance.CurrentDisasterLV != DisasterLevel.A)
                 {
                     BGMManager.PlayBGM(DisasterLevel.E);
                 }
@@ -157,7 +157,7 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
         if(dolphinCount == 3)
         {
             ExtinctionAnimator_Dolphin.SetTrigger("Start");
-            SingletonMonoBehaviour<DLCParent>.Instance.DieDolphin();
+            DLCParent.Instance.DieDolphin();
         }
     }
 
@@ -165,7 +165,7 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
     {
 
         ExtinctionAnimator_Tornade.SetTrigger("Start");
-        SingletonMonoBehaviour<DLCParent>.Instance.DieTornade();
+        DLCParent.Instance.DieTornade();
     }
 
     string ExtinctTimeText()
@@ -183,7 +183,7 @@ public class EnemyManager : SingletonSerializedMonoBehaviour<EnemyManager>
     public void EnemyDied(Transform target)
     {
         // 子オブジェクトにしてみる
-        var diedParent = SingletonMonoBehaviour<SpawnParentManager>.Instance.DiedBodies;
+        var diedParent = SpawnParentManager.Instance.DiedBodies;
         target.parent = diedParent;
 
 

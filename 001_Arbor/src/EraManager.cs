@@ -24,14 +24,14 @@ public class EraManager : SingletonMonoBehaviour<EraManager>
     public static EraType CurrentEra
     {
         // Without an EraManager in the scene the era reads as Normal and writes are ignored.
-        get { return SingletonMonoBehaviour<EraManager>.Instance ? Instance._CurrentEra : EraType.Normal; }
-        set { if (SingletonMonoBehaviour<EraManager>.Instance) { Instance._CurrentEra = value; } }
+        get { return EraManager.Instance ? Instance._CurrentEra : EraType.Normal; }
+        set { if (EraManager.Instance) { Instance._CurrentEra = value; } }
     }
 
     public static bool IsTravering
     {
-        get { return SingletonMonoBehaviour<EraManager>.Instance ? Instance._IsTravering : false; }
-        set { if (SingletonMonoBehaviour<EraManager>.Instance) { Instance._IsTravering = value; } }
+        get { return EraManager.Instance ? Instance._IsTravering : false; }
+        set { if (EraManager.Instance) { Instance._IsTravering = value; } }
     }
 
     public void GoTo()
@@ -49,7 +49,7 @@ public class EraManager : SingletonMonoBehaviour<EraManager>
         // not change the era, so one call never triggers both.
         if (CurrentEra == EraType.Future)
         {
-            SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.CurrentZoneType, ZoneType.TimeTravel);
+            SaveDataManager.Instance.Save(SaveKeyUtility.CurrentZoneType, ZoneType.TimeTravel);
 
             GoTo(SceneName.City);
         }
@@ -83,14 +83,14 @@ public class EraManager : SingletonMonoBehaviour<EraManager>
     {
         TimeScaleManager.ToZero();
 
-        SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.TimeTraveled, true);
+        SaveDataManager.Instance.Save(SaveKeyUtility.TimeTraveled, true);
 
 
         animator.speed = 0f;
 
-        if (SingletonMonoBehaviour<DInputManager>.Instance)
+        if (DInputManager.Instance)
         {
-            SingletonMonoBehaviour<DInputManager>.Instance.IsEnableInput = false;
+            DInputManager.Instance.IsEnableInput = false;
         }
 
         UIManager.CanvasEnabled(false);

@@ -5,7 +5,7 @@ public class EraseData : MonoBehaviour
     {
         // The title scene loads last, after every store is cleared and settings are saved again.
         print("セーブデータ全部消す。");
-        SingletonMonoBehaviour<SaveDataManager>.Instance.DeleteFile();
+        SaveDataManager.Instance.DeleteFile();
         PlayerPrefs.DeleteAll();
         SteamAchievements             .DeleteData();
         YouManager                    .DeleteData();

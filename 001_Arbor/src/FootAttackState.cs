@@ -13,14 +13,14 @@ public class FootAttackState : StateMachineBehaviour
             if (DeeeerManager.CurrentSkin == SkinType.Tiger || 
                 DeeeerManager.CurrentSkin == SkinType.You)
             {
-                SingletonMonoBehaviour<DeeeerManager>.Instance.DAttackScript.EffectEventList[2].Invoke();
+                DeeeerManager.Instance.DAttackScript.EffectEventList[2].Invoke();
             }
-            else SingletonMonoBehaviour<DeeeerManager>.Instance.DAttackScript.EffectEventList[1].Invoke();
+            else DeeeerManager.Instance.DAttackScript.EffectEventList[1].Invoke();
         }
         // それ以外のエフェクト
         else
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.DAttackScript.EffectEventList[effectIndex].Invoke();
+            DeeeerManager.Instance.DAttackScript.EffectEventList[effectIndex].Invoke();
             // 熊限定で咆哮
             if (DeeeerManager.CurrentSkin == SkinType.Bear) { SoundManager.PlaySound(40); }
         }

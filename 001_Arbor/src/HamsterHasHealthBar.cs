@@ -47,9 +47,9 @@ public class HamsterHasHealthBar : ObjectHasHealthBar
         // The Rigidbody waits the same StopTime given to DoStop.
         StartCoroutine(AddRigidbody(StopTime));
         // The power-plant step is skipped when no PowerPlant instance exists in the scene.
-        if (SingletonMonoBehaviour<PowerPlant>.Instance)
+        if (PowerPlant.Instance)
         {
-            SingletonMonoBehaviour<PowerPlant>.Instance.OFF(Cables);
+            PowerPlant.Instance.OFF(Cables);
         }
     }
 

@@ -84,8 +84,8 @@ public class HeadController : UpdateFromEx
         malbersInput = GetComponent<MalbersAnimations.MalbersInput>();
         stepsManager = GetComponent<MalbersAnimations.StepsManager>();
 
-        pupMas = SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerPuppet;
-        puppetPelvisTransform = SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerPuppetPelvisRigidbody.transform;
+        pupMas = DeeeerManager.Instance.DeeeerPuppet;
+        puppetPelvisTransform = DeeeerManager.Instance.DeeeerPuppetPelvisRigidbody.transform;
     }
 
     private Rigidbody pevilsRig;
@@ -131,7 +131,7 @@ public class HeadController : UpdateFromEx
         if (!IsStuck)
         { //枝に奔る
             // No neck action while DeerIsBread is set, and only with a current ray target.
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance.DBreadScript.DeerIsBread)
+            if (DeeeerManager.Instance.DBreadScript.DeerIsBread)
                 return;
             if (this.RayCTRL.IsStickable())
                 AntlersStuck(RayCTRL.StickPosition(), RayCTRL.StickObj());
@@ -209,7 +209,7 @@ public class HeadController : UpdateFromEx
         // Enters ragdoll before the pelvis tweens, which drive the puppet pelvis directly.
         ActivateRagDoll(false);
 
-        var look = Quaternion.LookRotation(stuckPosi - SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerCamera.transform.position).eulerAngles + lookBuffer;
+        var look = Quaternion.LookRotation(stuckPosi - DeeeerManager.Instance.DeeeerCamera.transform.position).eulerAngles + lookBuffer;
         headSequence?.Kill(false);
         headSequence = DOTween.Sequence();
         headSequence.Append(puppetPelvisTransform.DORotate(look + backAnimBuffer, animSpeed_back).SetEase(headBackEase).OnComplete(() =>
@@ -298,8 +298,8 @@ public class HeadController : UpdateFromEx
         // With isDead true, the state and the get-up button are left unchanged.
         if (!isDead)
         {
-            SingletonMonoBehaviour<DeeeerManager>.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Ragdoll);
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.GetUpButton.SetActive(true);
+            DeeeerManager.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Ragdoll);
+            UIManager.Instance.GetUpButton.SetActive(true);
         }
         rig.useGravity = false;
         headTransform.localPosition = headPosi_original;
@@ -310,12 +310,12 @@ public class HeadController : UpdateFromEx
     public void DisactivateRagDoll()
     {
         pupMas.mappingWeight = ScriptableObjectManager.Constant.NormalMappingWeight;
-        SingletonMonoBehaviour<DeeeerManager>.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Normal);
+        DeeeerManager.Instance.CurrentSTATE.SetValueIfNotEqual(DSTATE.Normal);
         // The character is moved to the puppet pelvis before the puppet turns Alive, so the body
         // resumes where the ragdoll lay.
         ModifyCharacterPosition();
         pupMas.state = PuppetMaster.State.Alive;
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.GetUpButton.SetActive(false);
+        UIManager.Instance.GetUpButton.SetActive(false);
         GetUpFinished();
         GetComponent<Rigidbody>().velocity = Vector3.zero;
     }
@@ -351,7 +351,7 @@ public class HeadController : UpdateFromEx
 
     private void LookForward()
     {
-        var from = Quaternion.LookRotation(transform.position - SingletonMonoBehaviour<DeeeerManager>.Instance.DeeeerCamera.transform.position).eulerAngles;
+        var from = Quaternion.LookRotation(transform.position - DeeeerManager.Instance.DeeeerCamera.transform.position).eulerAngles;
         var rota = transform.eulerAngles;
         transform.DORotate(new Vector3(rota.x, from.y, rota.z), 0.4f);
     }

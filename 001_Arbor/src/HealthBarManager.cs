@@ -40,7 +40,7 @@ public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
             SingletonMonoBehaviour<Guirao.UltimateTextDamage.UltimateTextDamageManager>.Instance.Add(Guirao.UltimateTextDamage.NumberHelper.ToStringScientific(damage), target.transform);
         }
 
-        float  _displayTime = SingletonMonoBehaviour<HealthBarManager>.Instance.displayTime;
+        float  _displayTime = HealthBarManager.Instance.displayTime;
 
         // A dead target's bar lingers only 0.1 seconds.
         if (hp <= 0)
@@ -48,31 +48,31 @@ public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
             _displayTime = 0.1f;
         }
 
-        for (int i = 0; i < SingletonMonoBehaviour<HealthBarManager>.Instance.pool.Count; i++)
+        for (int i = 0; i < HealthBarManager.Instance.pool.Count; i++)
         {
-            if(SingletonMonoBehaviour<HealthBarManager>.Instance.currentDisplayTarget[i] == target && SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject.activeInHierarchy)
+            if(HealthBarManager.Instance.currentDisplayTarget[i] == target && HealthBarManager.Instance.pool[i].gameObject.activeInHierarchy)
             {
                 // Resetting the counter extends the running ReturnToPool coroutine; no new
                 // coroutine starts.
-                SingletonMonoBehaviour<HealthBarManager>.Instance.displayTimeCounter[i] = _displayTime;
-                SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].SetValueCurrent(hp);
+                HealthBarManager.Instance.displayTimeCounter[i] = _displayTime;
+                HealthBarManager.Instance.pool[i].SetValueCurrent(hp);
                 return;
             }
         }
 
-        for (int i = 0; i < SingletonMonoBehaviour<HealthBarManager>.Instance.pool.Count; i++)
+        for (int i = 0; i < HealthBarManager.Instance.pool.Count; i++)
         {
-            if (!SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject.activeInHierarchy)
+            if (!HealthBarManager.Instance.pool[i].gameObject.activeInHierarchy)
             {
-                var fo = SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].transform.GetComponent<EnergyBarFollowObject>();
+                var fo = HealthBarManager.Instance.pool[i].transform.GetComponent<EnergyBarFollowObject>();
 
-                SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject.SetActive(true);
+                HealthBarManager.Instance.pool[i].gameObject.SetActive(true);
 
                 fo.followObject = target;
-                SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].SetValueCurrent(hp);
+                HealthBarManager.Instance.pool[i].SetValueCurrent(hp);
 
-                SingletonMonoBehaviour<HealthBarManager>.Instance.StartCoroutine(SingletonMonoBehaviour<HealthBarManager>.Instance.ReturnToPool(SingletonMonoBehaviour<HealthBarManager>.Instance.pool[i].gameObject, _displayTime,i,isEnemy));
-                SingletonMonoBehaviour<HealthBarManager>.Instance.currentDisplayTarget[i] = target;
+                HealthBarManager.Instance.StartCoroutine(HealthBarManager.Instance.ReturnToPool(HealthBarManager.Instance.pool[i].gameObject, _displayTime,i,isEnemy));
+                HealthBarManager.Instance.currentDisplayTarget[i] = target;
                 return;
             }
         }
@@ -80,12 +80,12 @@ public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
         // With all bars busy, bar 0 is taken over; resetting its counter extends its running
         // ReturnToPool coroutine.
         Debug.Log("HealthBarのプールサイズが足りていません");
-        var followobj = SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].transform.GetComponent<EnergyBarFollowObject>();
-        SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].gameObject.SetActive(true);
+        var followobj = HealthBarManager.Instance.pool[0].transform.GetComponent<EnergyBarFollowObject>();
+        HealthBarManager.Instance.pool[0].gameObject.SetActive(true);
         followobj.followObject = target;
-        SingletonMonoBehaviour<HealthBarManager>.Instance.pool[0].SetValueCurrent(hp);
-        SingletonMonoBehaviour<HealthBarManager>.Instance.displayTimeCounter[0] = _displayTime;
-        SingletonMonoBehaviour<HealthBarManager>.Instance.currentDisplayTarget[0] = target;
+        HealthBarManager.Instance.pool[0].SetValueCurrent(hp);
+        HealthBarManager.Instance.displayTimeCounter[0] = _displayTime;
+        HealthBarManager.Instance.currentDisplayTarget[0] = target;
     }
 
     IEnumerator ReturnToPool(GameObject obj, float delay, int index, bool isEnemy)

@@ -15,7 +15,7 @@ public class Hospital : UpdateFromEx
         Cursor.lockState = CursorLockMode.Locked;
         PlayTimeline(ending);
         // Skipping is possible only once AchievementFlag[4] is set.
-        canSkip = SingletonMonoBehaviour<SteamAchievements>.Instance.AchievementFlag[4];
+        canSkip = SteamAchievements.Instance.AchievementFlag[4];
     }
     public override void UpdateMe()
     {

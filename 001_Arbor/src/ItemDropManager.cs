@@ -43,7 +43,7 @@ public class ItemDropManager : SingletonMonoBehaviour<ItemDropManager>
     {
         // The prefab comes from the player's equipment table, so every listed type must have an
         // entry there.
-        var prefab = SingletonMonoBehaviour<DeeeerManager>.Instance.DEquipCheckerScript.DEquipments[eType].Prefab;
+        var prefab = DeeeerManager.Instance.DEquipCheckerScript.DEquipments[eType].Prefab;
         Instantiate(prefab, pos, prefab.transform.rotation);
     }
 

@@ -43,7 +43,7 @@ public class KoalaBeam : UpdateFromEx
 
     public void BeamStart()
     {
-        target = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+        target = DeeeerManager.Instance.DHitboxScript.transform;
 
         if (!targetObj)
         {

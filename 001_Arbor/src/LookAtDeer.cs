@@ -10,7 +10,7 @@ public class LookAtDeer : LookAt
     {
         // With no Target set, it falls back to the DeeeerManager hitbox; the component turns
         // itself off if that is also missing.
-        if (!Target && SingletonMonoBehaviour<DeeeerManager>.Instance && SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript) Target = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+        if (!Target && DeeeerManager.Instance && DeeeerManager.Instance.DHitboxScript) Target = DeeeerManager.Instance.DHitboxScript.transform;
         if (!Target) this.enabled = false;
         base.Awake();
     }

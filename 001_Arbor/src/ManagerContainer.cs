@@ -13,15 +13,15 @@ public class ManagerContainer : SingletonMonoBehaviour<ManagerContainer>
 	void CheckBug()
 	{
 		// Save data must be initialised before the version key is written.
-		SingletonMonoBehaviour<SaveDataManager>.Instance.Initialize();
-		SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.VersionKey, SaveKeyUtility.Version);
+		SaveDataManager.Instance.Initialize();
+		SaveDataManager.Instance.Save(SaveKeyUtility.VersionKey, SaveKeyUtility.Version);
 
-		SingletonMonoBehaviour<DLCManager>.Instance.Initialize();
+		DLCManager.Instance.Initialize();
 	}
 
 	public void Start()
 	{
-		if (SingletonMonoBehaviour<ManagerContainer>.Instance == this)
+		if (ManagerContainer.Instance == this)
 		{
 			DontDestroyOnLoad(this.gameObject);
 			print("ManagerContainer Start");

@@ -11,7 +11,7 @@ public class MenuManager : SingletonMonoBehaviour<MenuManager>
     public static bool IsOpen
     {
         // Needs both this manager and UIManager; when this one is missing it reads as closed.
-        get { return SingletonMonoBehaviour<MenuManager>.Instance ? SingletonSerializedMonoBehaviour<UIManager>.Instance.MenuParent.IsOpen :  false; }
+        get { return MenuManager.Instance ? UIManager.Instance.MenuParent.IsOpen :  false; }
     }
 
     public void DoMenu()
@@ -22,17 +22,17 @@ public class MenuManager : SingletonMonoBehaviour<MenuManager>
     public void DoMenu(bool open)
     {
         // Opening the menu closes the enemy editor panel first so the two never show together.
-        if (open && SingletonMonoBehaviour<EnemyEditorManager>.Instance)
+        if (open && EnemyEditorManager.Instance)
         {
-            SingletonMonoBehaviour<EnemyEditorManager>.Instance.PanelClose();
+            EnemyEditorManager.Instance.PanelClose();
         }
 
-        if(SingletonMonoBehaviour<SpaceManager>.Instance)
+        if(SpaceManager.Instance)
         {
-            SingletonMonoBehaviour<SpaceManager>.Instance.DoMenu(open);
+            SpaceManager.Instance.DoMenu(open);
         }
 
-        SingletonSerializedMonoBehaviour<UIManager>.Instance.MenuParent.SetActive(open);
+        UIManager.Instance.MenuParent.SetActive(open);
 
         if (open)
         {

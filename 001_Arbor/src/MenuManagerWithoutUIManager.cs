@@ -6,7 +6,7 @@ public class MenuManagerWithoutUIManager : SingletonSerializedMonoBehaviour<Menu
 
     public static bool IsOpen
     {
-        get { return SingletonSerializedMonoBehaviour<MenuManagerWithoutUIManager>.Instance ? SingletonSerializedMonoBehaviour<MenuManagerWithoutUIManager>.Instance.MenuParent.IsOpen : false; }
+        get { return MenuManagerWithoutUIManager.Instance ? MenuManagerWithoutUIManager.Instance.MenuParent.IsOpen : false; }
     }
     
     public void DoMenu(bool open)

@@ -139,12 +139,12 @@ public class ObjectHasHealthBar : Exploder.Explodable
         EffectPlay();
 
         // Thrill rises by Durability plus 0.3, so Durability 1 adds 1.3.
-        SingletonMonoBehaviour<ThrillManager>.Instance.AddThrill(Durability + 0.3f);
+        ThrillManager.Instance.AddThrill(Durability + 0.3f);
 
         // アイテムドロップ
         if (Durability >= 1)
         {
-            SingletonMonoBehaviour<ItemDropManager>.Instance.DropItem_Random(HPDisplayObj.transform.position);
+            ItemDropManager.Instance.DropItem_Random(HPDisplayObj.transform.position);
         }
 
         // The option must be set before ExplodeObject so the cut faces use it.

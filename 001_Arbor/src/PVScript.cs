@@ -14,7 +14,7 @@ public class PVScript : MonoBehaviour
             videoPlayer.Stop();
 
             // ゾーンタイプをオープンワールドに戻す。
-            SingletonMonoBehaviour<SaveDataManager>.Instance.Save(SaveKeyUtility.CurrentZoneType, ZoneType.Other);
+            SaveDataManager.Instance.Save(SaveKeyUtility.CurrentZoneType, ZoneType.Other);
             SceneChanger.Load("City");
         }
     }

@@ -42,7 +42,7 @@ public class PosToShader : UpdateFromEx
         Transform target = positionTargetTransform;
 
         // While the hitbox is invincible, the damaged-state transform is sent instead.
-        if (SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.IsInvincible) target = positionTargetTransform_Damaged;
+        if (DeeeerManager.Instance.DHitboxScript.IsInvincible) target = positionTargetTransform_Damaged;
         foreach (var item in RendererList)
         {
             // Writes to the shared material, so every renderer using that material changes, in

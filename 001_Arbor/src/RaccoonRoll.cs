@@ -30,7 +30,7 @@ public class RaccoonRoll : MonoBehaviour {
         // the human children are shown.
         yield return new WaitForSeconds(1f);
 
-        SingletonMonoBehaviour<DeeeerManager>.Instance.DMeshScript.AllMeshObjectHide();
+        DeeeerManager.Instance.DMeshScript.AllMeshObjectHide();
         foreach (Transform t in humanTransform)
         {
             t.gameObject.SetActive(true);

@@ -41,7 +41,7 @@ public class RayController : UpdateFromEx
     {
         distance = Vector3.Distance(fromTra.position, toTra.position);
         distance_min = Vector3.Distance(fromTra.position, toTra_min.position);
-        this.TargetMark = SingletonSerializedMonoBehaviour<UIManager>.Instance.ShotTargetImage;
+        this.TargetMark = UIManager.Instance.ShotTargetImage;
         foreach (RaycastDraw raycastDraw in raycastDrawsParent.GetComponentsInChildren<RaycastDraw>())
         {
             // Every RaycastDraw under the parent gets this controller's ignore mask, replacing its

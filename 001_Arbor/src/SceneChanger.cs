@@ -33,7 +33,7 @@ public class SceneChanger : MonoBehaviour
     {
         if (LoadSceneAcync.IsLoading()) return;
         // The update list is cleared so no scripts tick during the change.
-        SingletonMonoBehaviour<UpdateManager>.Instance.ClearList();
+        UpdateManager.Instance.ClearList();
         Instantiate(Resources.Load("Prefabs/Load Canvas"));
         Cursor.visible = true;
         Cursor.lockState = CursorLockMode.None;

@@ -56,7 +56,7 @@ public class SelectableButton : MonoBehaviour, IPointerEnterHandler, IPointerExi
     public void OnPointerEnter(PointerEventData eventData)
     {
         // Hovering makes this button the selected one through the manager.
-        SingletonMonoBehaviour<SelectableButtonManager>.Instance.Change(this);
+        SelectableButtonManager.Instance.Change(this);
         IsPointerIn = true;
     }
 

@@ -20,7 +20,7 @@ public class SheepMissile : ObjectHasHealthBar
     {
         order = 2;
 
-        target = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+        target = DeeeerManager.Instance.DHitboxScript.transform;
         // The random value offsets the noise so that missiles fired together wobble differently.
         random = Random.Range(0, 100);
     }

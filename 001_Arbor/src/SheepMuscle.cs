@@ -36,16 +36,16 @@ public class SheepMuscle : MonoBehaviour
         // at fewer than 8 children of the spawn parent.
         if (spawnEnemyType == EnemyType.Sheep)
         {
-            if (SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyCount < 50)
+            if (EnemyManager.Instance.EnemyCount < 50)
             {
-                SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 1);
+                EnemyManager.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 1);
             }
         }
         else
         {
-            if (SingletonMonoBehaviour<SpawnParentManager>.Instance.Enemies.childCount < 8)
+            if (SpawnParentManager.Instance.Enemies.childCount < 8)
             {
-                SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 1);
+                EnemyManager.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 1);
             }
 
         }
@@ -60,18 +60,18 @@ public class SheepMuscle : MonoBehaviour
 
         if (spawnEnemyType == EnemyType.Sheep)
         {
-            if (SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemyCount < 50)
+            if (EnemyManager.Instance.EnemyCount < 50)
             {
                 // The sheep branch spawns 3 here against 1 in _SheepSpawn; the other type still
                 // spawns 1.
-                SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 3);
+                EnemyManager.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 3);
             }
         }
         else
         {
-            if (SingletonMonoBehaviour<SpawnParentManager>.Instance.Enemies.childCount < 8)
+            if (SpawnParentManager.Instance.Enemies.childCount < 8)
             {
-                SingletonSerializedMonoBehaviour<EnemyManager>.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 1);
+                EnemyManager.Instance.EnemySpawn(sheepSpawnTransform, spawnEnemyType, 1);
             }
 
         }
@@ -97,7 +97,7 @@ public class SheepMuscle : MonoBehaviour
         currentSpawnIndex ++;
 
         var missile = Instantiate(sheepMissile, spawnPos.position,spawnPos.rotation);
-        missile.transform.parent = SingletonMonoBehaviour<SpawnParentManager>.Instance.Enemies;
+        missile.transform.parent = SpawnParentManager.Instance.Enemies;
         SheepMissiles.Add(missile);
     }
 

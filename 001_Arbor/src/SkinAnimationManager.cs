@@ -16,8 +16,8 @@ public class SkinAnimationManager : SingletonMonoBehaviour<SkinAnimationManager>
   /// </summary>
   public static void SetTriger_Human(string n) {
     // When there is no manager the trigger is dropped.
-    if (SingletonMonoBehaviour<SkinAnimationManager>.Instance == true) {
-      SingletonMonoBehaviour<SkinAnimationManager>.Instance._SetTriger_Human(n);
+    if (SkinAnimationManager.Instance == true) {
+      SkinAnimationManager.Instance._SetTriger_Human(n);
     }
   }
 

@@ -44,7 +44,7 @@ public class SlaveRotator : UpdateFromEx
         {
             // Set first so PowerPlant.OFF is called only once, even if PowerPlant has no instance.
             isStoped = true;
-            if (SingletonMonoBehaviour<PowerPlant>.Instance) { SingletonMonoBehaviour<PowerPlant>.Instance.OFF(Cables); }
+            if (PowerPlant.Instance) { PowerPlant.Instance.OFF(Cables); }
             return;
         }
 

@@ -47,7 +47,7 @@ public class SpeedEffect : UpdateFromEx
 
     void Start()
     {
-        dHitBoxTransform = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+        dHitBoxTransform = DeeeerManager.Instance.DHitboxScript.transform;
 
         // The drum loop plays all the time at zero volume, and it is only faded in and out
         // afterwards.
@@ -76,7 +76,7 @@ public class SpeedEffect : UpdateFromEx
             latestPos = dHitBoxTransform.position;
         }
 
-        if (speed.magnitude > requireSpeed && !SingletonMonoBehaviour<DeeeerManager>.Instance.DHumanScript.IsPlayingAnim)
+        if (speed.magnitude > requireSpeed && !DeeeerManager.Instance.DHumanScript.IsPlayingAnim)
         {
             ef_cam = true;
 

@@ -76,9 +76,9 @@ public class SteamAchievements : SingletonMonoBehaviour<SteamAchievements>
 	{
 		get
 		{
-			if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return false;
+			if (!SteamAchievements.Instance) return false;
 			else
-				return SingletonMonoBehaviour<SteamAchievements>.Instance.AchievementsParent.IsOpen;
+				return SteamAchievements.Instance.AchievementsParent.IsOpen;
 		}
 	}
 
@@ -160,9 +160,9 @@ public class SteamAchievements : SingletonMonoBehaviour<SteamAchievements>
 
 	public static void DeleteData()
 	{
-		if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return;
+		if (!SteamAchievements.Instance) return;
 
-		SingletonMonoBehaviour<SteamAchievements>.Instance._DeleteData();
+		SteamAchievements.Instance._DeleteData();
 	}
 
 	public void _DeleteData()
@@ -188,8 +188,8 @@ public class SteamAchievements : SingletonMonoBehaviour<SteamAchievements>
 
 	void OnDisable()
 	{
-		if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return;
-		if (!SingletonMonoBehaviour<SaveDataManager>.Instance) return;
+		if (!SteamAchievements.Instance) return;
+		if (!SaveDataManager.Instance) return;
 
 		// Flags and counters are written to the save on disable, so counts made since the last
 		// save are only kept here.
@@ -243,8 +243,8 @@ public class SteamAchievements : SingletonMonoBehaviour<SteamAchievements>
 
 	public static void Unlock(ACHVType achv)
 	{
-		if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return;
-		SingletonMonoBehaviour<SteamAchievements>.Instance._Unlock(achv);
+		if (!SteamAchievements.Instance) return;
+		SteamAchievements.Instance._Unlock(achv);
 	}
 
 	public void _Unlock(ACHVType achv)
@@ -313,43 +313,43 @@ public class SteamAchievements : SingletonMonoBehaviour<SteamAchievements>
 
 	public static void CountSheep()
 	{
-		if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return;
+		if (!SteamAchievements.Instance) return;
 
-		SingletonMonoBehaviour<SteamAchievements>.Instance.countSheep += 1;
+		SteamAchievements.Instance.countSheep += 1;
 
 		// This uses >= because the counter keeps rising after the unlock; repeat Unlock calls
 		// return early.
-		if (SingletonMonoBehaviour<SteamAchievements>.Instance.countSheep >= 100)
+		if (SteamAchievements.Instance.countSheep >= 100)
 			SteamAchievements.Unlock(ACHVType.Counting_Sheep);
 	}
 
 	public static void CountBeef()
 	{
-		if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return;
+		if (!SteamAchievements.Instance) return;
 
-		SingletonMonoBehaviour<SteamAchievements>.Instance.countBeef += 1;
+		SteamAchievements.Instance.countBeef += 1;
 
-		if (SingletonMonoBehaviour<SteamAchievements>.Instance.countBeef >= 4)
+		if (SteamAchievements.Instance.countBeef >= 4)
 			SteamAchievements.Unlock(ACHVType._100_BEEF);
 	}
 
 	public static void CountDeerfy()
 	{
-		if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return;
+		if (!SteamAchievements.Instance) return;
 
-		SingletonMonoBehaviour<SteamAchievements>.Instance.countDeerfy += 1;
+		SteamAchievements.Instance.countDeerfy += 1;
 
-		if (SingletonMonoBehaviour<SteamAchievements>.Instance.countDeerfy >= 10)
+		if (SteamAchievements.Instance.countDeerfy >= 10)
 			SteamAchievements.Unlock(ACHVType.Dead_or_Deer);
 	}
 
 	public static void CountGun()
 	{
-		if (!SingletonMonoBehaviour<SteamAchievements>.Instance) return;
+		if (!SteamAchievements.Instance) return;
 
-		SingletonMonoBehaviour<SteamAchievements>.Instance.countGun += 1;
+		SteamAchievements.Instance.countGun += 1;
 
-		if (SingletonMonoBehaviour<SteamAchievements>.Instance.countGun >= 30)
+		if (SteamAchievements.Instance.countGun >= 30)
 			SteamAchievements.Unlock(ACHVType.Deer_hunting);
 	}
 }

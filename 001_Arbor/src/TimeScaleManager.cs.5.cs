@@ -14,10 +14,10 @@ public class TimeScaleManager : SingletonMonoBehaviour<TimeScaleManager>
 		// Both directions go through the same steps and differ only in the flag and the scale, so
 		// pause and resume stay in step.
 		DInputManager.InputStopMoment();
-		if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+		if (DeeeerManager.Instance)
 		{
-			SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.TimeScaleChange(false);
-			SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.TimeScaleChange(false);
+			DeeeerManager.Instance.HeadControllerScript.TimeScaleChange(false);
+			DeeeerManager.Instance.DRiderScript.TimeScaleChange(false);
 		}
 		else
 			print("ないone！！");
@@ -30,10 +30,10 @@ public class TimeScaleManager : SingletonMonoBehaviour<TimeScaleManager>
 	public static void ToZero()
 	{
 		DInputManager.InputStopMoment();
-		if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+		if (DeeeerManager.Instance)
 		{
-			SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.TimeScaleChange(true);
-			SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.TimeScaleChange(true);
+			DeeeerManager.Instance.HeadControllerScript.TimeScaleChange(true);
+			DeeeerManager.Instance.DRiderScript.TimeScaleChange(true);
 		}
 		else
 			print("ないzero！！");

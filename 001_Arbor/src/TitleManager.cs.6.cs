@@ -72,16 +72,16 @@ public class TitleManager : SingletonMonoBehaviour<TitleManager>
 	{
 		// Menu closes settings entirely, and Cancel passes false to ChangeSettings; either way it
 		// returns true so callers can tell the input was used.
-		if (SingletonSerializedMonoBehaviour<SettingsGUIManager>.Instance && SettingsGUIManager.IsOpen)
+		if (SettingsGUIManager.Instance && SettingsGUIManager.IsOpen)
 		{
 			if (InputUtility.GetButtonDown("Menu"))
 			{
-				SingletonSerializedMonoBehaviour<SettingsGUIManager>.Instance.DoSettings(false);
+				SettingsGUIManager.Instance.DoSettings(false);
 				return true;
 			}
 			else if (InputUtility.GetButtonDown_Cancel())
 			{
-				SingletonSerializedMonoBehaviour<SettingsGUIManager>.Instance.ChangeSettings(false);
+				SettingsGUIManager.Instance.ChangeSettings(false);
 				return true;
 			}
 		}

@@ -64,10 +64,10 @@ public class UIManager : SingletonSerializedMonoBehaviour<UIManager>
     /// </summary>
     public static void CanvasEnabled(bool enabled)
     {
-        if (SingletonSerializedMonoBehaviour<UIManager>.Instance)
+        if (UIManager.Instance)
         {
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.Canvas.enabled = enabled;
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.DeerHPBarCanvas.enabled = enabled;
+            UIManager.Instance.Canvas.enabled = enabled;
+            UIManager.Instance.DeerHPBarCanvas.enabled = enabled;
         }
     }
 

@@ -70,14 +70,14 @@ public class VehicleChanger : MonoBehaviour
         if(cityVehicleType == CityVehicleType.AKIRA)
         {
             //  飛行機邸Jumpボタン表示
-            SingletonSerializedMonoBehaviour<UIManager>.Instance.JumpButton.SetActive(true);
+            UIManager.Instance.JumpButton.SetActive(true);
 
-            if(!isRidedOnce && SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance)
+            if(!isRidedOnce && CityTimelineManager.Instance)
             {
                 isRidedOnce = true;
 
-                SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.CurrentVehicle = this;
-                SingletonSerializedMonoBehaviour<CityTimelineManager>.Instance.PlayTimeline(PlayableType.AKIRA);
+                CityTimelineManager.Instance.CurrentVehicle = this;
+                CityTimelineManager.Instance.PlayTimeline(PlayableType.AKIRA);
                 gameObject.SetActive(false);
                 return true;
             }
@@ -111,9 +111,9 @@ public class VehicleChanger : MonoBehaviour
 
         // The vehicle type's integer value indexes the manager's list, so the list order must
         // match the enum order.
-        GameObject prefab = SingletonSerializedMonoBehaviour<VehicleManager>.Instance.CityVehicleList[(int)cityVehicleType];
+        GameObject prefab = VehicleManager.Instance.CityVehicleList[(int)cityVehicleType];
         newObj = Instantiate(prefab, p.position, p.rotation);
-        newObj.transform.parent = SingletonMonoBehaviour<SpawnParentManager>.Instance.Vehicles;
+        newObj.transform.parent = SpawnParentManager.Instance.Vehicles;
 
 
         // Without a spawn point only the yaw is kept, so the new vehicle spawns level.
@@ -226,9 +226,9 @@ public class VehicleChanger : MonoBehaviour
         {
             SetDeer(false, dVehicleController.RidePosition);
         }
-        HeadController h = SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript;
+        HeadController h = DeeeerManager.Instance.HeadControllerScript;
         // The head is placed 2 units above the rider, for example at rider y 5 it goes to y 7.
-        h.transform.position = SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.transform.position + Vector3.up * 2;
+        h.transform.position = DeeeerManager.Instance.DRiderScript.transform.position + Vector3.up * 2;
         h.transform.eulerAngles = new Vector3(0, newObj.transform.eulerAngles.y, 0);
         h.ModifyPuppetPelvisPosition();
     }
@@ -257,7 +257,7 @@ public class VehicleChanger : MonoBehaviour
     /// </summary>
     void SetDeer(bool active, Transform rideParent)
     {
-        Transform target = SingletonMonoBehaviour<DeeeerManager>.Instance.DRiderScript.transform;
+        Transform target = DeeeerManager.Instance.DRiderScript.transform;
 
         if (active)
         {
@@ -268,7 +268,7 @@ public class VehicleChanger : MonoBehaviour
         }
         else
         {
-            target.parent = SingletonMonoBehaviour<DeeeerManager>.Instance.HeadControllerScript.transform.parent;
+            target.parent = DeeeerManager.Instance.HeadControllerScript.transform.parent;
             target.position = rideParent.position + Vector3.up / 2;
             target.transform.eulerAngles = new Vector3(0, rideParent.eulerAngles.y, 0);
         }

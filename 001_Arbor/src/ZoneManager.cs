@@ -128,6 +128,6 @@ public class ZoneManager : SingletonMonoBehaviour<ZoneManager>
 
         Vector3 spawnPosition = zones.ZoneInfos[zoneType].SpawnTransform.position;
 
-        SingletonMonoBehaviour<DeeeerManager>.Instance.transform.position = spawnPosition;
+        DeeeerManager.Instance.transform.position = spawnPosition;
     }
 }

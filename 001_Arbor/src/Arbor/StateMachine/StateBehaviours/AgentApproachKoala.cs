@@ -19,8 +19,8 @@ namespace Arbor.StateMachine.StateBehaviours
         /// are not seen.
         /// </summary>
         private void Start() {
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance) {
-                this.target = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+            if (DeeeerManager.Instance) {
+                this.target = DeeeerManager.Instance.DHitboxScript.transform;
             }
 
             if (EraManager.CurrentEra == EraType.Future && this.target) {

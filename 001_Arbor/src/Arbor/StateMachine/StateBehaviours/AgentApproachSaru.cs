@@ -21,8 +21,8 @@ namespace Arbor.StateMachine.StateBehaviours
         /// runs even when movement stays off.
         /// </summary>
         public override void OnStateBegin() {
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance) {
-                this.target = SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+            if (DeeeerManager.Instance) {
+                this.target = DeeeerManager.Instance.DHitboxScript.transform;
             }
 
             this.isEnabled = EraManager.CurrentEra == EraType.Future && this.target;

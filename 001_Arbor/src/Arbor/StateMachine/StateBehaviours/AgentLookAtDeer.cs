@@ -15,7 +15,7 @@ namespace Arbor.StateMachine.StateBehaviours
         /// </summary>
         void Start()
         {
-            if(SingletonMonoBehaviour<DeeeerManager>.Instance) { _Target = (FlexibleTransform)SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform; }
+            if(DeeeerManager.Instance) { _Target = (FlexibleTransform)DeeeerManager.Instance.DHitboxScript.transform; }
         }
 	}
 }

@@ -20,7 +20,7 @@ namespace Arbor.StateMachine.StateBehaviours
 		/// </summary>
 		public override void OnStateBegin()
 		{
-            if (SingletonSerializedMonoBehaviour<BossDeerManager>.Instance.IsPlayed_Stand) {
+            if (BossDeerManager.Instance.IsPlayed_Stand) {
                 Transition(_SecondState);
             }
             else {

@@ -10,9 +10,9 @@ namespace Arbor.StateMachine.StateBehaviours
         /// </summary>
         public void Start()
         {
-            if (SingletonMonoBehaviour<DeeeerManager>.Instance)
+            if (DeeeerManager.Instance)
             {
-                _Target = (FlexibleTransform)SingletonMonoBehaviour<DeeeerManager>.Instance.DHitboxScript.transform;
+                _Target = (FlexibleTransform)DeeeerManager.Instance.DHitboxScript.transform;
             }
         }
 	}
