@@ -21,8 +21,6 @@ public class ActiveBehaviour : MonoBehaviour
     void Awake()
     {
         // Only the PC flag is read, so the other platform flags have no effect.
-        var active = PC;
-
-        behaviour.enabled = active;
+        behaviour.enabled = PC;
     }
 }

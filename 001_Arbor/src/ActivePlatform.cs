@@ -21,8 +21,7 @@ public class ActivePlatform : MonoBehaviour
     {
         // Only PC is read, so with PC false the object switches itself off every time it is
         // enabled.
-        var active = PC;
-        gameObject.SetActive(active);
+        gameObject.SetActive(PC);
     }
 
     [SerializeField]

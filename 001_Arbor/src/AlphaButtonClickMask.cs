@@ -48,8 +48,6 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter {
     texturePosition.y /= _image.sprite.texture.height;
 
     // True means the click hits this image; pixels with alpha of 0.1 or less let it pass through.
-    bool blocked = _image.sprite.texture.GetPixelBilinear(texturePosition.x, texturePosition.y).a > 0.1f;
-
-    return blocked;
+    return _image.sprite.texture.GetPixelBilinear(texturePosition.x, texturePosition.y).a > 0.1f;
   }
 }

@@ -50,8 +50,7 @@ public class CharacterDistanceChecker : MonoBehaviour {
 	}
 
 	void SetupRenderList() {
-		var targetObj = obj;
-		Renderer[] renderers = targetObj.GetComponentsInChildren<Renderer>();
+		Renderer[] renderers = obj.GetComponentsInChildren<Renderer>();
 		foreach (var render in renderers) {
 			if (render.enabled) {
 				switchingList.Add(render);

@@ -49,8 +49,7 @@ public class DEquip_Sushi : DEquip_Gun
             return;
         }
 
-        DSTATE c = DeeeerManager.CurrentSTATEValue;
-        isExplodeActive = c == DSTATE.Normal;
+        isExplodeActive = DeeeerManager.CurrentSTATEValue == DSTATE.Normal;
 
         // The explode button is shown only while in Normal state; the UIManager instance is not
         // null-checked here.

@@ -233,13 +233,11 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     {
         get
         {
-            Vector2 val = Vector2.zero;
             if (TimeScaleManager.TimeScale == 0f || CurrentSTATEValue == DSTATE.Dead)
             {
-                return val;
+                return Vector2.zero;
             }
-            val = InputUtility.LeftStick;
-            return val;
+            return InputUtility.LeftStick;
         }
     }
 

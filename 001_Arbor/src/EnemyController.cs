@@ -99,7 +99,7 @@ public class EnemyController : UpdateFromEx
 		{
 			// Cached lazily from the FSM's object; stays null when there is no FSM or no
 			// AgentController on it.
-			if (!_AgentController && (bool)arborFSM)
+			if (!_AgentController && arborFSM)
 			{
 				_AgentController = arborFSM.transform.GetComponent<AgentController>();
 			}
@@ -125,7 +125,7 @@ public class EnemyController : UpdateFromEx
 		Grabbed = true;
 		Voice_Damaged();
 		BeRagdoll();
-		if ((bool)characterDistanceChecker)
+		if (characterDistanceChecker)
 		{
 			characterDistanceChecker.enabled = false;
 		}
@@ -136,7 +136,7 @@ public class EnemyController : UpdateFromEx
 		Grabbed = false;
 		Voice_Damaged();
 		Tumble();
-		if ((bool)characterDistanceChecker)
+		if (characterDistanceChecker)
 		{
 			characterDistanceChecker.enabled = true;
 		}
@@ -152,12 +152,12 @@ public class EnemyController : UpdateFromEx
 	{
 		if (!destroyObject)
 		{
-			destroyObject = base.gameObject;
+			destroyObject = gameObject;
 		}
 		// enemyType is used as an index, so the enum order must match the order of EnemyList.
 		enemy = ScriptableObjectManager.EnemyData.EnemyList[(int)enemyType];
 		Durability = enemy.Durability;
-		if ((bool)puppetMaster)
+		if (puppetMaster)
 		{
 			// The puppet starts kinematic and disabled so the animal is animation-driven until
 			// BeRagdoll enables it.
@@ -166,7 +166,7 @@ public class EnemyController : UpdateFromEx
 		}
 		if (!HPBarAndRagdollPosition)
 		{
-			HPBarAndRagdollPosition = base.transform;
+			HPBarAndRagdollPosition = transform;
 		}
 		characterDistanceChecker = GetComponent<CharacterDistanceChecker>();
 	}
@@ -175,10 +175,10 @@ public class EnemyController : UpdateFromEx
 	{
 		FinishPushing();
 		// Dead animals keep their mode; pushing is still ended for them.
-		if (!(HP <= 0f) && (bool)EnemyAgentController)
+		if (!(HP <= 0f) && EnemyAgentController)
 		{
 			EnemyAgentController.AgentMode = agentMode;
-			if ((bool)arborFSM)
+			if (arborFSM)
 			{
 				State state = arborFSM.FindState("AgentTransition");
 				if (state != null)
@@ -202,7 +202,7 @@ public class EnemyController : UpdateFromEx
 			return;
 		}
 		Attacked();
-		if ((bool)arborFSM)
+		if (arborFSM)
 		{
 			State state = arborFSM.FindState("Attacked");
 			if (state != null)
@@ -234,13 +234,13 @@ public class EnemyController : UpdateFromEx
 		else
 		{
 			DInputManager.Vibrate(0f, 0.5f, 0.1f);
-			if ((bool)animator)
+			if (animator)
 			{
 				animator.SetTrigger("Hit");
 			}
 			Voice_Damaged();
 			// Only hits above 10 raw damage trigger the space voice.
-			if ((bool)SpaceManager.Instance && damage > 10f)
+			if (SpaceManager.Instance && damage > 10f)
 			{
 				SpaceManager.Instance.YouDamagedVoicePlay();
 			}
@@ -337,7 +337,7 @@ public class EnemyController : UpdateFromEx
 			return;
 		}
 		HealthBarManager.DisplayHealthBar(HPBarAndRagdollPosition.gameObject, (int)HP, -1f, false);
-		HealthBarManager.DisplayHealthBar(base.gameObject, 0, -1f, false);
+		HealthBarManager.DisplayHealthBar(gameObject, 0, -1f, false);
 		// In the space era death only plays a voice and swaps in the ragdoll prefab, skipping
 		// thrill, achievements and unlocks.
 		if (EraManager.CurrentEra == EraType.Space)
@@ -379,7 +379,7 @@ public class EnemyController : UpdateFromEx
 		// stop or koala unlock happens.
 		if (!DragonCheck())
 		{
-			if ((bool)puppetMaster)
+			if (puppetMaster)
 			{
 				BeRagdoll();
 			}
@@ -428,8 +428,8 @@ public class EnemyController : UpdateFromEx
 			Effect effect = ScriptableObjectManager.EffectData.EffectList[22];
 			if (effect != null && effect.ParticleObject != null)
 			{
-				GameObject obj = UnityEngine.Object.Instantiate(effect.ParticleObject, HPBarAndRagdollPosition.position, Quaternion.identity);
-				obj.transform.localScale = base.transform.localScale;
+				GameObject effectObject = UnityEngine.Object.Instantiate(effect.ParticleObject, HPBarAndRagdollPosition.position, Quaternion.identity);
+				effectObject.transform.localScale = transform.localScale;
 			}
 			SteamAchievements.CountBeef();
 			destroyObject.SetActive(false);
@@ -440,20 +440,20 @@ public class EnemyController : UpdateFromEx
 
 	private void CarCheck()
 	{
-		CarPath component = GetComponent<CarPath>();
-		if ((bool)component)
+		CarPath carPath = GetComponent<CarPath>();
+		if (carPath)
 		{
-			component.Stop();
+			carPath.Stop();
 		}
 	}
 
 	private void SpawnRagdoll()
 	{
 		// Without a DeadRagdoll prefab the live object is left in place.
-		if ((bool)enemy.DeadRagdoll)
+		if (enemy.DeadRagdoll)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(enemy.DeadRagdoll, HPBarAndRagdollPosition.position, HPBarAndRagdollPosition.rotation);
-			EnemyManager.Instance.EnemyDied(gameObject.transform);
+			GameObject ragdoll = UnityEngine.Object.Instantiate(enemy.DeadRagdoll, HPBarAndRagdollPosition.position, HPBarAndRagdollPosition.rotation);
+			EnemyManager.Instance.EnemyDied(ragdoll.transform);
 			DestroyThis();
 		}
 	}
@@ -468,7 +468,7 @@ public class EnemyController : UpdateFromEx
 
 	private void BossDeerDie()
 	{
-		if ((bool)arborFSM)
+		if (arborFSM)
 		{
 			State state = arborFSM.FindState("Die");
 			if (state != null)
@@ -480,10 +480,10 @@ public class EnemyController : UpdateFromEx
 
 	public void Tumble()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		// Once the ragdoll is active, its first child's position is used because the root no
 		// longer follows the body.
-		if ((bool)puppetMaster && puppetMaster.isActive && puppetMaster.transform.childCount > 0)
+		if (puppetMaster && puppetMaster.isActive && puppetMaster.transform.childCount > 0)
 		{
 			position = puppetMaster.transform.GetChild(0).position;
 		}
@@ -518,9 +518,9 @@ public class EnemyController : UpdateFromEx
 	{
 		// Checked because the timer can fire after the object was destroyed, deactivated or
 		// grabbed.
-		if ((bool)this && !Grabbed)
+		if (this && !Grabbed)
 		{
-			if (!base.gameObject.activeSelf)
+			if (!gameObject.activeSelf)
 			{
 				return;
 			}
@@ -539,29 +539,29 @@ public class EnemyController : UpdateFromEx
 	{
 		Rigidbody rigidbody;
 		// Prefers the ragdoll's first child body; falls back to a Rigidbody on this object.
-		if ((bool)puppetMaster && puppetMaster.transform.childCount > 0)
+		if (puppetMaster && puppetMaster.transform.childCount > 0)
 		{
 			rigidbody = puppetMaster.transform.GetChild(0).GetComponent<Rigidbody>();
 		}
 		else
 		{
-			rigidbody = base.transform.GetComponent<Rigidbody>();
+			rigidbody = transform.GetComponent<Rigidbody>();
 		}
-		if ((bool)rigidbody && (bool)base.gameObject)
+		if (rigidbody && gameObject)
 		{
 			dir.Normalize();
 			// The horizontal direction is normalized before y is set to 1, so the push always
 			// lifts at a fixed 45° upward angle.
 			dir.y = 1f;
-			float fORCE_MEDIUM = ScriptableObjectManager.Constant.FORCE_MEDIUM;
-			rigidbody.AddForce(fORCE_MEDIUM * dir.normalized, ForceMode.Impulse);
-			rigidbody.AddTorque(fORCE_MEDIUM * Vector3.one, ForceMode.Impulse);
+			float force = ScriptableObjectManager.Constant.FORCE_MEDIUM;
+			rigidbody.AddForce(force * dir.normalized, ForceMode.Impulse);
+			rigidbody.AddTorque(force * Vector3.one, ForceMode.Impulse);
 		}
 	}
 
 	private void BeRagdoll()
 	{
-		if ((bool)puppetMaster)
+		if (puppetMaster)
 		{
 			print("BeRagdoll!!");
 			puppetMaster.enabled = true;
@@ -573,7 +573,7 @@ public class EnemyController : UpdateFromEx
 
 	private IEnumerator BeNotRagdoll()
 	{
-		if ((bool)puppetMaster)
+		if (puppetMaster)
 		{
 			// Without a navmesh agent or puppet body, the puppet simply comes alive where it lies.
 			if (!AgentController || !AgentController.agent || puppetMaster.transform.childCount == 0)
@@ -615,7 +615,7 @@ public class EnemyController : UpdateFromEx
 		{
 			// Pushing parents this object to something; detaching keeps it from moving with that
 			// parent.
-			base.transform.parent = null;
+			transform.parent = null;
 			IsPushing = false;
 		}
 	}

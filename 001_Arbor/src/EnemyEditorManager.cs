@@ -64,7 +64,7 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 	{
 		get
 		{
-			if ((bool)EnemyEditorManager.Instance)
+			if (EnemyEditorManager.Instance)
 			{
 				if (!EnemyEditorManager.Instance.EnemyEditorMenuGroup.IsOpen)
 				{
@@ -78,20 +78,20 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 
 	public void PanelOpen()
 	{
-		SetActiveCanvasGroup(isOpen: true);
-		EnemyEditorContentsGroup.SetActive(flag: false);
-		EnemyEditorMenuGroup.SetActive(flag: true);
+		SetActiveCanvasGroup(true);
+		EnemyEditorContentsGroup.SetActive(false);
+		EnemyEditorMenuGroup.SetActive(true);
 		// Time is frozen while the panel is open and restored on close.
 		TimeScaleManager.ToZero();
-		editorCover.SetActive(value: true);
-		editorButtonCover.SetActive(value: false);
+		editorCover.SetActive(true);
+		editorButtonCover.SetActive(false);
 	}
 
 	public void PanelClose()
 	{
-		SetActiveCanvasGroup(isOpen: false);
-		EnemyEditorMenuGroup.SetActive(flag: false);
-		EnemyEditorContentsGroup.SetActive(flag: false);
+		SetActiveCanvasGroup(false);
+		EnemyEditorMenuGroup.SetActive(false);
+		EnemyEditorContentsGroup.SetActive(false);
 		TimeScaleManager.ToOne();
 	}
 
@@ -103,27 +103,26 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 			// nothing.
 			if (EnemyEditorMenuGroup.IsOpen)
 			{
-				EnemyEditorMenuGroup.SetActive(flag: false);
-				EnemyEditorContentsGroup.SetActive(flag: true);
-				editorCover.SetActive(value: false);
-				editorButtonCover.SetActive(value: true);
+				EnemyEditorMenuGroup.SetActive(false);
+				EnemyEditorContentsGroup.SetActive(true);
+				editorCover.SetActive(false);
+				editorButtonCover.SetActive(true);
 			}
 		}
 		else if (EnemyEditorContentsGroup.IsOpen)
 		{
-			EnemyEditorContentsGroup.SetActive(flag: false);
-			EnemyEditorMenuGroup.SetActive(flag: true);
-			editorCover.SetActive(value: true);
-			editorButtonCover.SetActive(value: false);
+			EnemyEditorContentsGroup.SetActive(false);
+			EnemyEditorMenuGroup.SetActive(true);
+			editorCover.SetActive(true);
+			editorButtonCover.SetActive(false);
 		}
 	}
 
 	public int Count(int count, DisasterLevel disasterLevel, EnemyType enemyType)
 	{
-		DisasterEnemyStruct disasterEnemyStruct = default(DisasterEnemyStruct);
-		disasterEnemyStruct.disasterLevel = disasterLevel;
-		disasterEnemyStruct.enemyType = enemyType;
-		DisasterEnemyStruct key = disasterEnemyStruct;
+		DisasterEnemyStruct key = default(DisasterEnemyStruct);
+		key.disasterLevel = disasterLevel;
+		key.enemyType = enemyType;
 		// Returns the given default when no saved entry exists.
 		if (EnemyCountDictionary.ContainsKey(key))
 		{
@@ -135,10 +134,9 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 	public void ValueChanged(DisasterLevel disasterLevel, EnemyType enemyType, int count)
 	{
 		Dictionary<DisasterEnemyStruct, int> dictionary = EnemyCountDictionary;
-		DisasterEnemyStruct disasterEnemyStruct = default(DisasterEnemyStruct);
-		disasterEnemyStruct.disasterLevel = disasterLevel;
-		disasterEnemyStruct.enemyType = enemyType;
-		DisasterEnemyStruct key = disasterEnemyStruct;
+		DisasterEnemyStruct key = default(DisasterEnemyStruct);
+		key.disasterLevel = disasterLevel;
+		key.enemyType = enemyType;
 		if (dictionary.ContainsKey(key))
 		{
 			dictionary.Remove(key);
@@ -157,8 +155,7 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 		{
 			enemyCountChangers = EnemyEditorContentsGroup.transform.GetComponentsInChildren<EnemyCountChanger>();
 		}
-		EnemyCountChanger[] array = enemyCountChangers;
-		foreach (EnemyCountChanger enemyCountChanger in array)
+		foreach (EnemyCountChanger enemyCountChanger in enemyCountChangers)
 		{
 			enemyCountChanger.Setup();
 		}
@@ -172,8 +169,7 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 		{
 			enemyCountChangers = EnemyEditorContentsGroup.transform.GetComponentsInChildren<EnemyCountChanger>();
 		}
-		EnemyCountChanger[] array = enemyCountChangers;
-		foreach (EnemyCountChanger enemyCountChanger in array)
+		foreach (EnemyCountChanger enemyCountChanger in enemyCountChangers)
 		{
 			enemyCountChanger.Setup();
 		}
@@ -183,13 +179,13 @@ public class EnemyEditorManager : SingletonMonoBehaviour<EnemyEditorManager>
 	{
 		if (isOpen)
 		{
-			CanvasGroup.gameObject.SetActive(value: true);
+			CanvasGroup.gameObject.SetActive(true);
 			CanvasGroup.alpha = 1f;
 			CanvasGroup.interactable = true;
 			CanvasGroup.blocksRaycasts = true;
 			return;
 		}
-		CanvasGroup.gameObject.SetActive(value: false);
+		CanvasGroup.gameObject.SetActive(false);
 		CanvasGroup.alpha = 0f;
 		CanvasGroup.interactable = false;
 		CanvasGroup.blocksRaycasts = false;

@@ -54,7 +54,7 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 	{
 		get
 		{
-			if ((bool)EnemyEditorManagerFuture.Instance)
+			if (EnemyEditorManagerFuture.Instance)
 			{
 				if (!EnemyEditorManagerFuture.Instance.EnemyEditorMenuGroup.IsOpen)
 				{
@@ -68,17 +68,17 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 
 	public void PanelOpen()
 	{
-		SetActiveCanvasGroup(isOpen: true);
-		EnemyEditorContentsGroup.SetActive(flag: false);
-		EnemyEditorMenuGroup.SetActive(flag: true);
+		SetActiveCanvasGroup(true);
+		EnemyEditorContentsGroup.SetActive(false);
+		EnemyEditorMenuGroup.SetActive(true);
 		TimeScaleManager.ToZero();
 	}
 
 	public void PanelClose()
 	{
-		SetActiveCanvasGroup(isOpen: false);
-		EnemyEditorMenuGroup.SetActive(flag: false);
-		EnemyEditorContentsGroup.SetActive(flag: false);
+		SetActiveCanvasGroup(false);
+		EnemyEditorMenuGroup.SetActive(false);
+		EnemyEditorContentsGroup.SetActive(false);
 		TimeScaleManager.ToOne();
 	}
 
@@ -87,13 +87,13 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 		// Unlike EnemyEditorManager, switching here does not check which group is currently open.
 		if (isContents)
 		{
-			EnemyEditorMenuGroup.SetActive(flag: false);
-			EnemyEditorContentsGroup.SetActive(flag: true);
+			EnemyEditorMenuGroup.SetActive(false);
+			EnemyEditorContentsGroup.SetActive(true);
 		}
 		else
 		{
-			EnemyEditorContentsGroup.SetActive(flag: false);
-			EnemyEditorMenuGroup.SetActive(flag: true);
+			EnemyEditorContentsGroup.SetActive(false);
+			EnemyEditorMenuGroup.SetActive(true);
 		}
 	}
 
@@ -103,10 +103,9 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 		// returned.
 		if (EraManager.CurrentEra == EraType.Normal)
 		{
-			DisasterEnemyStruct disasterEnemyStruct = default(DisasterEnemyStruct);
-			disasterEnemyStruct.disasterLevel = disasterLevel;
-			disasterEnemyStruct.enemyType = enemyType;
-			DisasterEnemyStruct key = disasterEnemyStruct;
+			DisasterEnemyStruct key = default(DisasterEnemyStruct);
+			key.disasterLevel = disasterLevel;
+			key.enemyType = enemyType;
 			if (EnemyCountDictionary.ContainsKey(key))
 			{
 				count = EnemyCountDictionary[key];
@@ -118,10 +117,9 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 	public void ValueChanged(DisasterLevel disasterLevel, EnemyType enemyType, int count)
 	{
 		Dictionary<DisasterEnemyStruct, int> dictionary = EnemyCountDictionary;
-		DisasterEnemyStruct disasterEnemyStruct = default(DisasterEnemyStruct);
-		disasterEnemyStruct.disasterLevel = disasterLevel;
-		disasterEnemyStruct.enemyType = enemyType;
-		DisasterEnemyStruct key = disasterEnemyStruct;
+		DisasterEnemyStruct key = default(DisasterEnemyStruct);
+		key.disasterLevel = disasterLevel;
+		key.enemyType = enemyType;
 		if (dictionary.ContainsKey(key))
 		{
 			dictionary.Remove(key);
@@ -141,8 +139,7 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 		{
 			enemyCountChangers = EnemyEditorContentsGroup.transform.GetComponentsInChildren<EnemyCountChanger>();
 		}
-		EnemyCountChanger[] array = enemyCountChangers;
-		foreach (EnemyCountChanger enemyCountChanger in array)
+		foreach (EnemyCountChanger enemyCountChanger in enemyCountChangers)
 		{
 			enemyCountChanger.Setup();
 		}
@@ -152,14 +149,14 @@ public class EnemyEditorManagerFuture : SingletonMonoBehaviour<EnemyEditorManage
 	{
 		if (isOpen)
 		{
-			CanvasGroup.gameObject.SetActive(value: true);
+			CanvasGroup.gameObject.SetActive(true);
 			CanvasGroup.alpha = 1f;
 			CanvasGroup.interactable = true;
 			CanvasGroup.blocksRaycasts = true;
 		}
 		else
 		{
-			CanvasGroup.gameObject.SetActive(value: false);
+			CanvasGroup.gameObject.SetActive(false);
 			CanvasGroup.alpha = 0f;
 			CanvasGroup.interactable = false;
 			CanvasGroup.blocksRaycasts = false;

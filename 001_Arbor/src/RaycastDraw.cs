@@ -43,9 +43,8 @@ public class RaycastDraw : UpdateFromEx
         // 判定用Ray
         Ray ray = new Ray(transform.position + (forward * startDistance), forward);
         var mask = ~(int)IgnoreLayer;
-        bool isHit = PhysicsExtentsion.RaycastAndDraw(ray, out Hit, distance, mask);
 
         // Hit is kept in the public field for callers to read after this returns.
-        return isHit;
+        return PhysicsExtentsion.RaycastAndDraw(ray, out Hit, distance, mask);
     }
 }

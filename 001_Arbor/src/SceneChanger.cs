@@ -42,9 +42,8 @@ public class SceneChanger : MonoBehaviour
         SoundManager.SceneLoadStart();
 
         // スキッドマーク
-        MoreMountains.HighroadEngine.SkidmarksManager _skidmarksManager;
-        _skidmarksManager = FindObjectOfType<MoreMountains.HighroadEngine.SkidmarksManager>();
-        if (_skidmarksManager) _skidmarksManager.Setup();
+        MoreMountains.HighroadEngine.SkidmarksManager skidmarksManager = FindObjectOfType<MoreMountains.HighroadEngine.SkidmarksManager>();
+        if (skidmarksManager) skidmarksManager.Setup();
 
 
         // 時間倍率リセット

@@ -78,8 +78,7 @@ public class SelectableButtonParent : MonoBehaviour
         // Inspector is used as it stands.
         if (SelectableButtonList.Count == 0)
         {
-            SelectableButton[] buttons = transform.GetComponentsInChildren<SelectableButton>();
-            foreach (SelectableButton button in buttons)
+            foreach (SelectableButton button in transform.GetComponentsInChildren<SelectableButton>())
             {
                 SelectableButtonList.Add(button);
             }

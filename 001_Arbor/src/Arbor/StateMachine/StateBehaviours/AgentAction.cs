@@ -20,8 +20,7 @@ namespace Arbor.StateMachine.StateBehaviours
 
 		public override void OnStateBegin()
 		{
-			var animator = cachedAgentController.animator;
-			this.animator = animator;
+			animator = cachedAgentController.animator;
 			if (!animator)
 			{
 				return;
