@@ -91,7 +91,7 @@ public class CamTargetController : UpdateFromEx
         ChangeCamZ(camZ);
         // The FOV is tweened over FOVChangeSpeed seconds, so the field holds a duration, not a
         // rate.
-        DOTween.To(() => VCam.m_Lens.FieldOfView, (num) => VCam.m_Lens.FieldOfView = num, fov, FOVChangeSpeed);
+        DOTween.To(() => VCam.m_Lens.FieldOfView, (fieldOfView) => VCam.m_Lens.FieldOfView = fieldOfView, fov, FOVChangeSpeed);
     }
 
     public void FOVChange(float fov)

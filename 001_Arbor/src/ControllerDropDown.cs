@@ -51,14 +51,14 @@ public class ControllerDropDown : SerializedMonoBehaviour
     {
         yield return null;
 
-        var dd = GetComponent<Dropdown>();
+        var dropdown = GetComponent<Dropdown>();
 
-        for (int i = 0; i < dd.options.Count; i++)
+        for (int i = 0; i < dropdown.options.Count; i++)
         {
-            dd.options[i].text = CTRLTexts[(CTRLType)i].text;
+            dropdown.options[i].text = CTRLTexts[(CTRLType)i].text;
         }
 
-        dd.captionText.text = CTRLTexts[ctrl].text;
+        dropdown.captionText.text = CTRLTexts[ctrl].text;
 
         Debug.Log("ControllerDropDown " + ctrl);
 

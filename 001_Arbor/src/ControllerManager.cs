@@ -127,14 +127,14 @@ public class ControllerManager : SingletonMonoBehaviour<ControllerManager>
 
         CurrentCTRL = ctrl;
 
-        foreach (var c in ControllerTypeUGUIs)
+        foreach (var typeUGUI in ControllerTypeUGUIs)
         {
-            c.ChangeCTRL(ctrl);
+            typeUGUI.ChangeCTRL(ctrl);
         }
 
-        foreach (var c in ControllerDropDowns)
+        foreach (var dropDown in ControllerDropDowns)
         {
-            c.ChangeCTRL(ctrl);
+            dropDown.ChangeCTRL(ctrl);
         }
     }
 }

@@ -42,11 +42,11 @@ public class ControllerTypeUGUI : MonoBehaviour {
             if (UGUI)
                 UGUI.SetActive(false);
         }
-        int num = (int)ctrl;
+        int index = (int)ctrl;
         
         
         // A missing or null entry leaves every hint hidden instead of throwing.
-        if (UGUIs.Length > num && UGUIs[num])
-            UGUIs[num].SetActive(true);
+        if (UGUIs.Length > index && UGUIs[index])
+            UGUIs[index].SetActive(true);
     }
 }

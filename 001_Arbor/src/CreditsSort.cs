@@ -21,8 +21,8 @@ public class CreditsSort : MonoBehaviour
     /// </summary>
     public void Initialize()
     {
-        var Indi = targetParent.GetChild(targetParent.childCount - 1);
-        Indi.parent = null;
+        var lastChild = targetParent.GetChild(targetParent.childCount - 1);
+        lastChild.parent = null;
 
         var box = new GameObject().transform;
 
@@ -45,7 +45,7 @@ public class CreditsSort : MonoBehaviour
             children[i].parent = targetParent;
         }
 
-        Indi.parent = targetParent;
+        lastChild.parent = targetParent;
 
     }
 

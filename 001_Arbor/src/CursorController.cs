@@ -85,17 +85,17 @@ public class CursorController : UpdateFromEx {
             if (Input.GetMouseButtonDown(0)) SoundManager.PlaySound(0, 1, Vector3.zero);
         }
         // 一番手前にあるオブジェクトを取得
-        foreach (var r in results)
+        foreach (var result in results)
         {
             // A press ends the loop at the first result that takes the click; results come sorted
             // front to back, so the topmost handler wins.
             if (InputUtility.GetButtonDown("Jump"))
             {
-                ExecuteEvents.EventFunction<IPointerClickHandler> handler2 = delegate (IPointerClickHandler handler, BaseEventData ev)
+                ExecuteEvents.EventFunction<IPointerClickHandler> clickHandler = delegate (IPointerClickHandler handler, BaseEventData ev)
                 {
                     handler.OnPointerClick((PointerEventData)ev);
                 };
-                if (ExecuteEvents.Execute(r.gameObject, ev, handler2))
+                if (ExecuteEvents.Execute(result.gameObject, ev, clickHandler))
                 {
                     SoundManager.PlaySound(0, 1, Vector3.zero);
                     break;
@@ -107,20 +107,20 @@ public class CursorController : UpdateFromEx {
                 {
                     handler.OnDrag((PointerEventData)ev);
                 };
-                if (ExecuteEvents.Execute(r.gameObject, ev, dragHandler))
+                if (ExecuteEvents.Execute(result.gameObject, ev, dragHandler))
                 {
                     break;
                 }
             }
             // Enter fires only when the hovered object changes, and the previous object gets its
             // exit only after a new one accepts the enter.
-            if (!lastEvObj || lastEvObj != r.gameObject)
+            if (!lastEvObj || lastEvObj != result.gameObject)
             {
                 ExecuteEvents.EventFunction<IPointerEnterHandler> handlerEnter = delegate (IPointerEnterHandler handler, BaseEventData ev) {
                     handler.OnPointerEnter((PointerEventData)ev);
                     
                 };
-                if (ExecuteEvents.Execute(r.gameObject, ev, handlerEnter))
+                if (ExecuteEvents.Execute(result.gameObject, ev, handlerEnter))
                 {
                     if (lastEvObj)
                     {
@@ -131,7 +131,7 @@ public class CursorController : UpdateFromEx {
                         ExecuteEvents.Execute(lastEvObj, this.lastEv, handlerExit);
                     }
                     this.lastEv = ev;
-                    lastEvObj = r.gameObject;
+                    lastEvObj = result.gameObject;
                     break;
                     
                 }

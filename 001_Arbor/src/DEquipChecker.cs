@@ -166,8 +166,7 @@ public class DEquipChecker : UpdateFromExSerialized
 
         if (other.tag == ConstantScriptable.Tag_Equip)
         {
-            DEquipChanger _newEquipChanger = other.GetComponent<DEquipChanger>();
-            currentDEquipChanger = _newEquipChanger;
+            currentDEquipChanger = other.GetComponent<DEquipChanger>();
         }
     }
 
@@ -196,11 +195,11 @@ public class DEquipChecker : UpdateFromExSerialized
     public void GetButton_Mount()
     {
         pressedTime += Time.deltaTime;
-        float _x = pressedTime / unequipTime;
-        UIManager.Instance.UnequipTimer.fillAmount = _x;
+        float _progress = pressedTime / unequipTime;
+        UIManager.Instance.UnequipTimer.fillAmount = _progress;
         // Holding for unequipTime (1 s) removes one item and restarts the count, so a long hold
         // keeps removing items one per second.
-        if (_x >= 1)
+        if (_progress >= 1)
         {
             pressedTime = 0;
             Unequip();

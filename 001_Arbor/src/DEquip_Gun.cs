@@ -57,11 +57,11 @@ public class DEquip_Gun : DEquipment
         {
             foreach (Transform trans in FireFXParent)
             {
-                GameObject temp = Instantiate(effect_Gun.FireFXPrefab, trans);
-                temp.transform.localPosition = Vector3.zero;
-                temp.transform.localEulerAngles = Vector3.zero;
+                GameObject fireFX = Instantiate(effect_Gun.FireFXPrefab, trans);
+                fireFX.transform.localPosition = Vector3.zero;
+                fireFX.transform.localEulerAngles = Vector3.zero;
 
-                ParticleSystem system = temp.GetComponentInChildren<ParticleSystem>();
+                ParticleSystem system = fireFX.GetComponentInChildren<ParticleSystem>();
 
                 FireFXList.Add(system);
             }
@@ -74,11 +74,11 @@ public class DEquip_Gun : DEquipment
         {
             foreach (Transform trans in ShellFXParent)
             {
-                GameObject temp = Instantiate(effect_Gun.ShellFXPrefab, trans);
-                temp.transform.localPosition = Vector3.zero;
-                temp.transform.localEulerAngles = Vector3.zero;
+                GameObject shellFX = Instantiate(effect_Gun.ShellFXPrefab, trans);
+                shellFX.transform.localPosition = Vector3.zero;
+                shellFX.transform.localEulerAngles = Vector3.zero;
 
-                ParticleSystem system = temp.GetComponentInChildren<ParticleSystem>();
+                ParticleSystem system = shellFX.GetComponentInChildren<ParticleSystem>();
                 ShellFXList.Add(system);
             }
         }

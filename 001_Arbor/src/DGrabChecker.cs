@@ -175,11 +175,11 @@ public class DGrabChecker : UpdateFromExSerialized
 
             if(GrabObjects.ContainsKey(grabbable.GrabType))
             {
-                var temp = GrabObjects[grabbable.GrabType];
+                var grabObject = GrabObjects[grabbable.GrabType];
 
-                if(temp)
+                if(grabObject)
                 {
-                    temp.SetActive(true);
+                    grabObject.SetActive(true);
                 }
             }
 
@@ -204,10 +204,10 @@ public class DGrabChecker : UpdateFromExSerialized
 
 
         // The ragdoll destroyer is paused while held; DontGrab turns it back on.
-        var r = rig.GetComponentInParent<RagdollDestroyer>();
-        if(r)
+        var ragdollDestroyer = rig.GetComponentInParent<RagdollDestroyer>();
+        if(ragdollDestroyer)
         {
-            r.IsActive = false;
+            ragdollDestroyer.IsActive = false;
         }
 
     }
@@ -228,10 +228,10 @@ public class DGrabChecker : UpdateFromExSerialized
                 CurrentGrab = null;
             }
 
-            var r = joint.connectedBody.gameObject.GetComponentInParent<RagdollDestroyer>(true);
-            if (r)
+            var ragdollDestroyer = joint.connectedBody.gameObject.GetComponentInParent<RagdollDestroyer>(true);
+            if (ragdollDestroyer)
             {
-                r.IsActive = true;
+                ragdollDestroyer.IsActive = true;
             }
 
             DontGrabOnly();
@@ -245,11 +245,11 @@ public class DGrabChecker : UpdateFromExSerialized
     {
         if (GrabObjects.ContainsKey(CurrentGrabType))
         {
-            var temp = GrabObjects[CurrentGrabType];
+            var grabObject = GrabObjects[CurrentGrabType];
 
-            if (temp)
+            if (grabObject)
             {
-                temp.SetActive(false);
+                grabObject.SetActive(false);
             }
         }
         // Other is the bare-hand case in DHuman.Attack.

@@ -85,9 +85,9 @@ public class DHitCollider : HitCollider
 
         if (destroyable)
         {
-            var obj = other.gameObject;
+            var hitObject = other.gameObject;
 
-            if (!AttackedObjects.Contains(obj))
+            if (!AttackedObjects.Contains(hitObject))
             {
                 AttackedObjects.Add(other.gameObject);
             }
@@ -100,11 +100,11 @@ public class DHitCollider : HitCollider
         var enemy = other.GetComponent<EnemyHitBox>();
         if (enemy)
         {
-            var obj = enemy.gameObject;
+            var hitObject = enemy.gameObject;
 
-            if (!AttackedObjects.Contains(obj))
+            if (!AttackedObjects.Contains(hitObject))
             {
-                AttackedObjects.Add(obj);
+                AttackedObjects.Add(hitObject);
             }
             else
             {

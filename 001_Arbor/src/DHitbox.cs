@@ -92,13 +92,13 @@ public class DHitbox : UpdateFromEx
 
     void PlayVoice()
     {
-        int c = voices.Length;
-        if (c == 0)
+        int count = voices.Length;
+        if (count == 0)
         {
             return;
         }
 
-        var index = Random.Range(0, c);
+        var index = Random.Range(0, count);
 
         SoundManager.PlaySound_OneShot(voices[index]);
     }
@@ -147,8 +147,8 @@ public class DHitbox : UpdateFromEx
         // point is on the right, so points on the left are negative.
         var collisionPoint = col.ClosestPointOnBounds(from) - col.transform.position;
         var cross = Vector3.Cross(col.transform.forward, collisionPoint);
-        var dot = Vector3.Angle(col.transform.forward, collisionPoint);
-        return dot * (cross.y < 0 ? -1 : 1);
+        var angle = Vector3.Angle(col.transform.forward, collisionPoint);
+        return angle * (cross.y < 0 ? -1 : 1);
     }
 
     int AngleToIndex(float angle)

@@ -19,12 +19,12 @@ public class DRider : UpdateFromEx
     /// </summary>
     public bool CanDismount => DVehicleCheckerScript.IsRiding || Rider3rdPersonScript.CanDismount;
 
-    private Transform characterRigidbody, riderRigidbody;
+    private Transform characterTransform, riderTransform;
 
     private void Start()
     {
-        characterRigidbody = DeeeerManager.Instance.HeadControllerScript.transform;
-        riderRigidbody = DeeeerManager.Instance.DRiderScript.transform;
+        characterTransform = DeeeerManager.Instance.HeadControllerScript.transform;
+        riderTransform = DeeeerManager.Instance.DRiderScript.transform;
     }
 
     public override void UpdateMe()

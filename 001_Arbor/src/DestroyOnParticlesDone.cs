@@ -23,20 +23,18 @@ public class DestroyOnParticlesDone : MonoBehaviour
 
     void Update()
     {
-        bool isAlive = true;
+        bool isDone = true;
 
         foreach (ParticleSystem system in systems)
         {
-            // Despite the name, isAlive becomes false when any system is still alive or has
-            // particles.
             if (system.IsAlive() || system.particleCount > 0)
             {
-                isAlive = false;
+                isDone = false;
                 break;
             }
         }
 
-        if (isAlive)
+        if (isDone)
         {
             PoolManager.ReturnObjectToPool(prefab, this.gameObject);
         }

@@ -22,8 +22,8 @@ public class EffectManager : SingletonMonoBehaviour<EffectManager>
 
     public static void EffectPlay(EffectType effectType, Vector3 point, bool isPrefabRotation)
     {
-        Quaternion quaternion = ScriptableObjectManager.EffectData.EffectList[(int)effectType].ParticleObject.transform.rotation;
-        EffectPlay(effectType, point, quaternion);
+        Quaternion prefabRotation = ScriptableObjectManager.EffectData.EffectList[(int)effectType].ParticleObject.transform.rotation;
+        EffectPlay(effectType, point, prefabRotation);
     }
 
     public static void EffectPlay(EffectType effectType, Vector3 point)
@@ -45,15 +45,15 @@ public class EffectManager : SingletonMonoBehaviour<EffectManager>
         if (effect!=null && effect.ParticleObject != null)
         {
             var prefab = effect.ParticleObject;
-            var obj = Instantiate(prefab, point, quaternion, EffectManager.Instance.transform);
+            var effectObject = Instantiate(prefab, point, quaternion, EffectManager.Instance.transform);
 
-            var particle = obj.GetComponent<ParticleSystem>();
+            var particle = effectObject.GetComponent<ParticleSystem>();
             if(particle)
             {
                 particle.Emit(1);
             }
 
-            Destroy(obj, 10f);
+            Destroy(effectObject, 10f);
         }
 
         // The sound plays even when the particle object is missing.

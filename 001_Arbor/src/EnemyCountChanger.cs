@@ -33,20 +33,20 @@ public class EnemyCountChanger : MonoBehaviour
 
 	public void Setup()
 	{
-		int num;
+		int count;
 		if (EraManager.CurrentEra == EraType.Normal)
 		{
 			// The normal era reads the normal spawn table and every other era reads the future
 			// table, indexed by disaster level.
-			num = ScriptableObjectManager.EnemyData.EnemySpawnList[(int)disasterLevel].EnemySpawnCount(enemyType);
+			count = ScriptableObjectManager.EnemyData.EnemySpawnList[(int)disasterLevel].EnemySpawnCount(enemyType);
 		}
 		else
 		{
-			num = ScriptableObjectManager.EnemyData.EnemySpawnList_Future[(int)disasterLevel].EnemySpawnCount(enemyType);
+			count = ScriptableObjectManager.EnemyData.EnemySpawnList_Future[(int)disasterLevel].EnemySpawnCount(enemyType);
 		}
 		// A saved editor value for this level and animal overrides the table default.
-		num = EnemyEditorManager.Instance.Count(num, disasterLevel, enemyType);
-		SetValueText(num);
+		count = EnemyEditorManager.Instance.Count(count, disasterLevel, enemyType);
+		SetValueText(count);
 	}
 
 	public void SetValueText(int count)
@@ -57,29 +57,29 @@ public class EnemyCountChanger : MonoBehaviour
 	public void ValueChanged(string s)
 	{
 		// Upper limits: sheep 99, car panda 50, rabbit 20, all others 10.
-		int num = 0;
+		int maxCount = 0;
 		if (enemyType == EnemyType.Sheep)
 		{
-			num = 99;
+			maxCount = 99;
 		}
 		else if (enemyType == EnemyType.Car_Panda)
 		{
-			num = 50;
+			maxCount = 50;
 		}
 		else if (enemyType == EnemyType.Rabbit)
 		{
-			num = 20;
+			maxCount = 20;
 		}
 		else
 		{
-			num = 10;
+			maxCount = 10;
 		}
 		int result = 0;
 		// Text that is not a number, including empty text, becomes 0; numbers are clamped, so
 		// "150" for a rabbit becomes 20.
 		if (int.TryParse(s, out result))
 		{
-			result = Mathf.Clamp(result, 0, num);
+			result = Mathf.Clamp(result, 0, maxCount);
 		}
 		else
 		{

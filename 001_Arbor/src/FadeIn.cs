@@ -12,10 +12,10 @@ public class FadeIn : MonoBehaviour
     public void FadeInStart()
     {
         print("FadeIn");
-        Image i = GetComponent<Image>();
+        Image image = GetComponent<Image>();
         // Forcing full alpha first makes every fade start from opaque.
-        i.color = new Color(i.color.r, i.color.g, i.color.b, 1);
+        image.color = new Color(image.color.r, image.color.g, image.color.b, 1);
         // SetUpdate(true) ignores timeScale, so the fade runs even with time stopped.
-        i.DOFade(0, duration).SetUpdate(true);
+        image.DOFade(0, duration).SetUpdate(true);
     }
 }

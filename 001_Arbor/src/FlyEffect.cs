@@ -7,11 +7,11 @@ public class FlyEffect : UpdateFromEx
     ParticleSystem particle;
     void Start()
     {
-        var obj = ScriptableObjectManager.EffectData.EffectList[14].ParticleObject;
+        var effectObject = ScriptableObjectManager.EffectData.EffectList[14].ParticleObject;
         // Each instance spawns its own unparented particle copy, which is moved to the contact
         // point.
-        obj         = Instantiate(obj);
-        particle    = obj.GetComponent<ParticleSystem>();
+        effectObject = Instantiate(effectObject);
+        particle    = effectObject.GetComponent<ParticleSystem>();
     }
     private void OnCollisionStay(Collision other)
     {

@@ -22,9 +22,9 @@ public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
     {
         for (int i = 0; i < objectPoolLength; i++)
         {
-            var obj = Instantiate(healthBarPrefab,this.transform);
-            obj.name = "HealthBar";
-            var energBar = obj.GetComponent<EnergyBar>();
+            var healthBarObject = Instantiate(healthBarPrefab,this.transform);
+            healthBarObject.name = "HealthBar";
+            var energBar = healthBarObject.GetComponent<EnergyBar>();
             energBar.gameObject.SetActive(false);
             pool.Add(energBar);
         }
@@ -88,7 +88,7 @@ public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
         HealthBarManager.Instance.currentDisplayTarget[0] = target;
     }
 
-    IEnumerator ReturnToPool(GameObject obj, float delay, int index, bool isEnemy)
+    IEnumerator ReturnToPool(GameObject barObject, float delay, int index, bool isEnemy)
     {
         displayTimeCounter[index] = delay;
 
@@ -102,7 +102,7 @@ public class HealthBarManager : SingletonMonoBehaviour<HealthBarManager>
         // The bar is reset to 100 before going back, so the next target does not flash the old
         // value.
         pool[index].SetValueCurrent(100);
-        obj.SetActive(false); 
+        barObject.SetActive(false); 
         currentDisplayTarget[index] = null;
     } 
 }

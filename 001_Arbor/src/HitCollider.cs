@@ -76,9 +76,9 @@ public class HitCollider : UpdateFromEx
     private Mesh GetPrimitiveMesh(PrimitiveType type) {
         // A temporary primitive is made and destroyed on every call just to get the built-in mesh;
         // the shared mesh remains after DestroyImmediate.
-        var gameObject = GameObject.CreatePrimitive(type);
-        var mesh = gameObject.GetComponent<MeshFilter>().sharedMesh;
-        DestroyImmediate(gameObject);
+        var primitive = GameObject.CreatePrimitive(type);
+        var mesh = primitive.GetComponent<MeshFilter>().sharedMesh;
+        DestroyImmediate(primitive);
         return mesh;
     }
 }

@@ -51,15 +51,15 @@ public class KoalaBeam : UpdateFromEx
             targetObj = new GameObject("Beam Target Object");
         }
 
-        var c = Instantiate(Wave, transform.position, transform.rotation);
-        var wave_Param = c.GetComponent<BeamWave>();
+        var waveObject = Instantiate(Wave, transform.position, transform.rotation);
+        var wave_Param = waveObject.GetComponent<BeamWave>();
         wave_Param.col = GetComponent<BeamParam>().BeamColor;
         NowShot = Instantiate(Shot2, transform.position, transform.rotation);
         NowShot.transform.parent = this.transform;
-        var p = GetComponent<BeamParam>();
-        Vector3 scale = new Vector3(p.Scale, p.Scale, p.Scale);
+        var beamParam = GetComponent<BeamParam>();
+        Vector3 scale = new Vector3(beamParam.Scale, beamParam.Scale, beamParam.Scale);
         NowShot.transform.localScale = scale;
-        NowShot.GetComponent<BeamParam>().SetBeamParam(p);
+        NowShot.GetComponent<BeamParam>().SetBeamParam(beamParam);
         isStarted = true;
 
         // The helper starts 5 units behind the target, so the beam first points short of the

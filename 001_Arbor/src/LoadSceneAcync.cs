@@ -98,9 +98,9 @@ public class LoadSceneAcync : SingletonMonoBehaviour<LoadSceneAcync>
             // The flag is set before the asynchronous load, so a second loader starting during the
             // wait does not make another container.
             SpawnManagerContainer.s_created = true;
-            var obj = Resources.LoadAsync("Prefabs/ManagerContainer (DontDestroy)");
-            while (!obj.isDone) yield return null;
-            Instantiate(obj.asset as GameObject);
+            var request = Resources.LoadAsync("Prefabs/ManagerContainer (DontDestroy)");
+            while (!request.isDone) yield return null;
+            Instantiate(request.asset as GameObject);
         }
 
         // シーンのロードが完全に終わるまで何もしない。

@@ -10,23 +10,23 @@ public class LockAxis : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        var a = transform.position;
+        var position = transform.position;
 
         if (LockX)
         {
-            a.x = 0;
+            position.x = 0;
         }
 
         if (LockY)
         {
-            a.y = 0;
+            position.y = 0;
         }
 
         if (LockZ)
         {
-            a.z = 0;
+            position.z = 0;
         }
 
-        transform.position = a;
+        transform.position = position;
     }
 }

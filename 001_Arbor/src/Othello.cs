@@ -234,16 +234,16 @@ public class Othello : MonoBehaviour
 	{
 		int x1 = x + dx;
 		int y1 = y + dy;
-		int count_0 = 0;
+		int count = 0;
 
 		while (Check(x1, y1, rival))
 		{
 			x1 = x1 + dx;
 			y1 = y1 + dy;
-			count_0++;
+			count++;
 		}
 
-		if (Check(x1, y1, player)) return count_0;
+		if (Check(x1, y1, player)) return count;
 		else return 0;
 	}
 

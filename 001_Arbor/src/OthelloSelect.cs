@@ -78,37 +78,37 @@ public class OthelloSelect : UpdateFromEx
 	/// </summary>
 	public void Move(int x,int y)
 	{
-		Vector2Int v = new Vector2Int(x, y);
+		Vector2Int cell = new Vector2Int(x, y);
 
-        if (v.x < 0)
+        if (cell.x < 0)
         {
-			v.x = maxCell - 1;
+			cell.x = maxCell - 1;
         }
-        if (v.y < 0)
+        if (cell.y < 0)
         {
-			v.y = maxCell - 1;
-        }
-
-        if (v.x >= maxCell)
-        {
-			v.x = 0;
-        }
-        if (v.y >= maxCell)
-        {
-			v.y = 0;
+			cell.y = maxCell - 1;
         }
 
-        currentPosition = v;
+        if (cell.x >= maxCell)
+        {
+			cell.x = 0;
+        }
+        if (cell.y >= maxCell)
+        {
+			cell.y = 0;
+        }
+
+        currentPosition = cell;
 		canInput = false;
 		// Offsets by 3 units per cell to match the board spacing; x and y are swapped as in Click.
-		transform.localPosition = startPos - (new Vector3(v.y, 0, v.x)*3.0f);
+		transform.localPosition = startPos - (new Vector3(cell.y, 0, cell.x)*3.0f);
 	}
 
 	public void MoveFromCurrentPosition(int x, int y)
 	{
-		Vector2Int v = currentPosition + new Vector2Int(x, y);
+		Vector2Int cell = currentPosition + new Vector2Int(x, y);
 
-		Move(v.x, v.y);
+		Move(cell.x, cell.y);
 	}
 
 	private void Click()

@@ -80,19 +80,19 @@ public static class PoolManager
         }
 
         var pool = pools[prefab];
-        GameObject obj = null;
+        GameObject pooledObject = null;
         // Copies destroyed while out of the pool are skipped.
-        while (obj == null && pool.Inactive.Count > 0)
+        while (pooledObject == null && pool.Inactive.Count > 0)
         {
-            obj = pool.Inactive.Pop();
+            pooledObject = pool.Inactive.Pop();
         }
-        if (obj == null)
+        if (pooledObject == null)
         {
-            obj = CreateCopy(pool, prefab);
+            pooledObject = CreateCopy(pool, prefab);
         }
 
-        obj.SetActive(true);
-        return obj;
+        pooledObject.SetActive(true);
+        return pooledObject;
     }
 
     /// <summary>
@@ -124,9 +124,9 @@ public static class PoolManager
 
     static GameObject CreateCopy(Pool pool, string prefabName)
     {
-        var obj = Object.Instantiate(pool.Prefab, pool.Holder);
-        obj.name = prefabName;
-        obj.SetActive(false);
-        return obj;
+        var copy = Object.Instantiate(pool.Prefab, pool.Holder);
+        copy.name = prefabName;
+        copy.SetActive(false);
+        return copy;
     }
 }

@@ -167,21 +167,21 @@ public static class ProjectileManager
         }
         projectileCounter++;
 
-        GameObject proj_Obj;
+        GameObject projectileObject;
         if (PoolManager.DoesPoolExist(projectileData.prefab))
         {
-            proj_Obj = PoolManager.GetObjectFromPool(projectileData.prefab);
+            projectileObject = PoolManager.GetObjectFromPool(projectileData.prefab);
         }
         else
         {
             // Objects loaded by this fallback do not come from a pool.
-            proj_Obj = Loader.LoadGameObject("Projectiles/" + projectileData.prefab+"_Prefab");
+            projectileObject = Loader.LoadGameObject("Projectiles/" + projectileData.prefab+"_Prefab");
         }        
-        IProjectile iProj = proj_Obj.AddComponent(type) as IProjectile;
+        IProjectile projectile = projectileObject.AddComponent(type) as IProjectile;
         // If the type does not implement IProjectile, Initialize is never called.
-        if(iProj != null)
+        if(projectile != null)
         {
-            iProj.Initialize(projectileData);
+            projectile.Initialize(projectileData);
         }
     }
 

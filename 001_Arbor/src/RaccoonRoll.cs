@@ -31,18 +31,18 @@ public class RaccoonRoll : MonoBehaviour {
         yield return new WaitForSeconds(1f);
 
         DeeeerManager.Instance.DMeshScript.AllMeshObjectHide();
-        foreach (Transform t in humanTransform)
+        foreach (Transform child in humanTransform)
         {
-            t.gameObject.SetActive(true);
+            child.gameObject.SetActive(true);
         }
     }
 
     public void DisMounted()
     {       
         // Only direct children of humanTransform are toggled, not deeper descendants.
-        foreach (Transform t in humanTransform)
+        foreach (Transform child in humanTransform)
         {
-            t.gameObject.SetActive(false);
+            child.gameObject.SetActive(false);
         }
     }
 }

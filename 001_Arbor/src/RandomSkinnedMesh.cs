@@ -7,11 +7,11 @@ public class RandomSkinnedMesh : UpdateFromEx
     {
         // The integer Range excludes Skins.Count, so every skin can be chosen; an empty list
         // throws.
-        int rnd = UnityEngine.Random.Range(0, Skins.Count);
+        int shownIndex = UnityEngine.Random.Range(0, Skins.Count);
         foreach (var skin in Skins)
         {
             skin.gameObject.SetActive(false);
         }
-        Skins[rnd].gameObject.SetActive(true);
+        Skins[shownIndex].gameObject.SetActive(true);
     }
 }

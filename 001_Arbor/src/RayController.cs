@@ -64,12 +64,12 @@ public class RayController : UpdateFromEx
             // Ground layer fall through to the next ray.
             if(raycastDraw.RayCheck())
             {
-                var t = raycastDraw.Hit.transform;
-                if (!(IgnoreTagList.Contains(t.tag) || t.gameObject.layer == LayerMask.NameToLayer("Ground")))
+                var hitTransform = raycastDraw.Hit.transform;
+                if (!(IgnoreTagList.Contains(hitTransform.tag) || hitTransform.gameObject.layer == LayerMask.NameToLayer("Ground")))
                 {
                     stickPosi = raycastDraw.Hit.point;
                     stickNormal = raycastDraw.Hit.normal;
-                    stickObj = t.gameObject;
+                    stickObj = hitTransform.gameObject;
                     // The mark shows only in Normal or Ragdoll, but its position keeps following
                     // the hit.
                     if (DeeeerManager.StateEquals(DSTATE.Normal) || DeeeerManager.StateEquals(DSTATE.Ragdoll))
@@ -82,10 +82,10 @@ public class RayController : UpdateFromEx
                     }
                     marks.MarkChange(TargetMark, marks.Mark_CanStuck);
 
-                    var image = RectTransformUtility.WorldToScreenPoint(Camera.main, raycastDraw.Hit.point);
+                    var screenPoint = RectTransformUtility.WorldToScreenPoint(Camera.main, raycastDraw.Hit.point);
                     // It moves part of the way each frame: speed 10 at 60 fps covers about 0.17 of
                     // the gap.
-                    TargetMark.rectTransform.position=Vector3.Lerp(TargetMark.rectTransform.position, image, TargetBackSpeed * Time.deltaTime); 
+                    TargetMark.rectTransform.position=Vector3.Lerp(TargetMark.rectTransform.position, screenPoint, TargetBackSpeed * Time.deltaTime); 
                     return;
                 }
             }

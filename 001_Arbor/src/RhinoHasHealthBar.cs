@@ -83,10 +83,10 @@ public class RhinoHasHealthBar : ObjectHasHealthBar
         skin.material.EnableKeyword("_EMISSION");
         // Colors needs at least one entry per generation used; indexes 0 to 5 are reached here.
         skin.material.SetColor("_EmissionColor", Colors[generation]);
-        foreach (var s in Skins)
+        foreach (var meshRenderer in Skins)
         {
-            s.material.EnableKeyword("_EMISSION");
-            s.material.SetColor("_EmissionColor", Colors[generation]);
+            meshRenderer.material.EnableKeyword("_EMISSION");
+            meshRenderer.material.SetColor("_EmissionColor", Colors[generation]);
         }
     }
 

@@ -85,17 +85,17 @@ public class ScreenManager : UpdateFromEx
             res.y = Mathf.Min(res.y, Screen.currentResolution.height);
         }
 
-        float size = res.x / (float)res.y;
+        float aspect = res.x / (float)res.y;
 
 
         // Wider than 16:9 shrinks width: 2560x1080 becomes 1920x1080.
-        if (size > minRatio)
+        if (aspect > minRatio)
         {
             res.x = (int)(res.y * minRatio);
         }
 
         // Narrower than 16:10 shrinks height: 1280x1024 becomes 1280x800.
-        if (size < maxRatio)
+        if (aspect < maxRatio)
         {
             res.y = (int)(res.x / maxRatio);
         }

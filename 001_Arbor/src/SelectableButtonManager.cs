@@ -87,10 +87,10 @@ public class SelectableButtonManager : SingletonMonoBehaviour<SelectableButtonMa
 
         CurrentButtonIndex = 0;
 
-        foreach (SelectableButton SelectableButton in SelectableButtons)
+        foreach (SelectableButton button in SelectableButtons)
         {
-            SelectableButton.IsPointerIn = false;
-            Instance.SelectableButtonList.Remove(SelectableButton);
+            button.IsPointerIn = false;
+            Instance.SelectableButtonList.Remove(button);
         }
     }
 
@@ -105,10 +105,10 @@ public class SelectableButtonManager : SingletonMonoBehaviour<SelectableButtonMa
             return;
         }
 
-        foreach (SelectableButton sb in sbl)
+        foreach (SelectableButton button in sbl)
         {
-            Instance.SelectableButtonList.Add(sb);
-            sb.Deselect();
+            Instance.SelectableButtonList.Add(button);
+            button.Deselect();
         }
         Instance.SelectableButtonList[CurrentButtonIndex].Deselect();
         CurrentButtonIndex = Instance.SelectableButtonList.IndexOf(sbl[0]);
@@ -155,9 +155,9 @@ public class SelectableButtonManager : SingletonMonoBehaviour<SelectableButtonMa
 
         SoundManager.PlaySound(0);
 
-        int selectedHPbutton = (int)Mathf.Repeat(CurrentButtonIndex + next, Instance.SelectableButtonList.Count);
+        int nextIndex = (int)Mathf.Repeat(CurrentButtonIndex + next, Instance.SelectableButtonList.Count);
         Instance.SelectableButtonList[CurrentButtonIndex].Deselect();
-        CurrentButtonIndex = selectedHPbutton;
+        CurrentButtonIndex = nextIndex;
         Instance.SelectableButtonList[CurrentButtonIndex].Select();
     }
 

@@ -80,16 +80,16 @@ public class SettingButton : SelectableButton
         {
             // One step is a tenth of the slider range; with a 0 to 1 slider, each press moves 0.1.
             // The Slider clamps the value at its ends.
-            float value = (slider.maxValue - slider.minValue) / 10;
+            float step = (slider.maxValue - slider.minValue) / 10;
 
             // Pressing left and right in the same frame cancels out.
             if (StickInputManager.IsPressed_LeftStick_Left)
             {
-                slider.value -= value;
+                slider.value -= step;
             }
             if (StickInputManager.IsPressed_LeftStick_Right)
             {
-                slider.value += value;
+                slider.value += step;
             }
 
             // The slider value is written back every frame, whether or not it moved.

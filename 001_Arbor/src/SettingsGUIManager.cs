@@ -188,52 +188,52 @@ public class SettingsGUIManager : SingletonSerializedMonoBehaviour<SettingsGUIMa
     public void ApplySettings_GUI()
     {
         print("ApplySettings_GUI");
-        Settings s = SettingsManager.DSettings;
+        Settings settings = SettingsManager.DSettings;
 
         // Every SettingType value must have a dictionary entry, or the lookup throws
         // KeyNotFoundException.
         foreach (SettingType settingType in Enum.GetValues(typeof(SettingType))) 
         {
-            SettingButton SettingButton = SettingButtonDictionary[settingType];
-            SettingButton.Setup(settingType);
+            SettingButton settingButton = SettingButtonDictionary[settingType];
+            settingButton.Setup(settingType);
 
             switch (settingType)
             {
                 case SettingType.CameraSpeed:
-                    SettingButton.slider.value = s.CameraSpeed;
+                    settingButton.slider.value = settings.CameraSpeed;
                     break;
                 case SettingType.CameraInverse_X:
-                    SettingButton.toggle.isOn = s.CameraInverse_X;
+                    settingButton.toggle.isOn = settings.CameraInverse_X;
                     break;
                 case SettingType.CameraInverse_Y:
-                    SettingButton.toggle.isOn = s.CameraInverse_Y;
+                    settingButton.toggle.isOn = settings.CameraInverse_Y;
                     break;
                 case SettingType.Volume:
-                    SettingButton.slider.value = s.Volume;
+                    settingButton.slider.value = settings.Volume;
                     break;
                 case SettingType.Volume_BGM:
-                    SettingButton.slider.value = s.Volume_BGM;
+                    settingButton.slider.value = settings.Volume_BGM;
                     break;
                 case SettingType.Volume_SE:
-                    SettingButton.slider.value = s.Volume_SE;
+                    settingButton.slider.value = settings.Volume_SE;
                     break;
                 case SettingType.Vibration:
-                    SettingButton.toggle.isOn = s.Vibration;
+                    settingButton.toggle.isOn = settings.Vibration;
                     break;
                 case SettingType.ResolutionIndex:
-                    SettingButton.text.text = ScreenManager.ResolutionText(s.ResoIndex);
+                    settingButton.text.text = ScreenManager.ResolutionText(settings.ResoIndex);
                     break;
                 case SettingType.FullScreen:
-                    SettingButton.toggle.isOn = s.FullScreen;
+                    settingButton.toggle.isOn = settings.FullScreen;
                     break;
                 case SettingType.CameraDistance:
-                    SettingButton.slider.value = s.CameraDistance;
+                    settingButton.slider.value = settings.CameraDistance;
                     break;
                 case SettingType.WaterReflection:
-                    SettingButton.toggle.isOn = s.WaterReflection;
+                    settingButton.toggle.isOn = settings.WaterReflection;
                     break;
                 case SettingType.LowLoadMode:
-                    SettingButton.toggle.isOn = s.LowLoadMode;
+                    settingButton.toggle.isOn = settings.LowLoadMode;
                     break;
             }
         }

@@ -144,11 +144,11 @@ public class SettingsManager : SingletonSerializedMonoBehaviour<SettingsManager>
     /// </summary>
     private static void ScreenResolutionSet()
     {
-        int ResolutionIndex = DSettings.ResoIndex;
+        int resolutionIndex = DSettings.ResoIndex;
 
-        if (ResolutionIndex >= 0)
+        if (resolutionIndex >= 0)
         {
-            ScreenManager.SetResolution(DSettings.FullScreen, ResolutionIndex);
+            ScreenManager.SetResolution(DSettings.FullScreen, resolutionIndex);
         }
         else
         {

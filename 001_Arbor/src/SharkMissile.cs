@@ -47,11 +47,11 @@ public class SharkMissile : UpdateFromEx {
         var step = rotSpeed * Time.deltaTime;
 
         //ターゲット方向のベクトルを回転情報に変換
-        Quaternion q = Quaternion.LookRotation(relativePos);
+        Quaternion targetRotation = Quaternion.LookRotation(relativePos);
 
         //ターゲット方向へ回転させる。
         var weight = step / angle;
-        transform.rotation = Quaternion.Slerp(transform.rotation, q, weight);
+        transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, weight);
 
         //ブレ幅を適用 回転処理の後じゃないと、角度が0度になった際に180度回転判定になるのでできない。
         transform.Rotate(anglularAdd);

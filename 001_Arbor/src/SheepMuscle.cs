@@ -82,8 +82,8 @@ public class SheepMuscle : MonoBehaviour
     {
         if (Voices.Count > 0)
         {
-            int r = Random.Range(0, Voices.Count);
-            voice.PlayOneShot(Voices[r]);
+            int voiceIndex = Random.Range(0, Voices.Count);
+            voice.PlayOneShot(Voices[voiceIndex]);
         }
     }
 
@@ -104,9 +104,9 @@ public class SheepMuscle : MonoBehaviour
     public void _SheepMissileGo()
     {
         AttackVoicePlay();
-        foreach (var m in SheepMissiles)
+        foreach (var missile in SheepMissiles)
         {
-            m.IsActive = true;
+            missile.IsActive = true;
         }
         // The list is replaced after launch so the next volley starts empty.
         SheepMissiles = new List<SheepMissile>();

@@ -164,9 +164,9 @@ public class SpaceManager : SingletonMonoBehaviour<SpaceManager>
 	{
 		playedPlayable = false;
 
-		bool stop = SteamAchievements.Instance.AchievementFlag[(int)ACHVType.Stop];
+		bool hasStopAchievement = SteamAchievements.Instance.AchievementFlag[(int)ACHVType.Stop];
 		// Skipping stays blocked until the Stop achievement is held.
-		CantSkip = stop == false;
+		CantSkip = hasStopAchievement == false;
 
 		if (CityTimelineManager.Instance)
 		{
@@ -179,14 +179,14 @@ public class SpaceManager : SingletonMonoBehaviour<SpaceManager>
 
 	public void YouDieVoicePlay()
 	{
-		int r = Random.Range(0, Voices.Count);
-		audio.Play(Voices[r]);
+		int voiceIndex = Random.Range(0, Voices.Count);
+		audio.Play(Voices[voiceIndex]);
 	}
 
 	public void YouDamagedVoicePlay()
 	{
-		int r = Random.Range(0, Voices_Damaged.Count);
-		audio.Play(Voices_Damaged[r]);
+		int voiceIndex = Random.Range(0, Voices_Damaged.Count);
+		audio.Play(Voices_Damaged[voiceIndex]);
 	}
 
 	public void Dead()

@@ -103,16 +103,16 @@ public class VehicleChanger : MonoBehaviour
             enemyController.Die(false);
         }
 
-        Transform p = transform;
+        Transform spawnPoint = transform;
         if(spawnParent)
         {
-            p = spawnParent;
+            spawnPoint = spawnParent;
         }
 
         // The vehicle type's integer value indexes the manager's list, so the list order must
         // match the enum order.
         GameObject prefab = VehicleManager.Instance.CityVehicleList[(int)cityVehicleType];
-        newObj = Instantiate(prefab, p.position, p.rotation);
+        newObj = Instantiate(prefab, spawnPoint.position, spawnPoint.rotation);
         newObj.transform.parent = SpawnParentManager.Instance.Vehicles;
 
 

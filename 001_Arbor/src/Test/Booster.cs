@@ -149,9 +149,9 @@ namespace Test
 
             // The clone takes the template's own position and rotation and is activated even if
             // the template is inactive.
-            GameObject obj = Instantiate(boostExpObj, boostExpObj.transform.position, boostExpObj.transform.rotation);
+            GameObject explosion = Instantiate(boostExpObj, boostExpObj.transform.position, boostExpObj.transform.rotation);
 
-            obj.SetActive(true);
+            explosion.SetActive(true);
         }
 
         void boost(bool enabled)

@@ -17,8 +17,8 @@ namespace Arbor.StateMachine.StateBehaviours
 		public override void OnStateUpdate()
 		{
             // Moves along its own forward axis, not toward a target, at speed units per second.
-            var   g =  transform.forward;
-            transform.position += g * speed * Time.deltaTime;
+            var   forward =  transform.forward;
+            transform.position += forward * speed * Time.deltaTime;
 		}
 	}
 }

@@ -37,9 +37,9 @@ namespace Arbor.StateMachine.StateBehaviours
         public override void OnStateUpdate() {
             // Stops closing in once within minDistance, so it halts short of the target.
             if (isEnabled && Vector3.Distance(transform.position, target.position) > minDistance) {
-                var v = this.target.position - transform.position;
-                var g = v.normalized;
-                transform.position += g * speed * Time.deltaTime;
+                var toTarget = this.target.position - transform.position;
+                var direction = toTarget.normalized;
+                transform.position += direction * speed * Time.deltaTime;
             }
         }
 	}
