@@ -268,7 +268,7 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
         }
         CurrentSTATE.SetValueIfNotEqual(DSTATE.Human);
         SkinAnimationManager.SetTriger_Human("Roll");
-        SoundManager.PlaySound(2, 1f, default(Vector3));
+        SoundManager.PlaySound(2);
     }
 
     public void BecomePhoto()
@@ -381,7 +381,7 @@ public class DeeeerManager : SingletonMonoBehaviour<DeeeerManager>
     public void SetStartPosition()
     {
         // Plays a sound and fades in, then respawns at the Other zone.
-        SoundManager.PlaySound(11, 1f, default(Vector3));
+        SoundManager.PlaySound(11);
         UIManager.Instance.FadeIn.FadeInStart();
         SetPosition(ZoneType.Other);
     }

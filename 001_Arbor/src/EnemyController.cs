@@ -318,7 +318,7 @@ public class EnemyController : UpdateFromEx
 		if (enemy.Voices_Damaged.Count > 0)
 		{
 			int index = UnityEngine.Random.Range(0, enemy.Voices_Damaged.Count);
-			SoundManager.PlaySound_PitchRandom(enemy.Voices_Damaged[index], 5f, default(Vector3));
+			SoundManager.PlaySound_PitchRandom(enemy.Voices_Damaged[index], 5f);
 		}
 	}
 
@@ -372,7 +372,7 @@ public class EnemyController : UpdateFromEx
 		if (enemy.Voices_Dead.Count > 0)
 		{
 			int index = UnityEngine.Random.Range(0, enemy.Voices_Dead.Count);
-			SoundManager.PlaySound_PitchRandom(enemy.Voices_Dead[index], 10f, default(Vector3));
+			SoundManager.PlaySound_PitchRandom(enemy.Voices_Dead[index]);
 		}
 		DieAchievementsCheck();
 		// When DragonCheck handles the death, the object is just deactivated, so no ragdoll, car
@@ -428,7 +428,7 @@ public class EnemyController : UpdateFromEx
 			Effect effect = ScriptableObjectManager.EffectData.EffectList[22];
 			if (effect != null && effect.ParticleObject != null)
 			{
-				GameObject effectObject = UnityEngine.Object.Instantiate(effect.ParticleObject, HPBarAndRagdollPosition.position, Quaternion.identity);
+				GameObject effectObject = Instantiate(effect.ParticleObject, HPBarAndRagdollPosition.position, Quaternion.identity);
 				effectObject.transform.localScale = transform.localScale;
 			}
 			SteamAchievements.CountBeef();
@@ -452,7 +452,7 @@ public class EnemyController : UpdateFromEx
 		// Without a DeadRagdoll prefab the live object is left in place.
 		if (enemy.DeadRagdoll)
 		{
-			GameObject ragdoll = UnityEngine.Object.Instantiate(enemy.DeadRagdoll, HPBarAndRagdollPosition.position, HPBarAndRagdollPosition.rotation);
+			GameObject ragdoll = Instantiate(enemy.DeadRagdoll, HPBarAndRagdollPosition.position, HPBarAndRagdollPosition.rotation);
 			EnemyManager.Instance.EnemyDied(ragdoll.transform);
 			DestroyThis();
 		}
@@ -463,7 +463,7 @@ public class EnemyController : UpdateFromEx
 		// Deactivated first so it disappears this frame, since Destroy only takes effect at the
 		// end of the frame.
 		destroyObject.SetActive(false);
-		UnityEngine.Object.Destroy(destroyObject);
+		Destroy(destroyObject);
 	}
 
 	private void BossDeerDie()
@@ -591,7 +591,7 @@ public class EnemyController : UpdateFromEx
 				AgentController.agent.updatePosition = false;
 				NavMeshHit navHit = default(NavMeshHit);
 				Transform t = puppetMaster.transform.GetChild(0);
-				yield return new WaitWhile(() => !NavMesh.SamplePosition(t.position, out navHit, 10f, -1));
+				yield return new WaitWhile(() => !NavMesh.SamplePosition(t.position, out navHit, 10f, NavMesh.AllAreas));
 				print("Nav Resume");
 				// The agent is warped to where the body landed so the animal stands up there
 				// rather than where it fell.
