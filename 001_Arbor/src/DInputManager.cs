@@ -484,21 +484,21 @@ public class DInputManager : SingletonMonoBehaviour<DInputManager>
     //鹿が接触した時の入力ストップ
     public static void InputStopMoment()
     {
-        // Named for one frame but blocks input for 0.1 s of real time, unaffected by timeScale.
+        // Blocks input for 0.1 s of real time, unaffected by timeScale.
         if (!DInputManager.Instance)
         {
             return;
         }
 
-        DInputManager.Instance.InputStopOneFrame();
+        DInputManager.Instance.InputStopBriefly();
     }
 
-    private void InputStopOneFrame()
+    private void InputStopBriefly()
     {
-        StartCoroutine(_InputStopOneFrame());
+        StartCoroutine(_InputStopBriefly());
     }
 
-    private IEnumerator _InputStopOneFrame()
+    private IEnumerator _InputStopBriefly()
     {
         // Skipped if input is already disabled, so overlapping calls cannot re-enable input that
         // some other code turned off.

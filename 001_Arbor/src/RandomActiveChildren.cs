@@ -22,13 +22,13 @@ public class RandomActiveChildren : UpdateFromEx
     /// <summary>
     /// 親オブジェクトの子オブジェクトランダムでSetActiveする。
     /// </summary>
-    /// <param name="i">非有効になる確率。50なら50%</param>
-    private void InactiveChildren(int i)
+    /// <param name="inactivePercent">非有効になる確率。50なら50%</param>
+    private void InactiveChildren(int inactivePercent)
     {
         foreach (Transform item in transform)
         {
-            // Random.Range with ints excludes 100, so i of 50 hides each child with 50% chance.
-            if (UnityEngine.Random.Range(0, 100) < i) item.gameObject.SetActive(false);
+            // Random.Range with ints excludes 100, so inactivePercent of 50 hides each child with 50% chance.
+            if (UnityEngine.Random.Range(0, 100) < inactivePercent) item.gameObject.SetActive(false);
         }
     }
 }

@@ -71,10 +71,9 @@ public class ScreenManager : UpdateFromEx
 
     public static void Resize(bool fullScreen,  int width, int height)
     {
-        // Aspect is clamped between 16:10 and 16:9; the names are swapped, so minRatio holds the
-        // wider value.
-        float maxRatio = 16.0f / 10.0f;
-        float minRatio = 16.0f / 9.0f;
+        // Aspect is clamped between 16:10 and 16:9.
+        float minRatio = 16.0f / 10.0f;
+        float maxRatio = 16.0f / 9.0f;
 
         Vector2Int res = new Vector2Int(width, height);
 
@@ -89,15 +88,15 @@ public class ScreenManager : UpdateFromEx
 
 
         // Wider than 16:9 shrinks width: 2560x1080 becomes 1920x1080.
-        if (aspect > minRatio)
+        if (aspect > maxRatio)
         {
-            res.x = (int)(res.y * minRatio);
+            res.x = (int)(res.y * maxRatio);
         }
 
         // Narrower than 16:10 shrinks height: 1280x1024 becomes 1280x800.
-        if (aspect < maxRatio)
+        if (aspect < minRatio)
         {
-            res.y = (int)(res.x / maxRatio);
+            res.y = (int)(res.x / minRatio);
         }
 
         Screen.SetResolution(res.x, res.y, fullScreen);
